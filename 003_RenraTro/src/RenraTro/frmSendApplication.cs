@@ -1,0 +1,4628 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.OleDb;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.IO.Ports;
+using System.Management;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using InTheHand.Net;
+using InTheHand.Net.Bluetooth;
+using InTheHand.Net.Sockets;
+using Microsoft.VisualBasic.Devices;
+
+namespace RenraTro
+{
+	public class frmSendApplication : Form
+	{
+		private struct _HIDD
+		{
+			public uint PID;
+
+			public uint VID;
+		}
+
+		private delegate void InvokeADD_MAC_View(string MAC);
+
+		private delegate void InvokeMessage(string message);
+
+		private delegate void InvokeSendbutton();
+
+		private delegate void InvokeUpdateProgress(int Max, int Value);
+
+		private delegate void InvokebtCOM();
+
+		private delegate bool InvokegetMACandPIN(string MAC, string PIN);
+
+		private delegate void MACandPIN();
+
+		private const byte REPEAT_MODE = 128;
+
+		private const byte MOMENTARY_MODE = 64;
+
+		private const byte modeTrigger = 0;
+
+		private const byte modeAutoScan = 1;
+
+		private const byte modeAlternate = 2;
+
+		private const byte modeMomentary = 3;
+
+		private const byte modeAutoTrig = 4;
+
+		private const byte modeAutoTrigStand = 5;
+
+		private IContainer components = null;
+
+		private GroupBox gbxCommunication;
+
+		private ComboBox cbxDownload;
+
+		private Label lblDownload;
+
+		private ComboBox cbxComport;
+
+		private ComboBox cbxBaudrate;
+
+		private Label lblBaudrate;
+
+		private Label lblComport;
+
+		internal StatusStrip sspMain;
+
+		internal ToolStripStatusLabel tssClock;
+
+		internal ToolStripProgressBar tsbMain;
+
+		private ImageList imlMain;
+
+		private BackgroundWorker bgwRemote;
+
+		private Panel panCancel;
+
+		private Label lblMsg;
+
+		private Button btnCancel;
+
+		private Button btnSend;
+
+		private ComboBox cbxDevicesMac;
+
+		private Label lblDeviceMac;
+
+		private ToolTip toolTip1;
+
+		private Label lblDevicePIN;
+
+		private TextBox txtDevicesPIN;
+
+		private ErrorProvider errorProvider1;
+
+		private Label lblPCMac;
+
+		private CheckBox chkOtherConnect;
+
+		public SerialPort hComm;
+
+		private string m_DevFile = Application.StartupPath + "\\settings.dat";
+
+		private ZAC zac = new ZAC();
+
+		/// <summary>
+		/// Bytes copied per prompt slot into the image; in 21-byte slots the last 5 bytes stay 0.
+		/// </summary>
+		private int prompt_length = 16;
+
+		/// <summary>
+		/// True until Load finishes; UpdateCommSettings does nothing while it is set.
+		/// </summary>
+		private bool started = true;
+
+		private Label label1;
+
+		private BackgroundWorker backgroundWorker1;
+
+		private string MAC_code = "";
+
+		private string PIN_code = "";
+
+		private byte[] Read_MBT_Pin = new byte[6] { 2, 77, 80, 73, 78, 58 };
+
+		/// <summary>
+		/// Bytes 5 to 10 are filled with the PC MAC in SendBT_settings.
+		/// </summary>
+		private byte[] send_BT_Mac = new byte[12]
+		{
+			2, 77, 65, 67, 58, 0, 0, 0, 0, 0,
+			0, 3
+		};
+
+		public static string BTCom = "";
+
+		private byte[] Read_SBT_Mac = new byte[6] { 2, 83, 77, 65, 67, 58 };
+
+		/// <summary>
+		/// Bytes 5 to 12 take the first 8 bytes of devicePIN in SendBT_settings.
+		/// </summary>
+		private byte[] send_BT_Pin = new byte[14]
+		{
+			2, 80, 73, 78, 58, 0, 0, 0, 0, 0,
+			0, 0, 0, 3
+		};
+
+		private byte[] send_BT_param = new byte[15]
+		{
+			2, 115, 101, 110, 100, 32, 66, 84, 32, 112,
+			97, 114, 97, 109, 3
+		};
+
+		private byte[] USB = new byte[3] { 2, 85, 3 };
+
+		private byte[] ACK = new byte[5] { 2, 65, 67, 75, 3 };
+
+		private byte[] ack = new byte[3] { 65, 67, 75 };
+
+		private byte[] NAK = new byte[5] { 2, 78, 65, 75, 3 };
+
+		private int BT_Mode = -1;
+
+		private Color SetColor = SystemColors.Highlight;
+
+		private Color SetColorEnd = SystemColors.Window;
+
+		/// <summary>
+		/// Follows the cbxDownload index: 0 cable, 1 master, 2 slave. Values above 0 make the
+		/// worker expect length-prefixed replies.
+		/// </summary>
+		private int Download_Mode = -1;
+
+		private BT bt_function = new BT();
+
+		private string MasterMAC = "";
+
+		public string recrodCom = "";
+
+		private string MasterGetMAC = "";
+
+		private BluetoothWin32Events MyBTWin32Events;
+
+		/// <summary>
+		/// One PIN per entry of cbxDevicesMac, in the same index order.
+		/// </summary>
+		private List<string> PIN_Code_Record = new List<string>();
+
+		/// <summary>
+		/// One COM name per entry of cbxDevicesMac, by index; COM means none recorded.
+		/// </summary>
+		public List<string> RecordBTComPort = new List<string> { "COM", "COM", "COM", "COM", "COM" };
+
+		private bool spaired;
+
+		private BluetoothWin32Authentication bwa;
+
+		private bool OnMaster;
+
+		private bool MasterExit;
+
+		private bool OtherConnect;
+
+		private bool startMaster;
+
+		private ZAC.ZACFile zacFile;
+
+		private bool btEvent;
+
+		public static string devicePIN;
+
+		public static string deviceMAC;
+
+		private byte[] g_cReceBuf = new byte[0];
+
+		/// <summary>
+		/// The download image is 32700 bytes, 327 frames of 100. PackageRawdata fixes the slots at
+		/// 30000, 31000, 32032 and 32100 and the last byte.
+		/// </summary>
+		private byte[] package = new byte[32700];
+
+		private int BaudRate = 115200;
+
+		private string COM = "";
+
+		public bool Z9000_in_ConnectingSeat = false;
+
+		private OleDbConnection cnn;
+
+		private OleDbDataReader dbReader;
+
+		private bool IsOpen;
+
+		private bool exitDownload;
+
+		private int useCradleIR;
+
+		/// <summary>
+		/// Hex letters accepted by cbxDevicesMac_KeyPress besides digits.
+		/// </summary>
+		private char[] exMac_str = new char[12]
+		{
+			'a', 'b', 'c', 'd', 'e', 'f', 'A', 'B', 'C', 'D',
+			'E', 'F'
+		};
+
+		private TextBox txtPCPin;
+
+		/// <summary>
+		/// Backed by static fields, so every instance shares one PIN and one MAC.
+		/// </summary>
+		public string BT_PIN
+		{
+			get
+			{
+				return devicePIN;
+			}
+			set
+			{
+				devicePIN = value;
+			}
+		}
+
+		public string BT_MAC
+		{
+			get
+			{
+				return deviceMAC;
+			}
+			set
+			{
+				deviceMAC = value;
+			}
+		}
+
+		public frmSendApplication()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Leaving the box validates, reformats and saves through ADD_MAC. While the entry is
+		/// invalid, a message box appears on every focus loss.
+		/// </summary>
+		private void MacCbx_LostFocus(object sender, EventArgs e)
+		{
+			ADD_MAC();
+		}
+
+		/// <summary>
+		/// Separators are removed so the user edits the 12 bare hex digits.
+		/// </summary>
+		private void MacCbx_GotFocus(object sender, EventArgs e)
+		{
+			cbxDevicesMac.Text = cbxDevicesMac.Text.Replace(" : ", "").Trim().ToUpper();
+		}
+
+		private void PINText_LostFocus(object sender, EventArgs e)
+		{
+			ADD_MAC();
+		}
+
+		/// <summary>
+		/// zacFile is required, because Load calls MakePackage, which reads it.
+		/// </summary>
+		public frmSendApplication(ZAC.ZACFile zac)
+		{
+			zacFile = zac;
+			InitializeComponent();
+		}
+
+		private void Bt_Message(string message)
+		{
+			bgwRemote.ReportProgress(0, message);
+		}
+
+		/// <summary>
+		/// Order matters. Show runs before Initialize, so the window appears while the database is
+		/// read and the package is built. started turns false only after MakePackage, so nothing is
+		/// saved before loading finishes.
+		/// </summary>
+		private void frmSendApplication_Load(object sender, EventArgs e)
+		{
+			// Overlays: Cancel takes Send's place, the PC PIN takes the device PIN's place, and
+			// the PC MAC label takes the device MAC box's place. ControlStatus and the mode
+			// handlers switch which one is visible.
+			btnCancel.Location = btnSend.Location;
+			txtPCPin.Location = txtDevicesPIN.Location;
+			lblPCMac.Location = cbxDevicesMac.Location;
+			bt_function.Message += Bt_Message;
+			List<string> PortNames = new List<string>();
+			GetSerialPortNames(ref PortNames);
+			errorProvider1.Clear();
+			Show();
+			Initialize();
+			MakePackage();
+			started = false;
+			ReleaseFocus();
+			DeviceMacControl();
+			if (cbxDevicesMac.GetType() == typeof(ComboBox))
+			{
+				ComboBox comboBox = cbxDevicesMac;
+				comboBox.LostFocus += MacCbx_LostFocus;
+				comboBox.GotFocus += MacCbx_GotFocus;
+			}
+			// Bluetooth events are hooked only when a radio exists. btEvent records this, so
+			// FormClosing removes only what was hooked.
+			if (BluetoothRadio.PrimaryRadio != null)
+			{
+				MyBTWin32Events = BluetoothWin32Events.GetInstance();
+				MyBTWin32Events.InRange += MyBTWin32Events_InRange;
+				bwa = new BluetoothWin32Authentication(AuthHandler);
+				btEvent = true;
+			}
+		}
+
+		/// <summary>
+		/// exitDownload stops every read loop in the worker at its next check. The port is closed
+		/// and settings saved before the Bluetooth handlers are removed.
+		/// </summary>
+		private void frmSendApplication_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			exitDownload = true;
+			if (bgwRemote.IsBusy)
+			{
+				bgwRemote.CancelAsync();
+			}
+			PortClose();
+			UpdateCommSettings();
+			if (BluetoothRadio.PrimaryRadio != null && btEvent)
+			{
+				startMaster = false;
+				MyBTWin32Events.InRange -= MyBTWin32Events_InRange;
+				bwa.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// The list is rebuilt each time it opens, so newly connected ports appear. AUTO is offered
+		/// in cable mode, and in the Bluetooth modes only while chkOtherConnect is unchecked.
+		/// </summary>
+		private void cbxComport_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (cbxDownload.SelectedIndex == 0)
+			{
+				ReflashCommInfo(addAuto: true);
+			}
+			else
+			{
+				ReflashCommInfo(!chkOtherConnect.Checked);
+			}
+		}
+
+		private void chkOtherConnect_CheckedChanged(object sender, EventArgs e)
+		{
+			cbxComport.Enabled = chkOtherConnect.Checked;
+			switch (cbxDownload.SelectedIndex)
+			{
+			case 0:
+				ReflashCommInfo(addAuto: true);
+				txtPCPin.Visible = false;
+				break;
+			case 1:
+				lblPCMac.Visible = !chkOtherConnect.Checked;
+				lblDeviceMac.Visible = !chkOtherConnect.Checked;
+				txtPCPin.Visible = !chkOtherConnect.Checked;
+				ReflashCommInfo(!chkOtherConnect.Checked);
+				if (!chkOtherConnect.Checked)
+				{
+					string devicInformtion = BT.GetDevicInformtion();
+					if (devicInformtion.Length == 12)
+					{
+						// A 12-character value is shown in the ' : ' form. Inserting at 2, 7, 12,
+						// 17 and 22 turns 001122334455 into 00 : 11 : 22 : 33 : 44 : 55. Any other
+						// length shows No MAC.
+						for (int i = 0; i < 5; i++)
+						{
+							devicInformtion = devicInformtion.Insert(i * 5 + 2, " : ");
+						}
+						lblPCMac.Text = devicInformtion;
+					}
+					else
+					{
+						lblPCMac.Text = "No MAC";
+						lblMsg.Text = frmMain.Message[62];
+					}
+				}
+				break;
+			case 2:
+				cbxDevicesMac.Visible = !chkOtherConnect.Checked;
+				lblDeviceMac.Visible = !chkOtherConnect.Checked;
+				txtDevicesPIN.Visible = !chkOtherConnect.Checked;
+				lblDevicePIN.Visible = !chkOtherConnect.Checked;
+				txtPCPin.Visible = false;
+				ReflashCommInfo(!chkOtherConnect.Checked);
+				break;
+			}
+			if (cbxComport.Text == "")
+			{
+				cbxComport.SelectedIndex = 0;
+			}
+			UpdateCommSettings();
+		}
+
+		/// <summary>
+		/// Download index 0 is the cable or USB virtual COM link, with AUTO offered. Indexes 1 and
+		/// 2 are the Bluetooth master and slave modes, where the port box is enabled only with
+		/// chkOtherConnect checked.
+		/// </summary>
+		private void cbxDownload_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			cbxDownload.Enabled = false;
+			switch (cbxDownload.SelectedIndex)
+			{
+			case 0:
+				ReflashCommInfo(addAuto: true);
+				cbxComport.Enabled = true;
+				cbxDevicesMac.Visible = false;
+				lblDeviceMac.Visible = false;
+				txtDevicesPIN.Visible = false;
+				txtPCPin.Visible = false;
+				lblDevicePIN.Visible = false;
+				lblPCMac.Visible = false;
+				chkOtherConnect.Visible = false;
+				break;
+			case 1:
+				ReflashCommInfo(!chkOtherConnect.Checked);
+				if (cbxComport.Text == "")
+				{
+					cbxComport.SelectedIndex = 0;
+				}
+				cbxComport.Enabled = chkOtherConnect.Checked;
+				cbxDevicesMac.Visible = false;
+				lblDeviceMac.Text = "PC Mac :";
+				lblDeviceMac.Visible = !chkOtherConnect.Checked;
+				txtDevicesPIN.Visible = false;
+				txtPCPin.Visible = !chkOtherConnect.Checked;
+				lblDevicePIN.Visible = !chkOtherConnect.Checked;
+				lblPCMac.Visible = !chkOtherConnect.Checked;
+				chkOtherConnect.Visible = true;
+				if (!chkOtherConnect.Checked)
+				{
+					string devicInformtion = BT.GetDevicInformtion();
+					if (devicInformtion.Length == 12)
+					{
+						// Same formatting as in chkOtherConnect_CheckedChanged.
+						for (int i = 0; i < 5; i++)
+						{
+							devicInformtion = devicInformtion.Insert(i * 5 + 2, " : ");
+						}
+						lblPCMac.Text = devicInformtion;
+					}
+					else
+					{
+						lblPCMac.Text = "No MAC";
+						lblMsg.Text = frmMain.Message[62];
+					}
+				}
+				break;
+			case 2:
+				ReflashCommInfo(!chkOtherConnect.Checked);
+				if (cbxComport.Text == "")
+				{
+					cbxComport.SelectedIndex = 0;
+				}
+				cbxComport.Enabled = chkOtherConnect.Checked;
+				cbxDevicesMac.Visible = !chkOtherConnect.Checked;
+				lblDeviceMac.Text = "Device Mac :";
+				lblDeviceMac.Visible = !chkOtherConnect.Checked;
+				txtDevicesPIN.Visible = !chkOtherConnect.Checked;
+				lblDevicePIN.Visible = !chkOtherConnect.Checked;
+				txtPCPin.Visible = false;
+				lblPCMac.Visible = false;
+				chkOtherConnect.Visible = true;
+				break;
+			}
+			lblMsg.Text = "";
+			Download_Mode = cbxDownload.SelectedIndex;
+			DeviceMacControl();
+			UpdateCommSettings();
+			cbxDownload.Enabled = true;
+		}
+
+		/// <summary>
+		/// Open errors are swallowed; the command that follows then throws on the closed
+		/// connection.
+		/// </summary>
+		private void dbinit(string fn)
+		{
+			try
+			{
+				cnn = new OleDbConnection("provider=microsoft.jet.oledb.4.0;data source=" + fn);
+				cnn.Open();
+			}
+			catch
+			{
+			}
+		}
+
+		private void dbRelease()
+		{
+			cnn.Close();
+			cnn = null;
+		}
+
+		/// <summary>
+		/// length is the end index, not a count: bytes from offset up to length − 1 are set. Every
+		/// call here passes offset 0, so each call clears the first length bytes.
+		/// </summary>
+		private void memset(ref byte[] data, byte value, int offset, int length)
+		{
+			for (int i = offset; i < length; i++)
+			{
+				data[i] = value;
+			}
+		}
+
+		/// <summary>
+		/// Compares length bytes from each offset, and both arrays must hold that many bytes. A
+		/// length of 0 returns true.
+		/// </summary>
+		private bool memcmp(byte[] source, int source_offset, byte[] target, int target_offset, int length)
+		{
+			bool result = true;
+			for (int i = 0; i < length; i++)
+			{
+				if (source[source_offset + i] != target[target_offset + i])
+				{
+					result = false;
+				}
+				if (!result)
+				{
+					break;
+				}
+			}
+			return result;
+		}
+
+		private void Initialize()
+		{
+			frmMain.LanguageSetting(this);
+			ReadComSetting();
+			ReflashCommInfo(addAuto: true);
+		}
+
+		/// <summary>
+		/// Decodes bytes written by PromptingToArray: read as the system ANSI code page, re-encoded
+		/// to UTF-8, and cut at the first NUL. A record written under another code page can decode
+		/// differently.
+		/// </summary>
+		private string ArrayToPrompting(byte[] data, int offset, int length)
+		{
+			byte[] bytes = Encoding.Convert(Encoding.Default, Encoding.UTF8, data);
+			string text = Encoding.UTF8.GetString(bytes);
+			int num = text.IndexOf("\0");
+			if (num >= 0)
+			{
+				text = text.Substring(0, num);
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// Encodes str in the system ANSI code page; characters that page lacks are replaced by the
+		/// encoder.
+		/// </summary>
+		private void PromptingToArray(string str, ref byte[] data)
+		{
+			byte[] bytes = Encoding.Unicode.GetBytes(str);
+			byte[] bytes2 = Encoding.Convert(Encoding.Unicode, Encoding.Default, bytes);
+			data = new byte[bytes2.Length];
+			memset(ref data, 0, 0, data.Length);
+			Array.Copy(bytes2, 0, data, 0, bytes2.Length);
+		}
+
+		/// <summary>
+		/// Keeps the previous choice by its text. With no ports and no AUTO, it returns with the
+		/// box empty.
+		/// </summary>
+		private void ReflashCommInfo(bool addAuto)
+		{
+			List<string> PortNames = new List<string>();
+			string text = cbxComport.Text;
+			GetSerialPortNames(ref PortNames);
+			cbxComport.Items.Clear();
+			cbxComport.Text = "";
+			for (int i = 0; i < PortNames.Count; i++)
+			{
+				cbxComport.Items.Add(PortNames[i]);
+			}
+			if (addAuto)
+			{
+				cbxComport.Items.Insert(0, "AUTO");
+			}
+			if (cbxComport.Items.Count <= 0)
+			{
+				return;
+			}
+			if (text != "")
+			{
+				cbxComport.Text = text;
+			}
+			else
+			{
+				cbxComport.SelectedIndex = 0;
+			}
+		}
+
+		private void ReadComSetting()
+		{
+			bool flag = false;
+			string s = "";
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = 'Send Application';";
+			dbReader = oleDbCommand.ExecuteReader();
+			if (dbReader.Read())
+			{
+				byte[] content = (byte[])dbReader["Content"];
+				s = ArrayToPrompting(content, 0, content.Length);
+				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (array.Length >= 3)
+				{
+					try
+					{
+						cbxComport.Text = array[0];
+						cbxBaudrate.Text = array[1];
+						// A stored download index beyond the list is reset to 0.
+						if (int.Parse(array[2]) > cbxDownload.Items.Count - 1)
+						{
+							array[2] = "0";
+						}
+						cbxDownload.SelectedIndex = int.Parse(array[2]);
+						if (array.Length >= 4 && array[4] == "1")
+						{
+							chkOtherConnect.Checked = true;
+							if (array.Length >= 5)
+							{
+								cbxComport.Text = array[5];
+							}
+						}
+						// cnn is a single shared field and each Read* call below opens its own
+						// connection through dbinit, so this one is released first. The MAC, PIN
+						// and COM lists are loaded only on this path.
+						oleDbCommand = null;
+						dbRelease();
+						ReadBTMAC();
+						ReadBTPIN();
+						ReadBTCOM();
+						// Field 3 selects the MAC entry and its PIN. An index outside
+						// PIN_Code_Record throws into the catch, which then resets the boxes to
+						// index 0.
+						cbxDevicesMac.SelectedIndex = int.Parse(array[3]);
+						txtDevicesPIN.Text = PIN_Code_Record[int.Parse(array[3])];
+						flag = true;
+					}
+					catch
+					{
+						flag = false;
+					}
+				}
+			}
+			if (!flag)
+			{
+				cbxComport.SelectedIndex = 0;
+				cbxBaudrate.SelectedIndex = 0;
+				cbxDownload.SelectedIndex = 0;
+			}
+		}
+
+		private void ReadBTMAC()
+		{
+			bool flag = false;
+			string s = "";
+			string str = "BT MAC";
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			dbReader = oleDbCommand.ExecuteReader();
+			if (dbReader.Read())
+			{
+				byte[] content = (byte[])dbReader["Content"];
+				s = ArrayToPrompting(content, 0, content.Length);
+				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (array.Length >= 5)
+				{
+					try
+					{
+						cbxDevicesMac.Items.Clear();
+						for (int i = 0; i < 5; i++)
+						{
+							cbxDevicesMac.Items.Add(array[i]);
+						}
+						flag = true;
+					}
+					catch
+					{
+						flag = false;
+					}
+				}
+			}
+			if (!flag)
+			{
+				for (int j = 1; j < 6; j++)
+				{
+					cbxDevicesMac.Items.Add("A" + j.ToString() + " : B" + j.ToString() + " : C" + j.ToString() + " : D" + j.ToString() + " : E" + j.ToString() + " : F" + j);
+					cbxDevicesMac.SelectedIndex = 0;
+				}
+			}
+			oleDbCommand = null;
+			dbRelease();
+		}
+
+		/// <summary>
+		/// The stored layout is one PIN per MAC entry, then the PC PIN.
+		/// </summary>
+		private void ReadBTPIN()
+		{
+			bool flag = false;
+			string s = "";
+			string str = "BT PIN";
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			dbReader = oleDbCommand.ExecuteReader();
+			if (dbReader.Read())
+			{
+				byte[] content = (byte[])dbReader["Content"];
+				s = ArrayToPrompting(content, 0, content.Length);
+				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (array.Length >= 5)
+				{
+					try
+					{
+						PIN_Code_Record.Clear();
+						for (int i = 0; i < array.Length; i++)
+						{
+							PIN_Code_Record.Add(array[i]);
+						}
+						// A sixth field holds the PC PIN written by UpdateBTPIN.
+						if (array.Length == 6)
+						{
+							txtPCPin.Text = array[5];
+						}
+						flag = true;
+					}
+					catch
+					{
+						flag = false;
+					}
+				}
+			}
+			// Default PINs start at 12345678 and step by 11111111: 12345678, 23456789, 34567900,
+			// 45679011, 56790122. The PC PIN defaults to 12345678.
+			if (!flag)
+			{
+				int num = 12345678;
+				for (int j = 1; j < 6; j++)
+				{
+					PIN_Code_Record.Add(num.ToString());
+					num += 11111111;
+				}
+				txtDevicesPIN.Text = PIN_Code_Record[0];
+				txtPCPin.Text = "12345678";
+			}
+			oleDbCommand = null;
+			dbRelease();
+		}
+
+		/// <summary>
+		/// One COM name per MAC entry, in the same order; the text COM stands for none recorded.
+		/// </summary>
+		private void ReadBTCOM()
+		{
+			bool flag = false;
+			string s = "";
+			string str = "BT COM";
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			dbReader = oleDbCommand.ExecuteReader();
+			if (dbReader.Read())
+			{
+				byte[] content = (byte[])dbReader["Content"];
+				s = ArrayToPrompting(content, 0, content.Length);
+				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (array.Length >= 5)
+				{
+					try
+					{
+						RecordBTComPort.Clear();
+						for (int i = 0; i < 5; i++)
+						{
+							RecordBTComPort.Add(array[i]);
+						}
+						flag = true;
+					}
+					catch
+					{
+						flag = false;
+					}
+				}
+			}
+			if (!flag)
+			{
+				for (int j = 1; j < 6; j++)
+				{
+					RecordBTComPort.Add("COM");
+				}
+			}
+			oleDbCommand = null;
+			dbRelease();
+		}
+
+		/// <summary>
+		/// Writes the MAC, PIN and COM records, then the 'Send Application' record. Does nothing
+		/// while started is true, so the change handlers fired during loading cannot write back
+		/// half-loaded settings.
+		/// </summary>
+		private void UpdateCommSettings()
+		{
+			if (started)
+			{
+				return;
+			}
+			byte[] data = new byte[0];
+			bool flag = false;
+			string str = "";
+			str = cbxComport.Text + "\u0003" + cbxBaudrate.Text + "\u0003" + cbxDownload.SelectedIndex + "\u0003";
+			try
+			{
+				str = str + cbxDevicesMac.SelectedIndex + "\u0003";
+				if (chkOtherConnect.Checked)
+				{
+					str += "1";
+				}
+				else
+				{
+					str += "0";
+				}
+				str = str + "\u0003" + cbxComport.Text;
+				UpdateBTMAC();
+				UpdateBTPIN();
+				UpdateBTCOM();
+			}
+			catch
+			{
+			}
+			PromptingToArray(str, ref data);
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = 'Send Application';";
+			dbReader = oleDbCommand.ExecuteReader();
+			flag = dbReader.Read();
+			oleDbCommand = null;
+			oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			// Inserts when no record exists and updates otherwise. The content is bound as binary:
+			// text encoded in the system ANSI code page.
+			if (!flag)
+			{
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('Send Application',@btyContent);";
+			}
+			else
+			{
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = 'Send Application';";
+			}
+			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
+			oleDbCommand.ExecuteNonQuery();
+			oleDbCommand = null;
+			dbRelease();
+			// Back colours return to normal once saved; the key handlers use SetColor while a
+			// value is being edited.
+			txtDevicesPIN.BackColor = SetColorEnd;
+			txtPCPin.BackColor = SetColorEnd;
+			cbxDevicesMac.BackColor = SetColorEnd;
+		}
+
+		private void UpdateBTMAC()
+		{
+			bool flag = false;
+			byte[] data = new byte[0];
+			string str = "";
+			string str2 = "BT MAC";
+			try
+			{
+				for (int i = 0; i < cbxDevicesMac.Items.Count - 1; i++)
+				{
+					str = str + cbxDevicesMac.Items[i].ToString().ToUpper() + "\u0003";
+				}
+				str += cbxDevicesMac.Items[cbxDevicesMac.Items.Count - 1].ToString().ToUpper();
+			}
+			catch
+			{
+			}
+			PromptingToArray(str, ref data);
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			dbReader = oleDbCommand.ExecuteReader();
+			flag = dbReader.Read();
+			oleDbCommand = null;
+			oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			if (!flag)
+			{
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+			}
+			else
+			{
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+			}
+			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
+			oleDbCommand.ExecuteNonQuery();
+			oleDbCommand = null;
+			dbRelease();
+		}
+
+		private void UpdateBTPIN()
+		{
+			bool flag = false;
+			byte[] data = new byte[0];
+			string str = "";
+			string str2 = "BT PIN";
+			try
+			{
+				// One PIN per MAC entry, then the trimmed PC PIN, which gives the 6 fields
+				// ReadBTPIN expects for 5 entries. If PIN_Code_Record is shorter, the catch keeps
+				// what was joined so far.
+				for (int i = 0; i < cbxDevicesMac.Items.Count; i++)
+				{
+					str = str + PIN_Code_Record[i].ToUpper() + "\u0003";
+				}
+				str += txtPCPin.Text.ToUpper().Trim();
+			}
+			catch
+			{
+			}
+			PromptingToArray(str, ref data);
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			dbReader = oleDbCommand.ExecuteReader();
+			flag = dbReader.Read();
+			oleDbCommand = null;
+			oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			if (!flag)
+			{
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+			}
+			else
+			{
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+			}
+			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
+			oleDbCommand.ExecuteNonQuery();
+			oleDbCommand = null;
+			dbRelease();
+		}
+
+		private void UpdateBTCOM()
+		{
+			bool flag = false;
+			byte[] data = new byte[0];
+			string str = "";
+			string str2 = "BT COM";
+			try
+			{
+				// One COM per MAC entry. If RecordBTComPort is shorter than the MAC list, the
+				// catch keeps what was joined so far.
+				for (int i = 0; i < cbxDevicesMac.Items.Count - 1; i++)
+				{
+					str = str + RecordBTComPort[i].ToUpper() + "\u0003";
+				}
+				str += RecordBTComPort[cbxDevicesMac.Items.Count - 1].ToUpper();
+			}
+			catch
+			{
+			}
+			PromptingToArray(str, ref data);
+			dbinit(m_DevFile);
+			OleDbCommand oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			dbReader = oleDbCommand.ExecuteReader();
+			flag = dbReader.Read();
+			oleDbCommand = null;
+			oleDbCommand = new OleDbCommand();
+			oleDbCommand.Connection = cnn;
+			oleDbCommand.CommandType = CommandType.Text;
+			if (!flag)
+			{
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+			}
+			else
+			{
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+			}
+			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
+			oleDbCommand.ExecuteNonQuery();
+			oleDbCommand = null;
+			dbRelease();
+		}
+
+		private void ReleaseFocus()
+		{
+			lblComport.Focus();
+		}
+
+		/// <summary>
+		/// false disables the settings group and shows Cancel in Send's place for the length of a
+		/// download.
+		/// </summary>
+		private void ControlStatus(bool status)
+		{
+			gbxCommunication.Enabled = status;
+			btnCancel.Visible = !status;
+		}
+
+		/// <summary>
+		/// bit must be 0 to 7. A value of 8 or more casts to 0 and leaves the byte unchanged.
+		/// </summary>
+		private void Set_Bit(ref byte val, byte bit)
+		{
+			val |= (byte)(1 << bit);
+		}
+
+		private void Clear_bit(ref byte val, byte bit)
+		{
+			val &= (byte)(~(1 << bit));
+		}
+
+		private bool Try_Bit(byte value, byte n)
+		{
+			if ((value & (1 << n)) != 1 << n)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		private void Change_Bit(ref byte[] rawdata, int nByte, byte nBit, bool status)
+		{
+			if (status)
+			{
+				Set_Bit(ref rawdata[nByte], nBit);
+			}
+			else
+			{
+				Clear_bit(ref rawdata[nByte], nBit);
+			}
+		}
+
+		/// <summary>
+		/// Only status 1 sets the bit; 0 and every other value clear it.
+		/// </summary>
+		private void Change_Bit(ref byte[] rawdata, int nByte, byte nBit, byte status)
+		{
+			if (status == 1)
+			{
+				Set_Bit(ref rawdata[nByte], nBit);
+			}
+			else
+			{
+				Clear_bit(ref rawdata[nByte], nBit);
+			}
+		}
+
+		/// <summary>
+		/// Sorted as strings, so COM10 comes before COM2.
+		/// </summary>
+		public void GetSerialPortNames(ref List<string> PortNames)
+		{
+			if (PortNames == null)
+			{
+				PortNames = new List<string>();
+			}
+			PortNames.Clear();
+			Computer computer = new Computer();
+			IList<string> serialPortNames = computer.Ports.SerialPortNames;
+			foreach (string item in serialPortNames)
+			{
+				PortNames.Add(item);
+			}
+			PortNames.Sort();
+		}
+
+		/// <summary>
+		/// Errors while setting properties are swallowed, and Open is still tried. If hComm is
+		/// already open, setting PortName throws, so the name and the remaining settings stay as
+		/// they were while this still returns true.
+		/// </summary>
+		public bool PortOpen(string Port, int BaudRate, Parity Parity, int DataBits, StopBits StopBits, bool RtsEnable, bool DtrEnable)
+		{
+			try
+			{
+				hComm.PortName = Port;
+				hComm.BaudRate = BaudRate;
+				hComm.Parity = Parity;
+				hComm.DataBits = DataBits;
+				hComm.StopBits = StopBits;
+				hComm.RtsEnable = RtsEnable;
+				hComm.DtrEnable = DtrEnable;
+				hComm.Handshake = Handshake.None;
+				hComm.ReceivedBytesThreshold = 1;
+			}
+			catch
+			{
+				IsOpen = false;
+			}
+			try
+			{
+				if (!hComm.IsOpen)
+				{
+					hComm.Open();
+				}
+				IsOpen = true;
+				Thread.Sleep(1);
+				return IsOpen;
+			}
+			catch
+			{
+				IsOpen = false;
+				return IsOpen;
+			}
+		}
+
+		public void PortClose()
+		{
+			if (!hComm.IsOpen)
+			{
+				return;
+			}
+			try
+			{
+				hComm.Close();
+				IsOpen = false;
+			}
+			catch
+			{
+				IsOpen = false;
+			}
+		}
+
+		public bool PortStatus
+		{
+			get
+			{
+				return IsOpen;
+			}
+		}
+
+		/// <summary>
+		/// Both buffers are cleared before each write, so reply bytes not yet read are lost. A
+		/// reply must be read before the next write.
+		/// </summary>
+		public bool WritePort(byte[] SendArray, int Offset, int Count)
+		{
+			if (!hComm.IsOpen)
+			{
+				return false;
+			}
+			bool result = false;
+			try
+			{
+				hComm.DiscardInBuffer();
+				hComm.DiscardOutBuffer();
+				hComm.WriteTimeout = 3000;
+				hComm.Write(SendArray, Offset, Count);
+				result = true;
+				return result;
+			}
+			catch
+			{
+				result = false;
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// Reads the length prefix of a Bluetooth reply. It skips every byte until the marker 189,
+		/// then takes the next two bytes low byte first, so 189, 0x2C, 0x01 gives 300. Bytes before
+		/// the marker are consumed and lost. recTimeOut covers the whole call, not the gap between
+		/// bytes. On timeout or cancel the result is 0.
+		/// </summary>
+		public int ReadPortSize(int recTimeOut)
+		{
+			int result = 0;
+			if (!hComm.IsOpen)
+			{
+				return result;
+			}
+			byte b = 0;
+			byte b2 = 0;
+			byte b3 = 0;
+			bool flag = false;
+			int num = 0;
+			Stopwatch stopwatch = new Stopwatch();
+			stopwatch.Reset();
+			stopwatch.Start();
+			while (true)
+			{
+				if (stopwatch.ElapsedMilliseconds > recTimeOut || exitDownload)
+				{
+					break;
+				}
+				if (hComm.BytesToRead > 0)
+				{
+					b = (byte)hComm.ReadByte();
+					if (flag)
+					{
+						if (num == 0)
+						{
+							b2 = b;
+						}
+						else
+						{
+							b3 = b;
+							result = b2 + b3 * 256;
+							break;
+						}
+						num++;
+					}
+					else if (b == 189)
+					{
+						flag = true;
+					}
+				}
+			}
+			stopwatch.Stop();
+			return result;
+		}
+
+		/// <summary>
+		/// Reads until Count bytes arrive, cancel is set, or recTimeOut ms pass with no new byte.
+		/// The stopwatch restarts on every byte, so a slow steady stream never times out. Bytes
+		/// already buffered are discarded first, so only bytes arriving after the call are counted.
+		/// </summary>
+		public void ReadPort(ref byte[] RecvBty, int recTimeOut, int Count)
+		{
+			if (!hComm.IsOpen)
+			{
+				return;
+			}
+			hComm.ReadTimeout = 2000;
+			List<byte> list = new List<byte>();
+			int num = Count;
+			Stopwatch stopwatch = new Stopwatch();
+			hComm.DiscardInBuffer();
+			stopwatch.Reset();
+			stopwatch.Start();
+			do
+			{
+				if (stopwatch.ElapsedMilliseconds > recTimeOut)
+				{
+					break;
+				}
+				if (hComm.BytesToRead > 0)
+				{
+					list.Add((byte)hComm.ReadByte());
+					stopwatch.Restart();
+				}
+			}
+			while (list.Count != num && !exitDownload);
+			stopwatch.Stop();
+			RecvBty = list.ToArray();
+		}
+
+		/// <summary>
+		/// Unlike the other overload, this one keeps bytes already buffered, which is what lets it
+		/// follow ReadPortSize. With DataType true the first byte is a length and the total is that
+		/// plus 2, so a first byte of 5 means 7 bytes. With DataType false and Count 0 it returns
+		/// an empty array at once. Exceptions are swallowed and the loop continues until it times
+		/// out.
+		/// </summary>
+		public void ReadPort(ref byte[] RecvBty, int recTimeOut, int Count, bool DataType)
+		{
+			if (!hComm.IsOpen)
+			{
+				return;
+			}
+			List<byte> list = new List<byte>();
+			int num = ((!DataType) ? Count : (-1));
+			Stopwatch stopwatch = new Stopwatch();
+			stopwatch.Reset();
+			stopwatch.Start();
+			while (true)
+			{
+				try
+				{
+					if (stopwatch.ElapsedMilliseconds > recTimeOut)
+					{
+						break;
+					}
+					if (hComm.BytesToRead > 0)
+					{
+						hComm.ReadTimeout = 3000;
+						list.Add((byte)hComm.ReadByte());
+						stopwatch.Restart();
+						if (DataType && num == -1)
+						{
+							num = list[0] + 2;
+						}
+					}
+					if (list.Count >= num)
+					{
+						break;
+					}
+					if (exitDownload)
+					{
+						break;
+					}
+				}
+				catch
+				{
+				}
+			}
+			stopwatch.Stop();
+			RecvBty = list.ToArray();
+		}
+
+		/// <summary>
+		/// Finds the COM name of a USB device whose ID contains both the PID and the VID from ID as
+		/// four hex digits. Dependent ends in the quoted PnP DeviceID; switching to single quotes
+		/// makes it a WQL literal. Only IDs of the form USB\&lt;ids&gt;\&lt;instance&gt; are
+		/// checked, and the first match wins. The name comes from the caption's parentheses, so
+		/// "USB Serial Device (COM7)" gives COM7. Returns false and leaves COM unchanged when
+		/// nothing matches.
+		/// </summary>
+		private bool SearchDevice_VCOM(_HIDD[] ID, ref string COM)
+		{
+			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice");
+			bool result = false;
+			foreach (ManagementObject item in managementObjectSearcher.Get())
+			{
+				string text = item["Dependent"].ToString();
+				string text2 = text.Split('=')[1];
+				text2 = text2.Replace('"', '\'');
+				ManagementObjectSearcher managementObjectSearcher2 = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity Where DeviceID = " + text2);
+				if (text2.IndexOf("PID") <= 0 || text2.IndexOf("VID") <= 0)
+				{
+					continue;
+				}
+				foreach (ManagementObject item2 in managementObjectSearcher2.Get())
+				{
+					string[] array = item2["DeviceID"].ToString().Split('\\', '\\');
+					if (array.Length != 3 || !(array[0].ToUpper() == "USB") || array[1].ToUpper().IndexOf("PID") < 0 || array[1].ToUpper().IndexOf("VID") < 0)
+					{
+						continue;
+					}
+					bool flag = false;
+					for (int i = 0; i < ID.Length; i++)
+					{
+						if (array[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0 && array[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0)
+						{
+							flag = true;
+							break;
+						}
+					}
+					if (!flag)
+					{
+						continue;
+					}
+					string text3 = item2["Caption"].ToString().Trim();
+					if (text3.IndexOf("(COM") >= 0)
+					{
+						int num = text3.IndexOf("(");
+						int num2 = text3.IndexOf(")");
+						COM = text3.Substring(num + 1, num2 - num - 1);
+						result = true;
+						break;
+					}
+				}
+				if (result)
+				{
+					break;
+				}
+			}
+			managementObjectSearcher.Dispose();
+			managementObjectSearcher = null;
+			return result;
+		}
+
+		/// <summary>
+		/// Called from the worker; Invoke runs it on the UI thread and blocks until it is done.
+		/// </summary>
+		private void UpdateProgress(int Max, int Value)
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new InvokeUpdateProgress(UpdateProgress), Max, Value);
+				return;
+			}
+			tsbMain.Maximum = Max;
+			tsbMain.Value = Value;
+		}
+
+		/// <summary>
+		/// Copies length bytes, then writes newkey from the first byte equal to oldKey to the end
+		/// of the copied range. With oldKey 0, newkey 32 and 16 bytes of "AB\0x\0…", the result is
+		/// "AB" followed by 14 spaces, so bytes after the first NUL are replaced too. With newkey
+		/// 0, whatever followed the first NUL is cleared.
+		/// </summary>
+		private void Text2Package(byte[] data, int offset, ref byte[] dest, int start, int length, byte oldKey, byte newkey)
+		{
+			Array.Copy(data, offset, dest, start, length);
+			for (int i = start; i < start + length; i++)
+			{
+				if (dest[i] != oldKey)
+				{
+					continue;
+				}
+				for (int j = i; j < start + length; j++)
+				{
+					dest[j] = newkey;
+				}
+				break;
+			}
+		}
+
+		/// <summary>
+		/// Builds the download image in package from three inputs: the raw application block
+		/// (array2 in MakePackage), newSettings (placed at 30000) and engine_2d (placed at 31000).
+		/// The image is cleared first, so every byte not written here is 0. Most of the raw block
+		/// lands 12 bytes lower: the first 23 image bytes come from raw 12 to 34, and menus start
+		/// at raw 35.
+		/// </summary>
+		private void PackageRawdata(byte[] rawdata, byte[] newSettings, byte[] engine_2d)
+		{
+			byte b = 0;
+			int num = 23;
+			int num2 = 0;
+			memset(ref package, 0, 0, package.Length);
+			Array.Copy(rawdata, 12, package, 0, 23);
+			// Each menu takes 350 bytes in the image. That is 2 + 21 caption + 10 × 21 prompts + 1
+			// esc + 10 next + 4 flag bytes + 102 bytes left at 0, the same as the 350-byte stride
+			// MakePackage writes from raw 35. Captions and prompts copy only 16 of their 21 bytes.
+			for (int i = 0; i < zacFile.menu.Length; i++)
+			{
+				package[num++] = zacFile.menu[i].font_size;
+				package[num++] = zacFile.menu[i].caption_enable;
+				// A caption whose first byte is 0 is skipped and stays all zero. Prompts are
+				// always copied, so an empty prompt becomes 16 spaces.
+				if (zacFile.menu[i].caption[0] != 0)
+				{
+					Text2Package(zacFile.menu[i].caption, 0, ref package, num, 16, 0, 32);
+				}
+				num += 21;
+				num2 = 0;
+				for (int j = 0; j < 10; j++)
+				{
+					if (zacFile.menu[i].item[j].prompt[0] != 0)
+					{
+						// num2 counts the items with a non-empty prompt and is stored as the last
+						// of the four flag bytes.
+						num2++;
+					}
+					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, num, 16, 0, 32);
+					num += 21;
+				}
+				package[num++] = zacFile.menu[i].esc;
+				for (int k = 0; k < 10; k++)
+				{
+					package[num++] = zacFile.menu[i].item[k].next;
+				}
+				package[num++] = zacFile.menu[i].save_caption;
+				package[num++] = zacFile.menu[i].save_selected_item;
+				package[num++] = zacFile.menu[i].pass_down;
+				package[num++] = (byte)num2;
+				num += 102;
+			}
+			int num3 = 3535;
+			int num4 = 1215;
+			// Forms use the same 1215-byte stride as the raw block from 3535. Each form is 37
+			// header bytes from raw, 8 prompts of 21 (16 bytes copied, with NUL padding kept
+			// because newkey is 0), then raw form bytes 205 to 1214. With ten menus the forms
+			// start at image offset 3523, which is raw 3535 minus 12.
+			for (int l = 0; l < zacFile.form.Length; l++)
+			{
+				b = 0;
+				Array.Copy(rawdata, l * num4 + num3, package, num, 37);
+				num += 37;
+				// b is the 1-based position of the last item whose data_type is neither 0 nor in 7
+				// to 13. Types 1, 1, 1, 8, 0, 0, 0, 0 give 3; all zero gives 0.
+				for (int num5 = 7; num5 >= 0; num5--)
+				{
+					byte data_type = zacFile.form[l].item[num5].data_type;
+					if (data_type != 0 && (data_type < 7 || data_type > 13))
+					{
+						b = (byte)(num5 + 1);
+						break;
+					}
+				}
+				for (int m = 0; m < zacFile.form[l].item.Length; m++)
+				{
+					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, num, 16, 0, 0);
+					num += 21;
+				}
+				Array.Copy(rawdata, l * num4 + (num3 + 37 + 168), package, num, 1010);
+				// Only 808 is added here, so b overwrites the byte copied from form offset 1013.
+				// The remaining 202 bytes of the 1010 copied stay as they are.
+				num += 808;
+				package[num] = b;
+				num += 202;
+			}
+			int num6 = 15685;
+			int num7 = 122;
+			// Three lookup blocks of 122 bytes each from raw 15685, the stride MakePackage uses.
+			for (int n = 0; n < 3; n++)
+			{
+				Array.Copy(rawdata, n * num7 + num6, package, num, 122);
+				num += 122;
+			}
+			for (byte b2 = 0; b2 < 20; b2 = (byte)(b2 + 1))
+			{
+				package[num++] = 32;
+			}
+			// One byte after the 20 spaces is left at 0. Then 43 ascending values, 61 to 103,
+			// follow.
+			num++;
+			for (byte b3 = 0; b3 < 43; b3 = (byte)(b3 + 1))
+			{
+				package[num++] = (byte)(61 + b3);
+			}
+			// The prompt table starts at raw 16115. The strides below add up to 2404 bytes, so
+			// this walk ends at raw 18519, where the next block copy starts. Changing any count or
+			// stride must keep that sum, or every later field in the image shifts. Each slot
+			// copies 16 bytes and turns everything from the first NUL into spaces. In 21-byte
+			// slots the last 5 bytes stay 0 from the clear at the start.
+			num2 = 0;
+			for (int num8 = 0; num8 < 4; num8++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num9 = 0; num9 < 8; num9++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num10 = 0; num10 < 4; num10++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num11 = 0; num11 < 3; num11++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num12 = 0; num12 < 4; num12++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num13 = 0; num13 < 8; num13++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num14 = 0; num14 < 8; num14++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num15 = 0; num15 < 6; num15++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num16 = 0; num16 < 6; num16++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num17 = 0; num17 < 5; num17++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num18 = 0; num18 < 4; num18++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num19 = 0; num19 < 4; num19++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num20 = 0; num20 < 6; num20++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num21 = 0; num21 < 8; num21++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num22 = 0; num22 < 3; num22++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num23 = 0; num23 < 5; num23++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num24 = 0; num24 < 4; num24++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num25 = 0; num25 < 5; num25++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num26 = 0; num26 < 5; num26++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num27 = 0; num27 < 3; num27++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num28 = 0; num28 < 2; num28++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num29 = 0; num29 < 4; num29++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num30 = 0; num30 < 3; num30++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num31 = 0; num31 < 6; num31++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			for (int num32 = 0; num32 < 8; num32++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 16;
+				num += 16;
+			}
+			for (int num33 = 0; num33 < 3; num33++)
+			{
+				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
+				num2 += 21;
+				num += 21;
+			}
+			// The 205 raw bytes from 18519 are copied, then some of them are re-encoded in place.
+			// The relative offsets map to fields MakePackage set: 56 is raw 18575 (start_form), 60
+			// is 18579 (Upload_Interface), 82 to 87 are 18601 to 18606, 170 is 18689
+			// (Modem_Speed), and 192 to 194 are 18711 to 18713. In the image these values are
+			// shifted by 1, so a Baudrate index of 0 becomes 1. Backlight_Idle is shifted by 48,
+			// so 2 becomes 50.
+			int dstOffset = num;
+			Array.Copy(rawdata, 18519, package, num, 205);
+			package[num] = 1;
+			num += 56;
+			package[num] = ((zacFile.startup.start_form == 0) ? ((byte)1) : ((byte)11));
+			num += 4;
+			package[num] = (byte)(zacFile.initial.Upload_Interface + 1);
+			num += 22;
+			package[num++] = (byte)(zacFile.initial.Download_Interface + 1);
+			package[num++] = (byte)(zacFile.initial.Baudrate + 1);
+			package[num++] = (byte)(zacFile.initial.Backlight + 1);
+			package[num++] = (byte)(zacFile.initial.Backlight_Idle + 48);
+			package[num++] = (byte)(zacFile.initial.Data_Deletion + 1);
+			package[num++] = (byte)(zacFile.initial.Entry_Options + 1);
+			num += 82;
+			package[num++] = (byte)(zacFile.initial.Modem_Speed + 1);
+			num += 21;
+			package[num++] = (byte)(zacFile.initial.Key_Click + 1);
+			package[num++] = (byte)(zacFile.initial.Good_Read + 1);
+			package[num++] = (byte)(zacFile.initial.Warning_Beep + 1);
+			// num goes back to the start of the 205-byte block, so the walk continues at raw
+			// 18724.
+			num = dstOffset;
+			num += 205;
+			num2 = 0;
+			// First 118 raw bytes, then 96 prompts of 21 bytes from raw 18842. 96 × 21 = 2016,
+			// which ends at raw 20858, where the next copy starts. That copy of 4154 bytes ends at
+			// 25012.
+			Array.Copy(rawdata, 18724, package, num, 118);
+			num += 118;
+			num2 = 118;
+			for (int num34 = 0; num34 < 96; num34++)
+			{
+				Text2Package(rawdata, 18724 + num2, ref package, num, prompt_length, 0, 32);
+				num += 21;
+				num2 += 21;
+			}
+			Array.Copy(rawdata, 20858, package, num, 4154);
+			num += 4154;
+			num2 = 0;
+			// From 25012 the walk is 31 prompts of 21 (651 bytes), 10 raw bytes, 3 prompts of 21
+			// and 4 of 16. In total that is 788 bytes, ending at raw 25800 for the final bulk
+			// copy.
+			for (int num35 = 0; num35 < 31; num35++)
+			{
+				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
+				num += 21;
+				num2 += 21;
+			}
+			Array.Copy(rawdata, 25012 + num2, package, num, 10);
+			num += 10;
+			num2 += 10;
+			for (int num36 = 0; num36 < 3; num36++)
+			{
+				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
+				num += 21;
+				num2 += 21;
+			}
+			for (int num37 = 0; num37 < 4; num37++)
+			{
+				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
+				num += 16;
+				num2 += 16;
+			}
+			Array.Copy(rawdata, 25800, package, num, rawdata.Length - 25800);
+			// These are fixed slots at the end of the image: newSettings at 30000, a 1 at 30999,
+			// engine_2d from 31000, three 16-byte prompts at 32032, more prompts from 32100, and
+			// 90 in the last byte, 32699. Everything copied before this point must end below
+			// 30000, or newSettings overwrites it.
+			Array.Copy(newSettings, 0, package, 30000, newSettings.Length);
+			package[30999] = 1;
+			Array.Copy(engine_2d, 0, package, 31000, engine_2d.Length);
+			// Two steps advance by 32 instead of 16, leaving 32196 to 32211 and 32244 to 32259 at
+			// 0. The last copy here, prompt[40].data[5], fills 32676 to 32691, below the final
+			// byte.
+			int num38 = 32100;
+			Array.Copy(zacFile.startup.prompt[4].data[9], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[31].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[31].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[4].data[10], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[4].data[11], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[0], 0, package, num38, 16);
+			num38 += 32;
+			Array.Copy(zacFile.startup.prompt[33].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[33].data[1], 0, package, num38, 16);
+			num38 += 32;
+			Array.Copy(zacFile.startup.prompt[32].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[2], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[3], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[4], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[5], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[6], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[2], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[35].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[2], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[2], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[38].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[38].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[2], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[0], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[1], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[2], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[3], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[4], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[5], 0, package, num38, 16);
+			// Goes back to the three slots at 32032 to 32079. These sit between the end of a
+			// 1024-byte engine_2d (32023) and 32100.
+			num38 = 32032;
+			Array.Copy(zacFile.startup.prompt[40].data[6], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[7], 0, package, num38, 16);
+			num38 += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[8], 0, package, num38, 16);
+			num38 += 16;
+			package[package.Length - 1] = 90;
+		}
+
+		/// <summary>
+		/// Each code accepts a short name and a name with its encoding. Any other text, null
+		/// included, gives 0.
+		/// </summary>
+		private ushort language_id(string language)
+		{
+			ushort num = 0;
+			string text = language;
+			switch (text)
+			{
+			case "繁體中文":
+			case "繁體中文 (BIG5)":
+				num = 6;
+				break;
+			case "日本語":
+			case "日本語 (JIS)":
+				num = 7;
+				break;
+			case "Türk":
+			case "Türk (ISO-8859-9)":
+				num = 5;
+				break;
+			case "język polski":
+			case "język polski (ISO-8859-2)":
+				num = 2;
+				break;
+			case "Português":
+			case "Português (ISO-8859-1)":
+				num = 3;
+				break;
+			case "русский":
+			case "русский (ISO-8859-5)":
+				num = 4;
+				break;
+			case "עִבְרִית":
+			case "עִבְרִית (ISO-8859-8)":
+				num = 1;
+				break;
+			case "Español":
+			case "Español (ISO-8859-1)":
+				num = 8;
+				break;
+			case "русский2":
+			case "русский (CP-1251)":
+				num = 9;
+				break;
+			case "ไทย":
+			case "ไทย (windows-874)":
+				num = 11;
+				break;
+			default:
+				num = 0;
+				break;
+			}
+			return num;
+		}
+
+		/// <summary>
+		/// Fills three images with the zacFile settings, then lays them into package. array2 is the
+		/// raw application block from agx. array is the settings block from newSetting, cleared
+		/// first, so any byte not written below is 0. array7 is a 1024-byte scan-engine table.
+		/// </summary>
+		private void MakePackage()
+		{
+			byte[] array = Properties.Resources.newSetting;
+			byte[] array2 = Properties.Resources.agx;
+			byte[] array3 = new byte[0];
+			byte b = 0;
+			memset(ref array, 0, 0, array.Length);
+			array2[18575] = zacFile.startup.start_form;
+			array2[18642] = zacFile.startup.prompt_fontSize;
+			array2[18576] = zacFile.startup.data_delimiter[0];
+			array2[18577] = zacFile.startup.data_delimiter[1];
+			array2[18832] = zacFile.startup.browse_fontSize;
+			Array.Copy(zacFile.startup.prompt[0].data[0], 0, array2, 16115, 16);
+			Array.Copy(zacFile.startup.prompt[0].data[1], 0, array2, 16131, 16);
+			Array.Copy(zacFile.startup.prompt[0].data[2], 0, array2, 16147, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[0], 0, array2, 18328, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[1], 0, array2, 18344, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[2], 0, array2, 18360, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[3], 0, array2, 18376, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[4], 0, array2, 18392, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[5], 0, array2, 18408, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[6], 0, array2, 18424, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[7], 0, array2, 18440, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[8], 0, array2, 25736, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[9], 0, array2, 25752, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[10], 0, array2, 25768, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[11], 0, array2, 25784, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[0], 0, array2, 17686, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[1], 0, array2, 17702, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[2], 0, array2, 17718, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[3], 0, array2, 17734, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[4], 0, array2, 17750, 16);
+			Array.Copy(zacFile.startup.prompt[3].data[0], 0, array2, 16179, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[1], 0, array2, 16200, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[2], 0, array2, 16221, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[3], 0, array2, 16242, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[4], 0, array2, 16263, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[5], 0, array2, 16284, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[6], 0, array2, 16305, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[7], 0, array2, 16326, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[0], 0, array2, 16672, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[1], 0, array2, 16693, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[2], 0, array2, 16714, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[3], 0, array2, 16735, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[4], 0, array2, 16756, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[5], 0, array2, 16777, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[6], 0, array2, 18745, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[7], 0, array2, 16798, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[8], 0, array, 250, 21);
+			Array.Copy(zacFile.startup.prompt[5].data[0], 0, array2, 16347, 16);
+			Array.Copy(zacFile.startup.prompt[5].data[1], 0, array2, 16363, 16);
+			Array.Copy(zacFile.startup.prompt[5].data[2], 0, array2, 16379, 16);
+			Array.Copy(zacFile.startup.prompt[5].data[3], 0, array2, 16395, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[0], 0, array2, 16475, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[1], 0, array2, 16491, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[2], 0, array2, 16507, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[3], 0, array2, 16523, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[0], 0, array2, 16539, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[1], 0, array2, 16555, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[2], 0, array2, 16571, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[3], 0, array2, 16587, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[4], 0, array2, 16603, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[5], 0, array2, 16619, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[6], 0, array2, 16635, 16);
+			Array.Copy(zacFile.startup.prompt[8].data[0], 0, array2, 16819, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[1], 0, array2, 16840, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[2], 0, array2, 16861, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[3], 0, array2, 16882, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[4], 0, array2, 16903, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[5], 0, array2, 16924, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[0], 0, array2, 16945, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[1], 0, array2, 16966, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[2], 0, array2, 16987, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[3], 0, array2, 17008, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[4], 0, array2, 17029, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[5], 0, array2, 17050, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[0], 0, array2, 17071, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[1], 0, array2, 17092, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[2], 0, array2, 17113, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[3], 0, array2, 17134, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[4], 0, array2, 17155, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[0], 0, array2, 17176, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[1], 0, array2, 17197, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[2], 0, array2, 17218, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[3], 0, array2, 17239, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[0], 0, array2, 17260, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[1], 0, array2, 17281, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[2], 0, array2, 17302, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[3], 0, array2, 17323, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[4], 0, array2, 18842, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[0], 0, array2, 17344, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[1], 0, array2, 17365, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[2], 0, array2, 17386, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[3], 0, array2, 17407, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[4], 0, array2, 17428, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[5], 0, array2, 17449, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[0], 0, array2, 17470, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[1], 0, array2, 17491, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[2], 0, array2, 17512, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[3], 0, array2, 17533, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[4], 0, array2, 17554, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[5], 0, array2, 17575, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[6], 0, array2, 17596, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[7], 0, array2, 17617, 21);
+			Array.Copy(zacFile.startup.prompt[15].data[0], 0, array2, 25673, 21);
+			Array.Copy(zacFile.startup.prompt[15].data[1], 0, array2, 25694, 21);
+			Array.Copy(zacFile.startup.prompt[15].data[2], 0, array2, 25715, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[0], 0, array2, 17766, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[1], 0, array2, 17787, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[2], 0, array2, 17808, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[3], 0, array2, 17829, 21);
+			Array.Copy(zacFile.startup.prompt[17].data[0], 0, array2, 16411, 16);
+			Array.Copy(zacFile.startup.prompt[17].data[1], 0, array2, 16427, 16);
+			Array.Copy(zacFile.startup.prompt[17].data[2], 0, array2, 16443, 16);
+			Array.Copy(zacFile.startup.prompt[17].data[3], 0, array2, 16459, 16);
+			Array.Copy(zacFile.startup.prompt[18].data[0], 0, array2, 17638, 16);
+			Array.Copy(zacFile.startup.prompt[18].data[1], 0, array2, 17654, 16);
+			Array.Copy(zacFile.startup.prompt[18].data[2], 0, array2, 17670, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[0], 0, array2, 17850, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[1], 0, array2, 17866, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[2], 0, array2, 17882, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[3], 0, array2, 17898, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[4], 0, array2, 17914, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[0], 0, array2, 17930, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[1], 0, array2, 17946, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[2], 0, array2, 17962, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[3], 0, array2, 17978, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[4], 0, array2, 17994, 16);
+			Array.Copy(zacFile.startup.prompt[21].data[0], 0, array2, 18010, 16);
+			Array.Copy(zacFile.startup.prompt[21].data[1], 0, array2, 18026, 16);
+			Array.Copy(zacFile.startup.prompt[21].data[2], 0, array2, 18042, 16);
+			Array.Copy(zacFile.startup.prompt[22].data[0], 0, array2, 18058, 16);
+			Array.Copy(zacFile.startup.prompt[22].data[1], 0, array2, 18074, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[0], 0, array2, 18090, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[1], 0, array2, 18106, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[2], 0, array2, 18122, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[3], 0, array2, 18138, 16);
+			Array.Copy(zacFile.startup.prompt[24].data[0], 0, array2, 18154, 16);
+			Array.Copy(zacFile.startup.prompt[24].data[1], 0, array2, 18170, 16);
+			Array.Copy(zacFile.startup.prompt[24].data[2], 0, array2, 18186, 16);
+			Array.Copy(zacFile.startup.prompt[25].data[0], 0, array2, 25159, 21);
+			Array.Copy(zacFile.startup.prompt[25].data[1], 0, array2, 25180, 21);
+			Array.Copy(zacFile.startup.prompt[25].data[2], 0, array2, 25201, 21);
+			Array.Copy(zacFile.startup.prompt[25].data[3], 0, array2, 25222, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[0], 0, array2, 18202, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[1], 0, array2, 18223, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[2], 0, array2, 18244, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[3], 0, array2, 18265, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[4], 0, array2, 18286, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[5], 0, array2, 18307, 21);
+			Array.Copy(zacFile.startup.prompt[27].data[0], 0, array2, 25600, 21);
+			Array.Copy(zacFile.startup.prompt[27].data[1], 0, array2, 25621, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[0], 0, array2, 18863, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[1], 0, array2, 18884, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[2], 0, array2, 18905, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[3], 0, array2, 18926, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[4], 0, array2, 18947, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[5], 0, array2, 18968, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[6], 0, array2, 18989, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[7], 0, array2, 19010, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[8], 0, array2, 19031, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[9], 0, array2, 19052, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[10], 0, array2, 19073, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[0], 0, array2, 18456, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[1], 0, array2, 18477, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[2], 0, array2, 18498, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[3], 0, array2, 18724, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[4], 0, array2, 18766, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[5], 0, array2, 18787, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[6], 0, array2, 18808, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[7], 0, array2, 16051, 21);
+			for (int i = 0; i < 3; i++)
+			{
+				Array.Copy(zacFile.startup.prompt[30].data[i], 0, array, 271 + i * 16, 16);
+			}
+			array2[18605] = zacFile.initial.Data_Deletion;
+			array2[18606] = zacFile.initial.Entry_Options;
+			array2[18607] = zacFile.initial.Stay_LCD_ms;
+			array2[18711] = zacFile.initial.Key_Click;
+			array2[18603] = zacFile.initial.Backlight;
+			array2[18604] = zacFile.initial.Backlight_Idle;
+			array2[18713] = zacFile.initial.Warning_Beep;
+			array2[18712] = zacFile.initial.Good_Read;
+			array2[18579] = zacFile.initial.Upload_Interface;
+			Array.Copy(zacFile.initial.Upload_DialNumber, 0, array2, 18580, 20);
+			array2[18601] = zacFile.initial.Download_Interface;
+			Array.Copy(zacFile.initial.Download_DialNumber, 0, array2, 18692, 20);
+			array2[18602] = zacFile.initial.Baudrate;
+			array2[18689] = zacFile.initial.Modem_Speed;
+			array[319] = zacFile.initial.Corsor_Mode;
+			array2[18656] = zacFile.function_key.enable;
+			for (int j = 0; j < zacFile.function_key.fn.Length; j++)
+			{
+				array2[18632 + j] = zacFile.function_key.fn[j];
+			}
+			Array.Copy(zacFile.security.Password10, 0, array2, 18620, 10);
+			array2[18608] = zacFile.security.Settings;
+			array2[18609] = zacFile.security.EditData;
+			array2[18610] = zacFile.security.DeleteData;
+			array2[18611] = zacFile.security.SetDateTime;
+			array2[18612] = zacFile.security.LoadApplication;
+			array2[18613] = zacFile.security.LoadLookupFile;
+			array2[18714] = zacFile.security.KeyClick;
+			array2[18715] = zacFile.security.BarcodeGoodRead;
+			array2[18722] = zacFile.security.MobileLink;
+			array2[18614] = zacFile.security.UploadPort;
+			array2[18615] = zacFile.security.DownloadPort;
+			array2[18616] = zacFile.security.Baudrate;
+			array2[18617] = zacFile.security.Backlight;
+			array2[18618] = zacFile.security.DataDeletion;
+			array2[18619] = zacFile.security.EntryOptions;
+			array2[18716] = zacFile.security.WarningBeep;
+			array2[18834] = zacFile.security.AllowUploadAGX;
+			Array.Copy(zacFile.security.Password5, 0, array2, 18835, 5);
+			array2[18578] = zacFile.save_collect_data;
+			// data_file i sits inside form i's block. 4570 is 3535 + 1035, and each following
+			// entry is 1215 further on. The filename follows at form offset 1036.
+			array2[4570] = zacFile.data_file[0].enable;
+			array2[5785] = zacFile.data_file[1].enable;
+			array2[7000] = zacFile.data_file[2].enable;
+			array2[8215] = zacFile.data_file[3].enable;
+			array2[9430] = zacFile.data_file[4].enable;
+			array2[10645] = zacFile.data_file[5].enable;
+			array2[11860] = zacFile.data_file[6].enable;
+			array2[13075] = zacFile.data_file[7].enable;
+			array2[14290] = zacFile.data_file[8].enable;
+			array2[15505] = zacFile.data_file[9].enable;
+			Array.Copy(zacFile.data_file[0].filename, 0, array2, 4571, 16);
+			Array.Copy(zacFile.data_file[1].filename, 0, array2, 5786, 16);
+			Array.Copy(zacFile.data_file[2].filename, 0, array2, 7001, 16);
+			Array.Copy(zacFile.data_file[3].filename, 0, array2, 8216, 16);
+			Array.Copy(zacFile.data_file[4].filename, 0, array2, 9431, 16);
+			Array.Copy(zacFile.data_file[5].filename, 0, array2, 10646, 16);
+			Array.Copy(zacFile.data_file[6].filename, 0, array2, 11861, 16);
+			Array.Copy(zacFile.data_file[7].filename, 0, array2, 13076, 16);
+			Array.Copy(zacFile.data_file[8].filename, 0, array2, 14291, 16);
+			Array.Copy(zacFile.data_file[9].filename, 0, array2, 15506, 16);
+			// Scan_Mode index 0 to 5 maps to 1, 3, 4, 5, 6, 7, which goes in the high nibble of
+			// raw byte 32; the low nibble is kept. Index 2 gives 4, so byte 32 becomes (old &
+			// 0x0F) | 0x40. An index above 5 throws.
+			byte[] array4 = new byte[6] { 1, 3, 4, 5, 6, 7 };
+			b = array4[(int)zacFile.ccd.Scan_Mode];
+			array2[32] &= 15;
+			array2[32] |= (byte)(b << 4);
+			// Redundancy is ORed into bits 2 and up of byte 23, so bits already set there stay
+			// set; a redundancy of 3 adds 0x0C.
+			b = zacFile.ccd.Read_Redundancy;
+			b = (byte)(b << 2);
+			array2[23] |= b;
+			array2[33] = zacFile.ccd.TimeOut;
+			array2[25810] = zacFile.ccd.Aiming_Duration;
+			array2[18658] = zacFile.symbology.CodeID_Enable;
+			for (int k = 0; k < 15; k++)
+			{
+				array2[18659 + k * 2] = zacFile.symbology.codeid[k].ID[0];
+				array2[18659 + k * 2 + 1] = zacFile.symbology.codeid[k].ID[1];
+			}
+			Change_Bit(ref array2, 12, 7, zacFile.symbology.Code39.Enable);
+			Change_Bit(ref array2, 17, 7, zacFile.symbology.Code39.STSP);
+			Change_Bit(ref array2, 17, 6, zacFile.symbology.Code39.VCD);
+			Change_Bit(ref array2, 17, 5, zacFile.symbology.Code39.TCD);
+			Change_Bit(ref array2, 17, 4, zacFile.symbology.Code39.FullASCII);
+			Change_Bit(ref array2, 12, 6, zacFile.symbology.Italian.Enable);
+			Change_Bit(ref array2, 17, 3, zacFile.symbology.Italian.TCD);
+			Change_Bit(ref array2, 12, 5, zacFile.symbology.French.Enable);
+			Change_Bit(ref array2, 17, 2, zacFile.symbology.French.TCD);
+			Change_Bit(ref array2, 12, 4, zacFile.symbology.Ind25.Enable);
+			Change_Bit(ref array2, 18, 7, zacFile.symbology.Ind25.VCD);
+			Change_Bit(ref array2, 18, 6, zacFile.symbology.Ind25.TCD);
+			array2[18] |= zacFile.symbology.Ind25.STSP;
+			Change_Bit(ref array2, 24, 7, zacFile.symbology.Ind25.Qualification);
+			array2[24] |= zacFile.symbology.Ind25.Max;
+			array2[25] = zacFile.symbology.Ind25.Min;
+			Change_Bit(ref array2, 12, 3, zacFile.symbology.Inter25.Enable);
+			Change_Bit(ref array2, 17, 1, zacFile.symbology.Inter25.VCD);
+			Change_Bit(ref array2, 17, 3, zacFile.symbology.Inter25.TCD);
+			// The assignment inside also stores the shifted value back into
+			// zacFile.symbology.Inter25.STSP, and zacFile keeps it after this method returns.
+			array2[18] |= zacFile.symbology.Inter25.STSP = (byte)(zacFile.symbology.Inter25.STSP << 2);
+			Change_Bit(ref array2, 26, 7, zacFile.symbology.Inter25.Qualification);
+			array2[26] |= zacFile.symbology.Inter25.Max;
+			array2[27] = zacFile.symbology.Inter25.Min;
+			Change_Bit(ref array2, 12, 2, zacFile.symbology.Matrix25.Enable);
+			Change_Bit(ref array2, 18, 5, zacFile.symbology.Matrix25.VCD);
+			Change_Bit(ref array2, 18, 4, zacFile.symbology.Matrix25.TCD);
+			// As with Inter25, the shifted STSP is written back into zacFile.symbology.Matrix25.
+			array2[19] |= zacFile.symbology.Matrix25.STSP = (byte)(zacFile.symbology.Matrix25.STSP << 6);
+			Change_Bit(ref array2, 28, 7, zacFile.symbology.Matrix25.Qualification);
+			array2[28] |= zacFile.symbology.Matrix25.Max;
+			array2[29] = zacFile.symbology.Matrix25.Min;
+			// Codabar STSP index 0 to 4 maps to 0, 1, 3, 5, 7, placed at bits 3 and up of byte 19;
+			// index 2 adds 0x18.
+			byte[] array5 = new byte[5] { 0, 1, 3, 5, 7 };
+			Change_Bit(ref array2, 12, 1, zacFile.symbology.Codabar.Enable);
+			array2[19] |= (byte)(array5[(int)zacFile.symbology.Codabar.STSP] << 3);
+			Change_Bit(ref array2, 14, 5, zacFile.symbology.Msi.Enable);
+			array2[21] |= (byte)(zacFile.symbology.Msi.VCD << 6);
+			array2[21] |= (byte)(zacFile.symbology.Msi.TCD << 4);
+			Change_Bit(ref array2, 30, 7, zacFile.symbology.Msi.Qualification);
+			array2[30] |= zacFile.symbology.Msi.Max;
+			array2[31] |= zacFile.symbology.Msi.Min;
+			Change_Bit(ref array2, 14, 4, zacFile.symbology.Plessey.Enable);
+			Change_Bit(ref array2, 21, 2, zacFile.symbology.Plessey.ConvertUK);
+			Change_Bit(ref array2, 21, 3, zacFile.symbology.Plessey.TCD);
+			Change_Bit(ref array2, 12, 0, zacFile.symbology.Code93.Enable);
+			Change_Bit(ref array2, 13, 6, zacFile.symbology.Upce.Enable);
+			Change_Bit(ref array2, 13, 5, zacFile.symbology.Upce.Addon2);
+			Change_Bit(ref array2, 13, 4, zacFile.symbology.Upce.Addon5);
+			Change_Bit(ref array2, 21, 1, zacFile.symbology.Upce.Convert_UPCA);
+			Change_Bit(ref array2, 22, 1, zacFile.symbology.Upce.System_Number);
+			Change_Bit(ref array2, 22, 5, zacFile.symbology.Upce.TCD);
+			Change_Bit(ref array2, 16, 6, zacFile.symbology.Upce.UPC_E1_Enable);
+			Change_Bit(ref array2, 23, 1, zacFile.symbology.Upce.UPC_E1_Triple_Check);
+			Change_Bit(ref array2, 13, 3, zacFile.symbology.Ean8.Enable);
+			Change_Bit(ref array2, 13, 2, zacFile.symbology.Ean8.Addon2);
+			Change_Bit(ref array2, 13, 1, zacFile.symbology.Ean8.Addon5);
+			Change_Bit(ref array2, 23, 7, zacFile.symbology.Ean8.ConvertEAN13);
+			Change_Bit(ref array2, 22, 3, zacFile.symbology.Ean8.TCD);
+			Change_Bit(ref array2, 13, 0, zacFile.symbology.Ean13a.Enable);
+			Change_Bit(ref array2, 14, 7, zacFile.symbology.Ean13a.Addon2);
+			Change_Bit(ref array2, 14, 6, zacFile.symbology.Ean13a.Addon5);
+			Change_Bit(ref array2, 22, 7, zacFile.symbology.Ean13a.ISBN);
+			Change_Bit(ref array2, 22, 6, zacFile.symbology.Ean13a.ISSN);
+			Change_Bit(ref array2, 22, 2, zacFile.symbology.Ean13a.TCD);
+			Change_Bit(ref array2, 22, 0, zacFile.symbology.Ean13a.System_Number);
+			Change_Bit(ref array2, 22, 4, zacFile.symbology.Ean13a.UPCA_TCD);
+			Change_Bit(ref array2, 21, 0, zacFile.symbology.Ean13a.Convert_UPCA_E13);
+			Change_Bit(ref array2, 23, 5, zacFile.symbology.Ean13a.GTIN);
+			Change_Bit(ref array2, 14, 2, zacFile.symbology.Telepen.Enable);
+			Change_Bit(ref array2, 14, 1, zacFile.symbology.Telepen.Orignal);
+			Change_Bit(ref array2, 15, 6, zacFile.symbology.Gs1_Expand.Enable);
+			Change_Bit(ref array2, 15, 5, zacFile.symbology.Gs1_Expand.CID);
+			Change_Bit(ref array2, 15, 4, zacFile.symbology.Gs1_Expand.AID);
+			Change_Bit(ref array2, 15, 3, zacFile.symbology.Gs1_Expand.TCD);
+			Change_Bit(ref array2, 16, 7, zacFile.symbology.Gs1_Expand.ECID);
+			Change_Bit(ref array2, 14, 0, zacFile.symbology.Gs1_Limit.Enable);
+			Change_Bit(ref array2, 15, 2, zacFile.symbology.Gs1_Limit.CID);
+			Change_Bit(ref array2, 15, 1, zacFile.symbology.Gs1_Limit.AID);
+			Change_Bit(ref array2, 15, 0, zacFile.symbology.Gs1_Limit.TCD);
+			Change_Bit(ref array2, 34, 7, zacFile.symbology.Code128.Enable);
+			Change_Bit(ref array2, 34, 6, zacFile.symbology.Ean128.Enable);
+			Change_Bit(ref array2, 34, 5, zacFile.symbology.Ean128.CID);
+			Change_Bit(ref array2, 18830, 0, zacFile.symbology.Ean128.Separate);
+			Change_Bit(ref array2, 34, 4, zacFile.symbology.Isbt128.Enable);
+			Change_Bit(ref array2, 14, 3, zacFile.symbology.Coop25.Enable);
+			Change_Bit(ref array2, 16, 1, zacFile.symbology.Coop25.VCD);
+			Change_Bit(ref array2, 16, 0, zacFile.symbology.Coop25.TCD);
+			Change_Bit(ref array2, 23, 4, zacFile.symbology.Negative_Barcode);
+			int num = 0;
+			array[num + 110] = 1;
+			array[num + 320] = zacFile.ccd.CodeID_Enable;
+			short num9 = 0;
+			short num10 = 0;
+			short num11 = 0;
+			short num12 = 0;
+			// array4 is still the scan-mode table here; it is reused for byte buffers further
+			// down. Each mapped mode sets four bytes at 180 and 187 to 189, and an unmapped value
+			// leaves all four at 0.
+			b = array4[(int)zacFile.ccd.Scan_Mode];
+			switch (b)
+			{
+			case 1:
+				num9 = 0;
+				num10 = 1;
+				num11 = 4;
+				num12 = 20;
+				break;
+			case 3:
+				num9 = 0;
+				num10 = 2;
+				num11 = 4;
+				num12 = 24;
+				break;
+			case 4:
+				num9 = 0;
+				num10 = 0;
+				num11 = 68;
+				num12 = 24;
+				break;
+			case 5:
+				num9 = 128;
+				num10 = 1;
+				num11 = 4;
+				num12 = 24;
+				break;
+			case 6:
+				num9 = 0;
+				num10 = 0;
+				num11 = 4;
+				num12 = 24;
+				break;
+			case 7:
+				num9 = 0;
+				num10 = 1;
+				num11 = 4;
+				num12 = 0;
+				break;
+			}
+			array[num + 180] = (byte)num9;
+			array[num + 187] = (byte)num10;
+			array[num + 188] = (byte)num11;
+			array[num + 189] = (byte)num12;
+			// Code ID entries start at settings offset 111, three bytes each: the length, then two
+			// ID bytes.
+			num += 111;
+			for (int l = 0; l < zacFile.ccd.codeid.Length; l++)
+			{
+				array[num++] = zacFile.ccd.codeid[l].length;
+				array[num++] = zacFile.ccd.codeid[l].ID[0];
+				array[num++] = zacFile.ccd.codeid[l].ID[1];
+			}
+			// num is reset to 0, so the bit fields below are offsets from the start of the
+			// settings block.
+			num = 0;
+			Change_Bit(ref array, num + 2, 0, zacFile.ccd.ean.EAN13_Enable);
+			Change_Bit(ref array, num + 2, 1, zacFile.ccd.ean.EAN8_Enable);
+			Change_Bit(ref array, num + 2, 5, zacFile.ccd.ean.EAN13_SendCheckDigit);
+			Change_Bit(ref array, num + 2, 7, zacFile.ccd.ean.EAN8_SendCheckDigit);
+			Change_Bit(ref array, num + 3, 0, zacFile.ccd.upc.UPCA_Enable);
+			Change_Bit(ref array, num + 3, 1, zacFile.ccd.upc.UPCE_Enable);
+			Change_Bit(ref array, num + 3, 4, zacFile.ccd.upc.UPCA_LeadingZero);
+			Change_Bit(ref array, num + 3, 5, zacFile.ccd.upc.UPCA_SendCheckDigit);
+			Change_Bit(ref array, num + 3, 6, zacFile.ccd.upc.UPCE_LeadingZero);
+			Change_Bit(ref array, num + 3, 7, zacFile.ccd.upc.UPCE_SendCheckDigit);
+			Change_Bit(ref array, num + 4, 0, zacFile.ccd.ue.UPCE2A_Enable);
+			Change_Bit(ref array, num + 4, 1, zacFile.ccd.ue.UPCA2E13_Enable);
+			Change_Bit(ref array, num + 4, 2, zacFile.ccd.ue.ISBN_ISSNConversion);
+			Change_Bit(ref array, num + 2, 2, zacFile.ccd.ue.AddOn2);
+			Change_Bit(ref array, num + 2, 3, zacFile.ccd.ue.AddOn5);
+			Change_Bit(ref array, num + 5, 0, zacFile.ccd.code39.Enable);
+			Change_Bit(ref array, num + 5, 1, zacFile.ccd.code39.SendStartStopChar);
+			Change_Bit(ref array, num + 5, 2, zacFile.ccd.code39.CheckDigitVerification);
+			Change_Bit(ref array, num + 5, 3, zacFile.ccd.code39.SendCheckDigit);
+			Change_Bit(ref array, num + 5, 4, zacFile.ccd.code39.FullCode39_Enable);
+			Change_Bit(ref array, num + 5, 5, zacFile.ccd.code39.ITPRConversion);
+			Change_Bit(ref array, num + 5, 6, zacFile.ccd.code39.ITPR_TransmitAChar);
+			Change_Bit(ref array, num + 5, 7, zacFile.ccd.code39.CheckDigitVerification);
+			array[num + 6] = zacFile.ccd.code39.Min;
+			array[num + 7] = zacFile.ccd.code39.Max;
+			Change_Bit(ref array, num + 8, 0, zacFile.ccd.codabar.Enable);
+			Change_Bit(ref array, num + 8, 1, zacFile.ccd.codabar.SendStartStopChar);
+			Change_Bit(ref array, num + 8, 2, zacFile.ccd.codabar.SendCheckDigit);
+			Change_Bit(ref array, num + 8, 3, zacFile.ccd.codabar.CheckDigitVerification);
+			b = (byte)(zacFile.ccd.codabar.STSP << 4);
+			array[num + 8] |= b;
+			array[num + 9] = zacFile.ccd.codabar.Min;
+			array[num + 10] = zacFile.ccd.codabar.Max;
+			Change_Bit(ref array, num + 11, 0, zacFile.ccd.interleave25.Enable);
+			Change_Bit(ref array, num + 11, 6, zacFile.ccd.interleave25.SendCheckDigit);
+			Change_Bit(ref array, num + 11, 7, zacFile.ccd.interleave25.CheckDigitVerification);
+			array[num + 12] = zacFile.ccd.interleave25.Min;
+			array[num + 13] = zacFile.ccd.interleave25.Max;
+			array[num + 14] = zacFile.ccd.interleave25.Fix1;
+			array[num + 15] = zacFile.ccd.interleave25.Fix2;
+			Change_Bit(ref array, num + 16, 0, zacFile.ccd.code128.Enable);
+			Change_Bit(ref array, num + 16, 4, zacFile.ccd.code128.FNC2_Enable);
+			Change_Bit(ref array, num + 16, 6, zacFile.ccd.code128.CheckDigitEnable);
+			Change_Bit(ref array, num + 16, 7, zacFile.ccd.code128.SendCheckDigit);
+			array[num + 17] = zacFile.ccd.code128.Min;
+			array[num + 18] = zacFile.ccd.code128.Max;
+			Change_Bit(ref array, num + 19, 0, zacFile.ccd.code93.Enable);
+			Change_Bit(ref array, num + 19, 2, zacFile.ccd.code93.CheckDigitEnable);
+			Change_Bit(ref array, num + 19, 3, zacFile.ccd.code93.SendCheckDigit);
+			array[num + 20] = zacFile.ccd.code93.Min;
+			array[num + 21] = zacFile.ccd.code93.Max;
+			Change_Bit(ref array, num + 22, 0, zacFile.ccd.chinapost.Enable);
+			array[num + 23] = zacFile.ccd.chinapost.Min;
+			array[num + 24] = zacFile.ccd.chinapost.Max;
+			array[num + 25] = zacFile.ccd.msi.MSI_Flag;
+			array[num + 26] = zacFile.ccd.msi.Min;
+			array[num + 27] = zacFile.ccd.msi.Max;
+			Change_Bit(ref array, num + 29, 0, zacFile.ccd.standard25.ReadIATAEnable);
+			Change_Bit(ref array, num + 29, 1, zacFile.ccd.standard25.Enable);
+			Change_Bit(ref array, num + 29, 6, zacFile.ccd.standard25.SendCheckDigit);
+			Change_Bit(ref array, num + 29, 7, zacFile.ccd.standard25.CheckDigitVerification);
+			array[num + 30] = zacFile.ccd.standard25.Min;
+			array[num + 31] = zacFile.ccd.standard25.Max;
+			Change_Bit(ref array, num + 32, 0, zacFile.ccd.industry25.Enable);
+			Change_Bit(ref array, num + 32, 6, zacFile.ccd.industry25.SendCheckDigit);
+			Change_Bit(ref array, num + 32, 7, zacFile.ccd.industry25.CheckDigitVerification);
+			array[num + 33] = zacFile.ccd.industry25.Min;
+			array[num + 34] = zacFile.ccd.industry25.Max;
+			Change_Bit(ref array, num + 35, 0, zacFile.ccd.rss14.Enable);
+			Change_Bit(ref array, num + 35, 1, zacFile.ccd.rss14.Limited_Enable);
+			Change_Bit(ref array, num + 35, 2, zacFile.ccd.rss14.Expanded_Enable);
+			array[num + 37] = zacFile.ccd.rss14.RSS14E_Min;
+			array[num + 38] = zacFile.ccd.rss14.RSS14E_Max;
+			Change_Bit(ref array, num + 42, 0, zacFile.ccd.code11.Enable);
+			Change_Bit(ref array, num + 42, 1, zacFile.ccd.code11.SendCheckDigit);
+			Change_Bit(ref array, num + 42, 4, zacFile.ccd.code11.CheckDigitVerification);
+			// The one-or-two check digit value goes in bits 2 and up of byte 42, and only when
+			// verification is on.
+			b = ((!zacFile.ccd.code11.CheckDigitVerification) ? ((byte)0) : ((byte)(zacFile.ccd.code11.OneTwoCheckDigit << 2)));
+			array[num + 42] |= b;
+			array[num + 43] = zacFile.ccd.code11.Min;
+			array[num + 44] = zacFile.ccd.code11.Max;
+			Change_Bit(ref array, num + 45, 0, zacFile.ccd.matrix25.Enable);
+			Change_Bit(ref array, num + 45, 6, zacFile.ccd.matrix25.SendCheckDigit);
+			Change_Bit(ref array, num + 45, 7, zacFile.ccd.matrix25.CheckDigitVerification);
+			array[num + 46] = zacFile.ccd.matrix25.Min;
+			array[num + 47] = zacFile.ccd.matrix25.Max;
+			Change_Bit(ref array, num + 48, 0, zacFile.ccd.telepen.Enable);
+			Change_Bit(ref array, num + 48, 1, zacFile.ccd.telepen.Mode);
+			array[num + 49] = zacFile.ccd.telepen.Min;
+			array[num + 50] = zacFile.ccd.telepen.Max;
+			Change_Bit(ref array, num + 51, 1, zacFile.ccd.ue.EAN8_To_EAN13);
+			Change_Bit(ref array, num + 51, 2, zacFile.ccd.ue.EAN13WithFirst0IDCode);
+			Change_Bit(ref array, num + 51, 3, zacFile.ccd.ue.EAN13First0CantTransmitted);
+			array[num + 200] = zacFile.ccd.text[0].length;
+			Array.Copy(zacFile.ccd.text[0].text, 0, array, num + 201, 10);
+			array[num + 212] = zacFile.ccd.text[1].length;
+			Array.Copy(zacFile.ccd.text[1].text, 0, array, num + 213, 10);
+			// Every engine address not set below keeps 187. zacFile entries are written first at
+			// their own addr, then the fixed values, so a fixed value at the same address wins.
+			byte[] array7 = new byte[1024];
+			memset(ref array7, 187, 0, array7.Length);
+			array7[zacFile._2d.UE.UPCA_Enable.addr] = zacFile._2d.UE.UPCA_Enable.value;
+			array7[zacFile._2d.UE.UPCE_Enable.addr] = zacFile._2d.UE.UPCE_Enable.value;
+			array7[zacFile._2d.UE.UPCE1_Enable.addr] = zacFile._2d.UE.UPCE1_Enable.value;
+			array7[zacFile._2d.UE.EAN8_Enable.addr] = zacFile._2d.UE.EAN8_Enable.value;
+			array7[zacFile._2d.UE.EAN13_Enable.addr] = zacFile._2d.UE.EAN13_Enable.value;
+			array7[zacFile._2d.UE.Bookland_EAN.addr] = zacFile._2d.UE.Bookland_EAN.value;
+			array7[zacFile._2d.UE.ISBN.addr] = zacFile._2d.UE.ISBN.value;
+			array7[zacFile._2d.UE.Supplementals.addr] = zacFile._2d.UE.Supplementals.value;
+			array7[zacFile._2d.UE.Redundancy.addr] = zacFile._2d.UE.Redundancy.value;
+			array7[zacFile._2d.UE.AIM_ID.addr] = zacFile._2d.UE.AIM_ID.value;
+			array7[zacFile._2d.UE.UPCA_SendCheckDigit.addr] = zacFile._2d.UE.UPCA_SendCheckDigit.value;
+			array7[zacFile._2d.UE.UPCE_SendCheckDigit.addr] = zacFile._2d.UE.UPCE_SendCheckDigit.value;
+			array7[zacFile._2d.UE.UPCE1_SendCheckDigit.addr] = zacFile._2d.UE.UPCE1_SendCheckDigit.value;
+			array7[zacFile._2d.UE.UPCA_Preamble.addr] = zacFile._2d.UE.UPCA_Preamble.value;
+			array7[zacFile._2d.UE.UPCE_Preamble.addr] = zacFile._2d.UE.UPCE_Preamble.value;
+			array7[zacFile._2d.UE.UPCE1_Preamble.addr] = zacFile._2d.UE.UPCE1_Preamble.value;
+			array7[zacFile._2d.UE.UPCE_A.addr] = zacFile._2d.UE.UPCE_A.value;
+			array7[zacFile._2d.UE.UPCE1_A.addr] = zacFile._2d.UE.UPCE1_A.value;
+			array7[zacFile._2d.UE.EAN8_Extend.addr] = zacFile._2d.UE.EAN8_Extend.value;
+			array7[zacFile._2d.UE.UCC_Coupon_Extended.addr] = zacFile._2d.UE.UCC_Coupon_Extended.value;
+			array7[zacFile._2d.UE.Coupon_Report.addr] = zacFile._2d.UE.Coupon_Report.value;
+			array7[zacFile._2d.UE.ISSN_EAN.addr] = zacFile._2d.UE.ISSN_EAN.value;
+			array7[zacFile._2d.Code128.Enable.addr] = zacFile._2d.Code128.Enable.value;
+			array7[zacFile._2d.Code128.GS1_128.addr] = zacFile._2d.Code128.GS1_128.value;
+			array7[zacFile._2d.Code128.ISBT.addr] = zacFile._2d.Code128.ISBT.value;
+			array7[zacFile._2d.Code128.ISBT_Concatenation.addr] = zacFile._2d.Code128.ISBT_Concatenation.value;
+			array7[zacFile._2d.Code128.Check_ISBT_Table.addr] = zacFile._2d.Code128.Check_ISBT_Table.value;
+			array7[zacFile._2d.Code128.ISBT_Redundancy.addr] = zacFile._2d.Code128.ISBT_Redundancy.value;
+			array7[zacFile._2d.Code128.Min.addr] = zacFile._2d.Code128.Min.value;
+			array7[zacFile._2d.Code128.Max.addr] = zacFile._2d.Code128.Max.value;
+			array7[zacFile._2d.Code39.Enable.addr] = zacFile._2d.Code39.Enable.value;
+			array7[zacFile._2d.Code39.Trioptic.addr] = zacFile._2d.Code39.Trioptic.value;
+			array7[zacFile._2d.Code39.Convert_Code32.addr] = zacFile._2d.Code39.Convert_Code32.value;
+			array7[zacFile._2d.Code39.Code32_Prefix.addr] = zacFile._2d.Code39.Code32_Prefix.value;
+			array7[zacFile._2d.Code39.CheckDigitVerification.addr] = zacFile._2d.Code39.CheckDigitVerification.value;
+			array7[zacFile._2d.Code39.SendCheckDigit.addr] = zacFile._2d.Code39.SendCheckDigit.value;
+			array7[zacFile._2d.Code39.Full_ASCII.addr] = zacFile._2d.Code39.Full_ASCII.value;
+			array7[zacFile._2d.Code39.Buffer.addr] = zacFile._2d.Code39.Buffer.value;
+			array7[zacFile._2d.Code39.Min.addr] = zacFile._2d.Code39.Min.value;
+			array7[zacFile._2d.Code39.Max.addr] = zacFile._2d.Code39.Max.value;
+			array7[zacFile._2d.Code93.Enable.addr] = zacFile._2d.Code93.Enable.value;
+			array7[zacFile._2d.Code93.Min.addr] = zacFile._2d.Code93.Min.value;
+			array7[zacFile._2d.Code93.Max.addr] = zacFile._2d.Code93.Max.value;
+			array7[zacFile._2d.Code11.Enable.addr] = zacFile._2d.Code11.Enable.value;
+			array7[zacFile._2d.Code11.CheckDigitVerification.addr] = zacFile._2d.Code11.CheckDigitVerification.value;
+			array7[zacFile._2d.Code11.SendCheckDigit.addr] = zacFile._2d.Code11.SendCheckDigit.value;
+			array7[zacFile._2d.Code11.Min.addr] = zacFile._2d.Code11.Min.value;
+			array7[zacFile._2d.Code11.Max.addr] = zacFile._2d.Code11.Max.value;
+			array7[zacFile._2d.Interleaved25.Enable.addr] = zacFile._2d.Interleaved25.Enable.value;
+			array7[zacFile._2d.Interleaved25.CheckDigitVerification.addr] = zacFile._2d.Interleaved25.CheckDigitVerification.value;
+			array7[zacFile._2d.Interleaved25.SendCheckDigit.addr] = zacFile._2d.Interleaved25.SendCheckDigit.value;
+			array7[zacFile._2d.Interleaved25.Convert_EAN13.addr] = zacFile._2d.Interleaved25.Convert_EAN13.value;
+			array7[zacFile._2d.Interleaved25.Min.addr] = zacFile._2d.Interleaved25.Min.value;
+			array7[zacFile._2d.Interleaved25.Max.addr] = zacFile._2d.Interleaved25.Max.value;
+			array7[zacFile._2d.Discrete25.Enable.addr] = zacFile._2d.Discrete25.Enable.value;
+			array7[zacFile._2d.Discrete25.Min.addr] = zacFile._2d.Discrete25.Min.value;
+			array7[zacFile._2d.Discrete25.Max.addr] = zacFile._2d.Discrete25.Max.value;
+			array7[zacFile._2d.Codabar.Enable.addr] = zacFile._2d.Codabar.Enable.value;
+			array7[zacFile._2d.Codabar.CLSI.addr] = zacFile._2d.Codabar.CLSI.value;
+			array7[zacFile._2d.Codabar.NOTIS.addr] = zacFile._2d.Codabar.NOTIS.value;
+			array7[zacFile._2d.Codabar.STSP.addr] = zacFile._2d.Codabar.STSP.value;
+			array7[zacFile._2d.Codabar.Min.addr] = zacFile._2d.Codabar.Min.value;
+			array7[zacFile._2d.Codabar.Max.addr] = zacFile._2d.Codabar.Max.value;
+			array7[zacFile._2d.MSI.Enable.addr] = zacFile._2d.MSI.Enable.value;
+			array7[zacFile._2d.MSI.CheckDigits.addr] = zacFile._2d.MSI.CheckDigits.value;
+			array7[zacFile._2d.MSI.SendCheckDigit.addr] = zacFile._2d.MSI.SendCheckDigit.value;
+			array7[zacFile._2d.MSI.CheckDigitAlgorithm.addr] = zacFile._2d.MSI.CheckDigitAlgorithm.value;
+			array7[zacFile._2d.MSI.Min.addr] = zacFile._2d.MSI.Min.value;
+			array7[zacFile._2d.MSI.Max.addr] = zacFile._2d.MSI.Max.value;
+			array7[zacFile._2d.Chinese25.Enable.addr] = zacFile._2d.Chinese25.Enable.value;
+			array7[zacFile._2d.Matrix25.Enable.addr] = zacFile._2d.Matrix25.Enable.value;
+			array7[zacFile._2d.Matrix25.CheckDigit.addr] = zacFile._2d.Matrix25.CheckDigit.value;
+			array7[zacFile._2d.Matrix25.SendCheckDigit.addr] = zacFile._2d.Matrix25.SendCheckDigit.value;
+			array7[zacFile._2d.Matrix25.Min.addr] = zacFile._2d.Matrix25.Min.value;
+			array7[zacFile._2d.Matrix25.Max.addr] = zacFile._2d.Matrix25.Max.value;
+			array7[zacFile._2d.Korean35.Enable.addr] = zacFile._2d.Korean35.Enable.value;
+			array7[zacFile._2d.Postal.US_Postnet.addr] = zacFile._2d.Postal.US_Postnet.value;
+			array7[zacFile._2d.Postal.US_Planet.addr] = zacFile._2d.Postal.US_Planet.value;
+			array7[zacFile._2d.Postal.US_SendCheckDigit.addr] = zacFile._2d.Postal.US_SendCheckDigit.value;
+			array7[zacFile._2d.Postal.UK_Postal.addr] = zacFile._2d.Postal.UK_Postal.value;
+			array7[zacFile._2d.Postal.UK_SendCheckDigit.addr] = zacFile._2d.Postal.UK_SendCheckDigit.value;
+			array7[zacFile._2d.Postal.Japan_Postal.addr] = zacFile._2d.Postal.Japan_Postal.value;
+			array7[zacFile._2d.Postal.Australia_Post.addr] = zacFile._2d.Postal.Australia_Post.value;
+			array7[zacFile._2d.Postal.Australia_Post_Format.addr] = zacFile._2d.Postal.Australia_Post_Format.value;
+			array7[zacFile._2d.Postal.Netherlands_KIX_Code.addr] = zacFile._2d.Postal.Netherlands_KIX_Code.value;
+			array7[zacFile._2d.Postal.USPS_4CB.addr] = zacFile._2d.Postal.USPS_4CB.value;
+			array7[zacFile._2d.Postal.UPU_FICS_Postal.addr] = zacFile._2d.Postal.UPU_FICS_Postal.value;
+			array7[zacFile._2d.GS1.Enable.addr] = zacFile._2d.GS1.Enable.value;
+			array7[zacFile._2d.GS1.Limited.addr] = zacFile._2d.GS1.Limited.value;
+			array7[zacFile._2d.GS1.Limited_Security_Level.addr] = zacFile._2d.GS1.Limited_Security_Level.value;
+			array7[zacFile._2d.GS1.Expanded.addr] = zacFile._2d.GS1.Expanded.value;
+			array7[zacFile._2d.GS1.Convert_UPC_EAN.addr] = zacFile._2d.GS1.Convert_UPC_EAN.value;
+			array7[zacFile._2d.Composite.CC_C.addr] = zacFile._2d.Composite.CC_C.value;
+			array7[zacFile._2d.Composite.CC_AB.addr] = zacFile._2d.Composite.CC_AB.value;
+			array7[zacFile._2d.Composite.TLC_39.addr] = zacFile._2d.Composite.TLC_39.value;
+			array7[zacFile._2d.Composite.UPC_Composite_Mode.addr] = zacFile._2d.Composite.UPC_Composite_Mode.value;
+			array7[zacFile._2d.Composite.Beep_Mode.addr] = zacFile._2d.Composite.Beep_Mode.value;
+			array7[zacFile._2d.Composite.GS1_128_Emulation.addr] = zacFile._2d.Composite.GS1_128_Emulation.value;
+			array7[zacFile._2d.PDF417.Enable.addr] = zacFile._2d.PDF417.Enable.value;
+			array7[zacFile._2d.PDF417.MicroPDF417.addr] = zacFile._2d.PDF417.MicroPDF417.value;
+			array7[zacFile._2d.Code128_2D.Emulation.addr] = zacFile._2d.Code128_2D.Emulation.value;
+			array7[zacFile._2d.DataMatrix.Enable.addr] = zacFile._2d.DataMatrix.Enable.value;
+			array7[zacFile._2d.DataMatrix.Inverse.addr] = zacFile._2d.DataMatrix.Inverse.value;
+			array7[zacFile._2d.DataMatrix.MirrorImages.addr] = zacFile._2d.DataMatrix.MirrorImages.value;
+			array7[zacFile._2d.Maxicode.Enable.addr] = zacFile._2d.Maxicode.Enable.value;
+			array7[zacFile._2d.QR.Enable.addr] = zacFile._2d.QR.Enable.value;
+			array7[zacFile._2d.QR.Inverse.addr] = zacFile._2d.QR.Inverse.value;
+			array7[zacFile._2d.QR.MicroQR.addr] = zacFile._2d.QR.MicroQR.value;
+			array7[zacFile._2d.Aztec.Enable.addr] = zacFile._2d.Aztec.Enable.value;
+			array7[zacFile._2d.Aztec.Inverse.addr] = zacFile._2d.Aztec.Inverse.value;
+			array7[zacFile._2d.Other.Inverse_1D.addr] = zacFile._2d.Other.Inverse_1D.value;
+			array7[45] = 2;
+			array7[56] = 1;
+			array7[77] = 1;
+			array7[78] = 1;
+			array7[93] = 0;
+			array7[94] = 0;
+			array7[104] = 13;
+			array7[105] = 13;
+			array7[106] = 13;
+			array7[128] = 1;
+			array7[136] = 99;
+			array7[137] = 6;
+			array7[138] = 0;
+			array7[140] = 0;
+			array7[144] = 2;
+			array7[145] = 1;
+			array7[146] = 17;
+			array7[151] = 0;
+			array7[154] = 0;
+			array7[155] = 20;
+			array7[156] = 11;
+			array7[157] = 1;
+			array7[158] = 4;
+			array7[159] = 1;
+			array7[188] = 4;
+			array7[233] = 0;
+			array7[235] = 0;
+			array7[236] = 1;
+			array7[238] = 1;
+			array7[239] = 20;
+			array7[256] = 0;
+			array7[258] = 0;
+			array7[259] = 0;
+			array7[297] = 1;
+			array7[298] = 1;
+			array7[299] = 1;
+			array7[300] = 1;
+			array7[301] = 0;
+			array7[302] = 0;
+			array7[303] = 2;
+			array7[304] = 1;
+			array7[305] = 65;
+			array7[306] = 2;
+			array7[313] = 1;
+			array7[314] = 2;
+			array7[323] = 0;
+			array7[324] = 0;
+			array7[328] = 22;
+			array7[329] = 17;
+			array7[334] = 0;
+			array7[335] = 0;
+			array7[360] = 1;
+			array7[361] = 1;
+			array7[381] = 6;
+			array7[390] = 180;
+			array7[402] = 0;
+			array7[421] = 65;
+			array7[429] = 0;
+			array7[564] = 1;
+			array7[568] = 50;
+			array7[609] = 1;
+			array7[612] = 0;
+			array7[621] = 0;
+			array7[624] = 0;
+			array7[625] = 0;
+			array7[628] = 1;
+			array7[647] = 0;
+			array7[648] = 0;
+			array7[649] = 0;
+			array7[664] = 0;
+			array7[665] = 0;
+			array7[666] = 0;
+			array7[667] = 3;
+			array7[668] = 0;
+			array7[669] = 10;
+			array7[674] = 0;
+			array7[677] = 0;
+			array7[692] = 0;
+			array7[693] = 1;
+			array7[716] = 0;
+			array7[719] = 0;
+			array7[721] = 0;
+			array7[723] = 0;
+			array7[744] = 2;
+			array7[806] = 0;
+			array7[810] = 0;
+			array7[855] = 0;
+			array7[859] = 0;
+			array7[860] = 0;
+			array7[866] = 0;
+			array7[867] = 0;
+			array7[868] = 0;
+			array7[869] = 0;
+			array7[870] = 1;
+			array7[871] = 223;
+			array7[872] = 2;
+			array7[873] = 239;
+			array7[874] = 1;
+			array7[875] = 144;
+			array7[876] = 0;
+			array7[877] = 100;
+			array7[898] = 0;
+			array7[899] = 100;
+			// Menus in the raw block take 350 bytes each from offset 35, so menu 2 starts at 735.
+			// The layout is font_size, then caption_enable, a 21-byte caption at +2, ten 21-byte
+			// prompts from +23, esc at +233, ten next bytes from +234, and save_caption,
+			// save_selected_item and pass_down at +244 to +246.
+			uint num13 = 35u;
+			uint num14 = 350u;
+			for (uint num15 = 0u; num15 < zacFile.menu.Length; num15++)
+			{
+				uint num16 = num13 + num15 * num14;
+				array2[num16] = zacFile.menu[num15].font_size;
+				array2[num16 + 1] = zacFile.menu[num15].caption_enable;
+				Array.Copy(zacFile.menu[num15].caption, 0L, array2, num16 + 2, 21L);
+				for (uint num17 = 0u; num17 < 10; num17++)
+				{
+					Array.Copy(zacFile.menu[num15].item[num17].prompt, 0L, array2, num16 + 23 + num17 * 21, 21L);
+					array2[num16 + 234 + num17] = zacFile.menu[num15].item[num17].next;
+				}
+				array2[num16 + 233] = zacFile.menu[num15].esc;
+				array2[num16 + 244] = zacFile.menu[num15].save_caption;
+				array2[num16 + 245] = zacFile.menu[num15].save_selected_item;
+				array2[num16 + 246] = zacFile.menu[num15].pass_down;
+			}
+			// Lookups take 122 bytes each from 15685. 16-bit values are split: the low byte is at
+			// the field and the second byte far away. Length uses +0 and +120, and item offsets
+			// use +3 to +10 and +112 to +119. A length of 300 stores 0x2C at +0 and 0x01 at +120.
+			uint num18 = 15685u;
+			uint num19 = 122u;
+			for (int m = 0; m < zacFile.lookup.Length; m++)
+			{
+				array3 = new byte[0];
+				uint num20 = num18 + (uint)m * num19;
+				array3 = BitConverter.GetBytes(zacFile.lookup[m].length);
+				array2[num20] = array3[0];
+				array2[num20 + 120] = array3[1];
+				array2[num20 + 1] = zacFile.lookup[m].number_of_field;
+				array2[num20 + 2] = zacFile.lookup[m].key_field;
+				for (int n = 0; n < 8; n++)
+				{
+					array3 = BitConverter.GetBytes(zacFile.lookup[m].item[n].offset);
+					array2[num20 + 3 + n] = array3[0];
+					array2[num20 + 112 + n] = array3[1];
+					array2[num20 + 11 + n] = zacFile.lookup[m].item[n].length;
+				}
+				array2[num20 + 19] = zacFile.lookup[m].delimiter;
+				array2[num20 + 20] = zacFile.lookup[m].can_be_uploaded;
+				array2[num20 + 21] = zacFile.lookup[m].input_no_match;
+				array2[num20 + 22] = zacFile.lookup[m].record_wrong;
+				array2[num20 + 23] = zacFile.lookup[m].only_read_data_once;
+				array2[num20 + 121] = zacFile.lookup[m].trim_space;
+			}
+			// Forms take 1215 bytes each from 3535, the stride PackageRawdata copies. Per-item
+			// fields are eight one-byte slots, such as data_type at +29 to +36, or wider slots
+			// indexed by item.
+			uint num21 = 3535u;
+			uint num22 = 1215u;
+			for (uint num23 = 0u; num23 < zacFile.form.Length; num23++)
+			{
+				uint num24 = num21 + num23 * num22;
+				array2[num24] = zacFile.form[num23].font_size;
+				array2[num24 + 1] = zacFile.form[num23].esc;
+				array2[num24 + 2] = zacFile.form[num23].next;
+				array2[num24 + 19] = zacFile.form[num23].record;
+				array2[num24 + 20] = zacFile.form[num23].lookup;
+				array2[num24 + 3] = zacFile.form[num23].stamp_index;
+				for (uint num25 = 0u; num25 < 4; num25++)
+				{
+					array2[num24 + 1023 + num25] = zacFile.form[num23].fn[num25];
+				}
+				array2[num24 + 4] = zacFile.form[num23].stamp.dt_separate_enable;
+				array2[num24 + 1059] = zacFile.form[num23].stamp.dt_separate;
+				array2[num24 + 5] = zacFile.form[num23].stamp.year_enable;
+				array2[num24 + 6] = zacFile.form[num23].stamp.year_format;
+				array2[num24 + 7] = zacFile.form[num23].stamp.month_enable;
+				array2[num24 + 8] = zacFile.form[num23].stamp.day_enable;
+				array2[num24 + 9] = zacFile.form[num23].stamp.date_separator_enable;
+				array2[num24 + 10] = zacFile.form[num23].stamp.date_separator;
+				array2[num24 + 12] = zacFile.form[num23].stamp.date_style;
+				array2[num24 + 13] = zacFile.form[num23].stamp.hour_enable;
+				array2[num24 + 14] = zacFile.form[num23].stamp.minute_enable;
+				array2[num24 + 15] = zacFile.form[num23].stamp.second_enable;
+				array2[num24 + 16] = zacFile.form[num23].stamp.time_separator_enable;
+				array2[num24 + 17] = zacFile.form[num23].stamp.time_separator;
+				for (uint num26 = 0u; num26 < 8; num26++)
+				{
+					array2[num24 + 21 + num26] = zacFile.form[num23].item[num26].variable;
+					array2[num24 + 29 + num26] = zacFile.form[num23].item[num26].data_type;
+					Array.Copy(zacFile.form[num23].item[num26].prompt, 0L, array2, num24 + 37 + num26 * 21, 21L);
+					array2[num24 + 205 + num26] = zacFile.form[num23].item[num26].input_type;
+					array2[num24 + 213 + num26] = zacFile.form[num23].item[num26].min;
+					array2[num24 + 221 + num26] = zacFile.form[num23].item[num26].max;
+					array2[num24 + 229 + num26] = zacFile.form[num23].item[num26].fix_data_enable;
+					array2[num24 + 245 + num26] = zacFile.form[num23].item[num26].fix_data_length;
+					array2[num24 + 237 + num26] = zacFile.form[num23].item[num26].aligns;
+					array2[num24 + 253 + num26] = zacFile.form[num23].item[num26].init_value_enable;
+					Array.Copy(zacFile.form[num23].item[num26].init_value, 0L, array2, num24 + 261 + num26 * 10, 10L);
+					array2[num24 + 341 + num26] = zacFile.form[num23].item[num26].add_prefix_enable;
+					Array.Copy(zacFile.form[num23].item[num26].add_prefix_code, 0L, array2, num24 + 349 + num26 * 10, 10L);
+					array2[num24 + 429 + num26] = zacFile.form[num23].item[num26].add_suffix_enable;
+					Array.Copy(zacFile.form[num23].item[num26].add_suffix_code, 0L, array2, num24 + 437 + num26 * 10, 10L);
+					array2[num24 + 605 + num26] = zacFile.form[num23].item[num26].input_mask;
+					byte data_type = array2[num24 + 29 + num26];
+					// Compare settings apply only to data_type 2 or 3. With operator 6 both bounds
+					// are stored; with any other operator the single value goes in the CompareMin
+					// slots at 637 and 653.
+					if (data_type == 2 || data_type == 3)
+					{
+						array2[num24 + 613 + num26] = zacFile.form[num23].item[num26].CompareMatchMessage;
+						array2[num24 + 621 + num26] = zacFile.form[num23].item[num26].Compare;
+						array2[num24 + 629 + num26] = zacFile.form[num23].item[num26].CompareOperators;
+						if (zacFile.form[num23].item[num26].CompareOperators == 6)
+						{
+							array2[num24 + 637 + num26] = zacFile.form[num23].item[num26].CompareMin[0];
+							array2[num24 + 653 + num26] = zacFile.form[num23].item[num26].CompareMin[1];
+							array2[num24 + 645 + num26] = zacFile.form[num23].item[num26].CompareMax[0];
+							array2[num24 + 661 + num26] = zacFile.form[num23].item[num26].CompareMax[1];
+						}
+						else
+						{
+							array2[num24 + 637 + num26] = zacFile.form[num23].item[num26].CompareMax[0];
+							array2[num24 + 653 + num26] = zacFile.form[num23].item[num26].CompareMax[1];
+						}
+					}
+					array2[num24 + 517 + num26] = zacFile.form[num23].item[num26].read_partial_barcode;
+					array2[num24 + 525 + num26] = zacFile.form[num23].item[num26].start_position;
+					array2[num24 + 533 + num26] = zacFile.form[num23].item[num26].max_length;
+					array2[num24 + 541 + num26] = zacFile.form[num23].item[num26].check_leading_enable;
+					Array.Copy(zacFile.form[num23].item[num26].check_leading_code, 0L, array2, num24 + 549 + num26 * 6, 6L);
+					array2[num24 + 1015 + num26] = zacFile.form[num23].item[num26].cdv;
+					array2[num24 + 597 + num26] = zacFile.form[num23].item[num26].auto_enter;
+					array2[num24 + 1085 + num26] = zacFile.form[num23].item[num26].show_time_on_display;
+					// array4 now holds BitConverter output; four bytes each are stored for
+					// acc_base and acc_number.
+					array4 = BitConverter.GetBytes(zacFile.form[num23].item[num26].acc_base);
+					Array.Copy(array4, 0L, array2, num24 + 1100 + num26 * 4, 4L);
+					array4 = BitConverter.GetBytes(zacFile.form[num23].item[num26].acc_number);
+					Array.Copy(array4, 0L, array2, num24 + 1132 + num26 * 4, 4L);
+					array2[num24 + 1164 + num26] = zacFile.form[num23].item[num26].acc_save_field;
+				}
+			}
+			// Byte 321 is 1 only when lang equals this exact name, without the encoding suffix
+			// that language_id also accepts. The code from language_id is stored low byte first at
+			// 322 and 323, so 11 becomes 0x0B, 0x00.
+			if (zacFile.lang == "עִבְרִית")
+			{
+				array[321] = 1;
+			}
+			else
+			{
+				array[321] = 0;
+			}
+			ushort num27 = language_id(zacFile.lang);
+			array4 = BitConverter.GetBytes(num27);
+			Array.Copy(array4, 0, array, 322, 2);
+			PackageRawdata(array2, array, array7);
+		}
+
+		/// <summary>
+		/// Checks the entries for each mode before starting. Mode 1 needs a radio unless
+		/// chkOtherConnect is checked, plus a PC PIN of at least 4 characters, which becomes
+		/// devicePIN. Mode 2 first saves the entered MAC through ADD_MAC, then needs exactly 12
+		/// characters once ' : ' is removed and a device PIN of at least 4. Mode 0 goes straight to
+		/// default.
+		/// </summary>
+		private void btnSend_Click(object sender, EventArgs e)
+		{
+			ControlStatus(status: false);
+			ReleaseFocus();
+			startMaster = false;
+			switch (cbxDownload.SelectedIndex)
+			{
+			case 1:
+				// Cleared so the worker waits for a fresh address from the Bluetooth handlers.
+				MasterGetMAC = "";
+				if (!chkOtherConnect.Checked && !BluetoothRadio.IsSupported)
+				{
+					lblMsg.Text = frmMain.Message[62];
+					ControlStatus(status: true);
+					break;
+				}
+				if (txtPCPin.Text.Length >= 4)
+				{
+					devicePIN = txtPCPin.Text;
+				}
+				else
+				{
+					lblMsg.Text = frmMain.Message[63];
+					ControlStatus(status: true);
+					break;
+				}
+				// startMaster lets the event handlers pair incoming devices. It is cleared again
+				// on cancel and when the worker completes.
+				startMaster = true;
+				goto default;
+			case 2:
+				if (!ADD_MAC())
+				{
+					ControlStatus(status: true);
+					break;
+				}
+				if (!chkOtherConnect.Checked && !BluetoothRadio.IsSupported)
+				{
+					lblMsg.Text = frmMain.Message[62];
+					ControlStatus(status: true);
+					break;
+				}
+				if (cbxDevicesMac.Text.Replace(" : ", "").ToUpper().Trim().Length == 12)
+				{
+					deviceMAC = cbxDevicesMac.Text.Replace(" : ", "").ToUpper().Trim();
+				}
+				else
+				{
+					lblMsg.Text = frmMain.Message[64];
+					ControlStatus(status: true);
+					break;
+				}
+				if (txtDevicesPIN.Text.Length < 4)
+				{
+					lblMsg.Text = frmMain.Message[63];
+					ControlStatus(status: true);
+					break;
+				}
+				devicePIN = txtDevicesPIN.Text;
+				goto default;
+			default:
+				COM = cbxComport.Text;
+				BaudRate = int.Parse(cbxBaudrate.Text);
+				lblMsg.Text = "";
+				tsbMain.Value = 0;
+				OtherConnect = chkOtherConnect.Checked;
+				// Settings are saved before the worker starts, so they persist even when the
+				// download fails.
+				UpdateCommSettings();
+				bgwRemote.RunWorkerAsync();
+				break;
+			}
+		}
+
+		/// <summary>
+		/// Only sets flags. The worker sees exitDownload at its next check and closes the port
+		/// itself.
+		/// </summary>
+		private void btnCancel_Click(object sender, EventArgs e)
+		{
+			exitDownload = true;
+			BT.Error_exit = true;
+			startMaster = false;
+		}
+
+		/// <summary>
+		/// Runs the whole download on the worker thread: find or connect the port, handshake, then
+		/// send the image in acknowledged frames. result 0 means continue, -1 means cancel or no
+		/// port, -2 an unexpected reply, and -3 a timeout.
+		/// </summary>
+		private void bgwRemote_DoWork(object sender, DoWorkEventArgs e)
+		{
+			byte[] array = new byte[8] { 86, 69, 82, 83, 73, 79, 78, 13 };
+			byte[] array2 = new byte[7] { 67, 73, 80, 72, 69, 82, 13 };
+			byte[] array3 = new byte[7] { 90, 69, 66, 69, 88, 46, 128 };
+			int[] array4 = new int[5] { 115200, 57600, 38400, 19200, 9600 };
+			byte[] array5 = new byte[4] { 15, 7, 51, 81 };
+			byte[] array6 = new byte[4] { 65, 67, 75, 13 };
+			byte[] array7 = new byte[4] { 78, 65, 75, 13 };
+			byte[] secondBuf = new byte[5] { 86, 90, 57, 75, 13 };
+			byte[] secondBuf2 = new byte[5] { 86, 49, 48, 54, 13 };
+			int num = 30000;
+			List<byte[]> list = new List<byte[]>();
+			bool flag = true;
+			int num4 = 0;
+			int num5 = 0;
+			int num6 = 0;
+			// Reset here because btnCancel_Click and FormClosing set it; a leftover true from an
+			// earlier cancel would end this run at once.
+			exitDownload = false;
+			bool flag2 = false;
+			BT bT = new BT();
+			bT.Message += Bt_Message;
+			BT.Error_exit = false;
+			_HIDD[] ID = new _HIDD[1]
+			{
+				new _HIDD
+				{
+					VID = 9450u,
+					PID = 768u
+				}
+			};
+			int result = 0;
+			switch (Download_Mode)
+			{
+			case 0:
+				// AUTO looks the port up through WMI by the USB IDs in ID. When nothing is found,
+				// result becomes -1 and no port is opened.
+				if (COM.Trim().ToUpper() == "AUTO")
+				{
+					bgwRemote.ReportProgress(result = 0, frmMain.Message[8]);
+					if (!SearchDevice_VCOM(ID, ref COM))
+					{
+						bgwRemote.ReportProgress(result = -1, frmMain.Message[9]);
+					}
+				}
+				break;
+			case 1:
+				if (!OtherConnect)
+				{
+					Stopwatch stopwatch = new Stopwatch();
+					stopwatch.Reset();
+					stopwatch.Start();
+					// Waits, with no timeout, until MyBTWin32Events_InRange or AuthHandler fills
+					// MasterGetMAC on the UI thread; only cancel ends the wait early.
+					// btnSend_Click clears MasterGetMAC before the worker starts.
+					while (MasterGetMAC == "")
+					{
+						bgwRemote.ReportProgress(result = 0, frmMain.Message[78] + " " + (stopwatch.ElapsedMilliseconds / 1000).ToString() + " sec");
+						if (exitDownload)
+						{
+							bgwRemote.ReportProgress(result = -1, frmMain.Message[41]);
+							return;
+						}
+						Application.DoEvents();
+						Thread.Sleep(1);
+					}
+					BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterGetMAC));
+					// Refresh re-reads the pairing state on each pass; without it the loop would
+					// keep testing the value read at creation.
+					while (!bluetoothDeviceInfo.Authenticated)
+					{
+						bgwRemote.ReportProgress(result = 0, frmMain.Message[80] + " " + (stopwatch.ElapsedMilliseconds / 1000).ToString() + " sec");
+						if (exitDownload)
+						{
+							bgwRemote.ReportProgress(result = -1, frmMain.Message[41]);
+							return;
+						}
+						Application.DoEvents();
+						Thread.Sleep(1);
+						bluetoothDeviceInfo.Refresh();
+					}
+					stopwatch.Stop();
+					deviceMAC = MasterGetMAC;
+					flag2 = true;
+					if (flag2)
+					{
+						bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
+						result = bT.Connect(1, deviceMAC, devicePIN);
+						if (result == 0)
+						{
+							// In the Bluetooth modes hComm is replaced by the port object from BT.
+							// PortOpen, WritePort and the reads below then all work on that
+							// object.
+							hComm = bT.BTport;
+						}
+						if (deviceMAC != MAC_code)
+						{
+							COM = BT.deviceCom;
+							recrodCom = COM;
+							getBTCOM();
+						}
+					}
+				}
+				break;
+			case 2:
+				if (!OtherConnect)
+				{
+					bgwRemote.ReportProgress(0, frmMain.Message[8]);
+					flag2 = true;
+					if (flag2)
+					{
+						bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
+						getBTCOM();
+						BTCom = recrodCom;
+						result = bT.Connect(2, deviceMAC, devicePIN);
+						if (result == 0)
+						{
+							hComm = bT.BTport;
+						}
+						if (deviceMAC != MAC_code)
+						{
+							COM = BT.deviceCom;
+							recrodCom = COM;
+							getBTCOM();
+						}
+					}
+				}
+				break;
+			}
+			if (result == 0)
+			{
+				// The port always opens at 115200, 8N1, with RTS and DTR low. The chosen BaudRate
+				// is applied, and both lines raised, only while result is still 0 after the
+				// optional cradle step.
+				if (PortOpen(COM, 115200, Parity.None, 8, StopBits.One, false, false))
+				{
+					Thread.Sleep(1);
+					if (useCradleIR == 1)
+					{
+						int baudRate = BaudRate;
+						switch (baudRate)
+						{
+						case 115200:
+							array5[2] = 54;
+							break;
+						case 57600:
+							array5[2] = 53;
+							break;
+						case 38400:
+							array5[2] = 52;
+							break;
+						case 19200:
+							array5[2] = 51;
+							break;
+						default:
+							array5[2] = 50;
+							break;
+						}
+						result = -3;
+						for (int i = 0; i < array4.Length; i++)
+						{
+							hComm.BaudRate = array4[i];
+							WritePort(array5, 0, 1);
+							if (exitDownload)
+							{
+								PortClose();
+								result = -1;
+								return;
+							}
+							ReadPort(ref g_cReceBuf, 300, 1, DataType: false);
+							if (exitDownload)
+							{
+								PortClose();
+								result = -1;
+								return;
+							}
+							if (g_cReceBuf.Length > 0)
+							{
+								if (g_cReceBuf[0] == 15)
+								{
+									result = 0;
+									WritePort(array5, 1, 3);
+									if (exitDownload)
+									{
+										PortClose();
+										result = -1;
+										return;
+									}
+									Thread.Sleep(5);
+									break;
+								}
+								bgwRemote.ReportProgress(result = -2, frmMain.Message[10]);
+								break;
+							}
+						}
+						if (result == -3)
+						{
+							bgwRemote.ReportProgress(result, frmMain.Message[11]);
+						}
+					}
+					if (result == 0)
+					{
+						hComm.BaudRate = BaudRate;
+						hComm.RtsEnable = true;
+						hComm.DtrEnable = true;
+						Thread.Sleep(1000);
+						bgwRemote.ReportProgress(result, frmMain.Message[39]);
+						// The handshake gets up to three attempts. A reply starting with secondBuf
+						// keeps flag true, so array3 and the full package follow. A reply starting
+						// with secondBuf2 sets flag false, so array2 and 30000 bytes follow. Each
+						// retry sets result back to 0 when it reports, so a match on a later
+						// attempt clears an earlier -2 or -3. If all three fail, the last error
+						// stays and no package is sent.
+						for (int i = 0; i >= 0 && i < 3; i++)
+						{
+							if (i > 0)
+							{
+								bgwRemote.ReportProgress(result = 0, frmMain.Message[76] + (i + 1));
+							}
+							WritePort(array, 0, array.Length);
+							if (exitDownload)
+							{
+								PortClose();
+								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
+								return;
+							}
+							// In the Bluetooth modes replies are length-prefixed. ReadPortSize
+							// consumes the marker and the two length bytes, then the payload is
+							// read without discarding the buffer. If ReadPortSize times out it
+							// returns 0, the read returns empty at once, and the attempt counts as
+							// a timeout. The cable mode expects a fixed 5-byte reply instead.
+							if (Download_Mode > 0)
+							{
+								num6 = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 3000, num6, DataType: false);
+							}
+							else
+							{
+								ReadPort(ref g_cReceBuf, 3000, 5, DataType: false);
+							}
+							if (exitDownload)
+							{
+								PortClose();
+								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
+								return;
+							}
+							if (g_cReceBuf.Length >= 5)
+							{
+								if (memcmp(secondBuf, 0, g_cReceBuf, 0, secondBuf.Length))
+								{
+									i = -1;
+									break;
+								}
+								if (memcmp(secondBuf2, 0, g_cReceBuf, 0, secondBuf2.Length))
+								{
+									flag = false;
+									i = -1;
+									break;
+								}
+								bgwRemote.ReportProgress(result = -2, frmMain.Message[40]);
+							}
+							else
+							{
+								bgwRemote.ReportProgress(result = -3, frmMain.Message[11]);
+								Thread.Sleep(1000);
+							}
+						}
+						if (result == 0)
+						{
+							if (flag)
+							{
+								WritePort(array3, 0, array3.Length);
+							}
+							else
+							{
+								WritePort(array2, 0, array2.Length);
+							}
+							if (exitDownload)
+							{
+								PortClose();
+								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
+								return;
+							}
+							if (Download_Mode > 0)
+							{
+								num6 = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 2000, num6, DataType: false);
+							}
+							else
+							{
+								ReadPort(ref g_cReceBuf, 2000, 4, DataType: false);
+							}
+							if (exitDownload)
+							{
+								PortClose();
+								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
+								return;
+							}
+							if (g_cReceBuf.Length >= 4)
+							{
+								if (!memcmp(array6, 0, g_cReceBuf, 0, array6.Length))
+								{
+									bgwRemote.ReportProgress(result = -2, frmMain.Message[40]);
+								}
+							}
+							else
+							{
+								bgwRemote.ReportProgress(result = -3, frmMain.Message[11]);
+							}
+						}
+					}
+					if (result == 0)
+					{
+						num5 = 0;
+						num4 = 0;
+						list.Clear();
+						// The full 32700-byte package is sent when the first reply matched
+						// secondBuf. A secondBuf2 reply cuts it to the first 30000 bytes. Both
+						// sizes are multiples of 100, so num8 is 0 and every frame carries 100
+						// full bytes: 327 or 300 frames.
+						num = ((!flag) ? 30000 : package.Length);
+						int num7 = num / 100;
+						int num8;
+						if (num % 100 == 0)
+						{
+							num8 = 0;
+						}
+						else
+						{
+							num8 = 1;
+						}
+						int num9 = num7 + num8;
+						for (int j = 0; j < num9; j++)
+						{
+							// Each frame is 103 bytes: 100 data bytes, then the 16-bit sum of
+							// those bytes with the high byte at 100 and the low byte at 101, then
+							// a sequence byte at 102. For example, 100 bytes of 0xFF sum to 25500
+							// = 0x639C, sent as 0x63, 0x9C. BitConverter is little-endian here, so
+							// index 1 holds the high byte.
+							byte[] array8 = new byte[103];
+							byte[] array9 = new byte[2];
+							ushort num10 = 0;
+							Array.Copy(package, num4, array8, 0, 100);
+							for (int k = 0; k < 100; k++)
+							{
+								num10 = (ushort)(num10 + array8[k]);
+							}
+							array9 = BitConverter.GetBytes(num10);
+							array8[100] = array9[1];
+							array8[101] = array9[0];
+							array8[102] = (byte)num5;
+							num4 += 100;
+							num5++;
+							list.Add(array8);
+							// The sequence byte counts 0 to 255 and then wraps, so frame 256
+							// carries 0 again.
+							if (num5 > 255)
+							{
+								num5 = 0;
+							}
+						}
+						UpdateProgress(num9, 0);
+						for (int l = 0; l < list.Count; l++)
+						{
+							if (exitDownload)
+							{
+								result = -1;
+								break;
+							}
+							WritePort(list[l], 0, list[l].Length);
+							if (exitDownload)
+							{
+								PortClose();
+								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
+								return;
+							}
+							if (Download_Mode > 0)
+							{
+								num6 = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 10000, num6, DataType: false);
+							}
+							else
+							{
+								ReadPort(ref g_cReceBuf, 10000, 4, DataType: false);
+							}
+							if (exitDownload)
+							{
+								PortClose();
+								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
+								return;
+							}
+							// A reply matching neither array6 nor array7, or one shorter than 4
+							// bytes, ends the transfer with -3.
+							if (g_cReceBuf.Length >= 4)
+							{
+								if (memcmp(array6, 0, g_cReceBuf, 0, array6.Length))
+								{
+									// The progress value is the frame number. UpdateProgress set
+									// the bar's Maximum to the frame count, so
+									// bgwRemote_ProgressChanged can show it directly.
+									bgwRemote.ReportProgress(l + 1, frmMain.Message[38] + " " + (l + 1) + "/" + (list.Count - 1));
+									continue;
+								}
+								if (memcmp(array7, 0, g_cReceBuf, 0, array7.Length))
+								{
+									// A reply matching array7 asks for the same frame again: l--
+									// cancels the loop increment. There is no resend limit; only
+									// cancel or a different reply leaves the loop.
+									l--;
+									continue;
+								}
+								bgwRemote.ReportProgress(result = -3, frmMain.Message[10]);
+								break;
+							}
+							bgwRemote.ReportProgress(result = -3, frmMain.Message[11]);
+							break;
+						}
+					}
+					if (exitDownload)
+					{
+						bgwRemote.ReportProgress(-1, frmMain.Message[41]);
+					}
+					else if (result == 0)
+					{
+						bgwRemote.ReportProgress(-1, frmMain.Message[42]);
+					}
+				}
+				else
+				{
+					bgwRemote.ReportProgress(-1, frmMain.Message[18]);
+				}
+			}
+			PortClose();
+			bT.Message -= Bt_Message;
+			// Cleared after every run, so in the next run deviceMAC != MAC_code holds unless
+			// MAC_code is set again first.
+			MAC_code = "";
+		}
+
+		/// <summary>
+		/// Values of 0 or less, or above the bar's Maximum, leave the bar unchanged but still show
+		/// the text; the worker reports negative result codes this way.
+		/// </summary>
+		private void bgwRemote_ProgressChanged(object sender, ProgressChangedEventArgs e)
+		{
+			string text = e.UserState.ToString();
+			if (e.ProgressPercentage > 0 && e.ProgressPercentage <= tsbMain.Maximum)
+			{
+				tsbMain.Value = e.ProgressPercentage;
+			}
+			lblMsg.Text = text;
+		}
+
+		private void bgwRemote_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		{
+			ControlStatus(status: true);
+			ReleaseFocus();
+			startMaster = false;
+		}
+
+		/// <summary>
+		/// Loads the PIN stored at the same index, so PIN_Code_Record needs an entry for every
+		/// item.
+		/// </summary>
+		private void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			string item = RecordBTComPort[cbxDevicesMac.SelectedIndex];
+			txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex];
+			RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);
+			RecordBTComPort.Insert(0, item);
+			Download_Mode = cbxDownload.SelectedIndex;
+			DeviceMacControl();
+			UpdateCommSettings();
+		}
+
+		/// <summary>
+		/// Accepts digits, control keys and the hex letters in exMac_str, and limits typed input to
+		/// 12 characters, the MAC without separators.
+		/// </summary>
+		private void cbxDevicesMac_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			cbxDevicesMac.MaxLength = 12;
+			if (char.IsDigit(e.KeyChar) || char.IsControl(e.KeyChar) || e.KeyChar == exMac_str[0] || e.KeyChar == exMac_str[1] || e.KeyChar == exMac_str[2] || e.KeyChar == exMac_str[3] || e.KeyChar == exMac_str[4] || e.KeyChar == exMac_str[5] || e.KeyChar == exMac_str[6] || e.KeyChar == exMac_str[7] || e.KeyChar == exMac_str[8] || e.KeyChar == exMac_str[9] || e.KeyChar == exMac_str[10] || e.KeyChar == exMac_str[11])
+			{
+				e.Handled = false;
+				toolTip1.Hide(cbxDevicesMac);
+				cbxDevicesMac.BackColor = SetColor;
+				return;
+			}
+			e.Handled = true;
+			toolTip1.Show("Plase enter [ 0 ~ 9 ] or [ A ~ F ] or[ a ~ f ]", cbxDevicesMac, cbxDevicesMac.Text.Length * 8, 23);
+		}
+
+		private void txtDevicesPIN_TextChanged(object sender, EventArgs e)
+		{
+			if (txtDevicesPIN.Text.Length < 4)
+			{
+				errorProvider1.SetError(txtDevicesPIN, "Please the enter greater than 4 Character length !!");
+				txtDevicesPIN.BackColor = SetColor;
+			}
+			else
+			{
+				errorProvider1.Clear();
+			}
+		}
+
+		private void txtDevicesPIN_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (char.IsDigit(e.KeyChar) || char.IsControl(e.KeyChar) || char.IsUpper(e.KeyChar) || char.IsLower(e.KeyChar))
+			{
+				if (txtDevicesPIN.Text.Length < 4)
+				{
+					txtDevicesPIN.BackColor = SetColor;
+				}
+				e.Handled = false;
+				toolTip1.Hide(txtDevicesPIN);
+			}
+			else
+			{
+				e.Handled = true;
+				toolTip1.Show("Plase enter [ 0 ~ 9 ] or [ A ~ Z ] or [ a ~ z ]", txtDevicesPIN, txtDevicesPIN.Text.Length * 8, 23);
+			}
+		}
+
+		private void txtDevicesPIN_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (txtDevicesPIN.Text.Length < 4)
+			{
+				txtDevicesPIN.BackColor = SetColor;
+			}
+		}
+
+		private void txtPCPin_TextChanged(object sender, EventArgs e)
+		{
+			if (txtPCPin.Text.Length < 4)
+			{
+				errorProvider1.SetError(txtPCPin, "Please the enter greater than 4 Character length !!");
+				txtPCPin.BackColor = SetColor;
+			}
+			else
+			{
+				errorProvider1.Clear();
+			}
+		}
+
+		private void txtPCPin_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (char.IsDigit(e.KeyChar) || char.IsControl(e.KeyChar) || char.IsUpper(e.KeyChar) || char.IsLower(e.KeyChar))
+			{
+				if (txtPCPin.Text.Length < 4)
+				{
+					txtPCPin.BackColor = SetColor;
+				}
+				e.Handled = false;
+				toolTip1.Hide(txtPCPin);
+			}
+			else
+			{
+				e.Handled = true;
+				toolTip1.Show("Plase enter [A-Z] [a-z] [0 ~ 9]", txtPCPin, txtPCPin.Text.Length * 8, 23);
+			}
+		}
+
+		private void txtPCPin_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (txtPCPin.Text.Length < 4)
+			{
+				txtPCPin.BackColor = SetColor;
+			}
+		}
+
+		private bool GetisPair(string Mac)
+		{
+			return new BluetoothDeviceInfo(BluetoothAddress.Parse(deviceMAC)).Authenticated;
+		}
+
+		/// <summary>
+		/// Stores MAC, COM and PIN under a section named by the MAC; SeachMaster reads COM back
+		/// from the same layout.
+		/// </summary>
+		private void Recordmac(ZAC.Rec_MAC_COM RMC, string filepath)
+		{
+			Config.ContentWrite(RMC.MAC, "MAC", RMC.MAC, filepath);
+			Config.ContentWrite(RMC.MAC, "COM", RMC.COM, filepath);
+			Config.ContentWrite(RMC.MAC, "PIN", RMC.PIN, filepath);
+		}
+
+		/// <summary>
+		/// Waits, without pausing, until OnMaster or MasterExit is set. It then tries the COM last
+		/// recorded for MasterMAC, where COM or empty means none; a port that fails to open falls
+		/// back to a WMI search. An unpaired device or a failed search goes through connectMaster.
+		/// A port that is found is recorded, and Send is clicked on the UI thread.
+		/// </summary>
+		private void SeachMaster()
+		{
+			string text = "C:\\RecordMacCOM.log";
+			string text2 = "";
+			int recTimeOut = 60000;
+			List<string> comport = new List<string>();
+			bool flag = false;
+			ZAC.Rec_MAC_COM rEC_MAC;
+			rEC_MAC = default(ZAC.Rec_MAC_COM);
+			Stopwatch stopwatch = new Stopwatch();
+			stopwatch.Reset();
+			stopwatch.Start();
+			while (!OnMaster)
+			{
+				viewMessage(frmMain.Message[78] + " " + (stopwatch.ElapsedMilliseconds / 1000).ToString() + " sec");
+				if (OnMaster)
+				{
+					break;
+				}
+				if (MasterExit)
+				{
+					viewMessage("");
+					return;
+				}
+			}
+			stopwatch.Stop();
+			string pIN = "123456878";
+			if (MasterMAC != "")
+			{
+				BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
+				if (bluetoothDeviceInfo.Authenticated)
+				{
+					if (MasterExit)
+					{
+						return;
+					}
+					if (File.Exists(text))
+					{
+						if (MasterExit)
+						{
+							return;
+						}
+						text2 = Config.ContentReader(MasterMAC, "COM", "COM", text).Trim();
+						try
+						{
+							switch (text2)
+							{
+							case "COM":
+							case "":
+								viewMessage(frmMain.Message[68]);
+								comport = searchComport(MasterMAC, recTimeOut);
+								if (comport.Count <= 0)
+								{
+									flag = true;
+								}
+								if (!MasterExit)
+								{
+									break;
+								}
+								return;
+							default:
+								viewMessage(" Open last BT com : [" + text2 + "]");
+								if (!PortOpen(text2, 115200, Parity.None, 8, StopBits.One, false, false))
+								{
+									if (MasterExit)
+									{
+										return;
+									}
+									viewMessage("  Open last BT com  : [" + text2 + "] fail");
+									comport = searchComport(MasterMAC, recTimeOut);
+									if (comport.Count <= 0)
+									{
+										flag = true;
+									}
+								}
+								else
+								{
+									comport.Add(text2);
+									PortClose();
+									flag = false;
+									if (MasterExit)
+									{
+										return;
+									}
+								}
+								break;
+							}
+						}
+						catch
+						{
+							flag = true;
+						}
+					}
+				}
+				else
+				{
+					flag = true;
+				}
+				if (flag)
+				{
+					comport = connectMaster(MasterMAC, pIN);
+				}
+				if (comport.Count > 0)
+				{
+					viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
+					COM = comport[0];
+					rEC_MAC.MAC = MasterMAC;
+					rEC_MAC.COM = COM;
+					rEC_MAC.PIN = "12345678";
+					Recordmac(rEC_MAC, text);
+					onSendbuootn();
+					flag = false;
+				}
+			}
+			viewMessage(" ");
+		}
+
+		/// <summary>
+		/// Registers PIN and enables the serial port service, then searches for the matching COM
+		/// port for about 31 s. Each search can take up to 30 s on its own.
+		/// </summary>
+		private List<string> connectMaster(string MAC, string PIN)
+		{
+			BluetoothSecurity.SetPin(BluetoothAddress.Parse(MAC), PIN);
+			BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
+			Guid serialPort = BluetoothService.SerialPort;
+			bluetoothDeviceInfo.SetServiceState(serialPort, state: true);
+			Stopwatch stopwatch = new Stopwatch();
+			stopwatch.Reset();
+			stopwatch.Start();
+			List<string> result = new List<string>();
+			BluetoothDeviceInfo bluetoothDeviceInfo2 = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
+			while (!bluetoothDeviceInfo2.Authenticated && stopwatch.ElapsedMilliseconds < 31000)
+			{
+				result = searchComport(MAC, 30000);
+				if (result.Count > 0)
+				{
+					break;
+				}
+			}
+			stopwatch.Stop();
+			return result;
+		}
+
+		/// <summary>
+		/// Sends send_BT_param and expects the 5-byte ACK. BT_Mode chooses the next read. Mode 2
+		/// reads 13 bytes: the 6-byte Read_SBT_Mac header, 6 MAC bytes and one more byte. Mode 1
+		/// reads 15 bytes: the 6-byte Read_MBT_Pin header, 8 PIN bytes and one more byte.
+		/// </summary>
+		public void SendBT_settings(string btCOM, ref int result)
+		{
+			// Local information must be 12 hex digits to fill the 6 MAC bytes. devicePIN must
+			// encode to at least 8 ASCII bytes or the copy throws, and only the first 8 are sent.
+			Array.Copy(stringHextoByte(frmMain.Get_Localinformation()), 0, send_BT_Mac, 5, 6);
+			byte[] bytes = Encoding.ASCII.GetBytes(devicePIN);
+			Array.Copy(bytes, 0, send_BT_Pin, 5, 8);
+			if (PortOpen(btCOM, 115200, Parity.None, 8, StopBits.One, false, false))
+			{
+				WritePort(send_BT_param, 0, send_BT_param.Length);
+				ReadPort(ref g_cReceBuf, 3000, 5);
+				if (g_cReceBuf.Length > 0)
+				{
+					if (!memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
+					{
+						bgwRemote.ReportProgress(result = -4, frmMain.Message[59]);
+						return;
+					}
+					if (BT_Mode == 2)
+					{
+						ReadPort(ref g_cReceBuf, 500, 13);
+					}
+					else if (BT_Mode == 1)
+					{
+						ReadPort(ref g_cReceBuf, 500, 15);
+					}
+					else
+					{
+						bgwRemote.ReportProgress(result = -1, frmMain.Message[61]);
+					}
+					// A 3-byte reply equal to USB reports -6.
+					switch (g_cReceBuf.Length)
+					{
+					case 3:
+					{
+						if (!memcmp(g_cReceBuf, 0, USB, 0, USB.Length))
+						{
+							break;
+						}
+						bgwRemote.ReportProgress(result = -6, frmMain.Message[74]);
+						break;
+					}
+					case 13:
+					{
+						if (!memcmp(g_cReceBuf, 0, Read_SBT_Mac, 0, 6))
+						{
+							bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+							return;
+						}
+						byte[] array2 = new byte[6];
+						Array.Copy(g_cReceBuf, 6, array2, 0, array2.Length);
+						PIN_code = devicePIN;
+						MAC_code = frmMain.ToHexString(array2);
+						WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
+						ReadPort(ref g_cReceBuf, 3000, 5);
+						if (memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
+						{
+							result = 0;
+						}
+						break;
+					}
+					case 15:
+					{
+						if (!memcmp(g_cReceBuf, 0, Read_MBT_Pin, 0, 6))
+						{
+							bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+							return;
+						}
+						WritePort(send_BT_Mac, 0, send_BT_Mac.Length);
+						byte[] array = new byte[8];
+						Array.Copy(g_cReceBuf, 6, array, 0, 8);
+						PIN_code = Encoding.ASCII.GetString(array);
+						MAC_code = deviceMAC;
+						result = 0;
+						ReadPort(ref g_cReceBuf, 3000, 5);
+						break;
+					}
+					}
+				}
+				else
+				{
+					result = -5;
+				}
+			}
+			else
+			{
+				bgwRemote.ReportProgress(result = -1, frmMain.Message[18]);
+			}
+			hComm.Close();
+		}
+
+		/// <summary>
+		/// With the box empty, selecting entry 0 raises SelectedIndexChanged, which loads that
+		/// entry's PIN and saves the settings.
+		/// </summary>
+		private void DeviceMacControl()
+		{
+			if (cbxDevicesMac.Text == "")
+			{
+				cbxDevicesMac.SelectedIndex = 0;
+			}
+		}
+
+		/// <summary>
+		/// Keeps the MAC list in most-recent-first order, at most five entries, with
+		/// PIN_Code_Record and RecordBTComPort kept in step by index. Only the ' : ' separator is
+		/// stripped, so 00:11:… with bare colons keeps them and fails the 12-character check.
+		/// 001122aabbcc becomes 00 : 11 : 22 : AA : BB : CC.
+		/// </summary>
+		private bool ADD_MAC()
+		{
+			bool result = false;
+			string text = "";
+			string text2 = "";
+			string text3 = "";
+			if (cbxDevicesMac.Text.ToUpper().IndexOf(':') > -1)
+			{
+				text = cbxDevicesMac.Text.Replace(" : ", "");
+			}
+			else
+			{
+				text = cbxDevicesMac.Text.ToUpper();
+			}
+			int num = 0;
+			if (text.Length != 12)
+			{
+				MessageBox.Show(" Mac code  enter errors !");
+			}
+			else if (txtDevicesPIN.Text.Length < 4)
+			{
+				MessageBox.Show(" Pin code  enter errors !");
+			}
+			else
+			{
+				for (int i = 0; i < 9; i += 2)
+				{
+					text2 = text2 + text.Substring(i, 2) + " : ";
+				}
+				text2 += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2).ToUpper();
+				for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
+				{
+					// A matching entry is removed together with its PIN and COM, and that COM is
+					// carried over to the new first entry.
+					if (text2 == cbxDevicesMac.Items[j].ToString())
+					{
+						cbxDevicesMac.Items.RemoveAt(j);
+						PIN_Code_Record.Remove(PIN_Code_Record[j]);
+						text3 = RecordBTComPort[j];
+						RecordBTComPort.Remove(RecordBTComPort[j]);
+					}
+					else
+					{
+						num++;
+					}
+				}
+				// With no match and a full list, the last entry is dropped so the new one brings
+				// the count back to five.
+				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
+				{
+					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
+					PIN_Code_Record.Remove(PIN_Code_Record[cbxDevicesMac.Items.Count - 1]);
+					RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.Items.Count - 1]);
+				}
+				// A MAC not seen before gets an empty COM.
+				cbxDevicesMac.Items.Insert(0, text2);
+				PIN_Code_Record.Insert(0, txtDevicesPIN.Text);
+				RecordBTComPort.Insert(0, text3);
+				cbxDevicesMac.Text = text2;
+				UpdateCommSettings();
+				result = true;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Polls WMI serial ports until one whose PNPDeviceID contains Mac in upper case appears,
+		/// or recTimeOut passes. Queries repeat without a pause and WMI errors are ignored, so a
+		/// missing device costs the full timeout.
+		/// </summary>
+		public List<string> searchComport(string Mac, int recTimeOut)
+		{
+			List<string> list = new List<string>();
+			list.Clear();
+			Stopwatch stopwatch = new Stopwatch();
+			SelectQuery query = new SelectQuery("Win32_SerialPort");
+			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(query);
+			stopwatch.Reset();
+			stopwatch.Start();
+			while (stopwatch.ElapsedMilliseconds < recTimeOut)
+			{
+				try
+				{
+					foreach (object item in managementObjectSearcher.Get())
+					{
+						ManagementObject managementObject = (ManagementObject)item;
+						object propertyValue = managementObject.GetPropertyValue("DeviceID");
+						object propertyValue2 = managementObject.GetPropertyValue("PNPDeviceID");
+						if (propertyValue2.ToString().IndexOf(Mac.ToUpper()) > -1)
+						{
+							list.Add(propertyValue.ToString());
+						}
+					}
+					if (list.Count > 0)
+					{
+						break;
+					}
+				}
+				catch
+				{
+				}
+			}
+			stopwatch.Stop();
+			return list;
+		}
+
+		private void viewMessage(string message)
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new InvokeMessage(viewMessage), message);
+			}
+			else
+			{
+				lblMsg.Text = message;
+			}
+		}
+
+		/// <summary>
+		/// PerformClick does nothing on a disabled button, so Send is enabled just for the click
+		/// and then disabled again.
+		/// </summary>
+		private void onSendbuootn()
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new InvokeSendbutton(onSendbuootn));
+				return;
+			}
+			btnSend.Enabled = true;
+			btnSend.PerformClick();
+			btnSend.Enabled = false;
+		}
+
+		/// <summary>
+		/// Keeps recrodCom and the selected MAC's COM slot in step. An empty recrodCom is loaded
+		/// from the slot; otherwise it is stored there. It runs on the UI thread because it reads
+		/// SelectedIndex.
+		/// </summary>
+		private void getBTCOM()
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new InvokebtCOM(getBTCOM));
+				return;
+			}
+			string s = recrodCom;
+			if (s == null || s == "")
+			{
+				recrodCom = RecordBTComPort[cbxDevicesMac.SelectedIndex].ToString();
+			}
+			else
+			{
+				RecordBTComPort[cbxDevicesMac.SelectedIndex] = recrodCom;
+			}
+		}
+
+		/// <summary>
+		/// Formats MAC_code as pairs joined by ' : '. If the result is not in the list, it goes
+		/// first and the last entry is dropped; PIN_Code_Record and RecordBTComPort are left as
+		/// they are.
+		/// </summary>
+		private void MAC_PIN()
+		{
+			if (cbxDevicesMac.InvokeRequired)
+			{
+				Invoke(new MACandPIN(MAC_PIN));
+				return;
+			}
+			string text = "";
+			try
+			{
+				for (int i = 0; i < MAC_code.Length - 2; i += 2)
+				{
+					text = text + MAC_code.Substring(i, 2) + " : ";
+				}
+				text += MAC_code.Substring(MAC_code.Length - 2, 2);
+				for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
+				{
+					if (cbxDevicesMac.Items[j].ToString() == text.ToUpper())
+					{
+						return;
+					}
+				}
+				cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
+				cbxDevicesMac.Items.Insert(0, text.ToUpper());
+			}
+			catch
+			{
+			}
+			cbxDevicesMac.Text = text.ToUpper();
+			UpdateCommSettings();
+			PIN_code = "12345678";
+		}
+
+		private void ADD_MAC_View(string MAC)
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new InvokeADD_MAC_View(ADD_MAC_View), MAC);
+				return;
+			}
+			string text = "";
+			for (int i = 0; i < 9; i += 2)
+			{
+				text = text + MAC.Substring(i, 2) + " : ";
+			}
+			text += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2);
+			int num = 0;
+			for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
+			{
+				if (text == cbxDevicesMac.Items[j].ToString())
+				{
+					cbxDevicesMac.Items.RemoveAt(j);
+					continue;
+				}
+				num++;
+				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
+				{
+					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
+				}
+			}
+			cbxDevicesMac.Items.Insert(0, text);
+			cbxDevicesMac.Text = text;
+			UpdateCommSettings();
+		}
+
+		/// <summary>
+		/// Compares MAC with the entered MAC, both without ' : ' and in upper case. On a match
+		/// MAC_code takes the normalized value.
+		/// </summary>
+		private bool getMACandPIN(string MAC, string PIN)
+		{
+			bool result = false;
+			if (InvokeRequired)
+			{
+				Invoke(new InvokegetMACandPIN(getMACandPIN), MAC, PIN);
+			}
+			else if (cbxDevicesMac.Text.Replace(" : ", "").Trim().ToUpper() == MAC.ToUpper().Trim())
+			{
+				MAC_code = cbxDevicesMac.Text.Replace(" : ", "").Trim().ToUpper();
+				result = true;
+			}
+			return result;
+		}
+
+		public void Wirtertxt(byte[] package, string filePath)
+		{
+			if (!File.Exists(getFilePath(filePath, 2)))
+			{
+				Directory.CreateDirectory(getFilePath(filePath, 2));
+			}
+			StreamWriter streamWriter = new StreamWriter(filePath, append: true);
+			for (int i = 0; i < package.Length; i++)
+			{
+				streamWriter.WriteLine(package[i].ToString());
+			}
+			streamWriter.Close();
+		}
+
+		public string getFilePath(string filePath, int mode)
+		{
+			switch (mode)
+			{
+			case 0:
+				filePath = Path.GetFullPath(filePath);
+				break;
+			case 1:
+				filePath = Path.GetPathRoot(filePath);
+				break;
+			case 2:
+				filePath = Path.GetDirectoryName(filePath);
+				break;
+			case 3:
+				filePath = Path.GetFileName(filePath);
+				break;
+			case 4:
+				filePath = Path.GetFileNameWithoutExtension(filePath);
+				break;
+			case 5:
+				filePath = Path.GetExtension(filePath);
+				break;
+			case 6:
+				filePath = Path.ChangeExtension(filePath, "txt");
+				break;
+			case 7:
+				filePath = Path.Combine(filePath, "path1\\path2");
+				break;
+			case 8:
+				filePath = Path.GetTempPath();
+				break;
+			case 9:
+				filePath = Path.GetTempFileName();
+				break;
+			case 10:
+				Path.GetRandomFileName();
+				break;
+			}
+			return filePath;
+		}
+
+		/// <summary>
+		/// Parses pairs of hex digits into at most 6 bytes, so 0A1B2C3D4E5F gives 0x0A through
+		/// 0x5F. Fewer than 12 digits leave the rest at 0. More than 12 run past the array, and an
+		/// odd count fails in Substring.
+		/// </summary>
+		private byte[] stringHextoByte(string Hex)
+		{
+			byte[] array = new byte[6];
+			string[] array2 = new string[6];
+			int num = 0;
+			for (int i = 0; i < Hex.Length; i += 2)
+			{
+				array2[num] = "0x" + Hex.Substring(i, 2);
+				array[num] = (byte)Convert.ToInt32(array2[num], 16);
+				num++;
+			}
+			return array;
+		}
+
+		/// <summary>
+		/// Raised off the UI thread, so it is re-posted with BeginInvoke. Every event stores the
+		/// device address in MasterGetMAC, which the mode 1 worker waits for. In master mode with
+		/// startMaster set, the first unpaired device gets the PC PIN (12345678 if empty) and the
+		/// serial port service enabled. spaired blocks further attempts until a paired device is
+		/// seen. Outside master mode any PIN registered for the device is revoked.
+		/// </summary>
+		private void MyBTWin32Events_InRange(object sender, BluetoothWin32RadioInRangeEventArgs e)
+		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new EventHandler<BluetoothWin32RadioInRangeEventArgs>(MyBTWin32Events_InRange), new object[2] { sender, e });
+				OnMaster = false;
+				return;
+			}
+			MasterGetMAC = e.Device.DeviceAddress.ToString();
+			if (cbxDownload.SelectedIndex == 1 && startMaster)
+			{
+				if (e.Device.Authenticated)
+				{
+					spaired = false;
+					return;
+				}
+				if (txtPCPin.Text == "")
+				{
+					txtPCPin.Text = "12345678";
+				}
+				if (!spaired && BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text))
+				{
+					Guid serialPort = BluetoothService.SerialPort;
+					e.Device.SetServiceState(serialPort, state: true);
+					Thread.Sleep(20);
+					spaired = true;
+				}
+			}
+			else
+			{
+				BluetoothSecurity.RevokePin(e.Device.DeviceAddress);
+			}
+		}
+
+		/// <summary>
+		/// Same pairing steps as MyBTWin32Events_InRange, but outside master mode it only stores
+		/// the address and revokes nothing.
+		/// </summary>
+		private void AuthHandler(object sender, BluetoothWin32AuthenticationEventArgs e)
+		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new EventHandler<BluetoothWin32AuthenticationEventArgs>(AuthHandler), new object[2] { sender, e });
+				return;
+			}
+			MasterGetMAC = e.Device.DeviceAddress.ToString();
+			if (cbxDownload.SelectedIndex != 1 || !startMaster)
+			{
+				return;
+			}
+			if (e.Device.Authenticated)
+			{
+				spaired = false;
+			}
+			else
+			{
+				if (txtPCPin.Text == "")
+				{
+					txtPCPin.Text = "12345678";
+				}
+				if (!spaired && BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text))
+				{
+					Guid serialPort = BluetoothService.SerialPort;
+					e.Device.SetServiceState(serialPort, state: true);
+					Thread.Sleep(20);
+					spaired = true;
+				}
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmSendApplication));
+			this.gbxCommunication = new System.Windows.Forms.GroupBox();
+			this.txtPCPin = new System.Windows.Forms.TextBox();
+			this.chkOtherConnect = new System.Windows.Forms.CheckBox();
+			this.lblPCMac = new System.Windows.Forms.Label();
+			this.txtDevicesPIN = new System.Windows.Forms.TextBox();
+			this.lblDevicePIN = new System.Windows.Forms.Label();
+			this.lblDeviceMac = new System.Windows.Forms.Label();
+			this.cbxDevicesMac = new System.Windows.Forms.ComboBox();
+			this.cbxDownload = new System.Windows.Forms.ComboBox();
+			this.lblDownload = new System.Windows.Forms.Label();
+			this.cbxComport = new System.Windows.Forms.ComboBox();
+			this.cbxBaudrate = new System.Windows.Forms.ComboBox();
+			this.lblBaudrate = new System.Windows.Forms.Label();
+			this.lblComport = new System.Windows.Forms.Label();
+			this.sspMain = new System.Windows.Forms.StatusStrip();
+			this.tssClock = new System.Windows.Forms.ToolStripStatusLabel();
+			this.tsbMain = new System.Windows.Forms.ToolStripProgressBar();
+			this.imlMain = new System.Windows.Forms.ImageList(this.components);
+			this.bgwRemote = new System.ComponentModel.BackgroundWorker();
+			this.panCancel = new System.Windows.Forms.Panel();
+			this.label1 = new System.Windows.Forms.Label();
+			this.btnCancel = new System.Windows.Forms.Button();
+			this.lblMsg = new System.Windows.Forms.Label();
+			this.btnSend = new System.Windows.Forms.Button();
+			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+			this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
+			this.hComm = new System.IO.Ports.SerialPort(this.components);
+			this.backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
+			this.gbxCommunication.SuspendLayout();
+			this.sspMain.SuspendLayout();
+			this.panCancel.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)this.errorProvider1).BeginInit();
+			this.SuspendLayout();
+			// 
+			// gbxCommunication
+			// 
+			this.gbxCommunication.Controls.Add(this.txtPCPin);
+			this.gbxCommunication.Controls.Add(this.chkOtherConnect);
+			this.gbxCommunication.Controls.Add(this.lblPCMac);
+			this.gbxCommunication.Controls.Add(this.txtDevicesPIN);
+			this.gbxCommunication.Controls.Add(this.lblDevicePIN);
+			this.gbxCommunication.Controls.Add(this.lblDeviceMac);
+			this.gbxCommunication.Controls.Add(this.cbxDevicesMac);
+			this.gbxCommunication.Controls.Add(this.cbxDownload);
+			this.gbxCommunication.Controls.Add(this.lblDownload);
+			this.gbxCommunication.Controls.Add(this.cbxComport);
+			this.gbxCommunication.Controls.Add(this.cbxBaudrate);
+			this.gbxCommunication.Controls.Add(this.lblBaudrate);
+			this.gbxCommunication.Controls.Add(this.lblComport);
+			this.gbxCommunication.Location = new System.Drawing.Point(8, 9);
+			this.gbxCommunication.Name = "gbxCommunication";
+			this.gbxCommunication.Size = new System.Drawing.Size(472, 170);
+			this.gbxCommunication.TabIndex = 173;
+			this.gbxCommunication.TabStop = false;
+			this.gbxCommunication.Tag = "Communication parameters";
+			this.gbxCommunication.Text = "Communication parameters";
+			// 
+			// txtPCPin
+			// 
+			this.txtPCPin.BackColor = System.Drawing.SystemColors.Window;
+			this.errorProvider1.SetError(this.txtPCPin, "Please enter 4 character Length !!");
+			this.txtPCPin.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.errorProvider1.SetIconPadding(this.txtPCPin, 5);
+			this.txtPCPin.Location = new System.Drawing.Point(336, 132);
+			this.txtPCPin.MaxLength = 8;
+			this.txtPCPin.Name = "txtPCPin";
+			this.txtPCPin.Size = new System.Drawing.Size(93, 23);
+			this.txtPCPin.TabIndex = 186;
+			this.txtPCPin.Text = "87654321";
+			this.txtPCPin.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.txtPCPin.Visible = false;
+			this.txtPCPin.TextChanged += new System.EventHandler(this.txtPCPin_TextChanged);
+			this.txtPCPin.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtPCPin_KeyDown);
+			this.txtPCPin.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtPCPin_KeyPress);
+			// 
+			// chkOtherConnect
+			// 
+			this.chkOtherConnect.AutoSize = true;
+			this.chkOtherConnect.Location = new System.Drawing.Point(281, 30);
+			this.chkOtherConnect.Name = "chkOtherConnect";
+			this.chkOtherConnect.Size = new System.Drawing.Size(124, 20);
+			this.chkOtherConnect.TabIndex = 185;
+			this.chkOtherConnect.Text = "Other Connect";
+			this.chkOtherConnect.UseVisualStyleBackColor = true;
+			this.chkOtherConnect.CheckedChanged += new System.EventHandler(this.chkOtherConnect_CheckedChanged);
+			// 
+			// lblPCMac
+			// 
+			this.lblPCMac.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+			this.lblPCMac.Location = new System.Drawing.Point(336, 98);
+			this.lblPCMac.Name = "lblPCMac";
+			this.lblPCMac.Size = new System.Drawing.Size(219, 23);
+			this.lblPCMac.TabIndex = 184;
+			this.lblPCMac.Text = "AA : BB :  CC : DD : EE : FF";
+			this.lblPCMac.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.lblPCMac.Visible = false;
+			// 
+			// txtDevicesPIN
+			// 
+			this.txtDevicesPIN.BackColor = System.Drawing.SystemColors.Window;
+			this.errorProvider1.SetError(this.txtDevicesPIN, "Please enter 4 character Length !!");
+			this.txtDevicesPIN.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.errorProvider1.SetIconPadding(this.txtDevicesPIN, 5);
+			this.txtDevicesPIN.Location = new System.Drawing.Point(111, 132);
+			this.txtDevicesPIN.MaxLength = 8;
+			this.txtDevicesPIN.Name = "txtDevicesPIN";
+			this.txtDevicesPIN.Size = new System.Drawing.Size(93, 23);
+			this.txtDevicesPIN.TabIndex = 183;
+			this.txtDevicesPIN.Text = "12345678";
+			this.txtDevicesPIN.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.txtDevicesPIN.Visible = false;
+			this.txtDevicesPIN.TextChanged += new System.EventHandler(this.txtDevicesPIN_TextChanged);
+			this.txtDevicesPIN.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtDevicesPIN_KeyDown);
+			this.txtDevicesPIN.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtDevicesPIN_KeyPress);
+			// 
+			// lblDevicePIN
+			// 
+			this.lblDevicePIN.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lblDevicePIN.ForeColor = System.Drawing.Color.Black;
+			this.lblDevicePIN.Location = new System.Drawing.Point(9, 135);
+			this.lblDevicePIN.Name = "lblDevicePIN";
+			this.lblDevicePIN.Size = new System.Drawing.Size(100, 16);
+			this.lblDevicePIN.TabIndex = 182;
+			this.lblDevicePIN.Tag = "PIN Code :";
+			this.lblDevicePIN.Text = "PIN Code :";
+			this.lblDevicePIN.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.lblDevicePIN.Visible = false;
+			// 
+			// lblDeviceMac
+			// 
+			this.lblDeviceMac.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lblDeviceMac.ForeColor = System.Drawing.Color.Black;
+			this.lblDeviceMac.Location = new System.Drawing.Point(9, 101);
+			this.lblDeviceMac.Name = "lblDeviceMac";
+			this.lblDeviceMac.Size = new System.Drawing.Size(100, 16);
+			this.lblDeviceMac.TabIndex = 179;
+			this.lblDeviceMac.Tag = "Device Mac :";
+			this.lblDeviceMac.Text = "Device Mac :";
+			this.lblDeviceMac.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.lblDeviceMac.Visible = false;
+			// 
+			// cbxDevicesMac
+			// 
+			this.cbxDevicesMac.BackColor = System.Drawing.SystemColors.Window;
+			this.cbxDevicesMac.Font = new System.Drawing.Font("Consolas", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.cbxDevicesMac.FormattingEnabled = true;
+			this.cbxDevicesMac.Items.AddRange(new object[] {
+            "AA : BB : CC : DD : EE : FF",
+            "CC : CC : CC : CC : CC : CC",
+            "DD : DD : DD : DD : DD : DD",
+            "EE : EE : EE : EE : EE : EE",
+            "FF : FF : FF : FF : FF : FF"});
+			this.cbxDevicesMac.Location = new System.Drawing.Point(111, 98);
+			this.cbxDevicesMac.Name = "cbxDevicesMac";
+			this.cbxDevicesMac.Size = new System.Drawing.Size(219, 23);
+			this.cbxDevicesMac.TabIndex = 178;
+			this.cbxDevicesMac.Text = "AA : BB :  CC : DD : EE : FF";
+			this.cbxDevicesMac.Visible = false;
+			this.cbxDevicesMac.SelectedIndexChanged += new System.EventHandler(this.cbxDevicesMac_SelectedIndexChanged);
+			this.cbxDevicesMac.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.cbxDevicesMac_KeyPress);
+			// 
+			// cbxDownload
+			// 
+			this.cbxDownload.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbxDownload.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.cbxDownload.FormattingEnabled = true;
+			this.cbxDownload.Items.AddRange(new object[] {
+            "RS232/USB VCOM",
+            "RF SPP Master",
+            "RF SPP Slave"});
+			this.cbxDownload.Location = new System.Drawing.Point(111, 28);
+			this.cbxDownload.Name = "cbxDownload";
+			this.cbxDownload.Size = new System.Drawing.Size(150, 24);
+			this.cbxDownload.TabIndex = 65;
+			this.cbxDownload.SelectedIndexChanged += new System.EventHandler(this.cbxDownload_SelectedIndexChanged);
+			// 
+			// lblDownload
+			// 
+			this.lblDownload.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lblDownload.ForeColor = System.Drawing.Color.Black;
+			this.lblDownload.Location = new System.Drawing.Point(9, 32);
+			this.lblDownload.Name = "lblDownload";
+			this.lblDownload.Size = new System.Drawing.Size(84, 16);
+			this.lblDownload.TabIndex = 64;
+			this.lblDownload.Tag = "Interface :";
+			this.lblDownload.Text = "Interface :";
+			this.lblDownload.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			// 
+			// cbxComport
+			// 
+			this.cbxComport.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbxComport.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.cbxComport.FormattingEnabled = true;
+			this.cbxComport.Location = new System.Drawing.Point(111, 62);
+			this.cbxComport.Name = "cbxComport";
+			this.cbxComport.Size = new System.Drawing.Size(70, 24);
+			this.cbxComport.TabIndex = 61;
+			this.cbxComport.MouseDown += new System.Windows.Forms.MouseEventHandler(this.cbxComport_MouseDown);
+			// 
+			// cbxBaudrate
+			// 
+			this.cbxBaudrate.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbxBaudrate.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.cbxBaudrate.FormattingEnabled = true;
+			this.cbxBaudrate.Items.AddRange(new object[] {
+            "115200",
+            "57600",
+            "38400",
+            "19200",
+            "9600"});
+			this.cbxBaudrate.Location = new System.Drawing.Point(323, 62);
+			this.cbxBaudrate.Name = "cbxBaudrate";
+			this.cbxBaudrate.Size = new System.Drawing.Size(100, 24);
+			this.cbxBaudrate.TabIndex = 63;
+			// 
+			// lblBaudrate
+			// 
+			this.lblBaudrate.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lblBaudrate.ForeColor = System.Drawing.Color.Black;
+			this.lblBaudrate.Location = new System.Drawing.Point(187, 66);
+			this.lblBaudrate.Name = "lblBaudrate";
+			this.lblBaudrate.Size = new System.Drawing.Size(130, 16);
+			this.lblBaudrate.TabIndex = 62;
+			this.lblBaudrate.Tag = "Baudrate :";
+			this.lblBaudrate.Text = "Baudrate :";
+			this.lblBaudrate.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// lblComport
+			// 
+			this.lblComport.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lblComport.ForeColor = System.Drawing.Color.Black;
+			this.lblComport.Location = new System.Drawing.Point(9, 66);
+			this.lblComport.Name = "lblComport";
+			this.lblComport.Size = new System.Drawing.Size(81, 16);
+			this.lblComport.TabIndex = 60;
+			this.lblComport.Tag = "COM :";
+			this.lblComport.Text = "COM :";
+			this.lblComport.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			// 
+			// sspMain
+			// 
+			this.sspMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.tssClock,
+            this.tsbMain});
+			this.sspMain.Location = new System.Drawing.Point(0, 268);
+			this.sspMain.Name = "sspMain";
+			this.sspMain.Size = new System.Drawing.Size(488, 24);
+			this.sspMain.TabIndex = 174;
+			// 
+			// tssClock
+			// 
+			this.tssClock.AutoSize = false;
+			this.tssClock.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.tssClock.ForeColor = System.Drawing.Color.Black;
+			this.tssClock.Image = ((System.Drawing.Image)(resources.GetObject("tssClock.Image")));
+			this.tssClock.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.tssClock.Name = "tssClock";
+			this.tssClock.Size = new System.Drawing.Size(19, 19);
+			this.tssClock.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// tsbMain
+			// 
+			this.tsbMain.MarqueeAnimationSpeed = 0;
+			this.tsbMain.Name = "tsbMain";
+			this.tsbMain.Size = new System.Drawing.Size(455, 18);
+			// 
+			// imlMain
+			// 
+			this.imlMain.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imlMain.ImageStream")));
+			this.imlMain.TransparentColor = System.Drawing.Color.Transparent;
+			this.imlMain.Images.SetKeyName(0, "Icon%2014.ico");
+			this.imlMain.Images.SetKeyName(1, "barcode1.ico");
+			this.imlMain.Images.SetKeyName(2, "images.ico");
+			this.imlMain.Images.SetKeyName(3, "Time.ico");
+			this.imlMain.Images.SetKeyName(4, "Screensaver Alt.ico");
+			this.imlMain.Images.SetKeyName(5, "bin38.ico");
+			this.imlMain.Images.SetKeyName(6, "bin62.ico");
+			this.imlMain.Images.SetKeyName(7, "bin46.ico");
+			this.imlMain.Images.SetKeyName(8, "Restricted.png");
+			this.imlMain.Images.SetKeyName(9, "Icon%2001.ico");
+			this.imlMain.Images.SetKeyName(10, "large_plus.ico");
+			this.imlMain.Images.SetKeyName(11, "large_delete.ico");
+			this.imlMain.Images.SetKeyName(12, "large_refresh.ico");
+			this.imlMain.Images.SetKeyName(13, "write.ico");
+			this.imlMain.Images.SetKeyName(14, "Task Manager.ico");
+			this.imlMain.Images.SetKeyName(15, "MaxUp.bmp");
+			this.imlMain.Images.SetKeyName(16, "MaxDown.bmp");
+			this.imlMain.Images.SetKeyName(17, "Bug.ico");
+			this.imlMain.Images.SetKeyName(18, "bin34.ico");
+			this.imlMain.Images.SetKeyName(19, "bt.jpg");
+			this.imlMain.Images.SetKeyName(20, "document_save_as.ico");
+			this.imlMain.Images.SetKeyName(21, "setting_3.ico");
+			this.imlMain.Images.SetKeyName(22, "download_database.ico");
+			// 
+			// bgwRemote
+			// 
+			this.bgwRemote.WorkerReportsProgress = true;
+			this.bgwRemote.WorkerSupportsCancellation = true;
+			this.bgwRemote.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwRemote_DoWork);
+			this.bgwRemote.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.bgwRemote_ProgressChanged);
+			this.bgwRemote.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwRemote_RunWorkerCompleted);
+			// 
+			// panCancel
+			// 
+			this.panCancel.Controls.Add(this.label1);
+			this.panCancel.Controls.Add(this.btnCancel);
+			this.panCancel.Controls.Add(this.lblMsg);
+			this.panCancel.Controls.Add(this.btnSend);
+			this.panCancel.Location = new System.Drawing.Point(8, 190);
+			this.panCancel.Name = "panCancel";
+			this.panCancel.Size = new System.Drawing.Size(472, 70);
+			this.panCancel.TabIndex = 177;
+			// 
+			// label1
+			// 
+			this.label1.AutoSize = true;
+			this.label1.Location = new System.Drawing.Point(10, 50);
+			this.label1.Name = "label1";
+			this.label1.Size = new System.Drawing.Size(0, 16);
+			this.label1.TabIndex = 170;
+			// 
+			// btnCancel
+			// 
+			this.btnCancel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.btnCancel.ImageIndex = 11;
+			this.btnCancel.ImageList = this.imlMain;
+			this.btnCancel.Location = new System.Drawing.Point(317, 39);
+			this.btnCancel.Name = "btnCancel";
+			this.btnCancel.Size = new System.Drawing.Size(169, 28);
+			this.btnCancel.TabIndex = 168;
+			this.btnCancel.Tag = "Cancel Download";
+			this.btnCancel.Text = "Cancel Download";
+			this.btnCancel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.btnCancel.UseVisualStyleBackColor = true;
+			this.btnCancel.Visible = false;
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+			// 
+			// lblMsg
+			// 
+			this.lblMsg.ForeColor = System.Drawing.Color.Blue;
+			this.lblMsg.Location = new System.Drawing.Point(8, 6);
+			this.lblMsg.Name = "lblMsg";
+			this.lblMsg.Size = new System.Drawing.Size(458, 28);
+			this.lblMsg.TabIndex = 169;
+			this.lblMsg.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			// 
+			// btnSend
+			// 
+			this.btnSend.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.btnSend.ImageIndex = 22;
+			this.btnSend.ImageList = this.imlMain;
+			this.btnSend.Location = new System.Drawing.Point(152, 39);
+			this.btnSend.Name = "btnSend";
+			this.btnSend.Size = new System.Drawing.Size(169, 28);
+			this.btnSend.TabIndex = 167;
+			this.btnSend.Tag = "Start Download";
+			this.btnSend.Text = "Start Download";
+			this.btnSend.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.btnSend.UseVisualStyleBackColor = true;
+			this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
+			// 
+			// errorProvider1
+			// 
+			this.errorProvider1.ContainerControl = this;
+			// 
+			// hComm
+			// 
+			this.hComm.BaudRate = 115200;
+			this.hComm.ReadTimeout = 3000;
+			// 
+			// frmSendApplication
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.ClientSize = new System.Drawing.Size(488, 292);
+			this.Controls.Add(this.panCancel);
+			this.Controls.Add(this.sspMain);
+			this.Controls.Add(this.gbxCommunication);
+			this.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Margin = new System.Windows.Forms.Padding(4);
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "frmSendApplication";
+			this.ShowInTaskbar = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Tag = "Send Application";
+			this.Text = "Send Application";
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmSendApplication_FormClosing);
+			this.Load += new System.EventHandler(this.frmSendApplication_Load);
+			this.gbxCommunication.ResumeLayout(false);
+			this.gbxCommunication.PerformLayout();
+			this.sspMain.ResumeLayout(false);
+			this.sspMain.PerformLayout();
+			this.panCancel.ResumeLayout(false);
+			this.panCancel.PerformLayout();
+			((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+	}
+}
