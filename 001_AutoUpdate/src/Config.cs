@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace AutoUpdate
 {
-    class Config
+    public class Config
     {
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);

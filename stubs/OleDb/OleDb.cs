@@ -20,7 +20,7 @@ namespace System.Data.OleDb
     public class OleDbConnection
     {
         internal SqliteConnection sqlite;
-        private readonly string dataSource;
+        private string dataSource;
 
         public OleDbConnection(string connectionString)
         {
@@ -34,9 +34,14 @@ namespace System.Data.OleDb
             }
         }
 
-        // Jet opens an existing database file only.
+        // Jet opens an existing database file only. Under Mono a Windows path such as StartupPath + "\\settings.dat"
+        // is a literal file name; where no such file exists, its backslashes are taken as folder separators.
         public void Open()
         {
+            if (dataSource != null && !File.Exists(dataSource))
+            {
+                dataSource = System.Text.RegularExpressions.Regex.Replace(dataSource, @"\\+", "/");
+            }
             if (string.IsNullOrEmpty(dataSource) || !File.Exists(dataSource))
             {
                 throw new InvalidOperationException("Could not find file '" + dataSource + "'.");
