@@ -40,7 +40,7 @@ namespace BrivaLor
 
             // Nothing is decoded unless every package was fetched; the method then returns false
             // with only the reset state.
-            if(QueryData_ToSELSAVO(fn, ref selsavo_pkg) == false)
+            if(QueryData_ToZAC(fn, ref selsavo_pkg) == false)
             {
                 return false;
             }

@@ -375,7 +375,7 @@ namespace BrivaLor
             // interleave25
             Change_Bit(ref buffer, 12, 3, selsavoFile.symbology.Inter25.Enable);
             Change_Bit(ref buffer, 17, 1, selsavoFile.symbology.Inter25.VCD);
-            Change_Bit(ref buffer, 17, 3, selsavoFile.symbology.Inter25.TCD);
+            Change_Bit(ref buffer, 17, 0, selsavoFile.symbology.Inter25.TCD);
             // Shifted into bits 2-3. Example: 2 gives 0x08. Values above 3 would reach bit 4,
             // which Matrix25 TCD uses.
             selsavoFile.symbology.Inter25.STSP = (byte)(selsavoFile.symbology.Inter25.STSP << 2);
@@ -594,7 +594,7 @@ namespace BrivaLor
             Change_Bit(ref ctrlAGX, offset + 5, 4, selsavoFile.barcode.code39.FullCode39_Enable);
             Change_Bit(ref ctrlAGX, offset + 5, 5, selsavoFile.barcode.code39.ITPRConversion);
             Change_Bit(ref ctrlAGX, offset + 5, 6, selsavoFile.barcode.code39.ITPR_TransmitAChar);
-            Change_Bit(ref ctrlAGX, offset + 5, 7, selsavoFile.barcode.code39.CheckDigitVerification);
+            Change_Bit(ref ctrlAGX, offset + 5, 7, selsavoFile.barcode.code39.ConcatenationEnable);
             ctrlAGX[offset + 6] = selsavoFile.barcode.code39.Min;
             ctrlAGX[offset + 7] = selsavoFile.barcode.code39.Max;
 

@@ -69,7 +69,7 @@ namespace BrivaLor
         {
             try
             {
-                i(error, maximum, progress, completed, message);
+                SendAPP_Event(error, maximum, progress, completed, message);
             }
             catch { }
         }
@@ -301,6 +301,7 @@ namespace BrivaLor
         /// </summary>
         public delegate void UploadAPP_EventHandler(
             int error, int package_count, bool completed, string message);
+        private UploadAPP_EventHandler j;
         /// <summary>
         /// Event definition for setting download Handler
         /// </summary>

@@ -408,11 +408,11 @@ namespace BrivaLor
             selsavo.startup.prompt[29].data.Add(new byte[21]);
 
             // Only packages of 30400 bytes or more carry the cursor-mode prompts. The three
-            // 16-byte entries run from 6855 + 23432 = 30287 to 30334, which stays inside that
+            // 16-byte entries run from 6855 + 23416 = 30271 to 30318, which stays inside that
             // length.
             if (package.Length >= 30400)
             {
-                ptr = 6855 + 23400 + 32;
+                ptr = 6855 + 23400 + 16;
 
                 selsavo.startup.prompt[30].data.Add(GetFragmentArray(package, ptr, 16)); ptr += 16;
                 selsavo.startup.prompt[30].data.Add(GetFragmentArray(package, ptr, 16)); ptr += 16;
@@ -441,13 +441,11 @@ namespace BrivaLor
             selsavo.initial.Warning_Beep = (byte)(package[6855 + 11846] - 1); ;
             selsavo.initial.Good_Read = (byte)(package[6855 + 11845] - 1); ;
 
-            // Upload and download interface both come from the same byte, 11712, so they always
-            // end up equal.
             selsavo.initial.Upload_Interface = (byte)(package[6855 + 11712] - 1);
             // The dial numbers are not read from the package and start as 20 zero bytes.
             selsavo.initial.Upload_DialNumber = new byte[20];
 
-            selsavo.initial.Download_Interface = (byte)(package[6855 + 11712] - 1);
+            selsavo.initial.Download_Interface = (byte)(package[6855 + 11734] - 1);
             selsavo.initial.Download_DialNumber = new byte[20];
 
             selsavo.initial.Baudrate = (byte)(package[6855 + 11735] - 1);
@@ -608,7 +606,7 @@ namespace BrivaLor
 
             selsavo.symbology.Matrix25.Enable = (byte)((Try_Bit(package[menuptr], 2) == false) ? 0 : 1);
             selsavo.symbology.Matrix25.VCD = (byte)((Try_Bit(package[menuptr + 6], 5) == false) ? 0 : 1);
-            selsavo.symbology.Matrix25.TCD = (byte)((Try_Bit(package[menuptr + 6], 5) == false) ? 0 : 1);
+            selsavo.symbology.Matrix25.TCD = (byte)((Try_Bit(package[menuptr + 6], 4) == false) ? 0 : 1);
             // The top two bits of byte 7 give 0 to 3. Bits 3 to 5 of the same byte hold the
             // Codabar field below.
             selsavo.symbology.Matrix25.STSP = package[menuptr + 7];
@@ -623,7 +621,7 @@ namespace BrivaLor
             // become 1 to 4, and even values become 0. Example: 0x28 masks to 0x28, shifts to 5,
             // and the table gives 3.
             byte[] table_STSP = new byte[] { 0, 1, 0, 2, 0, 3, 0, 4 };
-            selsavo.symbology.Codabar.STSP = (byte)((Try_Bit(package[menuptr], 1) == false) ? 0 : 1);
+            selsavo.symbology.Codabar.Enable = (byte)((Try_Bit(package[menuptr], 1) == false) ? 0 : 1);
             selsavo.symbology.Codabar.STSP = package[menuptr + 7];
             selsavo.symbology.Codabar.STSP &= 0x38;
             selsavo.symbology.Codabar.STSP = (byte)(selsavo.symbology.Codabar.STSP >> 3);
@@ -806,13 +804,14 @@ namespace BrivaLor
             	selsavo.barcode.rss14.RSS14E_Max = package[menuptr+38]; 
                	selsavo.barcode.code11.Enable = Try_Bit(package[menuptr+42], 0); 
             	selsavo.barcode.code11.SendCheckDigit = Try_Bit(package[menuptr+42], 1); 
+            	selsavo.barcode.code11.CheckDigitVerification = Try_Bit(package[menuptr+42], 4);
             	// Bits 2 and 3 give a value of 0 to 3.
             	selsavo.barcode.code11.OneTwoCheckDigit = (byte)((package[menuptr+42]&0x0C)>>2); 
             	selsavo.barcode.code11.Min = package[menuptr+43];
             	selsavo.barcode.code11.Max = package[menuptr+44]; 
-            	selsavo.barcode.matrix25.Enable = Try_Bit(package[menuptr+46], 0);
-            	selsavo.barcode.matrix25.SendCheckDigit = Try_Bit(package[menuptr+46], 6);
-            	selsavo.barcode.matrix25.CheckDigitVerification = Try_Bit(package[menuptr+46], 7);
+            	selsavo.barcode.matrix25.Enable = Try_Bit(package[menuptr+45], 0);
+            	selsavo.barcode.matrix25.SendCheckDigit = Try_Bit(package[menuptr+45], 6);
+            	selsavo.barcode.matrix25.CheckDigitVerification = Try_Bit(package[menuptr+45], 7);
             	selsavo.barcode.matrix25.Min = package[menuptr+46];
             	selsavo.barcode.matrix25.Max = package[menuptr+47];
             	selsavo.barcode.telepen.Enable = Try_Bit(package[menuptr+48], 0); 
@@ -1031,7 +1030,7 @@ namespace BrivaLor
 
             // This is the only write, and it comes after every field is filled. Any exception
             // while reading the package leaves no file saved.
-            SaveSELSAVO_ToFile(selsavo);
+            SaveZAC_ToFile(selsavo);
         }
     }
 }

@@ -16,6 +16,7 @@ namespace BrivaLor
    
         #region Variable Declare of SendLookUp
         //Send Lookup.
+        private SendLookup_EventHandler k;
         public event SendLookup_EventHandler SendLookup_Event
         {
             // Subscribers are kept in the delegate k, which InvokeSendLookuEvent calls.
@@ -152,9 +153,9 @@ namespace BrivaLor
             return temp;
         }
 
-        private bool AddData_ToZAC(string fn, List<ZAC_PACKAGE> rawdata)
+        private bool AddData_ToZAC(string fn, List<SELSAVO_PACKAGE> rawdata)
         {
-            bool result = false;
+            bool result = true;
             // The connection is opened for the given file and released after all rows are written.
             dbinit(fn);
             for (int i = 0; i < rawdata.Count; i++)
@@ -179,11 +180,11 @@ namespace BrivaLor
         }
 
 
-        private bool SaveZAC_ToFile(ZACFile zacFile)
+        private bool SaveZAC_ToFile(SELSAVOFile zacFile)
         {
-            List<ZAC_PACKAGE> rawdata = new List<ZAC_PACKAGE>();
+            List<SELSAVO_PACKAGE> rawdata = new List<SELSAVO_PACKAGE>();
    
-            ZAC_PACKAGE pzac = new ZAC_PACKAGE();
+            SELSAVO_PACKAGE pzac = new SELSAVO_PACKAGE();
             List<byte> pData = new List<byte>();
             byte[] dbuf = new byte[0];
             bool result = true;
@@ -193,7 +194,7 @@ namespace BrivaLor
             if (!File.Exists(upload_file))
             {
                 byte[] buf = new byte[0];
-                buf = ZAC_Package.zacfile;
+                buf = SELSAVO_Package.zacfile;
                 FileStream fs = new FileStream(upload_file, FileMode.Create);
                 fs.Write(buf, 0, buf.Length);
                 fs.Close();
@@ -419,7 +420,7 @@ namespace BrivaLor
             rawdata.Add(pzac);
 
             /* new Setting */
-            byte[] tby = ZAC_Package.newSetting;
+            byte[] tby = SELSAVO_Package.newSetting;
             byte[] tbyte = new byte[250];
             memset(ref tbyte, 0, 0, tbyte.Length);
             // This copies exactly 250 bytes, so the newSetting template must be at least that
@@ -448,7 +449,7 @@ namespace BrivaLor
             Change_Bit(ref tbyte, 5, 4, zacFile.barcode.code39.FullCode39_Enable);
             Change_Bit(ref tbyte, 5, 5, zacFile.barcode.code39.ITPRConversion);
             Change_Bit(ref tbyte, 5, 6, zacFile.barcode.code39.ITPR_TransmitAChar);
-            Change_Bit(ref tbyte, 5, 7, zacFile.barcode.code39.CheckDigitVerification);
+            Change_Bit(ref tbyte, 5, 7, zacFile.barcode.code39.ConcatenationEnable);
             tbyte[6] = zacFile.barcode.code39.Min;
             tbyte[7] = zacFile.barcode.code39.Max;
             Change_Bit(ref tbyte, 8, 0, zacFile.barcode.codabar.Enable);

@@ -822,7 +822,7 @@ namespace BrivaLor{
                                 // Every reply must be exactly 4 bytes. A longer buffer that starts
                                 // with ACK falls through to the final else and fails with -3.
                                 if(g_cReceBuf.Length == 4 && memcmp(ackSTR, 0, g_cReceBuf, 0, ackSTR.Length) == true){
-                                    InvokeSendLookuEvent(error = 0, lookUpTable.Count, (i + 1), false, "Send package " + (i + 1).ToString() + "/" + (lookUpTable.Count - 1).ToString());
+                                    InvokeSendLookuEvent(error = 0, lookUpTable.Count, (i + 1), false, "Send package " + (i + 1).ToString() + "/" + lookUpTable.Count.ToString());
                                 }
                                 else if(g_cReceBuf.Length == 4 && memcmp(nakSTR, 0, g_cReceBuf, 0, nakSTR.Length) == true){
                                     // NAK makes the loop resend the same package. There is no
@@ -874,11 +874,6 @@ namespace BrivaLor{
             bgwSendLookup_RemoveEventHandler();
         }
 
-        public delegate void SendAPP_EventHandler(int error, int maximum, int progress, bool completed, string message);
-
-        //上傳Application相關//////////////////////////////////////////////////////////////////////////////
-        //上傳Table or Form的事件
-        public delegate void UploadAPP_EventHandler(int error, int package_count, bool completed, string message);
         private void bgwReceiveData_AddEventHandler(){
             bgwReceiveData.DoWork += new DoWorkEventHandler(bgwReceiveData_DoWork);
             bgwReceiveData.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgwReceiveData_RunWorkerCompleted);
@@ -1138,6 +1133,7 @@ namespace BrivaLor{
             bgwReceiveData_RemoveEventHandler();
         }
 
+        private ReceiveData_EventHandler l;
         public event ReceiveData_EventHandler ReceiveData_Event{
             // Synchronized locks the instance, so add and remove cannot race with each other.
             [MethodImpl(MethodImplOptions.Synchronized)]

@@ -27,7 +27,7 @@ namespace BrivaLor
         private const uint Cipler8K_FormStart = 3535;
         private const uint Cipler8K_FormLength = 1215;
 
-        private ZACFile zacFile = new ZACFile();
+        private SELSAVOFile selsavoFile = new SELSAVOFile();
 
         private bool IsOpen = false;
 
@@ -540,7 +540,7 @@ namespace BrivaLor
         /// <summary>
         /// 讀取解密密碼中的Caption, Menu, Lookup, Form資訊
         /// </summary>
-        private void LoadCipher8000_MenuInfo(ref ZACFile zacFile, uint index, byte[] rawdata, uint substract)
+        private void LoadCipher8000_MenuInfo(ref SELSAVOFile zacFile, uint index, byte[] rawdata, uint substract)
         {
             // Worked number: index 2 with substract 0 gives 35 + 2*350 = 735. Offsets are uint, so
             // a substract larger than the sum wraps to a huge value and the reads throw
@@ -565,7 +565,7 @@ namespace BrivaLor
             zacFile.menu[index].pass_down = rawdata[nMenuStart + 246];
         }
 
-        private void LoadCipher8000_LookupInfo(ref ZACFile zacFile, uint index, byte[] rawdata, uint substract)
+        private void LoadCipher8000_LookupInfo(ref SELSAVOFile zacFile, uint index, byte[] rawdata, uint substract)
         {
             // Worked number: index 1 gives 15685 + 122 = 15807 before substract. trim_space at
             // +121 is the last byte of the 122-byte record.
@@ -600,7 +600,7 @@ namespace BrivaLor
             zacFile.lookup[index].trim_space = rawdata[nLookupStart + 121];
         }
 
-        private void LoadCipher8000_FormInfo(ref ZACFile zacFile, uint index, byte[] rawdata, uint substract, uint start, uint package_length)
+        private void LoadCipher8000_FormInfo(ref SELSAVOFile zacFile, uint index, byte[] rawdata, uint substract, uint start, uint package_length)
         {
             // Start and record length come from the caller rather than the form constants. Worked
             // number: start 3535, length 1215, index 1 gives 4750 - substract.
@@ -655,8 +655,8 @@ namespace BrivaLor
                     zacFile.form[index].item[j].max = 80;
                 }
                 zacFile.form[index].item[j].fix_data_enable = rawdata[nFormStart + 229 + j];
-                zacFile.form[index].item[j].fix_data_length = rawdata[nFormStart + 237 + j];
-                zacFile.form[index].item[j].aligns = rawdata[nFormStart + 245 + j];
+                zacFile.form[index].item[j].fix_data_length = rawdata[nFormStart + 245 + j];
+                zacFile.form[index].item[j].aligns = rawdata[nFormStart + 237 + j];
                 zacFile.form[index].item[j].init_value_enable = rawdata[nFormStart + 253 + j];
                 zacFile.form[index].item[j].init_value = GetFragmentArray(rawdata, nFormStart + 261 + (j * 10), 10);
                 zacFile.form[index].item[j].add_prefix_enable = rawdata[nFormStart + 341 + j];
@@ -690,7 +690,7 @@ namespace BrivaLor
         /// </summary>
         /// <param name="fn">資料庫/ZAC檔路徑</param>
         /// <param name="rawdata">資料庫內所有ZAC檔內容</param>
-        private bool QueryData_ToZAC(string fn, ref List<ZAC_PACKAGE> rawdata)
+        private bool QueryData_ToZAC(string fn, ref List<SELSAVO_PACKAGE> rawdata)
         {
             OleDbCommand sqlDatabaseCommand;
             bool rc = true;
@@ -712,7 +712,7 @@ namespace BrivaLor
                 dbReader = sqlDatabaseCommand.ExecuteReader();
 
                 while (dbReader.Read()) {
-                    ZAC_PACKAGE _zacFile = new ZAC_PACKAGE();
+                    SELSAVO_PACKAGE _zacFile = new SELSAVO_PACKAGE();
 
                     string name = dbReader["Name"].ToString();
                     byte[] content = (byte[])dbReader["Content"];
