@@ -12,7 +12,8 @@ using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 
 using RenraTro;
-using ZAC;
+using static RenraTro.ZAC;
+using AutoUpdate;
 
 namespace RenraTro
 {

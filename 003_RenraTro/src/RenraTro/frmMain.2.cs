@@ -12,7 +12,7 @@ using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 
 using System.Threading;
-using ZAC;
+using static RenraTro.ZAC;
 
 using System.Management;//用于操作WMI
 
@@ -705,8 +705,7 @@ namespace RenraTro
 
         private void btnSendBTsettings_Click(object sender, EventArgs e)
         {
-
-
+            SendBT_settings();
         }
 
         /// <summary>
@@ -981,6 +980,40 @@ namespace RenraTro
 
 
             return DAdress;
+        }
+
+        private void btnGoto_StartUp_Click(object sender, EventArgs e)
+        {
+            tvwMain.SelectedNode = tvwMain.Nodes[0].Nodes[0];
+            tvwMain.Focus();
+        }
+
+        private void tsmTransfer_SendApplication_Click(object sender, EventArgs e)
+        {
+            frmSendApplication frmSend = new frmSendApplication(zacFile);
+            frmSend.ShowDialog(this);
+            frmSend.Dispose();
+        }
+
+        private void tspMain_SendLookup_Click(object sender, EventArgs e)
+        {
+            frmSendLookup frmSend = new frmSendLookup();
+            frmSend.ShowDialog(this);
+            frmSend.Dispose();
+        }
+
+        private void tsmTransfer_UploadApplication_Click(object sender, EventArgs e)
+        {
+            frmUploadZAC frmUpload = new frmUploadZAC();
+            frmUpload.ShowDialog(this);
+            frmUpload.Dispose();
+        }
+
+        private void tsmTransfer_DataTransfer_Click(object sender, EventArgs e)
+        {
+            frmDataTransfer frmData = new frmDataTransfer(cbxLanguage.Text);
+            frmData.ShowDialog(this);
+            frmData.Dispose();
         }
     }
 }

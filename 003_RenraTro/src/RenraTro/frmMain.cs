@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using InTheHand.Net.Bluetooth.AttributeIds;
 using InTheHand.Net.Sockets;
 using InTheHand.Net;
-using Brick;
 using System.Net.NetworkInformation;
 using RenraTro.Properties;
 
@@ -1001,6 +1000,439 @@ namespace RenraTro
         isNum = Double.TryParse(Convert.ToString(Expression), System.Globalization.NumberStyles.Any, System.Globalization.NumberFormatInfo.InvariantInfo, out retNum);
         return isNum;
       }
+
+      #region fields and helpers the rest of the class calls
+      /// <summary>
+      /// Texts of the message boxes and status lines, read as frmMain.Message[n] by this form, BT and the four
+      /// transfer forms. LanguageSetting puts them into the chosen language; Message_English keeps the English
+      /// texts, which are the keys of the language files. Numbers no code reads are empty.
+      /// </summary>
+      public static string[] Message = new string[81]
+      {
+        "Message",                                                  //0 caption of every message box
+        "",
+        "The folder does not exist!",                               //2
+        "", "", "", "",
+        "Please enter a file name!",                                //7
+        "Searching for the device ...",                             //8
+        "Device not found!",                                        //9
+        "Communication error!",                                     //10
+        "The device does not answer!",                              //11
+        "Waiting for the device ...",                               //12
+        "Time out!",                                                //13
+        "Received",                                                 //14 "Received" n "records"
+        "records",                                                  //15
+        "Receiving cancelled!",                                     //16
+        "Upload completed!",                                        //17
+        "Failed to open the COM port!",                             //18
+        "The data has been saved. View it now?",                    //19
+        "The data has been saved.",                                 //20
+        "", "", "", "",
+        "The application has changed. Save it?",                    //25
+        "Failed to open the file!",                                 //26
+        "This file cannot be opened here!",                         //27
+        "", "", "", "", "", "", "", "", "",
+        "Upload failed!",                                           //37
+        "Sending",                                                  //38 "Sending" n/total
+        "Checking the device ...",                                  //39
+        "The device is not the right one!",                         //40
+        "Cancelled!",                                               //41
+        "Download completed!",                                      //42
+        "Receiving packet",                                         //43 "Receiving packet" n
+        "The file does not exist!",                                 //44
+        "Checking the device ...",                                  //45
+        "The device is not the right one!",                         //46
+        "Time out!",                                                //47
+        "The baud rates do not match!",                             //48
+        "Download cancelled!",                                      //49
+        "Lookup download completed!",                               //50
+        "",
+        "The folder does not exist!",                               //52
+        "Upload cancelled!",                                        //53
+        "Upload completed!",                                        //54
+        "Failed to receive the file!",                              //55
+        "Checking the device ...",                                  //56
+        "Wrong device or communication failed!",                    //57
+        "The max length is longer than the lookup field!",          //58
+        "The device did not accept the Bluetooth settings!",        //59
+        "The device's Bluetooth answer is not valid!",              //60
+        "Unknown Bluetooth mode!",                                  //61
+        "No Bluetooth radio on this computer!",                     //62
+        "The PIN code needs at least 4 characters!",                //63
+        "The device MAC needs 12 hex digits!",                      //64
+        "Removing the old pairing ...",                             //65
+        "Pairing ...",                                              //66
+        "Paired. Turning on the serial port service ...",           //67
+        "Searching for the Bluetooth COM port ... ",                //68 + seconds
+        "Connected ",                                               //69 + "[ COMn ]"
+        "No Bluetooth COM port found!",                             //70
+        "",
+        "Connecting ...",                                           //72
+        "",
+        "The device is set to USB, not Bluetooth!",                 //74
+        "Waiting for the authentication ...",                       //75
+        "Retry ",                                                   //76 + number
+        "Pairing failed!",                                          //77
+        "Waiting for the Bluetooth device ...",                     //78 + seconds
+        "Download cancelled!",                                      //79
+        "Waiting for the authentication ..."                        //80 + seconds
+      };
+      private static string[] Message_English = (string[])Message.Clone();
+
+      public static ZAC.PROJ_NAME proj_alias = ZAC.PROJ_NAME.NONE;
+      private ZAC.ZACFile zacFile;
+      private ZAC.ENCODE_TYPE encode_type = ZAC.ENCODE_TYPE.ANSI;
+      private string E_mail = "service@example.com";
+      private string Website = "www.example.com";
+      private bool IsOpen = false;
+      private bool ZAC_SaveFile = true;   //true: saved or unchanged
+      private bool _RunAutoUpdate = false;
+      private string deviceMAC = "";
+      private string devicePIN = "";
+      private bool first_run_bema = false;
+      private bool hide_process = false;
+      private int langSet = 0;
+      private TreeNode nodeMain = null;
+      private static List<Language._LangInfo> langList = new List<Language._LangInfo>();
+      private static string langName = "English";   //the UI language findList looks for
+      private string langSetFile = Path.Combine(Application.StartupPath, "Language.set");
+      //The VCOM driver tag: this file stands beside the program once the driver installer has run.
+      private string driverTag = Path.Combine(Application.StartupPath, "VCOM.installed");
+
+      private string Component_Version()
+      {
+        return autoUpdate.Component_Version();
+      }
+
+      /// <summary>
+      /// Reads the information file from the update server; a Version newer than this program's marks the update
+      /// that runs when the window closes.
+      /// </summary>
+      private string Information(string uri, string username, string password, string filename, ref List<string> info)
+      {
+        string result = autoUpdate.Information(uri, username, password, filename, ref info);
+        Version ftpVersion;
+
+        foreach (string text in info)
+        {
+          foreach (string line in text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None))
+          {
+            string[] data = line.Split('=');
+            if (data.Length == 2 && data[0].Trim() == "Version" && Version.TryParse(data[1].Replace('[', ' ').Replace(']', ' ').Trim(), out ftpVersion))
+              _RunAutoUpdate = ftpVersion > new Version(Component_Version());
+          }
+        }
+        return result;
+      }
+
+      private bool ConnectionExists()
+      {
+        return NetworkInterface.GetIsNetworkAvailable();
+      }
+
+      private bool CheckDriverInstallTag()
+      {
+        return File.Exists(driverTag);
+      }
+
+      private void SetDriverInstallTag()
+      {
+        File.WriteAllText(driverTag, "VCOM Installer");
+      }
+
+      /// <summary>
+      /// Shows this computer's Bluetooth address as the MAC the reader connects to; without a radio the box stays
+      /// as it is.
+      /// </summary>
+      private void SetConnectToMAC()
+      {
+        string mac = BT.GetDevicInformtion();
+        if (mac.Length == 12)
+        {
+          txtInit_BT_MAC.Text = mac;
+          MacText_LostFocus(txtInit_BT_MAC, EventArgs.Empty);
+        }
+      }
+
+      /// <summary>
+      /// 12 hex digits become BT_MAC and are shown as 00 : 11 : 22 : 33 : 44 : 55.
+      /// </summary>
+      private void MacText_LostFocus(object sender, EventArgs e)
+      {
+        string mac = txtInit_BT_MAC.Text.Replace(" : ", "").Trim().ToUpper();
+        string text = "";
+
+        if (mac.Length != 12)
+          return;
+        for (int i = 0; i < 10; i += 2)
+          text = text + mac.Substring(i, 2) + " : ";
+        BT_MAC = mac;
+        txtInit_BT_MAC.Text = text + mac.Substring(10, 2);
+      }
+
+      private void MacText_GotFocus(object sender, EventArgs e)
+      {
+        txtInit_BT_MAC.Text = txtInit_BT_MAC.Text.Replace(" : ", "").Trim().ToUpper();
+      }
+
+      private void PinText_LostFocus(object sender, EventArgs e)
+      {
+        BT_PIN = txtInit_BT_PIN.Text;
+        btnSendBTsettings.Enabled = (txtInit_BT_PIN.Text.Length > 0);
+      }
+
+      private void ReleaseFocus()
+      {
+        lvwForm.Focus();
+      }
+
+      private void SelectedTreeNode(TreeView tvw, ref TreeNode node)
+      {
+        node = tvw.SelectedNode;
+      }
+
+      /// <summary>
+      /// The extension of a file name in capitals, without the dot ("" when there is none).
+      /// </summary>
+      private string GetFileInfo_SubName(string fn)
+      {
+        string name = new FileInfo(fn).Name;
+        int idx = name.LastIndexOf(".");
+
+        if (idx > 0)
+          return name.Substring(idx + 1, name.Length - idx - 1).ToUpper();
+        return "";
+      }
+
+      private void StrToByteArray(string str, ref byte[] data)
+      {
+        byte[] byteArray = Encoding.ASCII.GetBytes(str);
+
+        memset(ref data, 0, 0, data.Length);
+        Array.Copy(byteArray, 0, data, 0, byteArray.Length);
+      }
+
+      /// <summary>
+      /// The code page of each coding language, as the languages list them (e.g. Português (ISO-8859-1)).
+      /// </summary>
+      private Encoding CodingEncoding(ZAC.ENCODE_TYPE type)
+      {
+        switch (type)
+        {
+          case ZAC.ENCODE_TYPE.Big5: return Encoding.GetEncoding(950);
+          case ZAC.ENCODE_TYPE.JIS: return Encoding.GetEncoding(932);
+          case ZAC.ENCODE_TYPE.Portuguese:
+          case ZAC.ENCODE_TYPE.Spanish: return Encoding.GetEncoding(28591);
+          case ZAC.ENCODE_TYPE.Polish: return Encoding.GetEncoding(28592);
+          case ZAC.ENCODE_TYPE.Russian: return Encoding.GetEncoding(28595);
+          case ZAC.ENCODE_TYPE.Russian2: return Encoding.GetEncoding(1251);
+          case ZAC.ENCODE_TYPE.Greek: return Encoding.GetEncoding(28597);
+          case ZAC.ENCODE_TYPE.Hebrew: return Encoding.GetEncoding(28598);
+          case ZAC.ENCODE_TYPE.Turkish: return Encoding.GetEncoding(28599);
+          default: return Encoding.Default;
+        }
+      }
+
+      /// <summary>
+      /// As ZAC's PromptingToArray, in the code page of encode_type, but data keeps its length: a form item's
+      /// prompt is 21 bytes on file and on the terminal. reset gives a new array; text that does not fit is cut.
+      /// </summary>
+      private void Encoder(string str, ref byte[] data, bool reset)
+      {
+        byte[] arr = CodingEncoding(encode_type).GetBytes(str);
+
+        if (reset)
+          data = new byte[data.Length];
+        memset(ref data, 0, 0, data.Length);
+        Array.Copy(arr, 0, data, 0, Math.Min(arr.Length, data.Length));
+      }
+
+      /// <summary>
+      /// Text stored in the code page of from is written again in the code page of encode_type, in as many bytes
+      /// as before (cut or padded with 0).
+      /// </summary>
+      private void Recode(ref byte[] data, ZAC.ENCODE_TYPE from)
+      {
+        if (data == null)
+          return;
+        string text = CodingEncoding(from).GetString(data);
+        int n = text.IndexOf('\0');
+
+        if (n >= 0)
+          text = text.Substring(0, n);
+        Encoder(text, ref data, true);
+      }
+
+      /// <summary>
+      /// The index of text in arr; 0 (the "Nil" entry) when it is not there.
+      /// </summary>
+      private int IndexOfArray(string[] arr, string text)
+      {
+        int idx = Array.IndexOf(arr, text);
+        return (idx < 0) ? 0 : idx;
+      }
+
+      /// <summary>
+      /// Puts the file name into the brackets of the window title.
+      /// </summary>
+      private void Change_TitleString(string fileName)
+      {
+        int idx = Text.IndexOf(" [ ");
+        if (idx >= 0)
+          Text = Text.Substring(0, idx);
+        Text = Text + " [ " + fileName + " ]";
+      }
+
+      /// <summary>
+      /// lang is zacFile.lang, a name of ZAC.LANG_NAME: it gives encode_type, and the menu item of that coding
+      /// language (tsmLng_ and the name of its ENCODE_TYPE) gets the check mark. Another name counts as ANSI.
+      /// </summary>
+      private void Change_Coding_Lang(string lang)
+      {
+        int idx = Array.IndexOf(ZAC.LANG_NAME, lang);
+
+        encode_type = (idx > 0 && idx <= (int)ZAC.ENCODE_TYPE.Greek) ? (ZAC.ENCODE_TYPE)idx : ZAC.ENCODE_TYPE.ANSI;
+        coding_language = encode_type.ToString();
+        foreach (ToolStripItem item in tsmLng.DropDownItems)
+          ((ToolStripMenuItem)item).Checked = (item.Name == "tsmLng_" + encode_type);
+      }
+
+      /// <summary>
+      /// The tsmLng_* items: the chosen coding language goes into zacFile.lang and encode_type, and the prompts
+      /// already stored are written again in its code page.
+      /// </summary>
+      private void tsmLng_Click(object sender, EventArgs e)
+      {
+        ZAC.ENCODE_TYPE from = encode_type;
+        ZAC.ENCODE_TYPE type = (ZAC.ENCODE_TYPE)Enum.Parse(typeof(ZAC.ENCODE_TYPE), ((ToolStripItem)sender).Name.Substring(7));
+
+        zacFile.lang = ZAC.LANG_NAME[(int)type];
+        Change_Coding_Lang(zacFile.lang);
+        for (int i = 0; i < zacFile.startup.prompt.Length; i++)
+          for (int j = 0; j < zacFile.startup.prompt[i].data.Count; j++)
+          {
+            byte[] data = zacFile.startup.prompt[i].data[j];
+            Recode(ref data, from);
+            zacFile.startup.prompt[i].data[j] = data;
+          }
+        for (int i = 0; i < zacFile.menu.Length; i++)
+        {
+          Recode(ref zacFile.menu[i].caption, from);
+          for (int j = 0; j < zacFile.menu[i].item.Length; j++)
+            Recode(ref zacFile.menu[i].item[j].prompt, from);
+        }
+        for (int i = 0; i < zacFile.form.Length; i++)
+          for (int j = 0; j < zacFile.form[i].item.Length; j++)
+            Recode(ref zacFile.form[i].item[j].prompt, from);
+        ZAC_Chenged(false);
+      }
+
+      private void tsmFile_Save_Click(object sender, EventArgs e)
+      {
+        if (zacFile.fullname == "")
+          tsmFile_SaveAs_Click(sender, e);
+        else if (zac.SaveZAC_ToFile(zacFile))
+          ZAC_Chenged(true);
+      }
+
+      private void tsmFile_SaveAs_Click(object sender, EventArgs e)
+      {
+        SaveFileDialog sfd = new SaveFileDialog();
+        string subName = (proj_alias == ZAC.PROJ_NAME.PRIRIRO) ? "GAB" : "ZAC";
+
+        sfd.Filter = subName + " (*." + subName + ")|*." + subName;
+        sfd.FileName = zacFile.filename + "." + subName;
+        if (sfd.ShowDialog(this) != DialogResult.OK)
+          return;
+        zacFile.fullname = sfd.FileName;
+        zacFile.filename = Path.GetFileNameWithoutExtension(sfd.FileName);
+        zacFile.subname = GetFileInfo_SubName(sfd.FileName);
+        if (zac.SaveZAC_ToFile(zacFile))
+        {
+          ZAC_Chenged(true);
+          Change_TitleString(zacFile.filename + "." + zacFile.subname);
+        }
+      }
+      #endregion
+
+      #region language
+      private static bool findList(Language._LangInfo info)
+      {
+        return (info.Name == langName);
+      }
+
+      /// <summary>
+      /// Lists English and one language per file of the language folder in cbxLanguage.
+      /// </summary>
+      private void dirLangFile()
+      {
+        //m_lang is written with the Windows separator
+        string dir = m_lang.Replace('\\', Path.DirectorySeparatorChar);
+
+        langList.Clear();
+        cbxLanguage.Items.Clear();
+        cbxLanguage.Items.Add("English");
+        if (!Directory.Exists(dir))
+          return;
+        string[] files = Directory.GetFiles(dir);
+        Array.Sort(files);
+        foreach (string fn in files)
+        {
+          langList.Add(Language.Load(fn));
+          cbxLanguage.Items.Add(langList[langList.Count - 1].Name);
+        }
+      }
+
+      /// <summary>
+      /// The UI language chosen last time (cbxLanguage's index, English when none was chosen yet).
+      /// </summary>
+      private int GetLangIndex()
+      {
+        langName = AutoUpdate.Config.ContentReader("Language", "Name", "", langSetFile);
+        first_run_bema = (langName == "" && proj_alias == ZAC.PROJ_NAME.PRIRIRO);
+        return langList.FindIndex(predicate) + 1;
+      }
+
+      private void cbxLanguage_SelectedIndexChanged(object sender, EventArgs e)
+      {
+        langName = cbxLanguage.Text;
+        AutoUpdate.Config.ContentWrite("Language", "Name", langName, langSetFile);
+        LanguageSetting(this);
+      }
+
+      /// <summary>
+      /// Puts Message and the texts of form's controls (their English text is in their Tag) into the language
+      /// chosen in cbxLanguage.
+      /// </summary>
+      public static void LanguageSetting(Form form)
+      {
+        Language._LangInfo info = langList.Find(findList);
+
+        for (int i = 0; i < Message.Length; i++)
+          Message[i] = info.Find(Message_English[i]);
+        SetControlText(form, info);
+      }
+
+      private static void SetControlText(Control ctrl, Language._LangInfo info)
+      {
+        if (ctrl.Tag is string)
+          ctrl.Text = info.Find((string)ctrl.Tag);
+        if (ctrl is ToolStrip)
+          foreach (ToolStripItem item in ((ToolStrip)ctrl).Items)
+            SetItemText(item, info);
+        foreach (Control c in ctrl.Controls)
+          SetControlText(c, info);
+      }
+
+      private static void SetItemText(ToolStripItem item, Language._LangInfo info)
+      {
+        if (item.Tag is string)
+          item.Text = info.Find((string)item.Tag);
+        if (item is ToolStripDropDownItem)
+          foreach (ToolStripItem sub in ((ToolStripDropDownItem)item).DropDownItems)
+            SetItemText(sub, info);
+      }
+      #endregion
     }
 }
 #endregion

@@ -63,10 +63,90 @@ namespace RenraTro.Properties {
         /// <summary>
         ///   查找 System.Byte[] 类型的本地化资源。
         /// </summary>
+        internal static byte[] AutoUpdate {
+            get {
+                object obj = ResourceManager.GetObject("AutoUpdate", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        internal static System.Drawing.Bitmap Bema_Logo_H {
+            get {
+                object obj = ResourceManager.GetObject("Bema_Logo_H", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        internal static System.Drawing.Bitmap CALVERIO_Logo {
+            get {
+                object obj = ResourceManager.GetObject("CALVERIO_Logo", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        internal static byte[] InTheHand_Net_Personal {
+            get {
+                object obj = ResourceManager.GetObject("InTheHand_Net_Personal", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
         internal static byte[] newSetting {
             get {
                 object obj = ResourceManager.GetObject("newSetting", resourceCulture);
                 return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        internal static byte[] Non_Registration {
+            get {
+                object obj = ResourceManager.GetObject("Non_Registration", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        internal static System.Drawing.Bitmap None_Logo {
+            get {
+                object obj = ResourceManager.GetObject("None_Logo", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        internal static byte[] PsExec {
+            get {
+                object obj = ResourceManager.GetObject("PsExec", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        internal static System.Drawing.Bitmap QUANEREL_Logo {
+            get {
+                object obj = ResourceManager.GetObject("QUANEREL_Logo", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
