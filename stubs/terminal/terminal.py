@@ -14,7 +14,8 @@ pty pair (see ./start) and answers the PC as shared/device-protocol.md sets out,
   receive data      READ\\r -> ACK\\r + first record; the PC's ACK\\r -> next record, NAK\\r -> the same again;
                     then OVER\\r; the PC's Time...\\r answer is appended to <dir>/time.log. Records come from the
                     --records file, one per line: b0 = data length, data, sum lo, sum hi, CR (sum of all
-                    bytes before the sum; a sum byte 0x0D goes as 0x0E).
+                    bytes before the sum; a sum byte 0x0D goes as 0x0E). --bad-sum N: record N goes out
+                    first with its sum low byte one too high, and as it is when the PC's NAK asks again.
   Bluetooth setup   02 "send BT param" 03 -> 02 ACK 03, then master: 02 MPIN:<pin> 03 (PC answers 02 MAC:<6> 03),
                     slave: 02 SMAC:<mac> 03 (PC answers 02 PIN:<8> 03), usb: 02 U 03; then 02 ACK 03. What
                     the PC answered goes to <dir>/bt.log ("MAC 0011AABBCCDD", "PIN 12345678" or "USB").
@@ -215,6 +216,10 @@ class Terminal:
                         rec = bytes([len(data) & 0xFF]) + data
                         s = sum(rec)
                         self.records.append(rec + bytes([no_cr(s & 0xFF), no_cr((s >> 8) & 0xFF), 0x0D]))
+        self.good, n = list(self.records), int(self.c['bad_sum'] or 0)
+        if 0 < n <= len(self.records):
+            r = self.records[n - 1]
+            self.records[n - 1] = r[:-3] + bytes([(r[-3] + 1) & 0xFF]) + r[-2:]
         self.rec_no, self.state, self.lone_ack = 0, 'records', not self.records
         self.send(ACK + (self.records[0] if self.records else b''))
 
@@ -233,6 +238,7 @@ class Terminal:
                 self.rec_no += 1
             self.send_record()
         elif msg == NAK:
+            self.records[self.rec_no:self.rec_no + 1] = self.good[self.rec_no:self.rec_no + 1]
             self.send_record()
         else:
             self.state = 'idle'
@@ -305,6 +311,7 @@ def main():
     p.add_argument('--pin', default='12345678', help='8 ASCII characters (master)')
     p.add_argument('--mac', default='0011223344AB', help='12 hex digits (slave)')
     p.add_argument('--records', default='', help='file of data records, one per line')
+    p.add_argument('--bad-sum', default=None, help='send data record N (1-based) once with a wrong sum')
     p.add_argument('--full-after', default=None, help='answer FUFF after this many lookup lines')
     opts = p.parse_args()
     os.makedirs(opts.dir, exist_ok=True)

@@ -14,6 +14,7 @@ using System.IO;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net;
 using InTheHand.Net.Sockets;
+using AutoUpdate;
 
 namespace RenraTro
 {
@@ -827,12 +828,12 @@ namespace RenraTro
                     {
                         cbxFile_Encoding.SelectedIndex = int.Parse(msgSplit[8]);
                     }
-                    if (msgSplit.Length >= 12 && msgSplit[11] == "1")
+                    if (msgSplit.Length >= 11 && msgSplit[10] == "1")
                     {
                         chkOtherConnect.Checked = true;
-                        if (msgSplit.Length >= 13)
+                        if (msgSplit.Length >= 12)
                         {
-                            cbxComport.Text = msgSplit[12];
+                            cbxComport.Text = msgSplit[11];
                         }
                     }
                     dbCommand = null;             // 還原資源
@@ -2599,7 +2600,7 @@ namespace RenraTro
                     }
                      else if (j == 0)
                     {
-                        bgwRemote.ReportProgress(i, frmMain.Message[14] + " " + i.ToString() + " " + frmMain.Message[15]);
+                        bgwRemote.ReportProgress(i - 1, frmMain.Message[14] + " " + (i - 1).ToString() + " " + frmMain.Message[15]);
                         bgwRemote.ReportProgress(0, frmMain.Message[17]);//upload successed _OK
                     }
                     #endregion
@@ -3383,7 +3384,7 @@ namespace RenraTro
                         txtReadtime.Visible = true;
                         btnVisible.Visible = true;
                     }
-                    txtStartReadtime.Text = Config.ContentReader("Data Reader_Data Reader_settings", "Start Read Time", "500", filePath).Trim();
+                    txtStartReadtime.Text = Config.ContentReader("Data Reader_settings", "Start Read Time", "500", filePath).Trim();
                     txtReadtime.Text = Config.ContentReader("Data Reader_settings", "Read Time", "150", filePath).Trim();
                 }
                 else

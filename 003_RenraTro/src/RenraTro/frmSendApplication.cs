@@ -15,6 +15,7 @@ using InTheHand.Net;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 using Microsoft.VisualBasic.Devices;
+using AutoUpdate;
 
 namespace RenraTro
 {
@@ -353,6 +354,7 @@ namespace RenraTro
 				comboBox.LostFocus += MacCbx_LostFocus;
 				comboBox.GotFocus += MacCbx_GotFocus;
 			}
+			txtDevicesPIN.LostFocus += PINText_LostFocus;
 			// Bluetooth events are hooked only when a radio exists. btEvent records this, so
 			// FormClosing removes only what was hooked.
 			if (BluetoothRadio.PrimaryRadio != null)
@@ -683,10 +685,10 @@ namespace RenraTro
 							array[2] = "0";
 						}
 						cbxDownload.SelectedIndex = int.Parse(array[2]);
-						if (array.Length >= 4 && array[4] == "1")
+						if (array.Length >= 5 && array[4] == "1")
 						{
 							chkOtherConnect.Checked = true;
-							if (array.Length >= 5)
+							if (array.Length >= 6)
 							{
 								cbxComport.Text = array[5];
 							}
@@ -2164,7 +2166,7 @@ namespace RenraTro
 			array2[18579] = zacFile.initial.Upload_Interface;
 			Array.Copy(zacFile.initial.Upload_DialNumber, 0, array2, 18580, 20);
 			array2[18601] = zacFile.initial.Download_Interface;
-			Array.Copy(zacFile.initial.Download_DialNumber, 0, array2, 18692, 20);
+			Array.Copy(zacFile.initial.Download_DialNumber, 0, array2, 18690, 20);
 			array2[18602] = zacFile.initial.Baudrate;
 			array2[18689] = zacFile.initial.Modem_Speed;
 			array[319] = zacFile.initial.Corsor_Mode;
@@ -3362,7 +3364,7 @@ namespace RenraTro
 									// The progress value is the frame number. UpdateProgress set
 									// the bar's Maximum to the frame count, so
 									// bgwRemote_ProgressChanged can show it directly.
-									bgwRemote.ReportProgress(l + 1, frmMain.Message[38] + " " + (l + 1) + "/" + (list.Count - 1));
+									bgwRemote.ReportProgress(l + 1, frmMain.Message[38] + " " + (l + 1) + "/" + list.Count);
 									continue;
 								}
 								if (memcmp(array7, 0, g_cReceBuf, 0, array7.Length))
@@ -3850,9 +3852,9 @@ namespace RenraTro
 					if (text2 == cbxDevicesMac.Items[j].ToString())
 					{
 						cbxDevicesMac.Items.RemoveAt(j);
-						PIN_Code_Record.Remove(PIN_Code_Record[j]);
+						PIN_Code_Record.RemoveAt(j);
 						text3 = RecordBTComPort[j];
-						RecordBTComPort.Remove(RecordBTComPort[j]);
+						RecordBTComPort.RemoveAt(j);
 					}
 					else
 					{
@@ -3864,8 +3866,8 @@ namespace RenraTro
 				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
 				{
 					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
-					PIN_Code_Record.Remove(PIN_Code_Record[cbxDevicesMac.Items.Count - 1]);
-					RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.Items.Count - 1]);
+					PIN_Code_Record.RemoveAt(cbxDevicesMac.Items.Count);
+					RecordBTComPort.RemoveAt(cbxDevicesMac.Items.Count);
 				}
 				// A MAC not seen before gets an empty COM.
 				cbxDevicesMac.Items.Insert(0, text2);

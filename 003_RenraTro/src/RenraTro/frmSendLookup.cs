@@ -15,6 +15,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using AutoUpdate;
 
 namespace RenraTro
 {
@@ -1533,13 +1534,13 @@ namespace RenraTro
                             {
                                 if ((g_cReceBuf.Length == 4) && (memcmp(RData, 0, g_cReceBuf, 0, RData.Length) == true))
                                 {
-                                    bgwRemote.ReportProgress(Oi + 1, frmMain.Message[38] + " " + (Oi + 1).ToString() + "/" + (lookUpTable.Count - 1).ToString());
+                                    bgwRemote.ReportProgress(Oi + 1, frmMain.Message[38] + " " + (Oi + 1).ToString() + "/" + lookUpTable.Count.ToString());
                                     ExErrCount = 0;
                                 }
                                 else if ((g_cReceBuf.Length == 4) && (memcmp(RData2, 0, g_cReceBuf, 0, RData2.Length) == true))
                                 {
                                     NaKErrCount ++;
-                                    bgwRemote.ReportProgress(Oi + 1, frmMain.Message[38] + " " + (Oi + 1).ToString() + "/" + (lookUpTable.Count - 1).ToString() + 
+                                    bgwRemote.ReportProgress(Oi + 1, frmMain.Message[38] + " " + (Oi + 1).ToString() + "/" + lookUpTable.Count.ToString() + 
                                         " [Read nak count :" + NaKErrCount + " ]");
                                     Oi--;
                                 }
@@ -1564,7 +1565,7 @@ namespace RenraTro
                             {
                                 if (Download_Mode == 0) { break; }
                                 if ((ExErrCount++) > 3) { break; }
-                                bgwRemote.ReportProgress(Oi + 1, frmMain.Message[38] + " " + (Oi + 1).ToString() + "/" + (lookUpTable.Count - 1).ToString() + 
+                                bgwRemote.ReportProgress(Oi + 1, frmMain.Message[38] + " " + (Oi + 1).ToString() + "/" + lookUpTable.Count.ToString() + 
                                     " [Read Err count :" + ExErrCount + " ]");
                                 Oi--;
                                 returnResult = 0;
@@ -2045,9 +2046,9 @@ namespace RenraTro
                     if (Found_Mac == cbxDevicesMac.Items[j].ToString())
                     {                         
                         cbxDevicesMac.Items.RemoveAt(j);
-                        PIN_Code_Record.Remove(PIN_Code_Record[j]);
+                        PIN_Code_Record.RemoveAt(j);
                         Temp_Com = RecordBTComPort[j];
-                        RecordBTComPort.Remove(RecordBTComPort[j]);
+                        RecordBTComPort.RemoveAt(j);
                     }
                     else
                         MacNum++;
@@ -2056,8 +2057,8 @@ namespace RenraTro
                 if (MacNum == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
                 {                    
                     cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
-                    PIN_Code_Record.Remove(PIN_Code_Record[cbxDevicesMac.Items.Count - 1]);
-                    RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.Items.Count - 1]);
+                    PIN_Code_Record.RemoveAt(cbxDevicesMac.Items.Count);
+                    RecordBTComPort.RemoveAt(cbxDevicesMac.Items.Count);
                 }
                     
                 cbxDevicesMac.Items.Insert(0, Found_Mac);

@@ -15,6 +15,7 @@ using System.Diagnostics;
 using InTheHand.Net.Sockets;
 using InTheHand.Net.Bluetooth;
 using System.Runtime.InteropServices;
+using AutoUpdate;
 
 namespace RenraTro {
     public partial class frmUploadZAC : Form
@@ -2521,9 +2522,9 @@ namespace RenraTro {
                     if (Mac == cbxDevicesMac.Items[i].ToString())
                     {
                         cbxDevicesMac.Items.RemoveAt(i);
-                        PIN_Code_Record.Remove(PIN_Code_Record[i]);
+                        PIN_Code_Record.RemoveAt(i);
                         COM = RecordBTComPort[i];
-                        RecordBTComPort.Remove(RecordBTComPort[i]);
+                        RecordBTComPort.RemoveAt(i);
 
                     }
                     else
@@ -2536,8 +2537,8 @@ namespace RenraTro {
                 if (allItem == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
                 {
                     cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
-                    PIN_Code_Record.Remove(PIN_Code_Record[cbxDevicesMac.Items.Count - 1]);
-                    RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.Items.Count - 1]);
+                    PIN_Code_Record.RemoveAt(cbxDevicesMac.Items.Count);
+                    RecordBTComPort.RemoveAt(cbxDevicesMac.Items.Count);
                 }
 
                 cbxDevicesMac.Items.Insert(0, Mac);
