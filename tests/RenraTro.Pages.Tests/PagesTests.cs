@@ -66,11 +66,15 @@ namespace RenraTro.Pages.Tests
             }
         }
 
-        // Types text into the value cell of the grid row named name.
+        // Types text into the value cell of the grid row named name, a key at a time, and leaves the cell.
         private static void Edit(DataGridView grid, string name, string text)
         {
             DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name);
-            row.Cells[1].Value = text;
+            grid.CurrentCell = row.Cells[1];
+            Assert.True(grid.BeginEdit(true));
+            for (int i = 1; i <= text.Length; i++)
+                grid.EditingControl.Text = text.Substring(0, i);
+            Assert.True(grid.EndEdit());
         }
         private static string Value(DataGridView grid, string name)
         {

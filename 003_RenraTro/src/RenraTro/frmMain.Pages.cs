@@ -583,6 +583,8 @@ namespace RenraTro
         }
         private List<Field> fields = new List<Field>();
         private bool filling = false;
+        private string editStart;   //the cell's text when the edit of row editRow began
+        private int editRow = -1;
 
         public PageGrid()
         {
@@ -594,6 +596,9 @@ namespace RenraTro
             Columns.Add("colName", "Name");
             Columns.Add("colValue", "Value");
             Columns[0].ReadOnly = true;
+            // Rows stand in the order of fields: they are not sorted.
+            Columns[0].SortMode = Columns[1].SortMode = DataGridViewColumnSortMode.NotSortable;
+            CellBeginEdit += new DataGridViewCellCancelEventHandler(PageGrid_CellBeginEdit);
             CellValueChanged += new DataGridViewCellEventHandler(PageGrid_CellValueChanged);
             EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(PageGrid_EditingControlShowing);
         }
@@ -739,10 +744,19 @@ namespace RenraTro
         {
             if (filling || e.RowIndex < 0 || e.ColumnIndex != 1)
                 return;
-            Store(e.RowIndex, Convert.ToString(Rows[e.RowIndex].Cells[1].Value));
+            // Typing stores as it goes: a value that is no value of its type puts back the one the edit began with.
+            if (!Store(e.RowIndex, Convert.ToString(Rows[e.RowIndex].Cells[1].Value)) && e.RowIndex == editRow)
+                Store(e.RowIndex, editStart);
+            editRow = -1;
             filling = true;
             Rows[e.RowIndex].Cells[1].Value = Show(fields[e.RowIndex]);
             filling = false;
+        }
+
+        private void PageGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            editStart = Convert.ToString(Rows[e.RowIndex].Cells[1].Value);
+            editRow = e.RowIndex;
         }
 
         /// <summary>
