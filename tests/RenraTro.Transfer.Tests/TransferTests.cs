@@ -66,6 +66,7 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
     public TransferTests(TerminalFixture terminal)
     {
         this.terminal = terminal;
+        errors.Clear();
         terminal.Config("");
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.dat"), terminal.PathOf("settings.dat"), true);
         // MessageBox.Show blocks a headless run: each box is noted and closed.
