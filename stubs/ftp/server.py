@@ -1,17 +1,19 @@
 #!/usr/bin/python3
 """Stand-in for the vendor's FTP update server: pyftpdlib on 127.0.0.1:21 serving files/ (fw/software/ holds
 the info files the code reads, Infomation.txt and Information.txt, and the package they name) to the users
-the code names. SIZE is answered in ASCII mode too: Mono's FtpWebRequest sends SIZE before TYPE I.
+the code names (or the folder given as the only argument, e.g. one whose fw/software/Information.txt names a
+newer version). SIZE is answered in ASCII mode too: Mono's FtpWebRequest sends SIZE before TYPE I.
 Several servers may listen side by side (SO_REUSEPORT), so parallel test runs each start their own.
 Run with Debian's /usr/bin/python3 (python3-pyftpdlib); start.sh and stop.sh run it in the background."""
 import os
 import socket
+import sys
 
 from pyftpdlib.authorizers import DummyAuthorizer
 from pyftpdlib.handlers import FTPHandler
 from pyftpdlib.servers import FTPServer
 
-ROOT = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'files')
+ROOT = sys.argv[1] if len(sys.argv) > 1 else os.path.join(os.path.dirname(os.path.abspath(__file__)), 'files')
 USERS = [('<ftp-user>', '<ftp-password>'),    # 001_AutoUpdate Udpate.cs
          ('AutoUpdate', '<FTP_PASSWORD>')]    # 003_RenraTro frmMain.cs
 

@@ -139,8 +139,16 @@ public class UdpateTests : IClassFixture<FtpServer>
     {
         string updater = "C:\\Calverio_Update\\Udpdate Software.exe";
         File.WriteAllText(updater, "an older updater");
-        // Starting the updater (a Windows program) fails here.
-        Assert.Throws<System.ComponentModel.Win32Exception>(() => new Udpate().RunUpdate());
-        Assert.Equal(File.ReadAllBytes(Path.Combine(FtpServer.Root, "001_AutoUpdate", "src", "Resources", "Update_Software.exe")), File.ReadAllBytes(updater));
+        File.Delete("Updater.log");
+        // Mono starts C:\Calverio_Update\Udpdate Software.exe as /Calverio_Update/Udpdate Software.exe, while the
+        // file is written under its Windows name in the working folder: a link joins the two (README).
+        Directory.CreateDirectory("/Calverio_Update");
+        System.Diagnostics.Process.Start("ln", "-sfn \"" + Path.Combine(Environment.CurrentDirectory, updater) + "\" \"/Calverio_Update/Udpdate Software.exe\"").WaitForExit();
+
+        Assert.Equal("Success", new Udpate().RunUpdate());
+        Assert.Equal(File.ReadAllBytes(Path.Combine(FtpServer.Root, "001_AutoUpdate", "obj", "built", "Updater.exe")), File.ReadAllBytes(updater));
+        for (int i = 0; i < 100 && !(File.Exists("Updater.log") && File.ReadAllText("Updater.log").EndsWith("\n")); i++)
+            System.Threading.Thread.Sleep(100);
+        Assert.Equal("started", File.ReadAllLines("Updater.log").Single());
     }
 }

@@ -60,6 +60,7 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
 {
     readonly TerminalFixture terminal;
     readonly List<string> boxes = new List<string>();
+    DialogResult answer = DialogResult.Cancel;   // what each message box is answered with (Cancel = closed)
     static readonly List<Exception> errors = new List<Exception>();
     readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
 
@@ -75,7 +76,7 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
             {
                 boxes.Add(box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box) as string);
-                box.Close();
+                box.DialogResult = answer;
             }
         };
         closer.Start();
@@ -219,8 +220,11 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
     }
 
     [Fact]
-    public void DataTransfer_RecordsLandInTheFileWithTheChosenEncodingAndLineEnd_ABadSumIsRefused()
+    public void DataTransfer_RecordsLandInTheFileWithTheChosenEncodingAndLineEnd_ABadSumIsRefused_ViewShowsIt()
     {
+        // "View it now?" Yes starts Notepad: the stand-in stubs/notepad/Notepad.exe, found on PATH (README).
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(TerminalFixture.Root, "stubs", "notepad") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        answer = DialogResult.Yes;
         // The second record goes out first with a wrong sum: the form answers NAK and takes it when sent again.
         terminal.Config("bad_sum=2");
         string file = terminal.PathOf("data.txt");
@@ -234,16 +238,35 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
             Get<ComboBox>(form, "cbxFile_Encoding").SelectedIndex = 2;
             Get<CheckBox>(form, "chkFile_Return").Checked = true;
             Get<CheckBox>(form, "chkFile_LineFeed").Checked = false;
-            Get<CheckBox>(form, "chkFile_ViewData").Checked = false;
+            Get<CheckBox>(form, "chkFile_ViewData").Checked = true;
             Get<TextBox>(form, "txtDevicesPIN").Text = "1234";
             Get<ComboBox>(form, "cbxDevicesMac").Text = "0011AABBCCDD";
             Send(form);
+            Assert.Contains(frmMain.Message[19], boxes);
+            Assert.False(Get<Button>(form, "btnCancel").Visible);
+            Assert.True(Get<GroupBox>(form, "gbxCommunication").Enabled);
         }
 
         byte[] expected = Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes(string.Join("", terminal.Records.Select(r => r + "\r")))).ToArray();
         Assert.Equal(expected, File.ReadAllBytes(file));
         Assert.Single(File.ReadAllLines(terminal.PathOf("terminal.log")), l => l.Contains("< b'NAK\\r'"));
         Assert.Contains(File.ReadAllLines(terminal.PathOf("time.log")), l => l.StartsWith("Time" + DateTime.Now.ToString("yyyyMMdd")));
+    }
+
+    [Fact]
+    public void SendApplication_RfSppSlaveWithAKnownMac_EndsInTheNoRadioMessage()
+    {
+        // ADD_MAC removes the chosen MAC from the list to put it first again; Mono then raises SelectedIndexChanged
+        // with no item chosen.
+        using (frmSendApplication form = Open(new frmSendApplication(NewApplication())))
+        {
+            Get<ComboBox>(form, "cbxDownload").SelectedIndex = 2;
+            Get<ComboBox>(form, "cbxDevicesMac").SelectedIndex = 1;
+            Member(form, "btnSend_Click");
+            Pump(() => true, 0);
+            Assert.Equal(frmMain.Message[62], Get<Label>(form, "lblMsg").Text);
+            Assert.Equal("A2 : B2 : C2 : D2 : E2 : F2", Get<ComboBox>(form, "cbxDevicesMac").Items[0]);
+        }
     }
 
     [Fact]

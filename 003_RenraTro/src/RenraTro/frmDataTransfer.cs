@@ -2756,6 +2756,7 @@ namespace RenraTro
         }
         void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
           
             string rec_BTCOM = RecordBTComPort[cbxDevicesMac.SelectedIndex];
             // Shows the PIN kept at the same index as the chosen MAC.

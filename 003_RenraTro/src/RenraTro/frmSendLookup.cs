@@ -1647,6 +1647,7 @@ namespace RenraTro
         /// </summary>
         private void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
             String tmp = RecordBTComPort[cbxDevicesMac.SelectedIndex];
             txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex];
             RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);

@@ -2382,6 +2382,7 @@ namespace RenraTro {
         /// </summary>
         private void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
             string pX = RecordBTComPort[cbxDevicesMac.SelectedIndex];
             txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex];
             RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);
