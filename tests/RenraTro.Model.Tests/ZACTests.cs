@@ -129,6 +129,7 @@ namespace RenraTro.Model.Tests
         {
             byte[] agx = new byte[32712];
             agx[18575] = 1;                         // start form
+            agx[21] = 0x02;                         // UPC-E to UPC-A on, UPC-A to EAN-13 off
             Put(agx, 16115, "Hello");               // prompt 0, line 0
             Put(agx, 18580, "5551234");             // upload dial number
             agx[35 + 350 + 1] = 1;                  // menu 2 caption enable
@@ -149,6 +150,8 @@ namespace RenraTro.Model.Tests
             Assert.True(zac.LoadAGX_ToZAC(fn, ref f));
 
             Assert.Equal(1, f.startup.start_form);
+            Assert.True(f.ccd.ue.UPCE2A_Enable);
+            Assert.False(f.ccd.ue.UPCA2E13_Enable);
             Assert.Equal("Hello", Text(f.startup.prompt[0].data[0]));
             Assert.Equal("5551234", Text(f.initial.Upload_DialNumber));
             Assert.Equal(1, f.menu[1].caption_enable);

@@ -116,6 +116,8 @@ namespace RenraTro.Pages.Tests
             Open("2");
             Get<ComboBox>("cbxInit_DnInterface").SelectedIndex = 0;
             Get<ComboBox>("cbxInit_UpInterface").SelectedIndex = 2;
+            Get<TextBox>("txtInit_UpDialNumber").Text = "5551234";
+            Get<TextBox>("txtInit_DnDialNumber").Text = "5559876";
             Edit(Get<DataGridView>("grdSecurity"), "security.Password10", "4321");
             Edit(Get<DataGridView>("grdInitial"), "initial.Backlight", "1");
             Edit(Get<DataGridView>("grdDataFile"), "data_file[2].filename", "STOCK");
@@ -123,6 +125,8 @@ namespace RenraTro.Pages.Tests
             ZAC.ZACFile back = SavedAndReopened();
             Assert.Equal(2, back.initial.Upload_Interface);
             Assert.Equal(2, back.initial.Download_Interface);
+            Assert.Equal("5551234", Text(back.initial.Upload_DialNumber));
+            Assert.Equal("5559876", Text(back.initial.Download_DialNumber));
             Assert.Equal("4321", Text(back.security.Password10));
             Assert.Equal(1, back.initial.Backlight);
             Assert.Equal("STOCK", Text(back.data_file[1].filename));

@@ -42,7 +42,7 @@ public class TerminalFixture : IDisposable
         Directory.Delete(Dir, true);
     }
 
-    static void Run(ProcessStartInfo info)
+    public static void Run(ProcessStartInfo info)
     {
         using (Process p = Process.Start(info))
         {
@@ -136,6 +136,8 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
         BackgroundWorker worker = Get<BackgroundWorker>(form, "bgwRemote");
         Pump(() => !worker.IsBusy);
     }
+
+    void Sql(string sql) => TerminalFixture.Run(new ProcessStartInfo("sqlite3", terminal.PathOf("settings.dat") + " \"" + sql + "\"") { UseShellExecute = false });
 
     static ZAC.ZACFile NewApplication()
     {
@@ -251,6 +253,73 @@ public class TransferTests : IClassFixture<TerminalFixture>, IDisposable
         Assert.Equal(expected, File.ReadAllBytes(file));
         Assert.Single(File.ReadAllLines(terminal.PathOf("terminal.log")), l => l.Contains("< b'NAK\\r'"));
         Assert.Contains(File.ReadAllLines(terminal.PathOf("time.log")), l => l.StartsWith("Time" + DateTime.Now.ToString("yyyyMMdd")));
+    }
+
+    [Theory]
+    [InlineData(typeof(frmSendApplication))]
+    [InlineData(typeof(frmSendLookup))]
+    [InlineData(typeof(frmUploadZAC))]
+    [InlineData(typeof(frmDataTransfer))]
+    public void FirstRunWithNoSettings_TheWindowOpensAndAPickedMacKeepsItsPinAndPort(Type type)
+    {
+        Sql("DELETE FROM SETTINGS");
+        Form form = type == typeof(frmSendApplication) ? new frmSendApplication(NewApplication())
+            : type == typeof(frmDataTransfer) ? new frmDataTransfer("English") : (Form)Activator.CreateInstance(type);
+        using (Open(form))
+        {
+            ComboBox macs = Get<ComboBox>(form, "cbxDevicesMac");
+            List<string> ports = Get<List<string>>(form, "RecordBTComPort");
+            Assert.Equal(5, macs.Items.Count);
+            ports[2] = "COM9";   // as a Bluetooth connection records it
+            macs.SelectedIndex = 2;
+            Pump(() => true, 0);
+            Assert.Equal("34567900", Get<TextBox>(form, "txtDevicesPIN").Text);
+            Assert.Equal(new[] { "COM", "COM", "COM9", "COM", "COM" }, ports.Take(5));
+        }
+    }
+
+    [Fact]
+    public void Upload_StoredPinsAreShownWhenTheWindowOpens()
+    {
+        Sql("UPDATE SETTINGS SET Content = CAST(replace('11112222|23456789|34567900|45679011|56790122|87654321', '|', char(3)) AS BLOB) WHERE Name = 'BT PIN'");
+        using (frmUploadZAC form = Open(new frmUploadZAC()))
+        {
+            Assert.Equal("11112222", Get<TextBox>(form, "txtDevicesPIN").Text);
+            Assert.Equal("87654321", Get<TextBox>(form, "txtPCPin").Text);
+        }
+    }
+
+    [Fact]
+    public void SendLookup_MasterWithOtherConnect_SendsOverTheChosenPort()
+    {
+        terminal.Config("spp=1");
+        File.WriteAllLines(terminal.PathOf("table.txt"), new[] { "4710001,Tea" });
+        File.Delete(terminal.PathOf("lookup.txt"));
+        using (frmSendLookup form = Open(new frmSendLookup()))
+        {
+            Get<ComboBox>(form, "cbxDownload").SelectedIndex = 1;
+            Get<CheckBox>(form, "chkOtherConnect").Checked = true;
+            Get<ComboBox>(form, "cbxComport").Text = TerminalFixture.Port;
+            Get<TextBox>(form, "txtFile_Directory").Text = terminal.PathOf("table.txt");
+            Send(form);
+        }
+
+        Assert.Equal(new[] { "4710001,Tea" }, File.ReadAllLines(terminal.PathOf("lookup.txt")));
+    }
+
+    [Fact]
+    public void SendLookup_SlaveWithABadMac_LeavesTheWindowReady()
+    {
+        using (frmSendLookup form = Open(new frmSendLookup()))
+        {
+            Get<ComboBox>(form, "cbxDownload").SelectedIndex = 2;
+            Get<ComboBox>(form, "cbxDevicesMac").Text = "0011";
+            Member(form, "btnSend_Click");
+            Pump(() => true, 0);
+            Assert.Contains(" Mac code  enter errors !", boxes);
+            Assert.False(Get<Button>(form, "btnCancel").Visible);
+            Assert.True(Get<GroupBox>(form, "gbxCommunication").Enabled);
+        }
     }
 
     [Fact]

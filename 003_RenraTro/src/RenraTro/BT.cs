@@ -91,7 +91,7 @@ namespace RenraTro
             if (!BluetoothRadio.IsSupported)
             {
                 onMesssage(frmMain.Message[62]);
-                return reslut;
+                return reslut = -1;
             }
        
             // If the device is already paired, try the port recorded for this MAC before pairing

@@ -1021,11 +1021,10 @@ namespace RenraTro
             }
             else
             {
-                // UPC-E to UPC-A and the add-ons are always off here. The conversion that is kept
-                // comes from the UPC-E Convert_UPCA bit, and the ISBN/ISSN option comes from the
-                // ISSN bit only.
-                zacFile.ccd.ue.UPCE2A_Enable = false;
-                zacFile.ccd.ue.UPCA2E13_Enable = ((zacFile.symbology.Upce.Convert_UPCA == 1) ? true : false);
+                // The add-ons are always off here. The conversions come from the UPC-E Convert_UPCA
+                // and EAN-13 Convert_UPCA_E13 bits, and the ISBN/ISSN option from the ISSN bit only.
+                zacFile.ccd.ue.UPCE2A_Enable = ((zacFile.symbology.Upce.Convert_UPCA == 1) ? true : false);
+                zacFile.ccd.ue.UPCA2E13_Enable = ((zacFile.symbology.Ean13a.Convert_UPCA_E13 == 1) ? true : false);
                 zacFile.ccd.ue.ISBN_ISSNConversion = ((zacFile.symbology.Ean13a.ISSN == 1) ? true : false);
                 zacFile.ccd.ue.AddOn2 = false;
                 zacFile.ccd.ue.AddOn5 = false;

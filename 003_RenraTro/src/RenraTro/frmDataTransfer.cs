@@ -869,6 +869,13 @@ namespace RenraTro
                 chkFile_Return.Checked = true;
                 chkFile_LineFeed.Checked = true;
                 chkFile_ViewData.Checked = true;                
+                // The lists are loaded here too; PIN and COM first, because selecting the first
+                // MAC reads both.
+                if (cnn != null)
+                    dbRelease();
+                ReadBTPIN();
+                ReadBTCOM();
+                ReadBTMAC();
             }
         }
 
@@ -918,6 +925,7 @@ namespace RenraTro
             if (!status)
             {
                 //預設值
+                cbxDevicesMac.Items.Clear();
                 for (int i = 1; i < 6; i++)
                 {
                     // Defaults run from "A1 : B1 : C1 : D1 : E1 : F1" to "A5 : B5 : C5 : D5 : E5 :
@@ -1992,12 +2000,12 @@ namespace RenraTro
                 {
                     if (!InTheHand.Net.Bluetooth.BluetoothRadio.IsSupported)
                     {
-                        if (cbxDownload.SelectedIndex == 1)
-                            startMaster = true;
                         lblMsg.Text =frmMain.Message[62];
                         ControlStatus(true);
                         return;
                     }
+                    if (cbxDownload.SelectedIndex == 1)
+                        startMaster = true;
                 }
             }
 
@@ -2758,15 +2766,9 @@ namespace RenraTro
         {
             if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
           
-            string rec_BTCOM = RecordBTComPort[cbxDevicesMac.SelectedIndex];
-            // Shows the PIN kept at the same index as the chosen MAC.
+            // Shows the PIN kept at the same index as the chosen MAC; its port stays there too.
             txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex].ToString();
 
-                
-                RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);
-                RecordBTComPort.Insert(0, rec_BTCOM);
-
-            
             UpdateCommSettings();
         }
         /// <summary>
@@ -2993,7 +2995,7 @@ namespace RenraTro
                                     WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
 
                                     ReadPort(ref g_cReceBuf, 3000, 5);
-                                    if (memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
+                                    if (g_cReceBuf.Length > 0 && memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
                                     {
                                         result = 0;
                                     }
@@ -3077,7 +3079,7 @@ namespace RenraTro
             
             stpw.Stop();
             
-            string devicePIN = "123456878";
+            string devicePIN = "12345678";
            
             
             if (MasterMAC != "")//判斷是否找到SLAVE MAC
@@ -3143,6 +3145,15 @@ namespace RenraTro
                             }
                         }
                         catch
+                        {
+                            connect_fail = true;
+                        }
+                    }
+                    else
+                    {
+                        // No port recorded yet: search as for "COM" above.
+                        detectPortCom = searchComport(MasterMAC, timeout);
+                        if (detectPortCom.Count <= 0)
                         {
                             connect_fail = true;
                         }

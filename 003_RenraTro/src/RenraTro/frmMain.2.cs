@@ -743,7 +743,7 @@ namespace RenraTro
             if (Setting) return;
 
             memset(ref buf, 0, 0, buf.Length);
-            StrToByteArray(txtInit_set_BT_MAC.Text, ref buf);
+            StrToByteArray(txtInit_UpDialNumber.Text, ref buf);
             Array.Copy(buf, 0, zacFile.initial.Upload_DialNumber, 0, buf.Length);
 
             ZAC_Chenged(false);
@@ -755,6 +755,7 @@ namespace RenraTro
             byte[] buf = new byte[20];
             if (Setting) return;
             memset(ref buf, 0, 0, buf.Length);
+            StrToByteArray(txtInit_DnDialNumber.Text, ref buf);
             Array.Copy(buf, 0, zacFile.initial.Download_DialNumber, 0, buf.Length);
             ZAC_Chenged(false);
 

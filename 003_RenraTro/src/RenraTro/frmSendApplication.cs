@@ -591,8 +591,8 @@ namespace RenraTro
 		private void Initialize()
 		{
 			frmMain.LanguageSetting(this);
-			ReadComSetting();
 			ReflashCommInfo(addAuto: true);
+			ReadComSetting();
 		}
 
 		/// <summary>
@@ -719,6 +719,15 @@ namespace RenraTro
 				cbxComport.SelectedIndex = 0;
 				cbxBaudrate.SelectedIndex = 0;
 				cbxDownload.SelectedIndex = 0;
+				// The lists are loaded here too; PIN and COM first, because selecting the first
+				// MAC reads both.
+				if (cnn != null)
+				{
+					dbRelease();
+				}
+				ReadBTPIN();
+				ReadBTCOM();
+				ReadBTMAC();
 			}
 		}
 
@@ -757,6 +766,7 @@ namespace RenraTro
 			}
 			if (!flag)
 			{
+				cbxDevicesMac.Items.Clear();
 				for (int j = 1; j < 6; j++)
 				{
 					cbxDevicesMac.Items.Add("A" + j.ToString() + " : B" + j.ToString() + " : C" + j.ToString() + " : D" + j.ToString() + " : E" + j.ToString() + " : F" + j);
@@ -3426,15 +3436,12 @@ namespace RenraTro
 
 		/// <summary>
 		/// Loads the PIN stored at the same index, so PIN_Code_Record needs an entry for every
-		/// item.
+		/// item. The COM list stays in step with the MACs.
 		/// </summary>
 		private void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
-			string item = RecordBTComPort[cbxDevicesMac.SelectedIndex];
 			txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex];
-			RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);
-			RecordBTComPort.Insert(0, item);
 			Download_Mode = cbxDownload.SelectedIndex;
 			DeviceMacControl();
 			UpdateCommSettings();
@@ -3584,7 +3591,7 @@ namespace RenraTro
 				}
 			}
 			stopwatch.Stop();
-			string pIN = "123456878";
+			string pIN = "12345678";
 			if (MasterMAC != "")
 			{
 				BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
@@ -3647,6 +3654,15 @@ namespace RenraTro
 							}
 						}
 						catch
+						{
+							flag = true;
+						}
+					}
+					else
+					{
+						// No port recorded yet: search as for "COM" above.
+						comport = searchComport(MasterMAC, recTimeOut);
+						if (comport.Count <= 0)
 						{
 							flag = true;
 						}
@@ -3762,7 +3778,7 @@ namespace RenraTro
 						MAC_code = frmMain.ToHexString(array2);
 						WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
 						ReadPort(ref g_cReceBuf, 3000, 5);
-						if (memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
+						if (g_cReceBuf.Length > 0 && memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
 						{
 							result = 0;
 						}

@@ -509,6 +509,12 @@ namespace RenraTro
                 chkParagraph.Checked = false;
                 nudOffset.Value = 1;
                 nudLength.Value = 20;
+                // The lists are loaded here too; PIN and COM first, because selecting the first
+                // MAC reads both.
+                if (cnn != null) { dbRelease(); }
+                ReadBTPIN();
+                ReadBTCOM();
+                ReadBTMAC();
             }
         }
 
@@ -547,6 +553,7 @@ namespace RenraTro
             }
             if (!DataExist)
             {
+                cbxDevicesMac.Items.Clear();
                 for (int i = 1; i < 6; i++) { cbxDevicesMac.Items.Add("A" + i + " : B" + i + " : C" + i + " : D" + i + " : E" + i + " : F" + i); cbxDevicesMac.SelectedIndex = 0; }
             }
             dbCommand = null;
@@ -1109,18 +1116,18 @@ namespace RenraTro
             string fn = txtFile_Directory.Text.Trim();
             lblMsg.Text = "";
             ReleaseFocus();
-            if (cbxDownload.SelectedIndex == 2 && ADD_MAC() == false) { return; }
+            if (cbxDownload.SelectedIndex == 2 && ADD_MAC() == false) { ControlStatus(true); return; }
             if (chkOtherConnect.Checked == false)
             {            
                 if (cbxDownload.SelectedIndex == 1 || cbxDownload.SelectedIndex == 2)
                 {
                     if (BluetoothRadio.IsSupported == false)
                     {
-                        if (cbxDownload.SelectedIndex == 1) { startMaster = true; }
                         lblMsg.Text = frmMain.Message[62];
                         ControlStatus(true);
                         return;
                     }
+                    if (cbxDownload.SelectedIndex == 1) { startMaster = true; }
                 }
             }
             if (msg != "")
@@ -1265,6 +1272,7 @@ namespace RenraTro
             COM = cbxComport.Text;
             BaudRate = int.Parse(cbxBaudrate.Text);
             lblMsg.Text = "";
+            OtherConnect = chkOtherConnect.Checked;
             bgwRemote.RunWorkerAsync();
         }
 
@@ -1569,7 +1577,6 @@ namespace RenraTro
                                     " [Read Err count :" + ExErrCount + " ]");
                                 Oi--;
                                 returnResult = 0;
-                                exitDownload = false;
                             }
                         }
                         // ES_CONTINUOUS on its own clears any continuous requirement held by this
@@ -1641,17 +1648,12 @@ namespace RenraTro
         }
 
         /// <summary>
-        /// Shows the PIN stored for the selected entry and moves that entry's port to the front of
-        /// RecordBTComPort. Remove deletes the first entry equal to that value, which for
-        /// duplicates such as several "COM" may be an earlier one.
+        /// Shows the PIN stored for the selected entry; its port stays at the same index.
         /// </summary>
         private void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
-            String tmp = RecordBTComPort[cbxDevicesMac.SelectedIndex];
             txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex];
-            RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);
-            RecordBTComPort.Insert(0, tmp);
             UpdateCommSettings();
         }
 
@@ -1760,7 +1762,7 @@ namespace RenraTro
                                     MAC_code = frmMain.ToHexString(IOReceBuf);
                                     WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
                                     ReadPort(ref g_cReceBuf, 3000, 5);
-                                    if (memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length) == true)
+                                    if (g_cReceBuf.Length > 0 && memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length) == true)
                                     {
                                         result = 0;
                                     }
@@ -1860,7 +1862,7 @@ namespace RenraTro
 
             /////////////////////////////  Connect BT--Com mode  ////////////////////////////////
 
-            string DefaultPin = "123456878";
+            string DefaultPin = "12345678";
             if (MasterMAC != "")
             {
                 BluetoothDeviceInfo selectedDevice = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
@@ -1911,6 +1913,12 @@ namespace RenraTro
                             }
                         }
                         catch { SeachCOM = true; }
+                    }
+                    else
+                    {
+                        // No port recorded yet: search as for "COM" above.
+                        bt_comport = this.searchComport(MasterMAC, seachTimeOut);
+                        if (bt_comport.Count <= 0) { SeachCOM = true; }
                     }
                 }
                 else

@@ -880,10 +880,10 @@ namespace RenraTro {
 
                         ReadBTMAC();
                         ReadBTPIN();
+                        ReadBTCOM();
 
-                        // Setting the index fires SelectedIndexChanged, which reorders
-                        // RecordBTComPort. An index beyond either list throws and sends everything
-                        // to the defaults below.
+                        // Setting the index fires SelectedIndexChanged. An index beyond either
+                        // list throws and sends everything to the defaults below.
                         cbxDevicesMac.SelectedIndex = int.Parse(cmdStrAry[5]);
                         txtDevicesPIN.Text = PIN_Code_Record[int.Parse(cmdStrAry[5])];
                         isFind = true;
@@ -911,7 +911,15 @@ namespace RenraTro {
                 {
                     txtFile_FileName.Text = "UploadZAC";
                 }
-
+                // The lists are loaded here too; PIN and COM first, because selecting the first
+                // MAC reads both.
+                if (cnn != null)
+                {
+                    dbRelease();
+                }
+                ReadBTPIN();
+                ReadBTCOM();
+                ReadBTMAC();
             }
         }
 
@@ -963,6 +971,7 @@ namespace RenraTro {
             }
             if (isFind == false)
             {
+                cbxDevicesMac.Items.Clear();
                 for (int i = 1; i < 6; i++)
                 {
                     // For i = 3 this gives "A3 : B3 : C3 : D3 : E3 : F3".
@@ -975,7 +984,8 @@ namespace RenraTro {
         }
 
         /// <summary>
-        /// Only 5 fields or fewer are accepted as stored PINs. Otherwise default PINs are appended.
+        /// Up to 6 fields are accepted: one PIN per address, then the PC PIN. Otherwise default
+        /// PINs are appended.
         /// </summary>
         private void ReadBTPIN()
         {
@@ -998,7 +1008,7 @@ namespace RenraTro {
                 Content = this.ArrayToPrompting(bTemp, 0, bTemp.Length);
                 cmdStrAry = Content.Split(new string[] { "\x03" }, StringSplitOptions.None);
 
-                if (cmdStrAry.Length <= 5)
+                if (cmdStrAry.Length <= 6)
                 {
                     try
                     {
@@ -2377,16 +2387,13 @@ namespace RenraTro {
         }
 
         /// <summary>
-        /// Loads the PIN stored for the chosen slot and moves that slot's COM entry to the front.
-        /// Both lists must be longer than SelectedIndex.
+        /// Loads the PIN stored for the chosen slot; its COM entry stays in the same slot.
+        /// PIN_Code_Record must be longer than SelectedIndex.
         /// </summary>
         private void cbxDevicesMac_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbxDevicesMac.SelectedIndex < 0) return;   // Mono raises this when the chosen item is removed
-            string pX = RecordBTComPort[cbxDevicesMac.SelectedIndex];
             txtDevicesPIN.Text = PIN_Code_Record[cbxDevicesMac.SelectedIndex];
-            RecordBTComPort.Remove(RecordBTComPort[cbxDevicesMac.SelectedIndex]);
-            RecordBTComPort.Insert(0, pX);
             UpdateCommSettings();
         }
 
@@ -2721,7 +2728,7 @@ namespace RenraTro {
 
             #region connect BT
 
-            string PIN = "123456878";
+            string PIN = "12345678";
 
             if (MasterMAC != "")//MasterMAC不等於""是主機
             {
@@ -2786,6 +2793,15 @@ namespace RenraTro {
                             connectNotOk = true;
                         }
 
+                    }
+                    else
+                    {
+                        // No port recorded yet: search as for "COM" above.
+                        ComNum = searchComport(MasterMAC, recTimeOut);
+                        if (ComNum.Count <= 0)
+                        {
+                            connectNotOk = true;
+                        }
                     }
                     #endregion
 
