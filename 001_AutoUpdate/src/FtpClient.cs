@@ -8,29 +8,32 @@ namespace AutoUpdate
 {
     class FtpClient
     {
-        private string ByteArrayToStr(byte[] bt, int count)
+        private string ByteArrayToStr(Decoder decoder, byte[] bt, int count)
         {
-            byte[] by = Encoding.Convert(Encoding.Default, Encoding.Unicode, bt, 0, count);
-            return Encoding.Unicode.GetString(by);
+            char[] by = new char[decoder.GetCharCount(bt, 0, count)];
+            decoder.GetChars(bt, 0, count, by, 0);
+            return new string(by);
         }
 
        public string Information(string hostIP, string user, string password, string fileName, ref List<String> info)
         {
             string connectStatus = "";
+            FtpWebResponse ftpWebResponse = null;
             try
             {
                 FtpWebRequest ftpWebRequest = (FtpWebRequest)WebRequest.Create(hostIP + fileName);
                 ftpWebRequest.Credentials = new NetworkCredential(user, password);
                 ftpWebRequest.Method = WebRequestMethods.Ftp.DownloadFile;
-                FtpWebResponse ftpWebResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
+                ftpWebResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
                 Stream ftpStream = ftpWebResponse.GetResponseStream();
                 //输出到2048字节
                 int bufferSize = 2048;
                 byte[] buffer = new byte[bufferSize];
+                Decoder decoder = Encoding.Default.GetDecoder();
                 int readCount = ftpStream.Read(buffer, 0, bufferSize);
                 while (readCount > 0)
                 {
-                    info.Add(ByteArrayToStr(buffer, readCount));
+                    info.Add(ByteArrayToStr(decoder, buffer, readCount));
                     readCount = ftpStream.Read(buffer, 0, bufferSize);
                 }
                 ftpStream.Close();
@@ -39,6 +42,8 @@ namespace AutoUpdate
             }
             catch
             {
+                if (ftpWebResponse != null)
+                    ftpWebResponse.Close();
                 connectStatus = "Are you connected to the internet? plase try again later.";
             }
             return connectStatus;

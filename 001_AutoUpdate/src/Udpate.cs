@@ -155,6 +155,7 @@ namespace AutoUpdate
             odbCom.Parameters.Add("@odbName", OleDbType.VarWChar).Value = odbName ?? "";
             this.dbReader = odbCom.ExecuteReader();
             isExists = dbReader.Read();
+            dbReader.Close();
             odbCom = null;
             #endregion
 
@@ -214,7 +215,7 @@ namespace AutoUpdate
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -240,29 +241,32 @@ namespace AutoUpdate
         //Ftp操作---------------------------------------------------------
         #region ftp
         #region INformation
-        private string ByteArrayToStr(byte[] bt, int count)
+        private string ByteArrayToStr(Decoder decoder, byte[] bt, int count)
         {
-            byte[] by = Encoding.Convert(Encoding.Default, Encoding.Unicode, bt, 0, count);
-            return Encoding.Unicode.GetString(by);
+            char[] by = new char[decoder.GetCharCount(bt, 0, count)];
+            decoder.GetChars(bt, 0, count, by, 0);
+            return new string(by);
         }
 
         public string Information(string hostIP, string user, string password, string fileName, ref List<String> info)
         {
             string connectStatus = "";
+            FtpWebResponse ftpWebResponse = null;
             try
             {
                 FtpWebRequest ftpWebRequest = (FtpWebRequest)WebRequest.Create(hostIP + fileName);
                 ftpWebRequest.Credentials = new NetworkCredential(user, password);
                 ftpWebRequest.Method = WebRequestMethods.Ftp.DownloadFile;
-                FtpWebResponse ftpWebResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
+                ftpWebResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
                 Stream ftpStream = ftpWebResponse.GetResponseStream();
                 //输出到2048字节
                 int bufferSize = 2048;
                 byte[] buffer = new byte[bufferSize];
+                Decoder decoder = Encoding.Default.GetDecoder();
                 int readCount = ftpStream.Read(buffer, 0, bufferSize);
                 while (readCount > 0)
                 {
-                    info.Add(ByteArrayToStr(buffer, readCount));
+                    info.Add(ByteArrayToStr(decoder, buffer, readCount));
                     readCount = ftpStream.Read(buffer, 0, bufferSize);
                 }
                 ftpStream.Close();
@@ -271,6 +275,8 @@ namespace AutoUpdate
             }
             catch
             {
+                if (ftpWebResponse != null)
+                    ftpWebResponse.Close();
                 connectStatus = "Are you connected to the internet? plase try again later.";
             }
             return connectStatus;
@@ -283,7 +289,7 @@ namespace AutoUpdate
           
             ftpListDate.Clear();
             ftpInfomation.Initialize();
-            string pcVersion = "";
+            string pcVersion = "0.0.0.0";
             pcProject = "";
             pcPath = "";
             bool isUpdate = false;
@@ -297,12 +303,13 @@ namespace AutoUpdate
             if (File.Exists(Path))
             {
                 pcProject = Config.ContentReader(ftpProject, "ProjectName", "", Path);
-                pcVersion = Config.ContentReader(ftpProject, "Version", "", Path);
+                pcVersion = Config.ContentReader(ftpProject, "Version", "0.0.0.0", Path);
                 pcPath = Config.ContentReader(ftpProject, "Path", "", Path);
             }
 
 
-            ftp.Information(hostIP, userName, Password, infoPath, ref ReturnValue);
+            if (ftp.Information(hostIP, userName, Password, infoPath, ref ReturnValue) != "")
+                return isUpdate;
 
             for (int i = 0; i < ReturnValue.Count; i++)
             {
@@ -428,7 +435,9 @@ namespace AutoUpdate
                 ftpRequest.KeepAlive = true;
 
 
-                  int len =(int) ftpRequest.GetResponse().ContentLength;
+                  FtpWebResponse sizeResponse = ftpRequest.GetResponse() as FtpWebResponse;
+                  int len =(int) sizeResponse.ContentLength;
+                  sizeResponse.Close();
 
                 #region old
                 ftpRequest = WebRequest.Create(FTPAddress + "/" + filename) as FtpWebRequest;

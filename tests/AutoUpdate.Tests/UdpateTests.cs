@@ -33,10 +33,22 @@ public class UdpateTests : IClassFixture<FtpServer>
     [InlineData("1.0.0.0", true)]
     [InlineData("1.0.0.1", false)]
     [InlineData("1.0.1.0", false)]
+    [InlineData(null, true)]
     public void IsUpdateComparesTheInstalledVersionWithTheServedOne(string installed, bool expected)
     {
-        Config.ContentWrite("CALVERIO", "Version", installed, updateSet);
+        if (installed == null)
+            File.Delete(updateSet);     // no program information written yet
+        else
+            Config.ContentWrite("CALVERIO", "Version", installed, updateSet);
         Assert.Equal(expected, new Udpate().isUpdate());
+    }
+
+    [Fact]
+    public void IsUpdateIsFalseWhenTheServerCannotBeReached()
+    {
+        Udpate update = new Udpate();
+        typeof(Udpate).GetField("hostIP", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(update, "ftp://127.0.0.1:1/");
+        Assert.False(update.isUpdate());
     }
 
     [Fact]
@@ -56,6 +68,20 @@ public class UdpateTests : IClassFixture<FtpServer>
         args = new object[] { server + "/", user, "wrong", "Infomation.txt", new List<string>() };
         Assert.StartsWith("Are you connected", (string)information.Invoke(ftp, args));
         Assert.Empty((List<string>)args[4]);
+
+        // A character that straddles the 2048-byte reads comes out whole.
+        byte[] text = Encoding.Default.GetBytes("a" + new string('\u6F22', 1000));
+        File.WriteAllBytes(Path.Combine(FtpServer.Served, "Multibyte.txt"), text);
+        try
+        {
+            info = new List<string>();
+            new Udpate().Information(server + "/", user, password, "Multibyte.txt", ref info);
+            args = new object[] { server + "/", user, password, "Multibyte.txt", new List<string>() };
+            information.Invoke(ftp, args);
+            Assert.Equal(Encoding.Default.GetString(text), string.Concat(info));
+            Assert.Equal(Encoding.Default.GetString(text), string.Concat((List<string>)args[4]));
+        }
+        finally { File.Delete(Path.Combine(FtpServer.Served, "Multibyte.txt")); }
     }
 
     [Fact]
