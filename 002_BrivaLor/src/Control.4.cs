@@ -378,8 +378,8 @@ namespace BrivaLor
             Change_Bit(ref buffer, 17, 0, selsavoFile.symbology.Inter25.TCD);
             // Shifted into bits 2-3. Example: 2 gives 0x08. Values above 3 would reach bit 4,
             // which Matrix25 TCD uses.
-            selsavoFile.symbology.Inter25.STSP = (byte)(selsavoFile.symbology.Inter25.STSP << 2);
-            buffer[18] |= selsavoFile.symbology.Inter25.STSP;
+            value = (byte)(selsavoFile.symbology.Inter25.STSP << 2);
+            buffer[18] |= value;
             Change_Bit(ref buffer, 26, 7, selsavoFile.symbology.Inter25.Qualification);
             buffer[26] |= selsavoFile.symbology.Inter25.Max;
             buffer[27] = selsavoFile.symbology.Inter25.Min;
@@ -390,7 +390,7 @@ namespace BrivaLor
             Change_Bit(ref buffer, 18, 4, selsavoFile.symbology.Matrix25.TCD);
             // Shifted into bits 6-7 of byte 19. Example: 1 gives 0x40 and 3 gives 0xC0. Higher
             // bits fall off the byte.
-            buffer[19] |= (byte)(selsavoFile.symbology.Matrix25.STSP <<= 6);
+            buffer[19] |= (byte)(selsavoFile.symbology.Matrix25.STSP << 6);
             Change_Bit(ref buffer, 28, 7, selsavoFile.symbology.Matrix25.Qualification);
             buffer[28] |= selsavoFile.symbology.Matrix25.Max;
             buffer[29] = selsavoFile.symbology.Matrix25.Min;

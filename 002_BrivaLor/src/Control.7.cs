@@ -59,40 +59,46 @@ namespace BrivaLor
             StreamReader SR = new StreamReader(fname, System.Text.Encoding.Default);
             string promptline = "";
             lookUpTable.Clear();
-            promptline = SR.ReadLine();
-            while (promptline != null)
+            try
             {
-                byte[] lpbuf = new byte[promptline.Length + 3];
-                byte[] tmpbuf = new byte[0];
-                byte[] Line = new byte[0];
-                short chksum = 0;
-                PromptingToArray(promptline, ref Line);
-                // The record is sized from the converted bytes, not from the string length. Three
-                // bytes are added for the checksum and the CR.
-                lpbuf = new byte[Line.Length + 3];
-                memset(ref lpbuf, 0, 0, lpbuf.Length);
-                Array.Copy(Line, 0, lpbuf, 0, Line.Length);
-                // The loop stops before the last three bytes. Those are zero from the memset above
-                // and will hold the checksum and the CR.
-                for (int j = 0; j < (lpbuf.Length - 3); j++)
-                {
-                    // The sum wraps silently past 32767 because C# arithmetic is unchecked by
-                    // default. Only the low 16 bits are kept.
-                    chksum = (short)(chksum + lpbuf[j]);
-                }
-                tmpbuf = BitConverter.GetBytes(chksum);
-                // Each record is the line's bytes, then a 16-bit checksum with the high byte
-                // first, then a CR. A checksum byte equal to 0x0d is sent as 0x0e so that it
-                // cannot be read as the end of the record. For example, "AB" gives 0x41 + 0x42 =
-                // 0x83, so the record is 41 42 00 83 0d.
-                lpbuf[lpbuf.Length - 3] = (byte)((tmpbuf[1] != 0x0d) ? tmpbuf[1] : 0x0e);
-                lpbuf[lpbuf.Length - 2] = (byte)((tmpbuf[0] != 0x0d) ? tmpbuf[0] : 0x0e);
-                lpbuf[lpbuf.Length - 1] = 0x0d;
-                lookUpTable.Add(lpbuf);
                 promptline = SR.ReadLine();
+                while (promptline != null)
+                {
+                    byte[] lpbuf = new byte[promptline.Length + 3];
+                    byte[] tmpbuf = new byte[0];
+                    byte[] Line = new byte[0];
+                    short chksum = 0;
+                    PromptingToArray(promptline, ref Line);
+                    // The record is sized from the converted bytes, not from the string length. Three
+                    // bytes are added for the checksum and the CR.
+                    lpbuf = new byte[Line.Length + 3];
+                    memset(ref lpbuf, 0, 0, lpbuf.Length);
+                    Array.Copy(Line, 0, lpbuf, 0, Line.Length);
+                    // The loop stops before the last three bytes. Those are zero from the memset above
+                    // and will hold the checksum and the CR.
+                    for (int j = 0; j < (lpbuf.Length - 3); j++)
+                    {
+                        // The sum wraps silently past 32767 because C# arithmetic is unchecked by
+                        // default. Only the low 16 bits are kept.
+                        chksum = (short)(chksum + lpbuf[j]);
+                    }
+                    tmpbuf = BitConverter.GetBytes(chksum);
+                    // Each record is the line's bytes, then a 16-bit checksum with the high byte
+                    // first, then a CR. A checksum byte equal to 0x0d is sent as 0x0e so that it
+                    // cannot be read as the end of the record. For example, "AB" gives 0x41 + 0x42 =
+                    // 0x83, so the record is 41 42 00 83 0d.
+                    lpbuf[lpbuf.Length - 3] = (byte)((tmpbuf[1] != 0x0d) ? tmpbuf[1] : 0x0e);
+                    lpbuf[lpbuf.Length - 2] = (byte)((tmpbuf[0] != 0x0d) ? tmpbuf[0] : 0x0e);
+                    lpbuf[lpbuf.Length - 1] = 0x0d;
+                    lookUpTable.Add(lpbuf);
+                    promptline = SR.ReadLine();
+                }
             }
-            SR.Close();
-            SR.Dispose();
+            finally
+            {
+                SR.Close();
+                SR.Dispose();
+            }
             SR = null;
 
             // OVER followed by CR is queued last, after every lookup line, as the end-of-transfer
@@ -156,26 +162,33 @@ namespace BrivaLor
         private bool AddData_ToZAC(string fn, List<SELSAVO_PACKAGE> rawdata)
         {
             bool result = true;
-            // The connection is opened for the given file and released after all rows are written.
+            // The connection is opened for the given file and released after all rows are written,
+            // or when a write throws.
             dbinit(fn);
-            for (int i = 0; i < rawdata.Count; i++)
+            try
             {
-                OleDbCommand insCommand =
-                    new OleDbCommand();
-                insCommand.Connection = cnn;
-                insCommand.CommandType =
-                    CommandType.Text;
-                insCommand.CommandText =
-                    "UPDATE ZAC SET Content = @btyContent WHERE Name = @name;";
-                // OLE DB binds parameters by position, not by name. They must be added in the same
-                // order they appear in the SQL text.
-                insCommand.Parameters.Add("@btyContent",
-                    OleDbType.Binary).Value = rawdata[i].data;
-                insCommand.Parameters.AddWithValue("@name", rawdata[i].name);
-                insCommand.ExecuteNonQuery();
-                insCommand = null;
+                for (int i = 0; i < rawdata.Count; i++)
+                {
+                    OleDbCommand insCommand =
+                        new OleDbCommand();
+                    insCommand.Connection = cnn;
+                    insCommand.CommandType =
+                        CommandType.Text;
+                    insCommand.CommandText =
+                        "UPDATE ZAC SET Content = @btyContent WHERE Name = @name;";
+                    // OLE DB binds parameters by position, not by name. They must be added in the same
+                    // order they appear in the SQL text.
+                    insCommand.Parameters.Add("@btyContent",
+                        OleDbType.Binary).Value = rawdata[i].data;
+                    insCommand.Parameters.AddWithValue("@name", rawdata[i].name);
+                    insCommand.ExecuteNonQuery();
+                    insCommand = null;
+                }
             }
-            dbRelease();
+            finally
+            {
+                dbRelease();
+            }
             return result;
         }
 
@@ -191,11 +204,11 @@ namespace BrivaLor
             int saveFlag = 0;
 
             //Check file exist
-            if (!File.Exists(upload_file))
+            if (!File.Exists(zacFile.fullname))
             {
                 byte[] buf = new byte[0];
                 buf = SELSAVO_Package.zacfile;
-                FileStream fs = new FileStream(upload_file, FileMode.Create);
+                FileStream fs = new FileStream(zacFile.fullname, FileMode.Create);
                 fs.Write(buf, 0, buf.Length);
                 fs.Close();
             }
@@ -693,8 +706,7 @@ namespace BrivaLor
             }
             #endregion 
 
-            // The blocks are written to zacFile.fullname, which is a separate path from
-            // upload_file.
+            // The blocks are written to zacFile.fullname, the file checked above.
             AddData_ToZAC(zacFile.fullname, rawdata);
             return true;
 

@@ -73,6 +73,7 @@ namespace BrivaLor
 
         public void Dispose()
         {
+            hComm.Dispose();
             // This object will be cleaned up by the Dispose method.
             // Therefore, you should call GC.SupressFinalize to
             // take this object off the finalization queue
@@ -184,7 +185,7 @@ namespace BrivaLor
 
             // The bytes are read in the system ANSI code page, Encoding.Default, and the text is
             // cut at the first NUL.
-            byte[] arrMSj = Encoding.Convert(Encoding.Default, Encoding.UTF8, data);
+            byte[] arrMSj = Encoding.Convert(Encoding.Default, Encoding.UTF8, data, offset, length);
             str = Encoding.UTF8.GetString(arrMSj);
 
             // 可能有"NULL"字元的話做擷取

@@ -175,8 +175,11 @@ public class ControlTests : IClassFixture<TerminalFixture>
 
         Assert.Equal(0, Run(control.SendApplication(fn)));
 
-        byte[] package = (byte[])Field(control, "package");
+        byte[] package = ((byte[])Field(control, "package")).ToArray();
         Assert.Equal(package.Take(length).ToArray(), File.ReadAllBytes(terminal.PathOf("image.bin")));
+        // a second build from the same settings gives the same package (Inter25 and Matrix25 start/stop)
+        Call(control, "MakePackage");
+        Assert.Equal(package, (byte[])Field(control, "package"));
     }
 
     [Fact]
@@ -193,6 +196,30 @@ public class ControlTests : IClassFixture<TerminalFixture>
         Assert.Contains(".lookup[1].key_field=" + image[3523 + 12150 + 122 + 2], values);
         Assert.Contains(".form[2].item[3].min=" + image[3523 + 2 * 1215 + 213 + 3], values);
         Assert.Contains(".menu[4].item[5].next=" + image[23 + 4 * 350 + 234 + 5], values);
+    }
+
+    [Fact]
+    public void SaveZAC_ToAFileNotThereYet_WritesTheApplicationThere()
+    {
+        string source = UploadedApplication("source.ZAC", 4);
+        Control writer = new Control();
+        Assert.True((bool)Call(writer, "LoadSELSAVO", source));
+        object file = Field(writer, "selsavoFile");
+        string target = terminal.PathOf("saved.ZAC");
+        File.Delete(target);
+        file.GetType().GetField("fullname").SetValue(file, target);
+
+        Assert.True((bool)Call(writer, "SaveZAC_ToFile", file));
+
+        Assert.Equal(Values(source), Values(target));
+    }
+
+    [Fact]
+    public void ArrayToPrompting_GivesTheTextOfTheFieldAtItsOffset()
+    {
+        byte[] record = Encoding.ASCII.GetBytes("4710001,Tea\0\0,25");
+
+        Assert.Equal("Tea", Call(control, "ArrayToPrompting", record, 8, 5));
     }
 
     [Fact]
