@@ -641,7 +641,7 @@ namespace RenraTro
             }
             catch
             {
-            
+                throw;
             }
         }
 
@@ -1928,6 +1928,7 @@ namespace RenraTro
 
                     }
                 }
+                search_usb.Dispose();
                 if (status)
                 {
                     break;
@@ -2943,6 +2944,7 @@ namespace RenraTro
                     if (!memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
                     {                       
                         bgwRemote.ReportProgress(result = -4, frmMain.Message[59]);
+                        hComm.Close();
                         return;
                     }
                     else
@@ -2980,6 +2982,7 @@ namespace RenraTro
                                 if (!memcmp(g_cReceBuf, 0, Read_SBT_Mac, 0, 6))
                                 {
                                     bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+                                    hComm.Close();
                                     return;
                                 }
                                 else
@@ -3006,6 +3009,7 @@ namespace RenraTro
                                 if (!memcmp(g_cReceBuf, 0, Read_MBT_Pin, 0, 6))
                                 {
                                     bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+                                    hComm.Close();
                                     return;
                                 }
                                 else
@@ -3177,12 +3181,11 @@ namespace RenraTro
                 //若搜尋到bluetooth正常建立連線，啟動開始下載
                 if (detectPortCom.Count >0)
                 {
-                    viewMessage(frmMain.Message[69]+"[ "+COM+" ]");//"連線成功
-
                     #region//紀錄正常建立連線的bluetooth資訊
                     // The first matching port is used and written back to the log for the next
                     // run.
                     COM = detectPortCom[0];
+                    viewMessage(frmMain.Message[69]+"[ "+COM+" ]");//"連線成功
                     rec_mac_com.MAC = MasterMAC;
                     rec_mac_com.COM = COM;
                     rec_mac_com.PIN = "12345678";

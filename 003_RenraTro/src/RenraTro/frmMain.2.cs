@@ -332,7 +332,7 @@ namespace RenraTro
         {
             if (selectedItem != null)
             {
-                if (txtForm_Prompt.Text != lvwForm.Items[idxFormItem].SubItems[6].Text)
+                if (txtForm_Prompt.Text != lvwForm.Items[idxFormItem].SubItems[2].Text)
                 {
                     Encoder(txtForm_Prompt.Text, ref zacFile.form[idxForm].item[idxFormItem].prompt, true);
                     LvwForm_Celltings(true, false);
@@ -698,6 +698,8 @@ namespace RenraTro
             Point end = new Point(100, 50);
             Graphics g = this.gbxInit_Keypad.CreateGraphics();
             g.DrawLine(pen, start, end);
+            g.Dispose();
+            pen.Dispose();
 
 
 
@@ -793,6 +795,7 @@ namespace RenraTro
                         if (memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length) == false)
                         {
                             MessageBox.Show(Message[59], Message[0], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            hComm.Close();
                             return;
                         }
                         ReadPort(ref g_cReceBuf, 500, 15);
@@ -804,6 +807,7 @@ namespace RenraTro
                             if (memcmp(g_cReceBuf, 0, Read_MBT_Pin, 0, 6) == false)
                             {
                                 MessageBox.Show(Message[60], Message[0], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                hComm.Close();
                                 return;
                             }
                             WritePort(send_BT_Mac, 0, send_BT_Mac.Length);
@@ -823,6 +827,7 @@ namespace RenraTro
                             if (memcmp(g_cReceBuf, 0, Read_SBT_Mac, 0, 6) == false)
                             {
                                 MessageBox.Show(Message[60], Message[0], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                hComm.Close();
                                 return;
                             }
                             WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
@@ -940,6 +945,7 @@ namespace RenraTro
 
                     }
                 }
+                D_MOS.Dispose();
                 // The outer loop stops at the first device found. With several matching readers
                 // attached, the first one WMI enumerates is used.
                 if (bFind)

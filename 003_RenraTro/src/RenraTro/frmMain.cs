@@ -502,9 +502,11 @@ namespace RenraTro
           execmd.StartInfo = exinfo;
           this.Visible = false;
           execmd.Start();
+          execmd.BeginOutputReadLine();   // drained while standard error is read to its end
           StreamReader errorReader = execmd.StandardError;
           string result = errorReader.ReadToEnd().ToString().Trim();
 
+          execmd.Dispose();
           execmd = null;
           exinfo = null;
 
@@ -752,7 +754,7 @@ namespace RenraTro
             e.Cancel = true;
         }
 
-        if (_RunAutoUpdate)
+        if (_RunAutoUpdate && !e.Cancel)
         {
           autoUpdate = new AutoUpdate.Udpate();
           autoUpdate.RunUpdate();

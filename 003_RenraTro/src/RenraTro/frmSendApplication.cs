@@ -546,6 +546,7 @@ namespace RenraTro
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -1383,7 +1384,7 @@ namespace RenraTro
 							num = list[0] + 2;
 						}
 					}
-					if (list.Count >= num)
+					if (num != -1 && list.Count >= num)
 					{
 						break;
 					}
@@ -1452,6 +1453,7 @@ namespace RenraTro
 						break;
 					}
 				}
+				managementObjectSearcher2.Dispose();
 				if (result)
 				{
 					break;
@@ -3678,8 +3680,8 @@ namespace RenraTro
 				}
 				if (comport.Count > 0)
 				{
-					viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
 					COM = comport[0];
+					viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
 					rEC_MAC.MAC = MasterMAC;
 					rEC_MAC.COM = COM;
 					rEC_MAC.PIN = "12345678";
@@ -3739,6 +3741,7 @@ namespace RenraTro
 					if (!memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
 					{
 						bgwRemote.ReportProgress(result = -4, frmMain.Message[59]);
+						hComm.Close();
 						return;
 					}
 					if (BT_Mode == 2)
@@ -3770,6 +3773,7 @@ namespace RenraTro
 						if (!memcmp(g_cReceBuf, 0, Read_SBT_Mac, 0, 6))
 						{
 							bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+							hComm.Close();
 							return;
 						}
 						byte[] array2 = new byte[6];
@@ -3789,6 +3793,7 @@ namespace RenraTro
 						if (!memcmp(g_cReceBuf, 0, Read_MBT_Pin, 0, 6))
 						{
 							bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+							hComm.Close();
 							return;
 						}
 						WritePort(send_BT_Mac, 0, send_BT_Mac.Length);
@@ -4068,7 +4073,7 @@ namespace RenraTro
 			bool result = false;
 			if (InvokeRequired)
 			{
-				Invoke(new InvokegetMACandPIN(getMACandPIN), MAC, PIN);
+				result = (bool)Invoke(new InvokegetMACandPIN(getMACandPIN), MAC, PIN);
 			}
 			else if (cbxDevicesMac.Text.Replace(" : ", "").Trim().ToUpper() == MAC.ToUpper().Trim())
 			{

@@ -352,7 +352,7 @@ namespace RenraTro
                 cnn = new OleDbConnection("provider=microsoft.jet.oledb.4.0;data source=" + fn);
                 cnn.Open();
             }
-            catch {}
+            catch { throw; }
         }
 
         private void dbRelease()
@@ -1080,6 +1080,7 @@ namespace RenraTro
                         }
                     }
                 }
+                Searcher2.Dispose();
                 if (Found) { break; }
             }
             Searcher.Dispose();
@@ -1722,6 +1723,7 @@ namespace RenraTro
                     if (memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length) == false)
                     {
                         bgwRemote.ReportProgress(result = -4, frmMain.Message[59]);
+                        hComm.Close();
                         return;
                     }
                     // Mode 2 expects 13 bytes holding the collector's own address; mode 1 expects
@@ -1770,6 +1772,7 @@ namespace RenraTro
                                 else
                                 {
                                     bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+                                    hComm.Close();
                                     return;
                                 }
                             }
@@ -1792,6 +1795,7 @@ namespace RenraTro
                                 else
                                 {
                                     bgwRemote.ReportProgress(result = -1, frmMain.Message[60]);
+                                    hComm.Close();
                                     return;
                                 }
                             }
@@ -1931,8 +1935,8 @@ namespace RenraTro
                 }
                 if (bt_comport.Count > 0)
                 {
-                    viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
                     COM = bt_comport[0];
+                    viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
                     RecordMC.MAC = MasterMAC;
                     RecordMC.COM = COM;
                     RecordMC.PIN = "12345678";

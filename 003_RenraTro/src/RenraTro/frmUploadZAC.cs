@@ -161,6 +161,7 @@ namespace RenraTro {
                     if (!memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))//判斷是否等於ACK
                     {
                         bgwRemote.ReportProgress((result = -4), frmMain.Message[59]);//not is BT Device                  
+                        hComm.Close();
                         return;
                     }
 
@@ -199,6 +200,7 @@ namespace RenraTro {
                             if (!memcmp(g_cReceBuf, 0, Read_SBT_Mac, 0, Read_SBT_Mac.Length))//compare  02 53 4d 41 43 3A  
                             {
                                 bgwRemote.ReportProgress((result = -1), frmMain.Message[60]);//not is BT Device  
+                                hComm.Close();
                                 return;
                             }
 
@@ -225,6 +227,7 @@ namespace RenraTro {
                             if (!memcmp(g_cReceBuf, 0, Read_MBT_Pin, 0, 6))//compare  02 4d 50 49 4E 3A   
                             {
                                 bgwRemote.ReportProgress((result = -1), frmMain.Message[60]);//not is BT Device  
+                                hComm.Close();
                                 return;
                             }
                             WritePort(send_BT_Mac, 0, send_BT_Mac.Length);
@@ -676,6 +679,7 @@ namespace RenraTro {
             }
             catch
             {
+                throw;
             }
         }
 
@@ -1793,6 +1797,7 @@ namespace RenraTro {
                         }
                     }
                 }
+                s_sub.Dispose();
                 if (ret) {
                     break;
                 }
@@ -2819,9 +2824,8 @@ namespace RenraTro {
 
                 if (ComNum.Count > 0)//配對成功
                 {
-                    viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
-               
                     COM = ComNum[0];//取第一個BT com
+                    viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
                     record.MAC = MasterMAC;
                     record.COM = COM;
                     record.PIN = "12345678";
