@@ -187,7 +187,7 @@ namespace RenraTro {
                         case 14:
 
                             break;
-                        case 1:// read USB
+                        case 3:// read USB
                             if (!memcmp(g_cReceBuf, 0, USB, 0, USB.Length))
                             {
 
@@ -1601,7 +1601,11 @@ namespace RenraTro {
         /// </summary>
         public void ReadPort(ref byte[] RecvBty, int recTimeOut, int Count)//根據資料長度接收
         {
-            label2.Text = "";
+            if (this.InvokeRequired) {
+                this.Invoke(new InvokeMessage(s => label2.Text = s), new object[] { "" });
+            } else {
+                label2.Text = "";
+            }
             if (!hComm.IsOpen)
             {
                 return;
