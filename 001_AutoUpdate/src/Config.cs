@@ -10,7 +10,7 @@ namespace AutoUpdate
         private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
 
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string mpAppName, string mpKeyName, string mpDefault, string mpFileName);
+        private static extern long WritePrivateProfileString(string mpAppName, string mpKeyName, string mpString, string mpFileName);
 
 
         // Read Data Value From INI File
@@ -22,9 +22,9 @@ namespace AutoUpdate
             return s1.ToString();
         }
 
-        public static void ContentWrite(string AppName, string  KeyName, string Default, string FileName)
+        public static void ContentWrite(string AppName, string  KeyName, string Value, string FileName)
         {
-            WritePrivateProfileString(AppName, KeyName, Default, FileName);
+            WritePrivateProfileString(AppName, KeyName, Value, FileName);
         }
     }
 }

@@ -409,10 +409,7 @@ namespace AutoUpdate
         public string Component_Version()
         {
             AssemblyName name = new AssemblyName(Assembly.LoadFile(Application.ExecutablePath).FullName);
-            string version = name.Version.ToString();
-
-           
-            return version;
+            return name.Version.ToString();
         }
 
         #region Download action
@@ -529,13 +526,13 @@ namespace AutoUpdate
 
                 Application.DoEvents();
 
-                if (!Directory.Exists("C:\\Calverio_Update\\"))//如果不存在     
+                if (!Directory.Exists(update_Dir))//如果不存在     
                 {      
-                     Directory.CreateDirectory("C:\\Calverio_Update\\");//创建      
+                     Directory.CreateDirectory(update_Dir);//创建      
                 }      
 
                 /* Create a File Stream to Save the Download Data */
-                FileStream saveStream = new FileStream("C:\\Calverio_Update\\" + filename, FileMode.Create);
+                FileStream saveStream = new FileStream(update_Dir + filename, FileMode.Create);
                 /* Write the Downloaded Data to the File Stream */
                 saveStream.Write(downloadedData, 0, downloadedData.Length);
                 /* Resource Cleanup */
