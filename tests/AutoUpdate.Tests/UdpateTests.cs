@@ -172,7 +172,7 @@ public class UdpateTests : IClassFixture<FtpServer>
         System.Diagnostics.Process.Start("ln", "-sfn \"" + Path.Combine(Environment.CurrentDirectory, updater) + "\" \"/Calverio_Update/Udpdate Software.exe\"").WaitForExit();
 
         Assert.Equal("Success", new Udpate().RunUpdate());
-        Assert.Equal(File.ReadAllBytes(Path.Combine(FtpServer.Root, "001_AutoUpdate", "obj", "built", "Updater.exe")), File.ReadAllBytes(updater));
+        Assert.Equal(File.ReadAllBytes(Path.Combine(FtpServer.Root, "AutoUpdate", "obj", "built", "Updater.exe")), File.ReadAllBytes(updater));
         for (int i = 0; i < 100 && !(File.Exists("Updater.log") && File.ReadAllText("Updater.log").EndsWith("\n")); i++)
             System.Threading.Thread.Sleep(100);
         Assert.Equal("started", File.ReadAllLines("Updater.log").Single());
