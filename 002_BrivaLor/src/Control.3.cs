@@ -31,7 +31,7 @@ namespace BrivaLor
 				offset += 21;
 				a_header = 0;
 				for (int j = 0; j < 10; j++) {
-					if (selsavoFile.menu[i].item[j].prompt[0] != (byte)0) {
+					if (selsavoFile.menu[i].item[j].prompt[0] != 0) {
 						// Counts non-empty prompts; the count is stored after pass_down.
 						++a_header;
 					}
@@ -52,8 +52,8 @@ namespace BrivaLor
 			}
 
 
-			int seek_offset = 3535;
-			int seek_size = 1215;
+			int seek_offset = (int)Cipler8K_FormStart;
+			int seek_size = (int)Cipler8K_FormLength;
 			//料理 表格
 			for (int i = 0; i < selsavoFile.form.Length; i++) {
 				a_modemCheckForms = 0;
@@ -83,11 +83,11 @@ namespace BrivaLor
 				offset += 202;
 			}
 
-			int seek_2 = 15685;
-			int seek_s2 = 122;
+			int lookup_offset = (int)Cipler8K_LookupStart;
+			int lookup_size = (int)Cipler8K_LookupLength;
 			for (int i = 0; i < 3; i++) {
-				Array.Copy(rawdata, i * seek_s2 + seek_2, package, offset, 122);
-				offset += 122;
+				Array.Copy(rawdata, i * lookup_size + lookup_offset, package, offset, lookup_size);
+				offset += lookup_size;
 			}
 
 			// 20 spaces, then one byte left zero.

@@ -23,7 +23,6 @@ namespace BrivaLor
             byte[] bytes = new byte[0];
             int offset = 0;
             uint addr;
-            uint size;
             byte value = 0x00;
 
             // clear ctrl array
@@ -698,25 +697,21 @@ namespace BrivaLor
             Change_Bit(ref ctrlAGX, offset + 51, 2, selsavoFile.barcode.ue.EAN13WithFirst0IDCode);
             Change_Bit(ref ctrlAGX, offset + 51, 3, selsavoFile.barcode.ue.EAN13First0CantTransmitted);
 
-            // Each text length is cast to a byte. Each text is a fixed 10-byte copy at 201 and
-            // 213, so the sources need at least 10 bytes.
-            ctrlAGX[offset + 200] = (byte)selsavoFile.barcode.text[0].length;
+            // Each text is a fixed 10-byte copy at 201 and 213, so the sources need at least 10
+            // bytes.
+            ctrlAGX[offset + 200] = selsavoFile.barcode.text[0].length;
             Array.Copy(selsavoFile.barcode.text[0].text, 0, ctrlAGX, offset + 201, 10);
-            ctrlAGX[offset + 212] = (byte)selsavoFile.barcode.text[1].length;
+            ctrlAGX[offset + 212] = selsavoFile.barcode.text[1].length;
             Array.Copy(selsavoFile.barcode.text[1].text, 0, ctrlAGX, offset + 213, 10);
 
             // menu
-            addr = Cipler8K_MenuStart;
-            // The loop below recomputes addr for every record, so the values set here are not used
-            // by it.
-            size = Cipler8K_MenuLength;
             // Menu record i starts at Cipler8K_MenuStart + i * Cipler8K_MenuLength. The highest
             // offset written is +246, so the record length must be at least 247, or records
             // overlap.
             for (uint i = 0; i < selsavoFile.menu.Length; i++)
             {
                 // data
-                addr = (uint)(Cipler8K_MenuStart + i * Cipler8K_MenuLength);
+                addr = Cipler8K_MenuStart + i * Cipler8K_MenuLength;
                 buffer[addr] = selsavoFile.menu[i].font_size;
                 buffer[addr + 1] = selsavoFile.menu[i].caption_enable;
                 // The caption fills +2..+22 and the ten item prompts fill +23..+232 (23 + 10 * 21
@@ -736,14 +731,12 @@ namespace BrivaLor
             }
 
             // lookup
-            uint addr2 = Cipler8K_LookupStart;
-            uint size2 = Cipler8K_LookupLength;
             // Lookup record i starts at Cipler8K_LookupStart + i * Cipler8K_LookupLength. The
             // highest offset written is +121, so the record length must be at least 122.
             for (uint i = 0; i < selsavoFile.lookup.Length; i++)
             {
                 bytes = new byte[0];
-                addr = (uint)(Cipler8K_LookupStart + i * Cipler8K_LookupLength);
+                addr = Cipler8K_LookupStart + i * Cipler8K_LookupLength;
                 // Only the two lowest bytes are stored, and they are not adjacent: the low byte
                 // goes to +0 and the high byte to +120. BitConverter follows machine byte order,
                 // which is little-endian on the usual .NET Framework targets. Example: 300 =
@@ -772,16 +765,13 @@ namespace BrivaLor
             }
 
             // form
-            addr2 = Cipler8K_FormStart;
-            // The loop below recomputes addr per record, so these values are not used by it.
-            size2 = Cipler8K_FormLength;
             // Form record i starts at Cipler8K_FormStart + i * Cipler8K_FormLength. The highest
             // offset written is +1171 (acc_save_field of item 7), so the record length must be at
             // least 1172.
             for (uint i = 0; i < selsavoFile.form.Length; i++)
             {
                 // data
-                addr = (uint)(Cipler8K_FormStart + i * Cipler8K_FormLength);
+                addr = Cipler8K_FormStart + i * Cipler8K_FormLength;
                 // The record header sits at +0..+20. Bytes +11 and +18 are not written and keep
                 // their template values.
                 buffer[addr] = selsavoFile.form[i].font_size;

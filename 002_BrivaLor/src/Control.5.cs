@@ -301,14 +301,14 @@ namespace BrivaLor
         /// </summary>
         public delegate void UploadAPP_EventHandler(
             int error, int package_count, bool completed, string message);
-        private UploadAPP_EventHandler j;
+        private UploadAPP_EventHandler uploadAPP_Handlers;
         /// <summary>
         /// Event definition for setting download Handler
         /// </summary>
         public event UploadAPP_EventHandler UploadAPP_Event
         {
-            add { j += value; }
-            remove { j -= value; }
+            add { uploadAPP_Handlers += value; }
+            remove { uploadAPP_Handlers -= value; }
         }
         #endregion
 
@@ -384,7 +384,7 @@ namespace BrivaLor
         {
             try
             {
-                j(error, package_count, completed, message);
+                uploadAPP_Handlers(error, package_count, completed, message);
             }
             catch { }
         }
@@ -503,7 +503,7 @@ namespace BrivaLor
                         // 確定收到的是否為data，如是則將收到的data存到一個list中
                         if (g_cReceBuf.Length == 103)
                         {
-                            byte[] packet = new byte[((int)g_cReceBuf.Length)];
+                            byte[] packet = new byte[g_cReceBuf.Length];
                             Array.Copy(g_cReceBuf, 0, packet, 0, packet.Length);
 
                             // 下一個封包 agxtran

@@ -433,7 +433,7 @@ namespace BrivaLor
             // A stored 0 wraps to 255 through the byte cast in the default unchecked context.
             selsavo.initial.Entry_Options = (byte)(package[6855 + 11739] - 1);
             // The display time is copied as stored, with no offset.
-            selsavo.initial.Stay_LCD_ms = (byte)package[6855 + 11740];
+            selsavo.initial.Stay_LCD_ms = package[6855 + 11740];
             selsavo.initial.Key_Click = (byte)(package[6855 + 11844] - 1); ;
             selsavo.initial.Backlight = (byte)(package[6855 + 11736] - 1);
             // The idle setting is stored as an ASCII digit. '5' (0x35) gives 5.
@@ -500,7 +500,7 @@ namespace BrivaLor
             //
             // Save Collect 
             // 
-            selsavo.save_collect_data = (byte)package[6855 + 11711];
+            selsavo.save_collect_data = package[6855 + 11711];
 
             //
             // File Selection
@@ -561,7 +561,7 @@ namespace BrivaLor
                 selsavo.symbology.codeid[i].ID[1] = package[6855 + 11792 + i * 2 + 1];
             }
 
-            menuptr = (uint)0;
+            menuptr = 0;
 
             // menuptr is 0 throughout this section, so the older symbology flags are read from the
             // first bytes of the package. Each Try_Bit result is turned into 0 or 1 because these
@@ -691,7 +691,7 @@ namespace BrivaLor
             selsavo.symbology.Ean128.CID = (byte)((Try_Bit(package[menuptr + 22], 5) == false) ? 0 : 1);
             // Unlike its neighbours, this is a raw byte from the configuration area, not a bit
             // flag.
-            selsavo.symbology.Ean128.Separate = (byte)package[6855 + 11963];
+            selsavo.symbology.Ean128.Separate = package[6855 + 11963];
 
             selsavo.symbology.Isbt128.Enable = (byte)((Try_Bit(package[menuptr + 22], 4) == false) ? 0 : 1);
             selsavo.symbology.Coop25.Enable = (byte)((Try_Bit(package[menuptr + 2], 3) == false) ? 0 : 1);
@@ -797,9 +797,9 @@ namespace BrivaLor
             	selsavo.barcode.industry25.CheckDigitVerification = Try_Bit(package[menuptr+32], 7);
             	selsavo.barcode.industry25.Min = package[menuptr+33];
             	selsavo.barcode.industry25.Max = package[menuptr+34];
-	            selsavo.barcode.rss14.Enable = Try_Bit(package[menuptr+Cipler8K_MenuStart], 0);
-            	selsavo.barcode.rss14.Limited_Enable = Try_Bit(package[menuptr+Cipler8K_MenuStart], 1);
-            	selsavo.barcode.rss14.Expanded_Enable = Try_Bit(package[menuptr+Cipler8K_MenuStart], 2);
+	            selsavo.barcode.rss14.Enable = Try_Bit(package[menuptr+35], 0);
+            	selsavo.barcode.rss14.Limited_Enable = Try_Bit(package[menuptr+35], 1);
+            	selsavo.barcode.rss14.Expanded_Enable = Try_Bit(package[menuptr+35], 2);
             	selsavo.barcode.rss14.RSS14E_Min = package[menuptr+37];
             	selsavo.barcode.rss14.RSS14E_Max = package[menuptr+38]; 
                	selsavo.barcode.code11.Enable = Try_Bit(package[menuptr+42], 0); 
@@ -826,9 +826,9 @@ namespace BrivaLor
             	// 30210, and slot 1 takes 30212 to 30222. Array.Copy throws if a destination
             	// buffer holds fewer than 10 bytes.
             	selsavo.barcode.text[0].length =  package[200+menuptr];
-            	Array.Copy( (Array) package, (long)(201 + menuptr), (Array) selsavo.barcode.text[0].text, 0, 10 );
+            	Array.Copy(package, 201 + menuptr, selsavo.barcode.text[0].text, 0, 10);
             	selsavo.barcode.text[1].length =  package[212+menuptr];
-            	Array.Copy((Array) package, (long)(213 + menuptr), (Array) selsavo.barcode.text[1].text, 0, 10);
+            	Array.Copy(package, 213 + menuptr, selsavo.barcode.text[1].text, 0, 10);
             }
             else
             {
@@ -954,8 +954,8 @@ namespace BrivaLor
             	selsavo.barcode.interleave25.CheckDigitVerification = false; 
             	selsavo.barcode.interleave25.Min = 4;
             	selsavo.barcode.interleave25.Max = 32;
-            	selsavo.barcode.interleave25.Fix1 = (byte) 0;
-            	selsavo.barcode.interleave25.Fix2 = (byte) 0;
+            	selsavo.barcode.interleave25.Fix1 = 0;
+            	selsavo.barcode.interleave25.Fix2 = 0;
             	selsavo.barcode.code128.Enable = true;
             	selsavo.barcode.code128.FNC2_Enable = false; 
             	selsavo.barcode.code128.CheckDigitEnable = true; 
@@ -963,54 +963,54 @@ namespace BrivaLor
             	selsavo.barcode.code93.Enable = true; 
             	selsavo.barcode.code93.CheckDigitEnable = false; 
             	selsavo.barcode.code93.SendCheckDigit = true; 
-            	selsavo.barcode.code93.Min = (byte) 3;
-            	selsavo.barcode.code93.Max = (byte) 62; 
+            	selsavo.barcode.code93.Min = 3;
+            	selsavo.barcode.code93.Max = 62; 
             	selsavo.barcode.chinapost.Enable = false;
-            	selsavo.barcode.chinapost.Min = (byte) 10;
-            	selsavo.barcode.chinapost.Max = (byte) 16;
+            	selsavo.barcode.chinapost.Min = 10;
+            	selsavo.barcode.chinapost.Max = 16;
             	selsavo.barcode.msi.Enable = false;
             	selsavo.barcode.msi.MSI_Flag = 0x82;
-            	selsavo.barcode.msi.Min = (byte) 4;
-            	selsavo.barcode.msi.Max = (byte) 32; 
+            	selsavo.barcode.msi.Min = 4;
+            	selsavo.barcode.msi.Max = 32; 
             	selsavo.barcode.standard25.Enable = false; 
             	selsavo.barcode.standard25.ReadIATAEnable = false; 
             	selsavo.barcode.standard25.SendCheckDigit = false; 
             	selsavo.barcode.standard25.CheckDigitVerification = false;
-            	selsavo.barcode.standard25.Min = (byte) 6;
-            	selsavo.barcode.standard25.Max = (byte) 32;
+            	selsavo.barcode.standard25.Min = 6;
+            	selsavo.barcode.standard25.Max = 32;
             	selsavo.barcode.industry25.Enable = false;
             	selsavo.barcode.industry25.SendCheckDigit = false;
             	selsavo.barcode.industry25.CheckDigitVerification = false;
-            	selsavo.barcode.industry25.Min = (byte) 6;
-            	selsavo.barcode.industry25.Max = (byte) 32;
+            	selsavo.barcode.industry25.Min = 6;
+            	selsavo.barcode.industry25.Max = 32;
             	selsavo.barcode.rss14.Enable = false;
             	selsavo.barcode.rss14.Limited_Enable = false;
             	selsavo.barcode.rss14.Expanded_Enable = false;
-            	selsavo.barcode.rss14.RSS14E_Min = (byte) 6;
-            	selsavo.barcode.rss14.RSS14E_Max = (byte) 48;
+            	selsavo.barcode.rss14.RSS14E_Min = 6;
+            	selsavo.barcode.rss14.RSS14E_Max = 48;
             	selsavo.barcode.code11.Enable = false;
             	selsavo.barcode.code11.SendCheckDigit = false;
-            	selsavo.barcode.code11.OneTwoCheckDigit = (byte) 1;
-            	selsavo.barcode.code11.Min = (byte) 6;
-            	selsavo.barcode.code11.Max = (byte) 32;
+            	selsavo.barcode.code11.OneTwoCheckDigit = 1;
+            	selsavo.barcode.code11.Min = 6;
+            	selsavo.barcode.code11.Max = 32;
             	selsavo.barcode.matrix25.Enable = false;
             	selsavo.barcode.matrix25.SendCheckDigit = false;
             	selsavo.barcode.matrix25.CheckDigitVerification = false;
-            	selsavo.barcode.matrix25.Min = (byte) 6;
-            	selsavo.barcode.matrix25.Max = (byte) 32;
+            	selsavo.barcode.matrix25.Min = 6;
+            	selsavo.barcode.matrix25.Max = 32;
             	selsavo.barcode.telepen.Enable = false;
             	selsavo.barcode.telepen.Mode = false;
-            	selsavo.barcode.telepen.Min = (byte) 4;
-            	selsavo.barcode.telepen.Max = (byte) 32;
+            	selsavo.barcode.telepen.Min = 4;
+            	selsavo.barcode.telepen.Max = 32;
             	selsavo.barcode.ue.EAN8_To_EAN13 = false;
             	selsavo.barcode.ue.EAN13WithFirst0IDCode = true;
             	selsavo.barcode.ue.EAN13First0CantTransmitted = false;
     
             	// Both text slots are cleared and given length 0, so no stale bytes are kept.
             	memset(ref selsavo.barcode.text[0].text, 0,  0, 10);
-            	selsavo.barcode.text[0].length = (byte) 0;
+            	selsavo.barcode.text[0].length = 0;
             	memset(ref selsavo.barcode.text[1].text, 0,  0, 10);
-            	selsavo.barcode.text[1].length = (byte) 0;
+            	selsavo.barcode.text[1].length = 0;
 };
             
             //

@@ -16,12 +16,12 @@ namespace BrivaLor
    
         #region Variable Declare of SendLookUp
         //Send Lookup.
-        private SendLookup_EventHandler k;
+        private SendLookup_EventHandler sendLookup_Handlers;
         public event SendLookup_EventHandler SendLookup_Event
         {
-            // Subscribers are kept in the delegate k, which InvokeSendLookuEvent calls.
-            add { k += value; }
-            remove { k -= value; }
+            // Subscribers are kept in the delegate sendLookup_Handlers, which InvokeSendLookuEvent calls.
+            add { sendLookup_Handlers += value; }
+            remove { sendLookup_Handlers -= value; }
         }
         #endregion
         #region Function Declare Event of SendLookUp
@@ -129,9 +129,9 @@ namespace BrivaLor
         {
             try
             {
-                // Invoking k with no subscriber throws, and that exception is swallowed here too,
+                // Invoking sendLookup_Handlers with no subscriber throws, and that exception is swallowed here too,
                 // as are exceptions thrown by handlers.
-                k(error, maximum, progress, completed, message);
+                sendLookup_Handlers(error, maximum, progress, completed, message);
             }
             catch (Exception E)
             {
@@ -201,7 +201,7 @@ namespace BrivaLor
             List<byte> pData = new List<byte>();
             byte[] dbuf = new byte[0];
             bool result = true;
-            int saveFlag = 0;
+            int saveOffset = 0;
 
             //Check file exist
             if (!File.Exists(zacFile.fullname))
@@ -414,12 +414,12 @@ namespace BrivaLor
             pData.Add(zacFile.symbology.Coop25.Enable);
             pData.Add(zacFile.symbology.Coop25.VCD);
             pData.Add(zacFile.symbology.Coop25.TCD);
-            byte[] scalbityte = { 1, 3, 4, 5, 6, 7 };
+            byte[] scanMode = { 1, 3, 4, 5, 6, 7 };
             pData.Add(zacFile.symbology.Negative_Barcode);
             // Scan_Mode is an index from 0 to 5 into the device codes 1 and 3 to 7. For example,
             // Scan_Mode 2 is written as 4. Any value above 5 throws IndexOutOfRangeException and
             // nothing is saved.
-            pData.Add(scalbityte[zacFile.barcode.Scan_Mode]);
+            pData.Add(scanMode[zacFile.barcode.Scan_Mode]);
             pData.Add(zacFile.barcode.Read_Redundancy);
             pData.Add(zacFile.barcode.TimeOut);
             pData.Add(zacFile.barcode.Aiming_Duration);
@@ -553,14 +553,14 @@ namespace BrivaLor
             // Code IDs are stored as 3-byte entries from offset 111: a length byte, then ID[0],
             // then ID[1]. With n entries the block ends at 111 + 3n and must stay under 200 so
             // that it does not overwrite the text slots.
-            saveFlag = 111;
+            saveOffset = 111;
             for (int j = 0; j < zacFile.barcode.codeid.Length; j++)
             {
                 // The computed length is also written back into the caller's zacFile.
                 zacFile.barcode.codeid[j].length = Get_CodeID_Size(zacFile.barcode.codeid[j].ID[0], zacFile.barcode.codeid[j].ID[1]);
-                tbyte[saveFlag++] = zacFile.barcode.codeid[j].length;
-                tbyte[saveFlag++] = zacFile.barcode.codeid[j].ID[0];
-                tbyte[saveFlag++] = zacFile.barcode.codeid[j].ID[1];
+                tbyte[saveOffset++] = zacFile.barcode.codeid[j].length;
+                tbyte[saveOffset++] = zacFile.barcode.codeid[j].ID[0];
+                tbyte[saveOffset++] = zacFile.barcode.codeid[j].ID[1];
             }
             pzac.Initialize("CCD/Laser", tbyte);
             rawdata.Add(pzac);

@@ -1133,16 +1133,16 @@ namespace BrivaLor{
             bgwReceiveData_RemoveEventHandler();
         }
 
-        private ReceiveData_EventHandler l;
+        private ReceiveData_EventHandler receiveData_Handlers;
         public event ReceiveData_EventHandler ReceiveData_Event{
             // Synchronized locks the instance, so add and remove cannot race with each other.
             [MethodImpl(MethodImplOptions.Synchronized)]
             add{
-                l += value;
+                receiveData_Handlers += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove{
-                l -= value;
+                receiveData_Handlers -= value;
             }
         }
         public delegate void ReceiveData_EventHandler(int error, int record_count, bool completed, string message);
@@ -1150,9 +1150,9 @@ namespace BrivaLor{
 
         private void InvokeReceiveDataEvent(int error, int record_count, bool completed, string message){
             try{
-                // With no subscriber, l is null and the call throws. That exception, and any
+                // With no subscriber, receiveData_Handlers is null and the call throws. That exception, and any
                 // thrown by a handler, is swallowed so the worker thread keeps running.
-                l(error, record_count, completed, message);
+                receiveData_Handlers(error, record_count, completed, message);
             }
             catch{
             }

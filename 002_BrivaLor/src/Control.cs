@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Globalization;
 using System.ComponentModel;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 
@@ -224,7 +223,7 @@ namespace BrivaLor
             if (reset)
                 data = new byte[arr2.Length];
 
-            memset(ref data, (byte)0, 0, data.Length);
+            memset(ref data, 0, 0, data.Length);
             Array.Copy(arr2, 0, data, 0, arr2.Length);
         }
         private void PromptingToArray(string str, ref byte[] data)
@@ -233,7 +232,7 @@ namespace BrivaLor
             byte[] arr2 = Encoding.Convert(Encoding.Unicode, Encoding.Default, arr1);
 
             data = new byte[arr2.Length];
-            memset(ref data, (byte)0, 0, data.Length);
+            memset(ref data, 0, 0, data.Length);
             Array.Copy(arr2, 0, data, 0, arr2.Length);
         }
 
@@ -270,7 +269,7 @@ namespace BrivaLor
             // 將 \0 轉換成 空白
             for (int i = 0; i < length; ++i) {
                 if (Big5Code[i] == '\0') {
-                    Big5Code[i] = (byte)32;
+                    Big5Code[i] = 32;
                 }
             }
 
