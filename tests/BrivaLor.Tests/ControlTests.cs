@@ -189,7 +189,7 @@ public class ControlTests : IClassFixture<TerminalFixture>
 
         byte[] image = File.ReadAllBytes(terminal.PathOf("image.bin"));
         List<string> values = Values(fn);
-        // Where the writer (Control.3.cs, PackageRawdata) puts them in the image.
+        // Where the writer (Control.PackageRawdata.cs) puts them in the image.
         Assert.Contains(".startup.data_delimiter=" + Hex(image.Skip(18564).Take(2)), values);
         Assert.Contains(".initial.Download_Interface=" + (byte)(image[18589] - 1), values);
         Assert.Contains(".initial.Baudrate=" + (byte)(image[18590] - 1), values);

@@ -1,5 +1,5 @@
 -- The application template: a blank application, table ZAC(Name, Content), one row per block that
--- SaveZAC_ToFile updates (Control.7.cs) and LoadSELSAVO reads (Control.2.cs), each Content zero-filled
+-- SaveZAC_ToFile updates (Control.SendLookupSaveZAC.cs) and LoadSELSAVO reads (Control.LoadSELSAVO.cs), each Content zero-filled
 -- to the length of its block. The build makes zacfile.ZAC (SQLite) from this file.
 CREATE TABLE ZAC (Name TEXT NOT NULL, Content BLOB NOT NULL);
 INSERT INTO ZAC (Name, Content) VALUES ('StartUp', zeroblob(5));
