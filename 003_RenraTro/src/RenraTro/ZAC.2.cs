@@ -16,8 +16,7 @@ namespace RenraTro
 		/// </summary>
 		private void EditPrompt(ref byte[] rawdata, int count, int position)
 		{
-			int num = count;
-			switch (num)
+			switch (count)
 			{
 				// If the group number is not listed, the method returns without touching rawdata.
 				// This covers negative values and values above 40.

@@ -118,7 +118,7 @@ namespace RenraTro
             if (reset)
                 data = new byte[arr2.Length];
 
-            memset(ref data, (byte)0, 0, data.Length);
+            memset(ref data, 0, 0, data.Length);
             Array.Copy(arr2, 0, data, 0, arr2.Length);
         }
         private void PromptingToArray(string str, ref byte[] data)
@@ -127,7 +127,7 @@ namespace RenraTro
             byte[] arr2 = Encoding.Convert(Encoding.Unicode, Encoding.Default, arr1);
 
             data = new byte[arr2.Length];
-            memset(ref data, (byte)0, 0, data.Length);
+            memset(ref data, 0, 0, data.Length);
             Array.Copy(arr2, 0, data, 0, arr2.Length);
         }
 

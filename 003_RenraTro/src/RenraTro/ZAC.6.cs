@@ -63,7 +63,7 @@ namespace RenraTro
             List<byte> pData = new List<byte>();
             byte[] dbuf = new byte[0];
             bool result = true;
-            int saveFlag = 0;
+            int saveOffset = 0;
 
             //Check file exist
             if (!File.Exists(zacFile.fullname))
@@ -276,12 +276,12 @@ namespace RenraTro
             pData.Add(zacFile.symbology.Coop25.Enable);
             pData.Add(zacFile.symbology.Coop25.VCD);
             pData.Add(zacFile.symbology.Coop25.TCD);
-            byte[] scalbityte = { 1, 3, 4, 5, 6, 7 };
+            byte[] scanMode = { 1, 3, 4, 5, 6, 7 };
             pData.Add(zacFile.symbology.Negative_Barcode);
             // Scan_Mode is an index from 0 to 5 into the device codes 1 and 3 to 7. For example,
             // Scan_Mode 2 is written as 4. Any value above 5 throws IndexOutOfRangeException and
             // nothing is saved.
-            pData.Add(scalbityte[zacFile.ccd.Scan_Mode]);
+            pData.Add(scanMode[zacFile.ccd.Scan_Mode]);
             pData.Add(zacFile.ccd.Read_Redundancy);
             pData.Add(zacFile.ccd.TimeOut);
             pData.Add(zacFile.ccd.Aiming_Duration);
@@ -415,14 +415,14 @@ namespace RenraTro
             // Code IDs are stored as 3-byte entries from offset 111: a length byte, then ID[0],
             // then ID[1]. With n entries the block ends at 111 + 3n and must stay under 200 so
             // that it does not overwrite the text slots.
-            saveFlag = 111;
+            saveOffset = 111;
             for (int j = 0; j < zacFile.ccd.codeid.Length; j++)
             {
                 // The computed length is also written back into the caller's zacFile.
                 zacFile.ccd.codeid[j].length = Get_CodeID_Size(zacFile.ccd.codeid[j].ID[0], zacFile.ccd.codeid[j].ID[1]);
-                tbyte[saveFlag++] = zacFile.ccd.codeid[j].length;
-                tbyte[saveFlag++] = zacFile.ccd.codeid[j].ID[0];
-                tbyte[saveFlag++] = zacFile.ccd.codeid[j].ID[1];
+                tbyte[saveOffset++] = zacFile.ccd.codeid[j].length;
+                tbyte[saveOffset++] = zacFile.ccd.codeid[j].ID[0];
+                tbyte[saveOffset++] = zacFile.ccd.codeid[j].ID[1];
             }
             pzac.Initialize("CCD/Laser", tbyte);
             rawdata.Add(pzac);

@@ -271,13 +271,13 @@ namespace RenraTro
                         // Lookup table for the stored scan mode byte. The stored value is used as
                         // an index, so only 0 to 8 are accepted and anything larger throws
                         // IndexOutOfRangeException.
-                        byte[] Negative = new byte[] { 0x04, 0x00, 0x04, 0x01, 0x02, 0x03, 0x04, 0x05, 0x04 };
+                        byte[] scan_table = new byte[] { 0x04, 0x00, 0x04, 0x01, 0x02, 0x03, 0x04, 0x05, 0x04 };
                         zacFile.symbology.Negative_Barcode = selsavo_pkg[i].data[offset++];
 
                         // The raw byte is read into Scan_Mode first and then replaced by its table
                         // entry. For example, a stored 3 becomes 0x01 and a stored 1 becomes 0x00.
                         zacFile.ccd.Scan_Mode = selsavo_pkg[i].data[offset++];
-                        zacFile.ccd.Scan_Mode = Negative[zacFile.ccd.Scan_Mode];
+                        zacFile.ccd.Scan_Mode = scan_table[zacFile.ccd.Scan_Mode];
 
                         zacFile.ccd.Read_Redundancy = selsavo_pkg[i].data[offset++];
                         zacFile.ccd.TimeOut = selsavo_pkg[i].data[offset++];

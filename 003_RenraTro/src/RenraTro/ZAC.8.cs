@@ -493,7 +493,7 @@ namespace RenraTro
             // A stored 0 wraps to 255 through the byte cast in the default unchecked context.
             selsavo.initial.Entry_Options = (byte)(package[6855 + 11739] - 1);
             // The display time is copied as stored, with no offset.
-            selsavo.initial.Stay_LCD_ms = (byte)package[6855 + 11740];
+            selsavo.initial.Stay_LCD_ms = package[6855 + 11740];
             selsavo.initial.Key_Click = (byte)(package[6855 + 11844] - 1); ;
             selsavo.initial.Backlight = (byte)(package[6855 + 11736] - 1);
             // The idle setting is stored as an ASCII digit. '5' (0x35) gives 5.
@@ -560,7 +560,7 @@ namespace RenraTro
             //
             // Save Collect 
             // 
-            selsavo.save_collect_data = (byte)package[6855 + 11711];
+            selsavo.save_collect_data = package[6855 + 11711];
 
             //
             // File Selection
@@ -621,7 +621,7 @@ namespace RenraTro
                 selsavo.symbology.codeid[i].ID[1] = package[6855 + 11792 + i * 2 + 1];
             }
 
-            menuptr = (uint)0;
+            menuptr = 0;
 
             // menuptr is 0 throughout this section, so the older symbology flags are read from the
             // first bytes of the package. Each Try_Bit result is turned into 0 or 1 because these
@@ -751,7 +751,7 @@ namespace RenraTro
             selsavo.symbology.Ean128.CID = (byte)((Try_Bit(package[menuptr + 22], 5) == false) ? 0 : 1);
             // Unlike its neighbours, this is a raw byte from the configuration area, not a bit
             // flag.
-            selsavo.symbology.Ean128.Separate = (byte)package[6855 + 11963];
+            selsavo.symbology.Ean128.Separate = package[6855 + 11963];
 
             selsavo.symbology.Isbt128.Enable = (byte)((Try_Bit(package[menuptr + 22], 4) == false) ? 0 : 1);
             selsavo.symbology.Coop25.Enable = (byte)((Try_Bit(package[menuptr + 2], 3) == false) ? 0 : 1);
@@ -886,9 +886,9 @@ namespace RenraTro
             	// 30210, and slot 1 takes 30212 to 30222. Array.Copy throws if a destination
             	// buffer holds fewer than 10 bytes.
             	selsavo.ccd.text[0].length =  package[200+menuptr];
-            	Array.Copy( (Array) package, (long)(201 + menuptr), (Array) selsavo.ccd.text[0].text, 0, 10 );
+            	Array.Copy(package, 201 + menuptr, selsavo.ccd.text[0].text, 0, 10);
             	selsavo.ccd.text[1].length =  package[212+menuptr];
-            	Array.Copy((Array) package, (long)(213 + menuptr), (Array) selsavo.ccd.text[1].text, 0, 10);
+            	Array.Copy(package, 213 + menuptr, selsavo.ccd.text[1].text, 0, 10);
             }
             else
             {
@@ -1014,8 +1014,8 @@ namespace RenraTro
             	selsavo.ccd.interleave25.CheckDigitVerification = false; 
             	selsavo.ccd.interleave25.Min = 4;
             	selsavo.ccd.interleave25.Max = 32;
-            	selsavo.ccd.interleave25.Fix1 = (byte) 0;
-            	selsavo.ccd.interleave25.Fix2 = (byte) 0;
+            	selsavo.ccd.interleave25.Fix1 = 0;
+            	selsavo.ccd.interleave25.Fix2 = 0;
             	selsavo.ccd.code128.Enable = true;
             	selsavo.ccd.code128.FNC2_Enable = false; 
             	selsavo.ccd.code128.CheckDigitEnable = true; 
@@ -1023,54 +1023,54 @@ namespace RenraTro
             	selsavo.ccd.code93.Enable = true; 
             	selsavo.ccd.code93.CheckDigitEnable = false; 
             	selsavo.ccd.code93.SendCheckDigit = true; 
-            	selsavo.ccd.code93.Min = (byte) 3;
-            	selsavo.ccd.code93.Max = (byte) 62; 
+            	selsavo.ccd.code93.Min = 3;
+            	selsavo.ccd.code93.Max = 62; 
             	selsavo.ccd.chinapost.Enable = false;
-            	selsavo.ccd.chinapost.Min = (byte) 10;
-            	selsavo.ccd.chinapost.Max = (byte) 16;
+            	selsavo.ccd.chinapost.Min = 10;
+            	selsavo.ccd.chinapost.Max = 16;
             	selsavo.ccd.msi.Enable = false;
             	selsavo.ccd.msi.MSI_Flag = 0x82;
-            	selsavo.ccd.msi.Min = (byte) 4;
-            	selsavo.ccd.msi.Max = (byte) 32; 
+            	selsavo.ccd.msi.Min = 4;
+            	selsavo.ccd.msi.Max = 32; 
             	selsavo.ccd.standard25.Enable = false; 
             	selsavo.ccd.standard25.ReadIATAEnable = false; 
             	selsavo.ccd.standard25.SendCheckDigit = false; 
             	selsavo.ccd.standard25.CheckDigitVerification = false;
-            	selsavo.ccd.standard25.Min = (byte) 6;
-            	selsavo.ccd.standard25.Max = (byte) 32;
+            	selsavo.ccd.standard25.Min = 6;
+            	selsavo.ccd.standard25.Max = 32;
             	selsavo.ccd.industry25.Enable = false;
             	selsavo.ccd.industry25.SendCheckDigit = false;
             	selsavo.ccd.industry25.CheckDigitVerification = false;
-            	selsavo.ccd.industry25.Min = (byte) 6;
-            	selsavo.ccd.industry25.Max = (byte) 32;
+            	selsavo.ccd.industry25.Min = 6;
+            	selsavo.ccd.industry25.Max = 32;
             	selsavo.ccd.rss14.Enable = false;
             	selsavo.ccd.rss14.Limited_Enable = false;
             	selsavo.ccd.rss14.Expanded_Enable = false;
-            	selsavo.ccd.rss14.RSS14E_Min = (byte) 6;
-            	selsavo.ccd.rss14.RSS14E_Max = (byte) 48;
+            	selsavo.ccd.rss14.RSS14E_Min = 6;
+            	selsavo.ccd.rss14.RSS14E_Max = 48;
             	selsavo.ccd.code11.Enable = false;
             	selsavo.ccd.code11.SendCheckDigit = false;
-            	selsavo.ccd.code11.OneTwoCheckDigit = (byte) 1;
-            	selsavo.ccd.code11.Min = (byte) 6;
-            	selsavo.ccd.code11.Max = (byte) 32;
+            	selsavo.ccd.code11.OneTwoCheckDigit = 1;
+            	selsavo.ccd.code11.Min = 6;
+            	selsavo.ccd.code11.Max = 32;
             	selsavo.ccd.matrix25.Enable = false;
             	selsavo.ccd.matrix25.SendCheckDigit = false;
             	selsavo.ccd.matrix25.CheckDigitVerification = false;
-            	selsavo.ccd.matrix25.Min = (byte) 6;
-            	selsavo.ccd.matrix25.Max = (byte) 32;
+            	selsavo.ccd.matrix25.Min = 6;
+            	selsavo.ccd.matrix25.Max = 32;
             	selsavo.ccd.telepen.Enable = false;
             	selsavo.ccd.telepen.Mode = false;
-            	selsavo.ccd.telepen.Min = (byte) 4;
-            	selsavo.ccd.telepen.Max = (byte) 32;
+            	selsavo.ccd.telepen.Min = 4;
+            	selsavo.ccd.telepen.Max = 32;
             	selsavo.ccd.ue.EAN8_To_EAN13 = false;
             	selsavo.ccd.ue.EAN13WithFirst0IDCode = true;
             	selsavo.ccd.ue.EAN13First0CantTransmitted = false;
     
             	// Both text slots are cleared and given length 0, so no stale bytes are kept.
             	memset(ref selsavo.ccd.text[0].text, 0,  0, 10);
-            	selsavo.ccd.text[0].length = (byte) 0;
+            	selsavo.ccd.text[0].length = 0;
             	memset(ref selsavo.ccd.text[1].text, 0,  0, 10);
-            	selsavo.ccd.text[1].length = (byte) 0;
+            	selsavo.ccd.text[1].length = 0;
 };
             
             //

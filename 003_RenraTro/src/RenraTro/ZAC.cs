@@ -12,13 +12,13 @@ namespace RenraTro
         /// <summary>
         /// Builds a ZACFile from a raw settings image. When initial is true, the scanner symbology
         /// blocks get fixed defaults instead of the values decoded from the image. The return value
-        /// is always true, because failed is set once and never changed.
+        /// is always true, because succeeded is set once and never changed.
         /// </summary>
         public bool LoadCipher8000_ToZACFile(string fn, byte[] rawdata, ref ZACFile zacFile, bool initial)
         {
-            byte[] temp = new byte[0];
-            bool failed = true;
-            String temp2 = "";
+            byte[] fragment = new byte[0];
+            bool succeeded = true;
+            String prompt = "";
             uint j;
             // Initialize runs first so that every prompt list, array and sub-structure exists
             // before the Add calls and indexed writes below. It also means no value from a
@@ -101,23 +101,23 @@ namespace RenraTro
 
             zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, 16263, 21)); // 18301 Bytes - 2004
 
-            // This line is read through temp so that its text can be compared before it is stored.
-            // The fallback branch reads the same offset again rather than reusing temp.
-            uint temporaryInt = 16284;
-            temp = GetFragmentArray(rawdata, temporaryInt, 21);
-            temp2 = ArrayToPrompting(temp, 0, temp.Length);
+            // This line is read through fragment so that its text can be compared before it is stored.
+            // The fallback branch reads the same offset again rather than reusing fragment.
+            uint offset = 16284;
+            fragment = GetFragmentArray(rawdata, offset, 21);
+            prompt = ArrayToPrompting(fragment, 0, fragment.Length);
             // When the stored text matches this exact string, a fixed replacement string is stored
             // instead of the bytes from the image. Any other content, including a blank slot, is
             // copied unchanged.
-            if (temp2 == "6.Load Program")
+            if (prompt == "6.Load Program")
             {
                 // Hack Patch
-                memset(ref temp, 0, 0, temp.Length);
-                PromptingToArray("6.Load Applicati", ref temp, false);
-                zacFile.startup.prompt[formnum].data.Add(temp); // 18322 Bytes - 2004
+                memset(ref fragment, 0, 0, fragment.Length);
+                PromptingToArray("6.Load Applicati", ref fragment, false);
+                zacFile.startup.prompt[formnum].data.Add(fragment); // 18322 Bytes - 2004
             }
             else
-                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, temporaryInt, 21)); // 18322 Bytes - 2004
+                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, offset, 21)); // 18322 Bytes - 2004
 
             zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, 16305, 21)); // 18343 Bytes - 2004
 
@@ -146,13 +146,13 @@ namespace RenraTro
 
             // Only the first line at 25642 is read from the image. A fixed value replaces it when
             // it holds the exact text checked below.
-            temporaryInt = 25642;
-            temp = GetFragmentArray(rawdata, temporaryInt, 21);
-            temp2 = ArrayToPrompting(temp, 0, 21);
-            if (temp2 == "1.MobileLink")
+            offset = 25642;
+            fragment = GetFragmentArray(rawdata, offset, 21);
+            prompt = ArrayToPrompting(fragment, 0, 21);
+            if (prompt == "1.MobileLink")
                 zacFile.startup.prompt[formnum].data.Add(PromptingToArray("1.Cousor Mode", 21));
             else
-                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, temporaryInt, 21)); // 22626 Bytes - 2004
+                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, offset, 21)); // 22626 Bytes - 2004
 
             // These three lines are always filled with fixed text, so whatever the image holds at
             // their positions is ignored.
@@ -204,17 +204,17 @@ namespace RenraTro
 
             zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, 16840, 21)); // 18878 Bytes - 2004
 
-            // Same exact-text substitution as in Form 4. Here temp is zeroed right after the
+            // Same exact-text substitution as in Form 4. Here fragment is zeroed right after the
             // comparison, and the fallback branch reads the image again, so the zeroed buffer is
             // never stored.
-            temporaryInt = 16861;
-            temp = GetFragmentArray(rawdata, temporaryInt, 21);
-            temp2 = ArrayToPrompting(temp, 0, temp.Length);
-            memset(ref temp, 0, 0, temp.Length);
-            if (temp2 == "1. Cradle-IR")
+            offset = 16861;
+            fragment = GetFragmentArray(rawdata, offset, 21);
+            prompt = ArrayToPrompting(fragment, 0, fragment.Length);
+            memset(ref fragment, 0, 0, fragment.Length);
+            if (prompt == "1. Cradle-IR")
                 zacFile.startup.prompt[formnum].data.Add(PromptingToArray("1. Cradle-USB", 21));
             else
-                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, temporaryInt, 21)); // 18899 Bytes - 2004
+                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, offset, 21)); // 18899 Bytes - 2004
 
             zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, 16882, 21)); // 18920 Bytes - 2004
 
@@ -231,14 +231,14 @@ namespace RenraTro
             zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, 16987, 21)); // 19025 Bytes - 2004
 
             // Repeats the Form 9 substitution for the matching line of Form 10.
-            temporaryInt = 17008;
-            temp = GetFragmentArray(rawdata, temporaryInt, 21);
-            temp2 = ArrayToPrompting(temp, 0, temp.Length);
-            memset(ref temp, 0, 0, temp.Length);
-            if (temp2 == "1. Cradle-IR")
+            offset = 17008;
+            fragment = GetFragmentArray(rawdata, offset, 21);
+            prompt = ArrayToPrompting(fragment, 0, fragment.Length);
+            memset(ref fragment, 0, 0, fragment.Length);
+            if (prompt == "1. Cradle-IR")
                 zacFile.startup.prompt[formnum].data.Add(PromptingToArray("1. Cradle-USB", 21));
             else
-                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, temporaryInt, 21)); // 19046 Bytes - 2004
+                zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, offset, 21)); // 19046 Bytes - 2004
 
             zacFile.startup.prompt[formnum].data.Add(GetFragmentArray(rawdata, 17029, 21)); // 19067 Bytes - 2004
 
@@ -709,13 +709,13 @@ namespace RenraTro
             zacFile.data_file[9].filename = ExtractByteArray(rawdata, 15506, 16); // 17508 Bytes - 2000
 
             // CCD
-            byte[] Aiming_Flag = new byte[] { 4, 0, 4, 1, 2, 3, 4, 5, 4 };
+            byte[] scan_table = new byte[] { 4, 0, 4, 1, 2, 3, 4, 5, 4 };
             zacFile.ccd.Scan_Mode = rawdata[32]; // 2032 Bytes - 2000
             // The mask keeps bits 4 to 7 and the shift moves them down to 0 to 15. The table
             // lookup has to come after both steps.
             zacFile.ccd.Scan_Mode &= 0xF0;
             zacFile.ccd.Scan_Mode >>= 4;
-            zacFile.ccd.Scan_Mode = Aiming_Flag[zacFile.ccd.Scan_Mode];
+            zacFile.ccd.Scan_Mode = scan_table[zacFile.ccd.Scan_Mode];
             // Read redundancy is taken from bits 2 and 3 of byte 23, giving a value of 0 to 3. For
             // example, 0x0C gives 3.
             zacFile.ccd.Read_Redundancy = rawdata[23]; // 2023 Bytes - 2000
@@ -1268,16 +1268,16 @@ namespace RenraTro
             for (j = 0; j < 10; j++)
             {
                 //   load all menu item from cipher to zac     // 40 Menus
-                LoadCipher8000_MenuInfo(ref zacFile, (uint)j, rawdata, 0, 35, 350); // 550 Bytes - 2000
+                LoadCipher8000_MenuInfo(ref zacFile, j, rawdata, 0, 35, 350); // 550 Bytes - 2000
                 // Only the first three lookup files are loaded, even though ten enable flags and
                 // filenames were read above.
                 if (j < 3) //  Only load first 3 lookup files
-                    LoadCipher8000_LookupInfo(ref zacFile, (uint)j, rawdata, 0, 15685, 122);
-                LoadCipher8000_FormInfo(ref zacFile, (uint)j, rawdata, 0, 3535, 1215); // 36 Forms
+                    LoadCipher8000_LookupInfo(ref zacFile, j, rawdata, 0, 15685, 122);
+                LoadCipher8000_FormInfo(ref zacFile, j, rawdata, 0, 3535, 1215); // 36 Forms
             }
-            // Always returns true, because nothing above sets failed to false. Problems with the
+            // Always returns true, because nothing above sets succeeded to false. Problems with the
             // image show up as exceptions instead, for example an out-of-range index.
-            return failed;
+            return succeeded;
         }
     }
 }
