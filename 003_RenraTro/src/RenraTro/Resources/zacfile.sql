@@ -1,5 +1,5 @@
 -- The application template: a blank application, table ZAC(Name, Content), one row per block that
--- ZAC.SaveZAC_ToFile updates and ZAC.LoadZAC_ToZAC reads (ZAC.6.cs, ZAC.7.cs), each Content zero-filled
+-- ZAC.SaveZAC_ToFile updates and ZAC.LoadZAC_ToZAC reads (ZAC.SaveZAC.cs, ZAC.LoadZAC.cs), each Content zero-filled
 -- to the length of its block. The build makes zacfile.ZAC (SQLite) from this file.
 CREATE TABLE ZAC (Name TEXT NOT NULL, Content BLOB NOT NULL);
 INSERT INTO ZAC (Name, Content) VALUES ('StartUp', zeroblob(5));
