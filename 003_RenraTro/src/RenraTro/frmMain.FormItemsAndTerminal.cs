@@ -96,9 +96,9 @@ namespace RenraTro
                         cbxForm_DataType.Size = new Size(x1 - x0, selectedItem.Bounds.Bottom - selectedItem.Bounds.Top);
                         cbxForm_DataType.Location = new Point(x0 + selectedItem.Bounds.X, selectedItem.Bounds.Y);
                         cbxForm_DataType.Items.Clear();
-                        for (int j_1 = 0; j_1 < Str_1.Length; j_1++)
+                        for (int j = 0; j < Str_1.Length; j++)
                         {
-                            cbxForm_DataType.Items.Add((object)Str_1[j_1]);
+                            cbxForm_DataType.Items.Add(Str_1[j]);
                         }
 
                         // Date and Time are offered only when stamp option 0 is chosen, and
@@ -106,17 +106,17 @@ namespace RenraTro
                         // longer matches the data type codes, so IndexOfDataType maps by text.
                         if (this.rdoForm_Stamp_0.Checked == true)
                         {
-                            for (int j_1 = 0; j_1 < Str_2.Length; j_1++)
+                            for (int j = 0; j < Str_2.Length; j++)
                             {
-                                cbxForm_DataType.Items.Add((object)Str_2[j_1]);
+                                cbxForm_DataType.Items.Add(Str_2[j]);
                             }
                         }
 
                         if (zacFile.form[idxForm].lookup > 0)
                         {
-                            for (int j_1 = 0; j_1 < Str_3.Length; j_1++)
+                            for (int j = 0; j < Str_3.Length; j++)
                             {
-                                cbxForm_DataType.Items.Add((object)Str_3[j_1]);
+                                cbxForm_DataType.Items.Add(Str_3[j]);
                             }
                         }
 
@@ -183,9 +183,9 @@ namespace RenraTro
                         tf = false;
                         if (zacFile.form[idxForm].lookup == 0)
                         {
-                            for (int j_1 = 0; j_1 < Str_4.Length; j_1++)
+                            for (int j = 0; j < Str_4.Length; j++)
                             {
-                                cbxForm_Variables.Items.Add((object)Str_4[j_1]);
+                                cbxForm_Variables.Items.Add(Str_4[j]);
                             }
                             tf = true;
                         }
@@ -202,13 +202,13 @@ namespace RenraTro
                                 case (int)tCIB_TYPE.DATE:
                                 case (int)tCIB_TYPE.TIME:
                                 case (int)tCIB_TYPE.ACC:
-                                    cbxForm_Variables.Items.Add((object)Str_6[0]);
+                                    cbxForm_Variables.Items.Add(Str_6[0]);
                                     // lookup is 1-based, and 0 means no lookup file, so the lookup
                                     // entry is at lookup-1. Only as many FieldN entries as that
                                     // lookup has fields are offered.
-                                    for (int j_1 = 0; j_1 < zacFile.lookup[zacFile.form[idxForm].lookup - 1].number_of_field; j_1++)
+                                    for (int j = 0; j < zacFile.lookup[zacFile.form[idxForm].lookup - 1].number_of_field; j++)
                                     {
-                                        cbxForm_Variables.Items.Add((object)Str_6[j_1 + 1]);
+                                        cbxForm_Variables.Items.Add(Str_6[j + 1]);
                                     }
                                     tf = true;
                                     break; 
@@ -219,18 +219,18 @@ namespace RenraTro
                                         // Str_6 holds plain fields at 1..8, minus at 9..16 and
                                         // plus at 17..24. With 3 fields the list is Nil, Field1-3,
                                         // -Field1-3, +Field1-3.
-                                        cbxForm_Variables.Items.Add((object)Str_6[0]);
+                                        cbxForm_Variables.Items.Add(Str_6[0]);
                                         for (int k = 0; k < zacFile.lookup[zacFile.form[idxForm].lookup - 1].number_of_field; k++)
                                         {
-                                            cbxForm_Variables.Items.Add((object)Str_6[k + 1]);
+                                            cbxForm_Variables.Items.Add(Str_6[k + 1]);
                                         }
                                         for (int k = 0; k < zacFile.lookup[zacFile.form[idxForm].lookup - 1].number_of_field; k++)
                                         {
-                                            cbxForm_Variables.Items.Add((object)Str_6[k + 9]);
+                                            cbxForm_Variables.Items.Add(Str_6[k + 9]);
                                         }
                                         for (int k = 0; k < zacFile.lookup[zacFile.form[idxForm].lookup - 1].number_of_field; k++)
                                         {
-                                            cbxForm_Variables.Items.Add((object)Str_6[k + 17]);
+                                            cbxForm_Variables.Items.Add(Str_6[k + 17]);
                                         }
                                         tf = true;
                                     break;

@@ -182,93 +182,93 @@ namespace RenraTro
 
       private byte[] send_BT_param = new byte[15]
       {
-        (byte) 2,
-       (byte) 115,
-       (byte) 101,
-       (byte) 110,
-       (byte) 100,
-       (byte) 32,
-       (byte) 66,
-       (byte) 84,
-       (byte) 32,
-       (byte) 112,
-       (byte) 97,
-       (byte) 114,
-       (byte) 97,
-       (byte) 109,
-       (byte) 3
+        2,
+       115,
+       101,
+       110,
+       100,
+       32,
+       66,
+       84,
+       32,
+       112,
+       97,
+       114,
+       97,
+       109,
+       3
       };
       private byte[] ACK = new byte[5]
       {
-        (byte) 2,
-       (byte) 65,
-       (byte) 67,
-       (byte) 75,
-       (byte) 3
+        2,
+       65,
+       67,
+       75,
+       3
       };
       private byte[] ack = new byte[3]
       {
-        (byte) 65,
-       (byte) 67,
-       (byte) 75
+        65,
+       67,
+       75
       };
       private byte[] NAK = new byte[5]
       {
-        (byte) 2,
-       (byte) 78,
-       (byte) 65,
-       (byte) 75,
-       (byte) 3
+        2,
+       78,
+       65,
+       75,
+       3
       };
       private byte[] Read_MBT_Pin = new byte[6]
       {
-        (byte) 2,
-       (byte) 77,
-       (byte) 80,
-       (byte) 73,
-       (byte) 78,
-       (byte) 58
+        2,
+       77,
+       80,
+       73,
+       78,
+       58
       };
       private byte[] send_BT_Mac = new byte[12]
       {
-        (byte) 2,
-       (byte) 77,
-       (byte) 65,
-       (byte) 67,
-       (byte) 58,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 3
+        2,
+       77,
+       65,
+       67,
+       58,
+       0,
+       0,
+       0,
+       0,
+       0,
+       0,
+       3
       };
       private byte[] Read_SBT_Mac = new byte[6]
       {
-        (byte) 2,
-       (byte) 83,
-       (byte) 77,
-       (byte) 65,
-       (byte) 67,
-       (byte) 58
+        2,
+       83,
+       77,
+       65,
+       67,
+       58
       };
       private byte[] send_BT_Pin = new byte[14]
       {
-        (byte) 2,
-       (byte) 80,
-       (byte) 73,
-       (byte) 78,
-       (byte) 58,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 0,
-       (byte) 3
+        2,
+       80,
+       73,
+       78,
+       58,
+       0,
+       0,
+       0,
+       0,
+       0,
+       0,
+       0,
+       0,
+       3
       };
       private AutoUpdate.Udpate autoUpdate = new AutoUpdate.Udpate();
       private frmAutoUpdate update = new frmAutoUpdate();
@@ -1003,7 +1003,7 @@ namespace RenraTro
         return isNum;
       }
 
-      #region fields and helpers the rest of the class calls
+      #region messages and helpers
       /// <summary>
       /// Texts of the message boxes and status lines, read as frmMain.Message[n] by this form, BT and the four
       /// transfer forms. LanguageSetting puts them into the chosen language; Message_English keeps the English
