@@ -68,11 +68,11 @@ namespace RenraTro
         }
 
 
-        /// &lt;summary&gt; 
+        /// <summary> 
         /// Connect the device via SPP
-        /// &lt;/summary&gt;  
-        /// &lt;param name=&quot;deviceMAC&quot;&gt;BT MAC&lt;/param&gt;
-        /// &lt;returns&gt;0 on success, -1 on failure&lt;/returns&gt; 
+        /// </summary>  
+        /// <param name="deviceMAC">BT MAC</param>
+        /// <returns>0 on success, -1 on failure</returns> 
         public int Connect(int mode,string deviceMAC ,string devicePIN)
         {
             // BT recoder record.log
@@ -101,7 +101,7 @@ namespace RenraTro
                 onMesssage(frmMain.Message[68]);
                 Comport = "COM";
 
-                if(File.Exists(@"C:\RecordMacCOM.log")==true)
+                if(File.Exists(recordPath)==true)
                 {
                     // The log is keyed by MAC and gives "COM" when there is no entry. Trimming
                     // makes a blank entry match the "" case.
@@ -261,9 +261,9 @@ namespace RenraTro
             return reslut;
         }
 
-        /// &lt;summary&gt; 
+        /// <summary> 
         /// Information about a BT device
-        /// &lt;/summary&gt;  
+        /// </summary>  
         public struct Bt_info
         {
             public string Name;
@@ -287,11 +287,11 @@ namespace RenraTro
         }
        
 
-        /// &lt;summary&gt; 
+        /// <summary> 
         /// Use bluetoothAPI
-        /// &lt;/summary&gt;  
-        /// &lt;param name=&quot;deviceMAC&quot;&gt;bt mac&lt;/param&gt;
-        /// &lt;returns&gt;device info&lt;/returns&gt; 
+        /// </summary>  
+        /// <param name="deviceMAC">bt mac</param>
+        /// <returns>device info</returns> 
         public static Bt_info GetDevicInformtion(string deviceMAC)
         {            
             Bt_info bt_info = new Bt_info();
@@ -306,10 +306,10 @@ namespace RenraTro
 
             return bt_info;
         }
-        /// &lt;summary&gt; 
+        /// <summary> 
         /// Use bluetoothAPI
-        /// &lt;/summary&gt;  
-        /// &lt;returns&gt;mac&lt;/returns&gt; 
+        /// </summary>  
+        /// <returns>mac</returns> 
         public static string GetDevicInformtion()
         {
             string mac = "";
@@ -321,12 +321,12 @@ namespace RenraTro
         }
 
 
-        /// &lt;summary&gt; 
+        /// <summary> 
         /// search the COM and return the COMs
-        /// &lt;/summary&gt;  
-        /// &lt;param name=&quot;Mac&quot;&gt;BT mac&lt;/param&gt;
-        /// &lt;param name=&quot;recTimeOut&quot;&gt;search time&lt;/param&gt;
-        /// &lt;returns&gt;the COMs found&lt;/returns&gt; 
+        /// </summary>  
+        /// <param name="Mac">BT mac</param>
+        /// <param name="recTimeOut">search time</param>
+        /// <returns>the COMs found</returns> 
        
         public List<string> searchComport(string Mac, Stopwatch stopwatch, int recTimeOut)
         {
@@ -430,17 +430,17 @@ namespace RenraTro
         }
 
 
-        /// &lt;summary&gt; 
+        /// <summary> 
         /// Open the serial port
-        /// &lt;/summary&gt;  
-        /// &lt;param name=&quot;Port&quot;&gt;&lt;/param&gt; 
-        /// &lt;param name=&quot;BaudRate&quot;&gt;&lt;/param&gt; 
-        /// &lt;param name=&quot;Parity&quot;&gt;&lt;/param&gt; 
-        /// &lt;param name=&quot;DataBits&quot;&gt;&lt;/param&gt; 
-        /// &lt;param name=&quot;StopBits&quot;&gt;&lt;/param&gt; 
-        /// &lt;param name=&quot;RtsEnable&quot;&gt;&lt;/param&gt;        
-        /// &lt;param name=&quot;DtrEnable&quot;&gt;&lt;/param&gt;         
-        /// &lt;returns&gt;bool&lt;/returns&gt; 
+        /// </summary>  
+        /// <param name="Port"></param> 
+        /// <param name="BaudRate"></param> 
+        /// <param name="Parity"></param> 
+        /// <param name="DataBits"></param> 
+        /// <param name="StopBits"></param> 
+        /// <param name="RtsEnable"></param>        
+        /// <param name="DtrEnable"></param>         
+        /// <returns>bool</returns> 
         public bool PortOpen(string Port, int BaudRate, Parity Parity, int DataBits, StopBits StopBits, bool RtsEnable, bool DtrEnable)
         {  
             
@@ -510,10 +510,10 @@ namespace RenraTro
         }
 
 
-        /// &lt;summary&gt;Record MAC, COM and PIN to the file
-        /// &lt;/summary&gt;  
-        /// &lt;param name=&quot;RMC&quot;&gt;MAC, COM and PIN of the device&lt;/param&gt; 
-        /// &lt;param name=&quot;filepath&quot;&gt;&lt;/param&gt;        
+        /// <summary>Record MAC, COM and PIN to the file
+        /// </summary>  
+        /// <param name="RMC">MAC, COM and PIN of the device</param> 
+        /// <param name="filepath"></param>        
         private void Recordmac(Rec_MAC_COM RMC, string filepath)
         {
             // Three keys go under the section named by the MAC; the "MAC" key stores the address
