@@ -84,7 +84,6 @@ namespace RenraTro
             List<string> comportL = new List<string>();
             bool STEP = false;
             Rec_MAC_COM recorderTemp = new Rec_MAC_COM();
-            List<Rec_MAC_COM> recorderMACCOM = new List<Rec_MAC_COM>();
 
             BluetoothDeviceInfo devinfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(deviceMAC));       
            
@@ -331,7 +330,6 @@ namespace RenraTro
         public List<string> searchComport(string Mac, Stopwatch stopwatch, int recTimeOut)
         {
             List<string> comport = new List<string>();
-            long checkLine = DateTime.Now.Ticks;
             comport.Clear();
 
             Stopwatch Stopwatchbt = stopwatch;
@@ -449,8 +447,6 @@ namespace RenraTro
                 spCom.Close();
             }
             
-            List<string> list = new List<string>();
-
             try
             {
                 spCom.PortName = Port;

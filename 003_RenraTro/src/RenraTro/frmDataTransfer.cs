@@ -210,7 +210,7 @@ namespace RenraTro
 
          if (cbxDevicesMac.GetType() == typeof(ComboBox))
          {
-             ComboBox mac_tbx = (ComboBox)cbxDevicesMac;
+             ComboBox mac_tbx = cbxDevicesMac;
              mac_tbx.LostFocus += new EventHandler(MacCbx_LostFocus);
              mac_tbx.GotFocus += new EventHandler(MacCbx_GotFocus);
          }
@@ -1465,7 +1465,6 @@ namespace RenraTro
             {
                 return IsOpen = true;
             }
-            List<string> PortNames = new List<string>();
 
             // A new SerialPort replaces the current one for all later reads, writes and closes.
             hComm = new SerialPort();
@@ -1659,7 +1658,6 @@ namespace RenraTro
             }
 
             List<byte> ByteArray = new List<byte>();
-            long ticks_begin = DateTime.Now.Ticks;
             int tarLength = Count;
             int i = 0;
             int numAvailData = 0;
@@ -1710,7 +1708,6 @@ namespace RenraTro
             }
 
             List<byte> ByteArray = new List<byte>();
-            long ticks_begin = DateTime.Now.Ticks;
             int tarLength = Count;
 
             if (DataType)
@@ -1901,8 +1898,6 @@ namespace RenraTro
                                 // anywhere in the second part of the device id.
                                 if ((msgSplit[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0) && (msgSplit[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0)) // 綁定值
                                 {
-                                    uint ivPID = ID[i].VID;
-                                    uint ivUID = ID[i].PID;
                                     find = true;
                                     break;
                                 }
@@ -2106,7 +2101,7 @@ namespace RenraTro
         private void bgwRemote_DoWork(object sender, DoWorkEventArgs e)
         {
             // Runs on the worker thread, so it uses Download_Mode, COM, BaudRate and OtherConnect
-            // as copied by the UI rather than reading the controls. j carries the outcome: 0 means
+            // as copied by the UI rather than reading the controls. result carries the outcome: 0 means
             // continue, -1 cancelled or device not found, -2 protocol or checksum failure, -3 no
             // answer to the mode command. Any negative value skips the remaining stages.
             byte[] EnterRemoteMode = new byte[9] { 0x0F, 0x07, 0x33, 0x51, 0x52, 0x45, 0x41, 0x44, 0x0D };//進入Remote mode
@@ -2116,12 +2111,12 @@ namespace RenraTro
             byte[] protocol_NAK = new byte[4] { 0x4E, 0x41, 0x4B, 0x0D };		    // NAK
             #region [*** 變數宣告 ***]
             byte[] msgSendTimeNow = new byte[19]; ;
-            int i = 0, j = 0;
-            int test = 0;
+            int i = 0, result = 0;
+            int badPackets = 0;
             _HIDD[] ID = new _HIDD[1];
             ID[0].VID = 0x24EA;//藍芽模組;VID
             ID[0].PID = 0x0300;//PID
-            int find_index = 0;
+            int lastReply = 0;
             int numAvailData = 0;
             bool status = false;
             // Clears any cancel or close flag left over from the previous run.
@@ -2137,14 +2132,14 @@ namespace RenraTro
                 case 0:
                     #region [*** RS232/USB VCOM Mode IR Cradle ***]
                     // Only the AUTO entry triggers a USB search; any other text is used as the
-                    // port name as it stands. If the search fails, j becomes -1 and no port is
+                    // port name as it stands. If the search fails, result becomes -1 and no port is
                     // opened.
                     if (COM.Trim().ToUpper() == "AUTO")
                     {
-                        bgwRemote.ReportProgress(j = 0, frmMain.Message[8]);
+                        bgwRemote.ReportProgress(result = 0, frmMain.Message[8]);
                         if (!SearchDevice_VCOM(ID, ref COM))
                         {
-                            bgwRemote.ReportProgress(j = -1, frmMain.Message[9]);
+                            bgwRemote.ReportProgress(result = -1, frmMain.Message[9]);
                         }
                     }
                     #endregion
@@ -2164,11 +2159,11 @@ namespace RenraTro
                         // ends only when a device is seen or Cancel is pressed.
                         while (MasterGetMAC == "")
                         {
-                            bgwRemote.ReportProgress(j = 0, frmMain.Message[78] + " " + (stpw.ElapsedMilliseconds / 1000).ToString() + " sec");
+                            bgwRemote.ReportProgress(result = 0, frmMain.Message[78] + " " + (stpw.ElapsedMilliseconds / 1000).ToString() + " sec");
                             if (exitDownload)
                             {
 
-                                bgwRemote.ReportProgress(j = 0, frmMain.Message[41]);
+                                bgwRemote.ReportProgress(result = 0, frmMain.Message[41]);
                                 return;
                             }
                             System.Windows.Forms.Application.DoEvents();
@@ -2181,11 +2176,11 @@ namespace RenraTro
                         // paired.
                         while (!devinfo.Authenticated)
                         {
-                            bgwRemote.ReportProgress(j = 0, frmMain.Message[80] + " " + (stpw.ElapsedMilliseconds / 1000).ToString() + " sec");
+                            bgwRemote.ReportProgress(result = 0, frmMain.Message[80] + " " + (stpw.ElapsedMilliseconds / 1000).ToString() + " sec");
                             if (exitDownload)
                             {
 
-                                bgwRemote.ReportProgress(j = 0, frmMain.Message[41]);
+                                bgwRemote.ReportProgress(result = 0, frmMain.Message[41]);
                                 return;
                             }
                             System.Windows.Forms.Application.DoEvents();
@@ -2200,13 +2195,13 @@ namespace RenraTro
                         #endregion
                         if (status)
                         {
-                            bgwRemote.ReportProgress(j = 0, frmMain.Message[72]);
+                            bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
                             // A result of 0 replaces hComm with the port from the connection. If
                             // that port is open, PortOpen below returns at once and keeps its
                             // settings.
-                            j = Bt.Connect(1, deviceMAC, devicePIN);
+                            result = Bt.Connect(1, deviceMAC, devicePIN);
                            
-                            if (j == 0)
+                            if (result == 0)
                             {
                                 hComm = Bt.BTport;
                             }
@@ -2229,27 +2224,27 @@ namespace RenraTro
                     #region [*** RF SPP Slave ***]
                     if (!OtherConnect)
                     {
-                        bgwRemote.ReportProgress(j = 0, frmMain.Message[8]);
+                        bgwRemote.ReportProgress(result = 0, frmMain.Message[8]);
                           
                         status = true;
                         
                         if (status)
                         {
-                            bgwRemote.ReportProgress(j = 0, frmMain.Message[72]);
+                            bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
                           
                             // Loads the port stored for the selected MAC into recrodCom before
                             // connecting.
                             getBTCOM();
                             BTCom = recrodCom;
 
-                            j = Bt.Connect(2, deviceMAC, devicePIN);
+                            result = Bt.Connect(2, deviceMAC, devicePIN);
                             if (exitDownload)
                             {
-                                bgwRemote.ReportProgress(j = -1, frmMain.Message[16]);
+                                bgwRemote.ReportProgress(result = -1, frmMain.Message[16]);
                                 return;
                             }
 
-                            if (j == 0)
+                            if (result == 0)
                             {
                                 hComm = Bt.BTport;
                             }
@@ -2266,8 +2261,8 @@ namespace RenraTro
                     #endregion
                     break;
             }
-            // The port is opened only when the setup stage left j at 0.
-            if (j == 0)
+            // The port is opened only when the setup stage left result at 0.
+            if (result == 0)
             {                
                 #region [*** 開啟 Port ***] (USB/RS232 and SPP)
                 // Opened at 9600. The chosen BaudRate is applied later, where hComm.BaudRate is
@@ -2288,11 +2283,11 @@ namespace RenraTro
                             default: EnterRemoteMode[2] = 0x32; break;
                         }
 
-                        j = -3;
+                        result = -3;
                 
                         // Sends the command once per entry in baudrateData, and the first reply
                         // decides. A 0x0F echo is accepted and bytes 1 to 3 are then sent; any
-                        // other reply is a protocol error. With no reply at all, j stays -3.
+                        // other reply is a protocol error. With no reply at all, result stays -3.
                         // BaudRate is overwritten with each value tried, so after a success it
                         // holds that attempt's rate, not the user's choice.
                         for (i = 0; i < baudrateData.Length; i++)
@@ -2307,7 +2302,7 @@ namespace RenraTro
                             {
                                 if (g_cReceBuf[0] == 0x0F)
                                 {
-                                    j = 0;
+                                    result = 0;
 
                                     WritePort(EnterRemoteMode, 1, 3);
 
@@ -2317,7 +2312,7 @@ namespace RenraTro
                                 }
                                 else 
                                 {
-                                    bgwRemote.ReportProgress(j = -2, frmMain.Message[10]);
+                                    bgwRemote.ReportProgress(result = -2, frmMain.Message[10]);
                                     break;
                                 }
 
@@ -2325,14 +2320,14 @@ namespace RenraTro
                             #endregion
                         }
 
-                        if (j == -3)
+                        if (result == -3)
                         {
-                            bgwRemote.ReportProgress(j, frmMain.Message[11]);
+                            bgwRemote.ReportProgress(result, frmMain.Message[11]);
                         }
                     }
                     #endregion
 
-                    if (j == 0)
+                    if (result == 0)
                     {
                         hComm.BaudRate = BaudRate;
                         hComm.RtsEnable = true;
@@ -2342,16 +2337,16 @@ namespace RenraTro
                         // Every 500 ms this sends EnterRemoteMode from index 4 onward. It then
                         // waits for a reply that begins with ACK and carries the first packet
                         // after it. i counts polls that return fewer than 4 bytes. From the 30th
-                        // such poll j becomes -2, and the loop stops on the next pass, after at
+                        // such poll result becomes -2, and the loop stops on the next pass, after at
                         // least 30 × 500 ms = 15 s of sleeps.
                         i = 0;
-                        bgwRemote.ReportProgress(j, frmMain.Message[12]);
+                        bgwRemote.ReportProgress(result, frmMain.Message[12]);
                         while (true)
                         {
                             #region [* Variable Initial *]
                             if (exitDownload)
                             {
-                                j = -1;
+                                result = -1;
                                 break;
                             }
                             #endregion
@@ -2379,7 +2374,7 @@ namespace RenraTro
                                 {
                                     byte[] buff = new byte[g_cReceBuf.Length - protocol_ACK.Length];
                                     // A reply of exactly the 4 ACK bytes carries no packet. The
-                                    // loop then ends with j still 0, and reception continues in
+                                    // loop then ends with result still 0, and reception continues in
                                     // the loop below.
                                     if (buff.Length <= 0)
                                     {
@@ -2410,10 +2405,10 @@ namespace RenraTro
                                     {
                                         WritePort(protocol_ACK, 0, protocol_ACK.Length);
                                         recvData.Add(buff);
-                                        // find_index remembers the last reply (1 = ACK, 2 = NAK)
+                                        // lastReply remembers the last reply (1 = ACK, 2 = NAK)
                                         // so the receive loop can repeat it when a read comes back
                                         // empty.
-                                        find_index = 1;
+                                        lastReply = 1;
                                     }
                                     else
                                     {
@@ -2422,14 +2417,14 @@ namespace RenraTro
                                         // read on its own, then asks for a resend.
                                         ReadPort(ref g_cReceBuf, 0, 0, true,1);
                                         WritePort(protocol_NAK, 0, protocol_NAK.Length);
-                                        find_index = 2;
+                                        lastReply = 2;
                                     }
                                     #endregion
                                     break;
                                 }
                                 else
                                 {
-                                    bgwRemote.ReportProgress(j = -2, frmMain.Message[10]);
+                                    bgwRemote.ReportProgress(result = -2, frmMain.Message[10]);
                                 }                            
                             }
                             else
@@ -2437,20 +2432,20 @@ namespace RenraTro
                                 i++;
                             }
                             #region [*** Error ***]
-                            if (j < 0)
+                            if (result < 0)
                             {
                                 break;
                             }
                             #endregion
                             if (i >= 30)
                             {
-                                bgwRemote.ReportProgress(j = -2, frmMain.Message[13]);
+                                bgwRemote.ReportProgress(result = -2, frmMain.Message[13]);
                             }
                         }
                         #endregion                        
                     }
 
-                    if (j == 0)
+                    if (result == 0)
                     {
                         #region [*** Receive data ***]
                         // i is the number of the next record, starting at 1, so after n good
@@ -2472,7 +2467,7 @@ namespace RenraTro
                             #region [** Error Check  & Initial **]
                             if (exitDownload)
                             {
-                                j = -1;
+                                result = -1;
                                 break;
                             }           
                             #endregion
@@ -2499,11 +2494,11 @@ namespace RenraTro
                             // after five bad packets in a row.
                             if (g_cReceBuf.Length == 0)
                             {
-                                if (find_index == 1)
+                                if (lastReply == 1)
                                 {
                                     WritePort(protocol_ACK, 0, protocol_ACK.Length);
                                 }
-                                else if (find_index == 2)
+                                else if (lastReply == 2)
                                 {
                                     WritePort(protocol_NAK, 0, protocol_NAK.Length);
                                 }
@@ -2515,7 +2510,7 @@ namespace RenraTro
                             #region [*** Commad Response ***]
                             // The 5-byte end reply is answered with "Time", the PC clock as
                             // yyyyMMddHHmmss, and 0x0D: 4 + 14 + 1 = 19 bytes, the size of
-                            // msgSendTimeNow. This is the normal exit with j still 0.
+                            // msgSendTimeNow. This is the normal exit with result still 0.
                             if (g_cReceBuf.Length == 5 && memcmp(protocol_Remote, 0, g_cReceBuf, 0, protocol_Remote.Length)) // Respone 4F 56 45 52 0D
                             {                           
                                 StrToByteArray("Time" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "\x0D", ref msgSendTimeNow);
@@ -2544,27 +2539,27 @@ namespace RenraTro
                                 // overwritten by the next read.
                                 if (byteTemp[1] == g_cReceBuf[g_cReceBuf.Length - 2] && byteTemp[0] == g_cReceBuf[g_cReceBuf.Length - 3])
                                 {
-                                    test = 0;
+                                    badPackets = 0;
                                     bgwRemote.ReportProgress(i, frmMain.Message[14] + " " + i.ToString() + " " + frmMain.Message[15]);
                                     recvData.Add(g_cReceBuf);
                                     WritePort(protocol_ACK, 0, protocol_ACK.Length);
-                                    find_index = 1;
+                                    lastReply = 1;
                                     i++;
                                 }
                                 else
                                 {
-                                    // test counts consecutive bad packets. The fifth sets j to -2
+                                    // badPackets counts consecutive bad packets. The fifth sets result to -2
                                     // and ends the loop; earlier ones flush input and send NAK.
-                                    test++;
-                                    if (test >= 5)
+                                    badPackets++;
+                                    if (badPackets >= 5)
                                     {
-                                        bgwRemote.ReportProgress(j = -2, frmMain.Message[10]);
+                                        bgwRemote.ReportProgress(result = -2, frmMain.Message[10]);
                                     }
                                     else
                                     {
                                         ReadPort(ref g_cReceBuf, 0, 0, true,1);//CheckData：CRC Fail
                                         WritePort(protocol_NAK, 0, protocol_NAK.Length);
-                                        find_index = 2;
+                                        lastReply = 2;
                                     }
 
                                 }
@@ -2574,11 +2569,11 @@ namespace RenraTro
                             {
                                 // A packet of fewer than three bytes throws during the checksum
                                 // check and counts as a bad packet. Only the input is flushed: no
-                                // NAK is sent, and find_index keeps its previous value.
-                                test++;
-                                if (test >= 5)
+                                // NAK is sent, and lastReply keeps its previous value.
+                                badPackets++;
+                                if (badPackets >= 5)
                                 {
-                                    bgwRemote.ReportProgress(j = -2, frmMain.Message[10]);
+                                    bgwRemote.ReportProgress(result = -2, frmMain.Message[10]);
                                 }
                                 else
                                 {
@@ -2588,7 +2583,7 @@ namespace RenraTro
                             }
                             #endregion
                             #region [*** Error ***] 
-                            if (j < 0)
+                            if (result < 0)
                             {
                                 break;
                             }
@@ -2607,7 +2602,7 @@ namespace RenraTro
                     {
                         bgwRemote.ReportProgress(0, frmMain.Message[16]);
                     }
-                     else if (j == 0)
+                     else if (result == 0)
                     {
                         bgwRemote.ReportProgress(i - 1, frmMain.Message[14] + " " + (i - 1).ToString() + " " + frmMain.Message[15]);
                         bgwRemote.ReportProgress(0, frmMain.Message[17]);//upload successed _OK
@@ -2619,7 +2614,7 @@ namespace RenraTro
                     bgwRemote.ReportProgress(0, frmMain.Message[18]);
                 }
                 #endregion
-                // Closes the port opened above; when j was not 0, this stage opened nothing.
+                // Closes the port opened above; when result was not 0, this stage opened nothing.
                 PortClose();
             }
         }

@@ -856,7 +856,6 @@ namespace RenraTro
         /// </summary>
         public bool PortOpen(string Port, int BaudRate, System.IO.Ports.Parity Parity, int DataBits, System.IO.Ports.StopBits StopBits, Boolean RtsEnable, Boolean DtrEnable)
         {
-            List<string> PortList = new List<string>();
             try
             {
                 hComm.PortName = Port;
@@ -1057,15 +1056,12 @@ namespace RenraTro
                                     if ((deviceID[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0) && 
                                         (deviceID[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0))                                
                                     {
-                                        uint tmpVID = ID[i].VID;
-                                        uint tmpPID = ID[i].PID;
                                         CompareDevice = true;
                                         break;
                                     }
                                 }
                                 if (CompareDevice)
                                 {
-                                    string[] DecString = deviceID[1].Split(new char[] { '&' });                                 
                                     string tmpStr = record2["Caption"].ToString().Trim();
                                     if (tmpStr.IndexOf("(COM") >= 0)
                                     {
@@ -1141,7 +1137,7 @@ namespace RenraTro
             string rd_str = "";
             lookUpTable.Clear();
             rd_str = streamReader.ReadLine();
-            short lengthCount = 0;
+            short sequence = 0;
             while (rd_str != null)
             {                
                 // Each line of the file becomes one frame. StreamReader.ReadLine strips CR, LF and
@@ -1149,7 +1145,7 @@ namespace RenraTro
                 // therefore the only one in it, apart from a sequence or length byte that happens
                 // to equal 0x0D in the Bluetooth layout.
                 byte[] temp = new byte[rd_str.Length + 3];
-                byte[] PacketLength = new byte[] { };
+                byte[] checksum = new byte[] { };
                 byte[] tmpData = new byte[] { };
                 short sum = 0;
                 PromptingToArray(rd_str, ref tmpData);
@@ -1192,9 +1188,9 @@ namespace RenraTro
                             // index 1 is used as the high byte.
                             sum += temp[i];
                         }
-                        PacketLength = BitConverter.GetBytes(sum);
-                        temp[temp.Length - 3] = (PacketLength[1] == 0x0D ? (byte)0x0E : PacketLength[1]);//(byte)((sum & 0xFF00) >> 8);
-                        temp[temp.Length - 2] = (PacketLength[0] == 0x0D ? (byte)0x0E : PacketLength[0]);//(byte)(sum & 0xFF);
+                        checksum = BitConverter.GetBytes(sum);
+                        temp[temp.Length - 3] = (checksum[1] == 0x0D ? (byte)0x0E : checksum[1]);//(byte)((sum & 0xFF00) >> 8);
+                        temp[temp.Length - 2] = (checksum[0] == 0x0D ? (byte)0x0E : checksum[0]);//(byte)(sum & 0xFF);
                         temp[temp.Length - 1] = 0x0D;
                         break;
                     // Bluetooth frame layout is sequence byte, total frame length as two bytes
@@ -1204,10 +1200,10 @@ namespace RenraTro
                     default:
                         temp = new byte[tmpData.Length + 6];
                         memset(ref temp, 0x00, 0, temp.Length);
-                        if (lengthCount == 0) { temp[0] = Convert.ToByte(lengthCount); } else { temp[0] = Convert.ToByte((lengthCount % 256)); }
+                        if (sequence == 0) { temp[0] = Convert.ToByte(sequence); } else { temp[0] = Convert.ToByte((sequence % 256)); }
                         // The sequence runs 0, 1, ..., 255 and then restarts at 0, so the modulo
                         // never changes the value. In USB mode it is never advanced and stays 0.
-                        if (lengthCount <= 254) { lengthCount++; } else { lengthCount = 0; }
+                        if (sequence <= 254) { sequence++; } else { sequence = 0; }
                         temp[1] = (byte)((tmpData.Length + 6) / 256);
                         temp[2] = (byte)((tmpData.Length + 6) % 256);
                         Array.Copy(tmpData, 0, temp, 3, tmpData.Length);
@@ -1215,9 +1211,9 @@ namespace RenraTro
                         {
                             sum += temp[i];
                         }
-                        PacketLength = BitConverter.GetBytes(sum);
-                        temp[temp.Length - 3] = (PacketLength[1] == 0x0D ? (byte)0x0E : PacketLength[1]);//(byte)((sum & 0xFF00) >> 8);
-                        temp[temp.Length - 2] = (PacketLength[0] == 0x0D ? (byte)0x0E : PacketLength[0]);//(byte)(sum & 0xFF);
+                        checksum = BitConverter.GetBytes(sum);
+                        temp[temp.Length - 3] = (checksum[1] == 0x0D ? (byte)0x0E : checksum[1]);//(byte)((sum & 0xFF00) >> 8);
+                        temp[temp.Length - 2] = (checksum[0] == 0x0D ? (byte)0x0E : checksum[0]);//(byte)(sum & 0xFF);
                         temp[temp.Length - 1] = 0x0D;
                         break;
                 }
@@ -1235,7 +1231,7 @@ namespace RenraTro
             StrToByteArray("OVER\r", ref SendOver);
             byte[] temp2 = new byte[8];
             Array.Copy(SendOver, 0, temp2, 3, SendOver.Length);
-            temp2[0] = Convert.ToByte(lengthCount);
+            temp2[0] = Convert.ToByte(sequence);
             temp2[1] = Convert.ToByte(temp2.Length / 255);
             temp2[2] = Convert.ToByte(temp2.Length % 255);
             lookUpTable.Add(temp2);
@@ -1848,7 +1844,7 @@ namespace RenraTro
         {
             string ComFilePath = "C:\\RecordMacCOM.log";
             ZAC.Rec_MAC_COM RecordMC = new ZAC.Rec_MAC_COM();  // 用來錄製 MAC 和 COM Port
-            string tmpMAC = "";
+            string lastCom = "";
             int seachTimeOut = 60000;
             List<string> bt_comport = new List<string>();
             Boolean SeachCOM = false;         
@@ -1878,10 +1874,10 @@ namespace RenraTro
                         if (MasterExit == true) { return; }
                         // The section is the address and the key is "COM"; "COM" and "" both mean
                         // no port is recorded.
-                        tmpMAC = Config.ContentReader(MasterMAC, "COM", "COM", ComFilePath).Trim(); // Read COMx use blue mac last
+                        lastCom = Config.ContentReader(MasterMAC, "COM", "COM", ComFilePath).Trim(); // Read COMx use blue mac last
                         try
                         {
-                            switch (tmpMAC)
+                            switch (lastCom)
                             {
                                 case "COM":
                                 case "":
@@ -1895,20 +1891,20 @@ namespace RenraTro
                                     }
                                 default:  //  Last use BT-COM port first to be tested 
                                     {
-                                        viewMessage(" Open last BT com : [" + tmpMAC + "]");
+                                        viewMessage(" Open last BT com : [" + lastCom + "]");
                                         // A successful open shows the remembered port exists. It
                                         // is closed at once so the download can open it.
-                                        if (!PortOpen(tmpMAC, 115200, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One, false, false))
+                                        if (!PortOpen(lastCom, 115200, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One, false, false))
                                         {
                                             if (MasterExit == true) { return; }
-                                            viewMessage("  Open last BT com  : [" + tmpMAC + "] fail");
+                                            viewMessage("  Open last BT com  : [" + lastCom + "] fail");
                                             bt_comport = this.searchComport(MasterMAC, seachTimeOut);  // search blue mac belong com Port
 
                                             if (bt_comport.Count <= 0) { SeachCOM = true; }
                                         }
                                         else
                                         {
-                                            bt_comport.Add(tmpMAC);
+                                            bt_comport.Add(lastCom);
                                             PortClose();
                                             SeachCOM = false;   if (MasterExit == true) { return; }
                                         }
@@ -1969,7 +1965,7 @@ namespace RenraTro
                 {
                     foreach (ManagementObject obj in moSearch.Get())
                     {
-                        ManagementObject mo = (ManagementObject)obj;
+                        ManagementObject mo = obj;
                         object name = mo.GetPropertyValue("DeviceID");
                         object PNPDeviceID = mo.GetPropertyValue("PNPDeviceID");
                         if (PNPDeviceID.ToString().IndexOf(Mac.ToUpper()) > -1)

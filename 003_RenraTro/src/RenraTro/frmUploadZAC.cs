@@ -141,9 +141,9 @@ namespace RenraTro {
         {
             // Get_Localinformation must return 12 hex digits without separators for the 6-byte
             // conversion.
-            System.Array.Copy((Array)stringHextoByte(frmMain.Get_Localinformation()), 0, (Array)send_BT_Mac, 5, 6);
+            System.Array.Copy(stringHextoByte(frmMain.Get_Localinformation()), 0, send_BT_Mac, 5, 6);
             byte[] data = Encoding.ASCII.GetBytes(devicePIN);
-            System.Array.Copy(data, 0, (Array)send_BT_Pin, 5, 8);
+            System.Array.Copy(data, 0, send_BT_Pin, 5, 8);
 
             if (PortOpen(usbCOM, 115200, Parity.None, 8, StopBits.One, false, false))
             {
@@ -204,12 +204,12 @@ namespace RenraTro {
                                 return;
                             }
 
-                            byte[] x = new byte[6];
+                            byte[] mac = new byte[6];
                             // Bytes 6 to 11 are the ones after the 6-byte header checked above.
-                            System.Array.Copy(g_cReceBuf, 6, x, 0, 6);//antenna PIN
+                            System.Array.Copy(g_cReceBuf, 6, mac, 0, 6);//antenna MAC
 
                             PIN_code = devicePIN;
-                            MAC_code = frmMain.ToHexString(x);
+                            MAC_code = frmMain.ToHexString(mac);
                             result = 0;
                             WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
                             ReadPort(ref g_cReceBuf, 3000, 5);//read ACK
@@ -336,9 +336,9 @@ namespace RenraTro {
 
             BluetoothDeviceInfo bdi = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
 
-            Guid gotSCO = BluetoothService.SerialPort;
+            Guid serialPortService = BluetoothService.SerialPort;
 
-            bdi.SetServiceState(gotSCO, true);
+            bdi.SetServiceState(serialPortService, true);
             Stopwatch sw = new Stopwatch();
             sw.Reset();
             sw.Start();
@@ -536,7 +536,7 @@ namespace RenraTro {
             {
                 if (Convert.ToString(cbxDevicesMac.GetType()) == Convert.ToString(typeof(ComboBox)))
                 {
-                    ComboBox mycontrol = ((ComboBox)cbxDevicesMac);
+                    ComboBox mycontrol = cbxDevicesMac;
                     mycontrol.LostFocus += MacCbx_LostFocus;
                     mycontrol.GotFocus += MacCbx_GotFocus;
                 }
@@ -1500,8 +1500,6 @@ namespace RenraTro {
         /// </summary>
         public bool PortOpen(string Port, int BaudRate, System.IO.Ports.Parity Parity, int DataBits, System.IO.Ports.StopBits StopBits, bool RtsEnable, bool DtrEnable)
         {
-            List<string> myComPorts = new List<string>();
-
             try
             {
                 hComm.PortName = Port;
@@ -2584,8 +2582,7 @@ namespace RenraTro {
             }
             else
             {
-                string test = recrodCom;
-                switch (test)
+                switch (recrodCom)
                 {
                     case null:
                     case "":
@@ -2648,8 +2645,8 @@ namespace RenraTro {
                         {
                             if (BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text) == true)
                             {
-                                Guid gotSCO = BluetoothService.SerialPort;
-                                bool check = e.Device.SetServiceState(gotSCO, true);
+                                Guid serialPortService = BluetoothService.SerialPort;
+                                e.Device.SetServiceState(serialPortService, true);
                                 Thread.Sleep(20);
 
                                 spaired = true;
@@ -2687,8 +2684,8 @@ namespace RenraTro {
                         {
                             if (BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text) == true)
                             {
-                                Guid gotSCO = BluetoothService.SerialPort;
-                                bool check = e.Device.SetServiceState(gotSCO, true);
+                                Guid serialPortService = BluetoothService.SerialPort;
+                                e.Device.SetServiceState(serialPortService, true);
                                 Thread.Sleep(20);
 
                                 spaired = true;
