@@ -419,17 +419,17 @@ namespace RenraTro
 				ReflashCommInfo(!chkOtherConnect.Checked);
 				if (!chkOtherConnect.Checked)
 				{
-					string devicInformtion = BT.GetDevicInformtion();
-					if (devicInformtion.Length == 12)
+					string mac_addr = BT.GetDevicInformtion();
+					if (mac_addr.Length == 12)
 					{
 						// A 12-character value is shown in the ' : ' form. Inserting at 2, 7, 12,
 						// 17 and 22 turns 001122334455 into 00 : 11 : 22 : 33 : 44 : 55. Any other
 						// length shows No MAC.
 						for (int i = 0; i < 5; i++)
 						{
-							devicInformtion = devicInformtion.Insert(i * 5 + 2, " : ");
+							mac_addr = mac_addr.Insert(i * 5 + 2, " : ");
 						}
-						lblPCMac.Text = devicInformtion;
+						lblPCMac.Text = mac_addr;
 					}
 					else
 					{
@@ -492,15 +492,15 @@ namespace RenraTro
 				chkOtherConnect.Visible = true;
 				if (!chkOtherConnect.Checked)
 				{
-					string devicInformtion = BT.GetDevicInformtion();
-					if (devicInformtion.Length == 12)
+					string mac_addr = BT.GetDevicInformtion();
+					if (mac_addr.Length == 12)
 					{
 						// Same formatting as in chkOtherConnect_CheckedChanged.
 						for (int i = 0; i < 5; i++)
 						{
-							devicInformtion = devicInformtion.Insert(i * 5 + 2, " : ");
+							mac_addr = mac_addr.Insert(i * 5 + 2, " : ");
 						}
-						lblPCMac.Text = devicInformtion;
+						lblPCMac.Text = mac_addr;
 					}
 					else
 					{
@@ -603,14 +603,14 @@ namespace RenraTro
 		/// </summary>
 		private string ArrayToPrompting(byte[] data, int offset, int length)
 		{
-			byte[] bytes = Encoding.Convert(Encoding.Default, Encoding.UTF8, data);
-			string text = Encoding.UTF8.GetString(bytes);
-			int num = text.IndexOf("\0");
-			if (num >= 0)
+			byte[] bData = Encoding.Convert(Encoding.Default, Encoding.UTF8, data);
+			string str = Encoding.UTF8.GetString(bData);
+			int IdxStopFlag = str.IndexOf("\0");
+			if (IdxStopFlag >= 0)
 			{
-				text = text.Substring(0, num);
+				str = str.Substring(0, IdxStopFlag);
 			}
-			return text;
+			return str;
 		}
 
 		/// <summary>
@@ -619,11 +619,11 @@ namespace RenraTro
 		/// </summary>
 		private void PromptingToArray(string str, ref byte[] data)
 		{
-			byte[] bytes = Encoding.Unicode.GetBytes(str);
-			byte[] bytes2 = Encoding.Convert(Encoding.Unicode, Encoding.Default, bytes);
-			data = new byte[bytes2.Length];
+			byte[] unicodeBytes = Encoding.Unicode.GetBytes(str);
+			byte[] ansiBytes = Encoding.Convert(Encoding.Unicode, Encoding.Default, unicodeBytes);
+			data = new byte[ansiBytes.Length];
 			memset(ref data, 0, 0, data.Length);
-			Array.Copy(bytes2, 0, data, 0, bytes2.Length);
+			Array.Copy(ansiBytes, 0, data, 0, ansiBytes.Length);
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace RenraTro
 		private void ReflashCommInfo(bool addAuto)
 		{
 			List<string> PortNames = new List<string>();
-			string text = cbxComport.Text;
+			string OrgDefaultPort = cbxComport.Text;
 			GetSerialPortNames(ref PortNames);
 			cbxComport.Items.Clear();
 			cbxComport.Text = "";
@@ -649,9 +649,9 @@ namespace RenraTro
 			{
 				return;
 			}
-			if (text != "")
+			if (OrgDefaultPort != "")
 			{
-				cbxComport.Text = text;
+				cbxComport.Text = OrgDefaultPort;
 			}
 			else
 			{
@@ -661,8 +661,8 @@ namespace RenraTro
 
 		private void ReadComSetting()
 		{
-			bool flag = false;
-			string s = "";
+			bool DataExist = false;
+			string merge = "";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
@@ -672,26 +672,26 @@ namespace RenraTro
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 3)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 3)
 				{
 					try
 					{
-						cbxComport.Text = array[0];
-						cbxBaudrate.Text = array[1];
+						cbxComport.Text = ConvertType[0];
+						cbxBaudrate.Text = ConvertType[1];
 						// A stored download index beyond the list is reset to 0.
-						if (int.Parse(array[2]) > cbxDownload.Items.Count - 1)
+						if (int.Parse(ConvertType[2]) > cbxDownload.Items.Count - 1)
 						{
-							array[2] = "0";
+							ConvertType[2] = "0";
 						}
-						cbxDownload.SelectedIndex = int.Parse(array[2]);
-						if (array.Length >= 5 && array[4] == "1")
+						cbxDownload.SelectedIndex = int.Parse(ConvertType[2]);
+						if (ConvertType.Length >= 5 && ConvertType[4] == "1")
 						{
 							chkOtherConnect.Checked = true;
-							if (array.Length >= 6)
+							if (ConvertType.Length >= 6)
 							{
-								cbxComport.Text = array[5];
+								cbxComport.Text = ConvertType[5];
 							}
 						}
 						// cnn is a single shared field and each Read* call below opens its own
@@ -705,17 +705,17 @@ namespace RenraTro
 						// Field 3 selects the MAC entry and its PIN. An index outside
 						// PIN_Code_Record throws into the catch, which then resets the boxes to
 						// index 0.
-						cbxDevicesMac.SelectedIndex = int.Parse(array[3]);
-						txtDevicesPIN.Text = PIN_Code_Record[int.Parse(array[3])];
-						flag = true;
+						cbxDevicesMac.SelectedIndex = int.Parse(ConvertType[3]);
+						txtDevicesPIN.Text = PIN_Code_Record[int.Parse(ConvertType[3])];
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!DataExist)
 			{
 				cbxComport.SelectedIndex = 0;
 				cbxBaudrate.SelectedIndex = 0;
@@ -734,38 +734,38 @@ namespace RenraTro
 
 		private void ReadBTMAC()
 		{
-			bool flag = false;
-			string s = "";
-			string str = "BT MAC";
+			bool DataExist = false;
+			string merge = "";
+			string name = "BT MAC";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 5)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 5)
 				{
 					try
 					{
 						cbxDevicesMac.Items.Clear();
 						for (int i = 0; i < 5; i++)
 						{
-							cbxDevicesMac.Items.Add(array[i]);
+							cbxDevicesMac.Items.Add(ConvertType[i]);
 						}
-						flag = true;
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!DataExist)
 			{
 				cbxDevicesMac.Items.Clear();
 				for (int j = 1; j < 6; j++)
@@ -783,51 +783,51 @@ namespace RenraTro
 		/// </summary>
 		private void ReadBTPIN()
 		{
-			bool flag = false;
-			string s = "";
-			string str = "BT PIN";
+			bool DataExist = false;
+			string merge = "";
+			string name = "BT PIN";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 5)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 5)
 				{
 					try
 					{
 						PIN_Code_Record.Clear();
-						for (int i = 0; i < array.Length; i++)
+						for (int i = 0; i < ConvertType.Length; i++)
 						{
-							PIN_Code_Record.Add(array[i]);
+							PIN_Code_Record.Add(ConvertType[i]);
 						}
 						// A sixth field holds the PC PIN written by UpdateBTPIN.
-						if (array.Length == 6)
+						if (ConvertType.Length == 6)
 						{
-							txtPCPin.Text = array[5];
+							txtPCPin.Text = ConvertType[5];
 						}
-						flag = true;
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
 			// Default PINs start at 12345678 and step by 11111111: 12345678, 23456789, 34567900,
 			// 45679011, 56790122. The PC PIN defaults to 12345678.
-			if (!flag)
+			if (!DataExist)
 			{
-				int num = 12345678;
+				int tmp = 12345678;
 				for (int j = 1; j < 6; j++)
 				{
-					PIN_Code_Record.Add(num.ToString());
-					num += 11111111;
+					PIN_Code_Record.Add(tmp.ToString());
+					tmp += 11111111;
 				}
 				txtDevicesPIN.Text = PIN_Code_Record[0];
 				txtPCPin.Text = "12345678";
@@ -841,38 +841,38 @@ namespace RenraTro
 		/// </summary>
 		private void ReadBTCOM()
 		{
-			bool flag = false;
-			string s = "";
-			string str = "BT COM";
+			bool DataExist = false;
+			string merge = "";
+			string name = "BT COM";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 5)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 5)
 				{
 					try
 					{
 						RecordBTComPort.Clear();
 						for (int i = 0; i < 5; i++)
 						{
-							RecordBTComPort.Add(array[i]);
+							RecordBTComPort.Add(ConvertType[i]);
 						}
-						flag = true;
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!DataExist)
 			{
 				for (int j = 1; j < 6; j++)
 				{
@@ -895,21 +895,21 @@ namespace RenraTro
 				return;
 			}
 			byte[] data = new byte[0];
-			bool flag = false;
-			string str = "";
-			str = cbxComport.Text + "\u0003" + cbxBaudrate.Text + "\u0003" + cbxDownload.SelectedIndex + "\u0003";
+			bool DataExist = false;
+			string merge = "";
+			merge = cbxComport.Text + "\u0003" + cbxBaudrate.Text + "\u0003" + cbxDownload.SelectedIndex + "\u0003";
 			try
 			{
-				str = str + cbxDevicesMac.SelectedIndex + "\u0003";
+				merge = merge + cbxDevicesMac.SelectedIndex + "\u0003";
 				if (chkOtherConnect.Checked)
 				{
-					str += "1";
+					merge += "1";
 				}
 				else
 				{
-					str += "0";
+					merge += "0";
 				}
-				str = str + "\u0003" + cbxComport.Text;
+				merge = merge + "\u0003" + cbxComport.Text;
 				UpdateBTMAC();
 				UpdateBTPIN();
 				UpdateBTCOM();
@@ -917,21 +917,21 @@ namespace RenraTro
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
 			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = 'Send Application';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
 			// Inserts when no record exists and updates otherwise. The content is bound as binary:
 			// text encoded in the system ANSI code page.
-			if (!flag)
+			if (!DataExist)
 			{
 				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('Send Application',@btyContent);";
 			}
@@ -952,40 +952,40 @@ namespace RenraTro
 
 		private void UpdateBTMAC()
 		{
-			bool flag = false;
+			bool DataExist = false;
 			byte[] data = new byte[0];
-			string str = "";
-			string str2 = "BT MAC";
+			string merge = "";
+			string name = "BT MAC";
 			try
 			{
 				for (int i = 0; i < cbxDevicesMac.Items.Count - 1; i++)
 				{
-					str = str + cbxDevicesMac.Items[i].ToString().ToUpper() + "\u0003";
+					merge = merge + cbxDevicesMac.Items[i].ToString().ToUpper() + "\u0003";
 				}
-				str += cbxDevicesMac.Items[cbxDevicesMac.Items.Count - 1].ToString().ToUpper();
+				merge += cbxDevicesMac.Items[cbxDevicesMac.Items.Count - 1].ToString().ToUpper();
 			}
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			if (!flag)
+			if (!DataExist)
 			{
-				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + name + "',@btyContent);";
 			}
 			else
 			{
-				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + name + "';";
 			}
 			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
 			oleDbCommand.ExecuteNonQuery();
@@ -995,10 +995,10 @@ namespace RenraTro
 
 		private void UpdateBTPIN()
 		{
-			bool flag = false;
+			bool DataExist = false;
 			byte[] data = new byte[0];
-			string str = "";
-			string str2 = "BT PIN";
+			string merge = "";
+			string name = "BT PIN";
 			try
 			{
 				// One PIN per MAC entry, then the trimmed PC PIN, which gives the 6 fields
@@ -1006,32 +1006,32 @@ namespace RenraTro
 				// what was joined so far.
 				for (int i = 0; i < cbxDevicesMac.Items.Count; i++)
 				{
-					str = str + PIN_Code_Record[i].ToUpper() + "\u0003";
+					merge = merge + PIN_Code_Record[i].ToUpper() + "\u0003";
 				}
-				str += txtPCPin.Text.ToUpper().Trim();
+				merge += txtPCPin.Text.ToUpper().Trim();
 			}
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			if (!flag)
+			if (!DataExist)
 			{
-				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + name + "',@btyContent);";
 			}
 			else
 			{
-				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + name + "';";
 			}
 			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
 			oleDbCommand.ExecuteNonQuery();
@@ -1041,42 +1041,42 @@ namespace RenraTro
 
 		private void UpdateBTCOM()
 		{
-			bool flag = false;
+			bool DataExist = false;
 			byte[] data = new byte[0];
-			string str = "";
-			string str2 = "BT COM";
+			string merge = "";
+			string name = "BT COM";
 			try
 			{
 				// One COM per MAC entry. If RecordBTComPort is shorter than the MAC list, the
 				// catch keeps what was joined so far.
 				for (int i = 0; i < cbxDevicesMac.Items.Count - 1; i++)
 				{
-					str = str + RecordBTComPort[i].ToUpper() + "\u0003";
+					merge = merge + RecordBTComPort[i].ToUpper() + "\u0003";
 				}
-				str += RecordBTComPort[cbxDevicesMac.Items.Count - 1].ToUpper();
+				merge += RecordBTComPort[cbxDevicesMac.Items.Count - 1].ToUpper();
 			}
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			if (!flag)
+			if (!DataExist)
 			{
-				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + name + "',@btyContent);";
 			}
 			else
 			{
-				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + name + "';";
 			}
 			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
 			oleDbCommand.ExecuteNonQuery();
