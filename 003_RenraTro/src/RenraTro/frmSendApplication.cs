@@ -1160,9 +1160,9 @@ namespace RenraTro
 			PortNames.Clear();
 			Computer computer = new Computer();
 			IList<string> serialPortNames = computer.Ports.SerialPortNames;
-			foreach (string item in serialPortNames)
+			foreach (string sPortName in serialPortNames)
 			{
-				PortNames.Add(item);
+				PortNames.Add(sPortName);
 			}
 			PortNames.Sort();
 		}
@@ -1272,11 +1272,11 @@ namespace RenraTro
 			{
 				return result;
 			}
-			byte b = 0;
-			byte b2 = 0;
-			byte b3 = 0;
-			bool flag = false;
-			int num = 0;
+			byte received = 0;
+			byte low = 0;
+			byte high = 0;
+			bool markerSeen = false;
+			int count = 0;
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
@@ -1288,24 +1288,24 @@ namespace RenraTro
 				}
 				if (hComm.BytesToRead > 0)
 				{
-					b = (byte)hComm.ReadByte();
-					if (flag)
+					received = (byte)hComm.ReadByte();
+					if (markerSeen)
 					{
-						if (num == 0)
+						if (count == 0)
 						{
-							b2 = b;
+							low = received;
 						}
 						else
 						{
-							b3 = b;
-							result = b2 + b3 * 256;
+							high = received;
+							result = low + high * 256;
 							break;
 						}
-						num++;
+						count++;
 					}
-					else if (b == 189)
+					else if (received == 189)
 					{
-						flag = true;
+						markerSeen = true;
 					}
 				}
 			}
@@ -1326,7 +1326,7 @@ namespace RenraTro
 			}
 			hComm.ReadTimeout = 2000;
 			List<byte> list = new List<byte>();
-			int num = Count;
+			int reCount = Count;
 			Stopwatch stopwatch = new Stopwatch();
 			hComm.DiscardInBuffer();
 			stopwatch.Reset();
@@ -1343,7 +1343,7 @@ namespace RenraTro
 					stopwatch.Restart();
 				}
 			}
-			while (list.Count != num && !exitDownload);
+			while (list.Count != reCount && !exitDownload);
 			stopwatch.Stop();
 			RecvBty = list.ToArray();
 		}
@@ -1362,7 +1362,7 @@ namespace RenraTro
 				return;
 			}
 			List<byte> list = new List<byte>();
-			int num = ((!DataType) ? Count : (-1));
+			int reCount = ((!DataType) ? Count : (-1));
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
@@ -1379,12 +1379,12 @@ namespace RenraTro
 						hComm.ReadTimeout = 3000;
 						list.Add((byte)hComm.ReadByte());
 						stopwatch.Restart();
-						if (DataType && num == -1)
+						if (DataType && reCount == -1)
 						{
-							num = list[0] + 2;
+							reCount = list[0] + 2;
 						}
 					}
-					if (num != -1 && list.Count >= num)
+					if (reCount != -1 && list.Count >= reCount)
 					{
 						break;
 					}
@@ -1411,57 +1411,57 @@ namespace RenraTro
 		/// </summary>
 		private bool SearchDevice_VCOM(_HIDD[] ID, ref string COM)
 		{
-			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice");
-			bool result = false;
-			foreach (ManagementObject item in managementObjectSearcher.Get())
+			ManagementObjectSearcher Searcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice");
+			bool Found = false;
+			foreach (ManagementObject record in Searcher.Get())
 			{
-				string text = item["Dependent"].ToString();
-				string text2 = text.Split('=')[1];
-				text2 = text2.Replace('"', '\'');
-				ManagementObjectSearcher managementObjectSearcher2 = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity Where DeviceID = " + text2);
-				if (text2.IndexOf("PID") <= 0 || text2.IndexOf("VID") <= 0)
+				string DependentStr = record["Dependent"].ToString();
+				string dependent = DependentStr.Split('=')[1];
+				dependent = dependent.Replace('"', '\'');
+				ManagementObjectSearcher Searcher2 = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity Where DeviceID = " + dependent);
+				if (dependent.IndexOf("PID") <= 0 || dependent.IndexOf("VID") <= 0)
 				{
 					continue;
 				}
-				foreach (ManagementObject item2 in managementObjectSearcher2.Get())
+				foreach (ManagementObject record2 in Searcher2.Get())
 				{
-					string[] array = item2["DeviceID"].ToString().Split('\\', '\\');
-					if (array.Length != 3 || !(array[0].ToUpper() == "USB") || array[1].ToUpper().IndexOf("PID") < 0 || array[1].ToUpper().IndexOf("VID") < 0)
+					string[] deviceID = record2["DeviceID"].ToString().Split('\\', '\\');
+					if (deviceID.Length != 3 || !(deviceID[0].ToUpper() == "USB") || deviceID[1].ToUpper().IndexOf("PID") < 0 || deviceID[1].ToUpper().IndexOf("VID") < 0)
 					{
 						continue;
 					}
-					bool flag = false;
+					bool CompareDevice = false;
 					for (int i = 0; i < ID.Length; i++)
 					{
-						if (array[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0 && array[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0)
+						if (deviceID[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0 && deviceID[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0)
 						{
-							flag = true;
+							CompareDevice = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!CompareDevice)
 					{
 						continue;
 					}
-					string text3 = item2["Caption"].ToString().Trim();
-					if (text3.IndexOf("(COM") >= 0)
+					string tmpStr = record2["Caption"].ToString().Trim();
+					if (tmpStr.IndexOf("(COM") >= 0)
 					{
-						int num = text3.IndexOf("(");
-						int num2 = text3.IndexOf(")");
-						COM = text3.Substring(num + 1, num2 - num - 1);
-						result = true;
+						int indexS = tmpStr.IndexOf("(");
+						int indexE = tmpStr.IndexOf(")");
+						COM = tmpStr.Substring(indexS + 1, indexE - indexS - 1);
+						Found = true;
 						break;
 					}
 				}
-				managementObjectSearcher2.Dispose();
-				if (result)
+				Searcher2.Dispose();
+				if (Found)
 				{
 					break;
 				}
 			}
-			managementObjectSearcher.Dispose();
-			managementObjectSearcher = null;
-			return result;
+			Searcher.Dispose();
+			Searcher = null;
+			return Found;
 		}
 
 		/// <summary>
