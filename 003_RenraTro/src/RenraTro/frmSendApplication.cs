@@ -1510,9 +1510,9 @@ namespace RenraTro
 		/// </summary>
 		private void PackageRawdata(byte[] rawdata, byte[] newSettings, byte[] engine_2d)
 		{
-			byte b = 0;
-			int num = 23;
-			int num2 = 0;
+			byte lastItem = 0;
+			int offset = 23;
+			int counter = 0;
 			memset(ref package, 0, 0, package.Length);
 			Array.Copy(rawdata, 12, package, 0, 23);
 			// Each menu takes 350 bytes in the image. That is 2 + 21 caption + 10 × 21 prompts + 1
@@ -1520,252 +1520,252 @@ namespace RenraTro
 			// MakePackage writes from raw 35. Captions and prompts copy only 16 of their 21 bytes.
 			for (int i = 0; i < zacFile.menu.Length; i++)
 			{
-				package[num++] = zacFile.menu[i].font_size;
-				package[num++] = zacFile.menu[i].caption_enable;
+				package[offset++] = zacFile.menu[i].font_size;
+				package[offset++] = zacFile.menu[i].caption_enable;
 				// A caption whose first byte is 0 is skipped and stays all zero. Prompts are
 				// always copied, so an empty prompt becomes 16 spaces.
 				if (zacFile.menu[i].caption[0] != 0)
 				{
-					Text2Package(zacFile.menu[i].caption, 0, ref package, num, 16, 0, 32);
+					Text2Package(zacFile.menu[i].caption, 0, ref package, offset, 16, 0, 32);
 				}
-				num += 21;
-				num2 = 0;
+				offset += 21;
+				counter = 0;
 				for (int j = 0; j < 10; j++)
 				{
 					if (zacFile.menu[i].item[j].prompt[0] != 0)
 					{
-						// num2 counts the items with a non-empty prompt and is stored as the last
-						// of the four flag bytes.
-						num2++;
+						// counter counts the items with a non-empty prompt and is stored as the
+						// last of the four flag bytes.
+						counter++;
 					}
-					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, num, 16, 0, 32);
-					num += 21;
+					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, offset, 16, 0, 32);
+					offset += 21;
 				}
-				package[num++] = zacFile.menu[i].esc;
+				package[offset++] = zacFile.menu[i].esc;
 				for (int k = 0; k < 10; k++)
 				{
-					package[num++] = zacFile.menu[i].item[k].next;
+					package[offset++] = zacFile.menu[i].item[k].next;
 				}
-				package[num++] = zacFile.menu[i].save_caption;
-				package[num++] = zacFile.menu[i].save_selected_item;
-				package[num++] = zacFile.menu[i].pass_down;
-				package[num++] = (byte)num2;
-				num += 102;
+				package[offset++] = zacFile.menu[i].save_caption;
+				package[offset++] = zacFile.menu[i].save_selected_item;
+				package[offset++] = zacFile.menu[i].pass_down;
+				package[offset++] = (byte)counter;
+				offset += 102;
 			}
-			int num3 = 3535;
-			int num4 = 1215;
+			int formBase = 3535;
+			int formSize = 1215;
 			// Forms use the same 1215-byte stride as the raw block from 3535. Each form is 37
 			// header bytes from raw, 8 prompts of 21 (16 bytes copied, with NUL padding kept
 			// because newkey is 0), then raw form bytes 205 to 1214. With ten menus the forms
 			// start at image offset 3523, which is raw 3535 minus 12.
 			for (int l = 0; l < zacFile.form.Length; l++)
 			{
-				b = 0;
-				Array.Copy(rawdata, l * num4 + num3, package, num, 37);
-				num += 37;
-				// b is the 1-based position of the last item whose data_type is neither 0 nor in 7
-				// to 13. Types 1, 1, 1, 8, 0, 0, 0, 0 give 3; all zero gives 0.
-				for (int num5 = 7; num5 >= 0; num5--)
+				lastItem = 0;
+				Array.Copy(rawdata, l * formSize + formBase, package, offset, 37);
+				offset += 37;
+				// lastItem is the 1-based position of the last item whose data_type is neither 0
+				// nor in 7 to 13. Types 1, 1, 1, 8, 0, 0, 0, 0 give 3; all zero gives 0.
+				for (int item = 7; item >= 0; item--)
 				{
-					byte data_type = zacFile.form[l].item[num5].data_type;
+					byte data_type = zacFile.form[l].item[item].data_type;
 					if (data_type != 0 && (data_type < 7 || data_type > 13))
 					{
-						b = (byte)(num5 + 1);
+						lastItem = (byte)(item + 1);
 						break;
 					}
 				}
 				for (int m = 0; m < zacFile.form[l].item.Length; m++)
 				{
-					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, num, 16, 0, 0);
-					num += 21;
+					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, offset, 16, 0, 0);
+					offset += 21;
 				}
-				Array.Copy(rawdata, l * num4 + (num3 + 37 + 168), package, num, 1010);
-				// Only 808 is added here, so b overwrites the byte copied from form offset 1013.
-				// The remaining 202 bytes of the 1010 copied stay as they are.
-				num += 808;
-				package[num] = b;
-				num += 202;
+				Array.Copy(rawdata, l * formSize + (formBase + 37 + 168), package, offset, 1010);
+				// Only 808 is added here, so lastItem overwrites the byte copied from form offset
+				// 1013. The remaining 202 bytes of the 1010 copied stay as they are.
+				offset += 808;
+				package[offset] = lastItem;
+				offset += 202;
 			}
-			int num6 = 15685;
-			int num7 = 122;
+			int lookupBase = 15685;
+			int lookupSize = 122;
 			// Three lookup blocks of 122 bytes each from raw 15685, the stride MakePackage uses.
 			for (int n = 0; n < 3; n++)
 			{
-				Array.Copy(rawdata, n * num7 + num6, package, num, 122);
-				num += 122;
+				Array.Copy(rawdata, n * lookupSize + lookupBase, package, offset, 122);
+				offset += 122;
 			}
-			for (byte b2 = 0; b2 < 20; b2 = (byte)(b2 + 1))
+			for (byte i = 0; i < 20; i = (byte)(i + 1))
 			{
-				package[num++] = 32;
+				package[offset++] = 32;
 			}
 			// One byte after the 20 spaces is left at 0. Then 43 ascending values, 61 to 103,
 			// follow.
-			num++;
-			for (byte b3 = 0; b3 < 43; b3 = (byte)(b3 + 1))
+			offset++;
+			for (byte i = 0; i < 43; i = (byte)(i + 1))
 			{
-				package[num++] = (byte)(61 + b3);
+				package[offset++] = (byte)(61 + i);
 			}
 			// The prompt table starts at raw 16115. The strides below add up to 2404 bytes, so
 			// this walk ends at raw 18519, where the next block copy starts. Changing any count or
 			// stride must keep that sum, or every later field in the image shifts. Each slot
 			// copies 16 bytes and turns everything from the first NUL into spaces. In 21-byte
 			// slots the last 5 bytes stay 0 from the clear at the start.
-			num2 = 0;
-			for (int num8 = 0; num8 < 4; num8++)
+			counter = 0;
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num9 = 0; num9 < 8; num9++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num10 = 0; num10 < 4; num10++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num11 = 0; num11 < 3; num11++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num12 = 0; num12 < 4; num12++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num13 = 0; num13 < 8; num13++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num14 = 0; num14 < 8; num14++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num15 = 0; num15 < 6; num15++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num16 = 0; num16 < 6; num16++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num17 = 0; num17 < 5; num17++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num18 = 0; num18 < 4; num18++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num19 = 0; num19 < 4; num19++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num20 = 0; num20 < 6; num20++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num21 = 0; num21 < 8; num21++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num22 = 0; num22 < 3; num22++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num23 = 0; num23 < 5; num23++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num24 = 0; num24 < 4; num24++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num25 = 0; num25 < 5; num25++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num26 = 0; num26 < 5; num26++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num27 = 0; num27 < 3; num27++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num28 = 0; num28 < 2; num28++)
+			for (int i = 0; i < 2; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num29 = 0; num29 < 4; num29++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num30 = 0; num30 < 3; num30++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num31 = 0; num31 < 6; num31++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num32 = 0; num32 < 8; num32++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num33 = 0; num33 < 3; num33++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
 			// The 205 raw bytes from 18519 are copied, then some of them are re-encoded in place.
 			// The relative offsets map to fields MakePackage set: 56 is raw 18575 (start_form), 60
@@ -1773,71 +1773,71 @@ namespace RenraTro
 			// (Modem_Speed), and 192 to 194 are 18711 to 18713. In the image these values are
 			// shifted by 1, so a Baudrate index of 0 becomes 1. Backlight_Idle is shifted by 48,
 			// so 2 becomes 50.
-			int dstOffset = num;
-			Array.Copy(rawdata, 18519, package, num, 205);
-			package[num] = 1;
-			num += 56;
-			package[num] = ((zacFile.startup.start_form == 0) ? ((byte)1) : ((byte)11));
-			num += 4;
-			package[num] = (byte)(zacFile.initial.Upload_Interface + 1);
-			num += 22;
-			package[num++] = (byte)(zacFile.initial.Download_Interface + 1);
-			package[num++] = (byte)(zacFile.initial.Baudrate + 1);
-			package[num++] = (byte)(zacFile.initial.Backlight + 1);
-			package[num++] = (byte)(zacFile.initial.Backlight_Idle + 48);
-			package[num++] = (byte)(zacFile.initial.Data_Deletion + 1);
-			package[num++] = (byte)(zacFile.initial.Entry_Options + 1);
-			num += 82;
-			package[num++] = (byte)(zacFile.initial.Modem_Speed + 1);
-			num += 21;
-			package[num++] = (byte)(zacFile.initial.Key_Click + 1);
-			package[num++] = (byte)(zacFile.initial.Good_Read + 1);
-			package[num++] = (byte)(zacFile.initial.Warning_Beep + 1);
-			// num goes back to the start of the 205-byte block, so the walk continues at raw
+			int dstOffset = offset;
+			Array.Copy(rawdata, 18519, package, offset, 205);
+			package[offset] = 1;
+			offset += 56;
+			package[offset] = ((zacFile.startup.start_form == 0) ? ((byte)1) : ((byte)11));
+			offset += 4;
+			package[offset] = (byte)(zacFile.initial.Upload_Interface + 1);
+			offset += 22;
+			package[offset++] = (byte)(zacFile.initial.Download_Interface + 1);
+			package[offset++] = (byte)(zacFile.initial.Baudrate + 1);
+			package[offset++] = (byte)(zacFile.initial.Backlight + 1);
+			package[offset++] = (byte)(zacFile.initial.Backlight_Idle + 48);
+			package[offset++] = (byte)(zacFile.initial.Data_Deletion + 1);
+			package[offset++] = (byte)(zacFile.initial.Entry_Options + 1);
+			offset += 82;
+			package[offset++] = (byte)(zacFile.initial.Modem_Speed + 1);
+			offset += 21;
+			package[offset++] = (byte)(zacFile.initial.Key_Click + 1);
+			package[offset++] = (byte)(zacFile.initial.Good_Read + 1);
+			package[offset++] = (byte)(zacFile.initial.Warning_Beep + 1);
+			// offset goes back to the start of the 205-byte block, so the walk continues at raw
 			// 18724.
-			num = dstOffset;
-			num += 205;
-			num2 = 0;
+			offset = dstOffset;
+			offset += 205;
+			counter = 0;
 			// First 118 raw bytes, then 96 prompts of 21 bytes from raw 18842. 96 × 21 = 2016,
 			// which ends at raw 20858, where the next copy starts. That copy of 4154 bytes ends at
 			// 25012.
-			Array.Copy(rawdata, 18724, package, num, 118);
-			num += 118;
-			num2 = 118;
-			for (int num34 = 0; num34 < 96; num34++)
+			Array.Copy(rawdata, 18724, package, offset, 118);
+			offset += 118;
+			counter = 118;
+			for (int i = 0; i < 96; i++)
 			{
-				Text2Package(rawdata, 18724 + num2, ref package, num, prompt_length, 0, 32);
-				num += 21;
-				num2 += 21;
+				Text2Package(rawdata, 18724 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 21;
+				counter += 21;
 			}
-			Array.Copy(rawdata, 20858, package, num, 4154);
-			num += 4154;
-			num2 = 0;
+			Array.Copy(rawdata, 20858, package, offset, 4154);
+			offset += 4154;
+			counter = 0;
 			// From 25012 the walk is 31 prompts of 21 (651 bytes), 10 raw bytes, 3 prompts of 21
 			// and 4 of 16. In total that is 788 bytes, ending at raw 25800 for the final bulk
 			// copy.
-			for (int num35 = 0; num35 < 31; num35++)
+			for (int i = 0; i < 31; i++)
 			{
-				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
-				num += 21;
-				num2 += 21;
+				Text2Package(rawdata, 25012 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 21;
+				counter += 21;
 			}
-			Array.Copy(rawdata, 25012 + num2, package, num, 10);
-			num += 10;
-			num2 += 10;
-			for (int num36 = 0; num36 < 3; num36++)
+			Array.Copy(rawdata, 25012 + counter, package, offset, 10);
+			offset += 10;
+			counter += 10;
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
-				num += 21;
-				num2 += 21;
+				Text2Package(rawdata, 25012 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 21;
+				counter += 21;
 			}
-			for (int num37 = 0; num37 < 4; num37++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
-				num += 16;
-				num2 += 16;
+				Text2Package(rawdata, 25012 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 16;
+				counter += 16;
 			}
-			Array.Copy(rawdata, 25800, package, num, rawdata.Length - 25800);
+			Array.Copy(rawdata, 25800, package, offset, rawdata.Length - 25800);
 			// These are fixed slots at the end of the image: newSettings at 30000, a 1 at 30999,
 			// engine_2d from 31000, three 16-byte prompts at 32032, more prompts from 32100, and
 			// 90 in the last byte, 32699. Everything copied before this point must end below
@@ -1848,85 +1848,85 @@ namespace RenraTro
 			// Two steps advance by 32 instead of 16, leaving 32196 to 32211 and 32244 to 32259 at
 			// 0. The last copy here, prompt[40].data[5], fills 32676 to 32691, below the final
 			// byte.
-			int num38 = 32100;
-			Array.Copy(zacFile.startup.prompt[4].data[9], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[31].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[31].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[4].data[10], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[4].data[11], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[0], 0, package, num38, 16);
-			num38 += 32;
-			Array.Copy(zacFile.startup.prompt[33].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[33].data[1], 0, package, num38, 16);
-			num38 += 32;
-			Array.Copy(zacFile.startup.prompt[32].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[3], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[4], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[5], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[6], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[34].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[34].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[34].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[35].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[36].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[36].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[36].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[37].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[37].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[37].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[38].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[38].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[39].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[39].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[39].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[3], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[4], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[5], 0, package, num38, 16);
+			int slot = 32100;
+			Array.Copy(zacFile.startup.prompt[4].data[9], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[31].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[31].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[4].data[10], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[4].data[11], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[0], 0, package, slot, 16);
+			slot += 32;
+			Array.Copy(zacFile.startup.prompt[33].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[33].data[1], 0, package, slot, 16);
+			slot += 32;
+			Array.Copy(zacFile.startup.prompt[32].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[3], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[4], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[5], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[6], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[35].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[38].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[38].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[3], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[4], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[5], 0, package, slot, 16);
 			// Goes back to the three slots at 32032 to 32079. These sit between the end of a
 			// 1024-byte engine_2d (32023) and 32100.
-			num38 = 32032;
-			Array.Copy(zacFile.startup.prompt[40].data[6], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[7], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[8], 0, package, num38, 16);
-			num38 += 16;
+			slot = 32032;
+			Array.Copy(zacFile.startup.prompt[40].data[6], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[7], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[8], 0, package, slot, 16);
+			slot += 16;
 			package[package.Length - 1] = 90;
 		}
 
