@@ -2978,29 +2978,29 @@ namespace RenraTro
 		/// </summary>
 		private void bgwRemote_DoWork(object sender, DoWorkEventArgs e)
 		{
-			byte[] array = new byte[8] { 86, 69, 82, 83, 73, 79, 78, 13 };
-			byte[] array2 = new byte[7] { 67, 73, 80, 72, 69, 82, 13 };
-			byte[] array3 = new byte[7] { 90, 69, 66, 69, 88, 46, 128 };
-			int[] array4 = new int[5] { 115200, 57600, 38400, 19200, 9600 };
-			byte[] array5 = new byte[4] { 15, 7, 51, 81 };
-			byte[] array6 = new byte[4] { 65, 67, 75, 13 };
-			byte[] array7 = new byte[4] { 78, 65, 75, 13 };
+			byte[] handshakeRequest = new byte[8] { 86, 69, 82, 83, 73, 79, 78, 13 };
+			byte[] startShortPackage = new byte[7] { 67, 73, 80, 72, 69, 82, 13 };
+			byte[] startFullPackage = new byte[7] { 90, 69, 66, 69, 88, 46, 128 };
+			int[] ReaderBaudrate = new int[5] { 115200, 57600, 38400, 19200, 9600 };
+			byte[] RunNormal2 = new byte[4] { 15, 7, 51, 81 };
+			byte[] RData = new byte[4] { 65, 67, 75, 13 };
+			byte[] RData2 = new byte[4] { 78, 65, 75, 13 };
 			byte[] secondBuf = new byte[5] { 86, 90, 57, 75, 13 };
 			byte[] secondBuf2 = new byte[5] { 86, 49, 48, 54, 13 };
-			int num = 30000;
+			int sendLength = 30000;
 			List<byte[]> list = new List<byte[]>();
-			bool flag = true;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
+			bool fullPackage = true;
+			int packageOffset = 0;
+			int sequence = 0;
+			int lengthCount = 0;
 			// Reset here because btnCancel_Click and FormClosing set it; a leftover true from an
 			// earlier cancel would end this run at once.
 			exitDownload = false;
-			bool flag2 = false;
-			BT bT = new BT();
-			bT.Message += Bt_Message;
+			bool spp_start = false;
+			BT myBT = new BT();
+			myBT.Message += Bt_Message;
 			BT.Error_exit = false;
-			_HIDD[] ID = new _HIDD[1]
+			_HIDD[] HIDcompared = new _HIDD[1]
 			{
 				new _HIDD
 				{
@@ -3012,12 +3012,12 @@ namespace RenraTro
 			switch (Download_Mode)
 			{
 			case 0:
-				// AUTO looks the port up through WMI by the USB IDs in ID. When nothing is found,
-				// result becomes -1 and no port is opened.
+				// AUTO looks the port up through WMI by the USB IDs in HIDcompared. When nothing is
+				// found, result becomes -1 and no port is opened.
 				if (COM.Trim().ToUpper() == "AUTO")
 				{
 					bgwRemote.ReportProgress(result = 0, frmMain.Message[8]);
-					if (!SearchDevice_VCOM(ID, ref COM))
+					if (!SearchDevice_VCOM(HIDcompared, ref COM))
 					{
 						bgwRemote.ReportProgress(result = -1, frmMain.Message[9]);
 					}
@@ -3043,10 +3043,10 @@ namespace RenraTro
 						Application.DoEvents();
 						Thread.Sleep(1);
 					}
-					BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterGetMAC));
+					BluetoothDeviceInfo selectedDevice = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterGetMAC));
 					// Refresh re-reads the pairing state on each pass; without it the loop would
 					// keep testing the value read at creation.
-					while (!bluetoothDeviceInfo.Authenticated)
+					while (!selectedDevice.Authenticated)
 					{
 						bgwRemote.ReportProgress(result = 0, frmMain.Message[80] + " " + (stopwatch.ElapsedMilliseconds / 1000).ToString() + " sec");
 						if (exitDownload)
@@ -3056,21 +3056,21 @@ namespace RenraTro
 						}
 						Application.DoEvents();
 						Thread.Sleep(1);
-						bluetoothDeviceInfo.Refresh();
+						selectedDevice.Refresh();
 					}
 					stopwatch.Stop();
 					deviceMAC = MasterGetMAC;
-					flag2 = true;
-					if (flag2)
+					spp_start = true;
+					if (spp_start)
 					{
 						bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
-						result = bT.Connect(1, deviceMAC, devicePIN);
+						result = myBT.Connect(1, deviceMAC, devicePIN);
 						if (result == 0)
 						{
 							// In the Bluetooth modes hComm is replaced by the port object from BT.
 							// PortOpen, WritePort and the reads below then all work on that
 							// object.
-							hComm = bT.BTport;
+							hComm = myBT.BTport;
 						}
 						if (deviceMAC != MAC_code)
 						{
@@ -3085,16 +3085,16 @@ namespace RenraTro
 				if (!OtherConnect)
 				{
 					bgwRemote.ReportProgress(0, frmMain.Message[8]);
-					flag2 = true;
-					if (flag2)
+					spp_start = true;
+					if (spp_start)
 					{
 						bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
 						getBTCOM();
 						BTCom = recrodCom;
-						result = bT.Connect(2, deviceMAC, devicePIN);
+						result = myBT.Connect(2, deviceMAC, devicePIN);
 						if (result == 0)
 						{
-							hComm = bT.BTport;
+							hComm = myBT.BTport;
 						}
 						if (deviceMAC != MAC_code)
 						{
@@ -3120,26 +3120,26 @@ namespace RenraTro
 						switch (baudRate)
 						{
 						case 115200:
-							array5[2] = 54;
+							RunNormal2[2] = 54;
 							break;
 						case 57600:
-							array5[2] = 53;
+							RunNormal2[2] = 53;
 							break;
 						case 38400:
-							array5[2] = 52;
+							RunNormal2[2] = 52;
 							break;
 						case 19200:
-							array5[2] = 51;
+							RunNormal2[2] = 51;
 							break;
 						default:
-							array5[2] = 50;
+							RunNormal2[2] = 50;
 							break;
 						}
 						result = -3;
-						for (int i = 0; i < array4.Length; i++)
+						for (int i = 0; i < ReaderBaudrate.Length; i++)
 						{
-							hComm.BaudRate = array4[i];
-							WritePort(array5, 0, 1);
+							hComm.BaudRate = ReaderBaudrate[i];
+							WritePort(RunNormal2, 0, 1);
 							if (exitDownload)
 							{
 								PortClose();
@@ -3158,7 +3158,7 @@ namespace RenraTro
 								if (g_cReceBuf[0] == 15)
 								{
 									result = 0;
-									WritePort(array5, 1, 3);
+									WritePort(RunNormal2, 1, 3);
 									if (exitDownload)
 									{
 										PortClose();
@@ -3185,18 +3185,18 @@ namespace RenraTro
 						Thread.Sleep(1000);
 						bgwRemote.ReportProgress(result, frmMain.Message[39]);
 						// The handshake gets up to three attempts. A reply starting with secondBuf
-						// keeps flag true, so array3 and the full package follow. A reply starting
-						// with secondBuf2 sets flag false, so array2 and 30000 bytes follow. Each
-						// retry sets result back to 0 when it reports, so a match on a later
-						// attempt clears an earlier -2 or -3. If all three fail, the last error
-						// stays and no package is sent.
+						// keeps fullPackage true, so startFullPackage and the full package follow.
+						// A reply starting with secondBuf2 sets fullPackage false, so
+						// startShortPackage and 30000 bytes follow. Each retry sets result back to
+						// 0 when it reports, so a match on a later attempt clears an earlier -2 or
+						// -3. If all three fail, the last error stays and no package is sent.
 						for (int i = 0; i >= 0 && i < 3; i++)
 						{
 							if (i > 0)
 							{
 								bgwRemote.ReportProgress(result = 0, frmMain.Message[76] + (i + 1));
 							}
-							WritePort(array, 0, array.Length);
+							WritePort(handshakeRequest, 0, handshakeRequest.Length);
 							if (exitDownload)
 							{
 								PortClose();
@@ -3210,8 +3210,8 @@ namespace RenraTro
 							// a timeout. The cable mode expects a fixed 5-byte reply instead.
 							if (Download_Mode > 0)
 							{
-								num6 = ReadPortSize(1000);
-								ReadPort(ref g_cReceBuf, 3000, num6, DataType: false);
+								lengthCount = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 3000, lengthCount, DataType: false);
 							}
 							else
 							{
@@ -3232,7 +3232,7 @@ namespace RenraTro
 								}
 								if (memcmp(secondBuf2, 0, g_cReceBuf, 0, secondBuf2.Length))
 								{
-									flag = false;
+									fullPackage = false;
 									i = -1;
 									break;
 								}
@@ -3246,13 +3246,13 @@ namespace RenraTro
 						}
 						if (result == 0)
 						{
-							if (flag)
+							if (fullPackage)
 							{
-								WritePort(array3, 0, array3.Length);
+								WritePort(startFullPackage, 0, startFullPackage.Length);
 							}
 							else
 							{
-								WritePort(array2, 0, array2.Length);
+								WritePort(startShortPackage, 0, startShortPackage.Length);
 							}
 							if (exitDownload)
 							{
@@ -3262,8 +3262,8 @@ namespace RenraTro
 							}
 							if (Download_Mode > 0)
 							{
-								num6 = ReadPortSize(1000);
-								ReadPort(ref g_cReceBuf, 2000, num6, DataType: false);
+								lengthCount = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 2000, lengthCount, DataType: false);
 							}
 							else
 							{
@@ -3277,7 +3277,7 @@ namespace RenraTro
 							}
 							if (g_cReceBuf.Length >= 4)
 							{
-								if (!memcmp(array6, 0, g_cReceBuf, 0, array6.Length))
+								if (!memcmp(RData, 0, g_cReceBuf, 0, RData.Length))
 								{
 									bgwRemote.ReportProgress(result = -2, frmMain.Message[40]);
 								}
@@ -3290,55 +3290,55 @@ namespace RenraTro
 					}
 					if (result == 0)
 					{
-						num5 = 0;
-						num4 = 0;
+						sequence = 0;
+						packageOffset = 0;
 						list.Clear();
 						// The full 32700-byte package is sent when the first reply matched
 						// secondBuf. A secondBuf2 reply cuts it to the first 30000 bytes. Both
-						// sizes are multiples of 100, so num8 is 0 and every frame carries 100
+						// sizes are multiples of 100, so partFrame is 0 and every frame carries 100
 						// full bytes: 327 or 300 frames.
-						num = ((!flag) ? 30000 : package.Length);
-						int num7 = num / 100;
-						int num8;
-						if (num % 100 == 0)
+						sendLength = ((!fullPackage) ? 30000 : package.Length);
+						int fullFrames = sendLength / 100;
+						int partFrame;
+						if (sendLength % 100 == 0)
 						{
-							num8 = 0;
+							partFrame = 0;
 						}
 						else
 						{
-							num8 = 1;
+							partFrame = 1;
 						}
-						int num9 = num7 + num8;
-						for (int j = 0; j < num9; j++)
+						int frameCount = fullFrames + partFrame;
+						for (int j = 0; j < frameCount; j++)
 						{
 							// Each frame is 103 bytes: 100 data bytes, then the 16-bit sum of
 							// those bytes with the high byte at 100 and the low byte at 101, then
 							// a sequence byte at 102. For example, 100 bytes of 0xFF sum to 25500
 							// = 0x639C, sent as 0x63, 0x9C. BitConverter is little-endian here, so
 							// index 1 holds the high byte.
-							byte[] array8 = new byte[103];
-							byte[] array9 = new byte[2];
-							ushort num10 = 0;
-							Array.Copy(package, num4, array8, 0, 100);
+							byte[] frame = new byte[103];
+							byte[] sumBytes = new byte[2];
+							ushort sum = 0;
+							Array.Copy(package, packageOffset, frame, 0, 100);
 							for (int k = 0; k < 100; k++)
 							{
-								num10 = (ushort)(num10 + array8[k]);
+								sum = (ushort)(sum + frame[k]);
 							}
-							array9 = BitConverter.GetBytes(num10);
-							array8[100] = array9[1];
-							array8[101] = array9[0];
-							array8[102] = (byte)num5;
-							num4 += 100;
-							num5++;
-							list.Add(array8);
+							sumBytes = BitConverter.GetBytes(sum);
+							frame[100] = sumBytes[1];
+							frame[101] = sumBytes[0];
+							frame[102] = (byte)sequence;
+							packageOffset += 100;
+							sequence++;
+							list.Add(frame);
 							// The sequence byte counts 0 to 255 and then wraps, so frame 256
 							// carries 0 again.
-							if (num5 > 255)
+							if (sequence > 255)
 							{
-								num5 = 0;
+								sequence = 0;
 							}
 						}
-						UpdateProgress(num9, 0);
+						UpdateProgress(frameCount, 0);
 						for (int l = 0; l < list.Count; l++)
 						{
 							if (exitDownload)
@@ -3355,8 +3355,8 @@ namespace RenraTro
 							}
 							if (Download_Mode > 0)
 							{
-								num6 = ReadPortSize(1000);
-								ReadPort(ref g_cReceBuf, 10000, num6, DataType: false);
+								lengthCount = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 10000, lengthCount, DataType: false);
 							}
 							else
 							{
@@ -3368,11 +3368,11 @@ namespace RenraTro
 								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
 								return;
 							}
-							// A reply matching neither array6 nor array7, or one shorter than 4
+							// A reply matching neither RData nor RData2, or one shorter than 4
 							// bytes, ends the transfer with -3.
 							if (g_cReceBuf.Length >= 4)
 							{
-								if (memcmp(array6, 0, g_cReceBuf, 0, array6.Length))
+								if (memcmp(RData, 0, g_cReceBuf, 0, RData.Length))
 								{
 									// The progress value is the frame number. UpdateProgress set
 									// the bar's Maximum to the frame count, so
@@ -3380,9 +3380,9 @@ namespace RenraTro
 									bgwRemote.ReportProgress(l + 1, frmMain.Message[38] + " " + (l + 1) + "/" + list.Count);
 									continue;
 								}
-								if (memcmp(array7, 0, g_cReceBuf, 0, array7.Length))
+								if (memcmp(RData2, 0, g_cReceBuf, 0, RData2.Length))
 								{
-									// A reply matching array7 asks for the same frame again: l--
+									// A reply matching RData2 asks for the same frame again: l--
 									// cancels the loop increment. There is no resend limit; only
 									// cancel or a different reply leaves the loop.
 									l--;
@@ -3410,7 +3410,7 @@ namespace RenraTro
 				}
 			}
 			PortClose();
-			bT.Message -= Bt_Message;
+			myBT.Message -= Bt_Message;
 			// Cleared after every run, so in the next run deviceMAC != MAC_code holds unless
 			// MAC_code is set again first.
 			MAC_code = "";
@@ -3422,12 +3422,12 @@ namespace RenraTro
 		/// </summary>
 		private void bgwRemote_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
-			string text = e.UserState.ToString();
+			string msg = e.UserState.ToString();
 			if (e.ProgressPercentage > 0 && e.ProgressPercentage <= tsbMain.Maximum)
 			{
 				tsbMain.Value = e.ProgressPercentage;
 			}
-			lblMsg.Text = text;
+			lblMsg.Text = msg;
 		}
 
 		private void bgwRemote_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
