@@ -3570,13 +3570,13 @@ namespace RenraTro
 		/// </summary>
 		private void SeachMaster()
 		{
-			string text = "C:\\RecordMacCOM.log";
-			string text2 = "";
-			int recTimeOut = 60000;
+			string ComFilePath = "C:\\RecordMacCOM.log";
+			string lastCom = "";
+			int seachTimeOut = 60000;
 			List<string> comport = new List<string>();
-			bool flag = false;
-			ZAC.Rec_MAC_COM rEC_MAC;
-			rEC_MAC = default(ZAC.Rec_MAC_COM);
+			bool SeachCOM = false;
+			ZAC.Rec_MAC_COM RecordMC;
+			RecordMC = default(ZAC.Rec_MAC_COM);
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
@@ -3594,34 +3594,34 @@ namespace RenraTro
 				}
 			}
 			stopwatch.Stop();
-			string pIN = "12345678";
+			string DefaultPin = "12345678";
 			if (MasterMAC != "")
 			{
-				BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
-				if (bluetoothDeviceInfo.Authenticated)
+				BluetoothDeviceInfo selectedDevice = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
+				if (selectedDevice.Authenticated)
 				{
 					if (MasterExit)
 					{
 						return;
 					}
-					if (File.Exists(text))
+					if (File.Exists(ComFilePath))
 					{
 						if (MasterExit)
 						{
 							return;
 						}
-						text2 = Config.ContentReader(MasterMAC, "COM", "COM", text).Trim();
+						lastCom = Config.ContentReader(MasterMAC, "COM", "COM", ComFilePath).Trim();
 						try
 						{
-							switch (text2)
+							switch (lastCom)
 							{
 							case "COM":
 							case "":
 								viewMessage(frmMain.Message[68]);
-								comport = searchComport(MasterMAC, recTimeOut);
+								comport = searchComport(MasterMAC, seachTimeOut);
 								if (comport.Count <= 0)
 								{
-									flag = true;
+									SeachCOM = true;
 								}
 								if (!MasterExit)
 								{
@@ -3629,25 +3629,25 @@ namespace RenraTro
 								}
 								return;
 							default:
-								viewMessage(" Open last BT com : [" + text2 + "]");
-								if (!PortOpen(text2, 115200, Parity.None, 8, StopBits.One, false, false))
+								viewMessage(" Open last BT com : [" + lastCom + "]");
+								if (!PortOpen(lastCom, 115200, Parity.None, 8, StopBits.One, false, false))
 								{
 									if (MasterExit)
 									{
 										return;
 									}
-									viewMessage("  Open last BT com  : [" + text2 + "] fail");
-									comport = searchComport(MasterMAC, recTimeOut);
+									viewMessage("  Open last BT com  : [" + lastCom + "] fail");
+									comport = searchComport(MasterMAC, seachTimeOut);
 									if (comport.Count <= 0)
 									{
-										flag = true;
+										SeachCOM = true;
 									}
 								}
 								else
 								{
-									comport.Add(text2);
+									comport.Add(lastCom);
 									PortClose();
-									flag = false;
+									SeachCOM = false;
 									if (MasterExit)
 									{
 										return;
@@ -3658,37 +3658,37 @@ namespace RenraTro
 						}
 						catch
 						{
-							flag = true;
+							SeachCOM = true;
 						}
 					}
 					else
 					{
 						// No port recorded yet: search as for "COM" above.
-						comport = searchComport(MasterMAC, recTimeOut);
+						comport = searchComport(MasterMAC, seachTimeOut);
 						if (comport.Count <= 0)
 						{
-							flag = true;
+							SeachCOM = true;
 						}
 					}
 				}
 				else
 				{
-					flag = true;
+					SeachCOM = true;
 				}
-				if (flag)
+				if (SeachCOM)
 				{
-					comport = connectMaster(MasterMAC, pIN);
+					comport = connectMaster(MasterMAC, DefaultPin);
 				}
 				if (comport.Count > 0)
 				{
 					COM = comport[0];
 					viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
-					rEC_MAC.MAC = MasterMAC;
-					rEC_MAC.COM = COM;
-					rEC_MAC.PIN = "12345678";
-					Recordmac(rEC_MAC, text);
+					RecordMC.MAC = MasterMAC;
+					RecordMC.COM = COM;
+					RecordMC.PIN = "12345678";
+					Recordmac(RecordMC, ComFilePath);
 					onSendbuootn();
-					flag = false;
+					SeachCOM = false;
 				}
 			}
 			viewMessage(" ");
@@ -3701,15 +3701,15 @@ namespace RenraTro
 		private List<string> connectMaster(string MAC, string PIN)
 		{
 			BluetoothSecurity.SetPin(BluetoothAddress.Parse(MAC), PIN);
-			BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
-			Guid serialPort = BluetoothService.SerialPort;
-			bluetoothDeviceInfo.SetServiceState(serialPort, state: true);
+			BluetoothDeviceInfo info = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
+			Guid serialPortService = BluetoothService.SerialPort;
+			info.SetServiceState(serialPortService, state: true);
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
 			List<string> result = new List<string>();
-			BluetoothDeviceInfo bluetoothDeviceInfo2 = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
-			while (!bluetoothDeviceInfo2.Authenticated && stopwatch.ElapsedMilliseconds < 31000)
+			BluetoothDeviceInfo info2 = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
+			while (!info2.Authenticated && stopwatch.ElapsedMilliseconds < 31000)
 			{
 				result = searchComport(MAC, 30000);
 				if (result.Count > 0)
@@ -3731,8 +3731,8 @@ namespace RenraTro
 			// Local information must be 12 hex digits to fill the 6 MAC bytes. devicePIN must
 			// encode to at least 8 ASCII bytes or the copy throws, and only the first 8 are sent.
 			Array.Copy(stringHextoByte(frmMain.Get_Localinformation()), 0, send_BT_Mac, 5, 6);
-			byte[] bytes = Encoding.ASCII.GetBytes(devicePIN);
-			Array.Copy(bytes, 0, send_BT_Pin, 5, 8);
+			byte[] temp_pin = Encoding.ASCII.GetBytes(devicePIN);
+			Array.Copy(temp_pin, 0, send_BT_Pin, 5, 8);
 			if (PortOpen(btCOM, 115200, Parity.None, 8, StopBits.One, false, false))
 			{
 				WritePort(send_BT_param, 0, send_BT_param.Length);
@@ -3777,10 +3777,10 @@ namespace RenraTro
 							hComm.Close();
 							return;
 						}
-						byte[] array2 = new byte[6];
-						Array.Copy(g_cReceBuf, 6, array2, 0, array2.Length);
+						byte[] macBytes = new byte[6];
+						Array.Copy(g_cReceBuf, 6, macBytes, 0, macBytes.Length);
 						PIN_code = devicePIN;
-						MAC_code = frmMain.ToHexString(array2);
+						MAC_code = frmMain.ToHexString(macBytes);
 						WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
 						ReadPort(ref g_cReceBuf, 3000, 5);
 						if (g_cReceBuf.Length > 0 && memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
@@ -3798,9 +3798,9 @@ namespace RenraTro
 							return;
 						}
 						WritePort(send_BT_Mac, 0, send_BT_Mac.Length);
-						byte[] array = new byte[8];
-						Array.Copy(g_cReceBuf, 6, array, 0, 8);
-						PIN_code = Encoding.ASCII.GetString(array);
+						byte[] pinBytes = new byte[8];
+						Array.Copy(g_cReceBuf, 6, pinBytes, 0, 8);
+						PIN_code = Encoding.ASCII.GetString(pinBytes);
 						MAC_code = deviceMAC;
 						result = 0;
 						ReadPort(ref g_cReceBuf, 3000, 5);
@@ -3841,19 +3841,19 @@ namespace RenraTro
 		private bool ADD_MAC()
 		{
 			bool result = false;
-			string text = "";
-			string text2 = "";
-			string text3 = "";
+			string Get_Mac = "";
+			string Found_Mac = "";
+			string Temp_Com = "";
 			if (cbxDevicesMac.Text.ToUpper().IndexOf(':') > -1)
 			{
-				text = cbxDevicesMac.Text.Replace(" : ", "");
+				Get_Mac = cbxDevicesMac.Text.Replace(" : ", "");
 			}
 			else
 			{
-				text = cbxDevicesMac.Text.ToUpper();
+				Get_Mac = cbxDevicesMac.Text.ToUpper();
 			}
-			int num = 0;
-			if (text.Length != 12)
+			int MacNum = 0;
+			if (Get_Mac.Length != 12)
 			{
 				MessageBox.Show(" Mac code  enter errors !");
 			}
@@ -3865,38 +3865,38 @@ namespace RenraTro
 			{
 				for (int i = 0; i < 9; i += 2)
 				{
-					text2 = text2 + text.Substring(i, 2) + " : ";
+					Found_Mac = Found_Mac + Get_Mac.Substring(i, 2) + " : ";
 				}
-				text2 += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2).ToUpper();
+				Found_Mac += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2).ToUpper();
 				for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
 				{
 					// A matching entry is removed together with its PIN and COM, and that COM is
 					// carried over to the new first entry.
-					if (text2 == cbxDevicesMac.Items[j].ToString())
+					if (Found_Mac == cbxDevicesMac.Items[j].ToString())
 					{
 						cbxDevicesMac.Items.RemoveAt(j);
 						PIN_Code_Record.RemoveAt(j);
-						text3 = RecordBTComPort[j];
+						Temp_Com = RecordBTComPort[j];
 						RecordBTComPort.RemoveAt(j);
 					}
 					else
 					{
-						num++;
+						MacNum++;
 					}
 				}
 				// With no match and a full list, the last entry is dropped so the new one brings
 				// the count back to five.
-				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
+				if (MacNum == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
 				{
 					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
 					PIN_Code_Record.RemoveAt(cbxDevicesMac.Items.Count);
 					RecordBTComPort.RemoveAt(cbxDevicesMac.Items.Count);
 				}
 				// A MAC not seen before gets an empty COM.
-				cbxDevicesMac.Items.Insert(0, text2);
+				cbxDevicesMac.Items.Insert(0, Found_Mac);
 				PIN_Code_Record.Insert(0, txtDevicesPIN.Text);
-				RecordBTComPort.Insert(0, text3);
-				cbxDevicesMac.Text = text2;
+				RecordBTComPort.Insert(0, Temp_Com);
+				cbxDevicesMac.Text = Found_Mac;
 				UpdateCommSettings();
 				result = true;
 			}
@@ -3914,21 +3914,21 @@ namespace RenraTro
 			list.Clear();
 			Stopwatch stopwatch = new Stopwatch();
 			SelectQuery query = new SelectQuery("Win32_SerialPort");
-			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(query);
+			ManagementObjectSearcher moSearch = new ManagementObjectSearcher(query);
 			stopwatch.Reset();
 			stopwatch.Start();
 			while (stopwatch.ElapsedMilliseconds < recTimeOut)
 			{
 				try
 				{
-					foreach (object item in managementObjectSearcher.Get())
+					foreach (object obj in moSearch.Get())
 					{
-						ManagementObject managementObject = (ManagementObject)item;
-						object propertyValue = managementObject.GetPropertyValue("DeviceID");
-						object propertyValue2 = managementObject.GetPropertyValue("PNPDeviceID");
-						if (propertyValue2.ToString().IndexOf(Mac.ToUpper()) > -1)
+						ManagementObject managementObject = (ManagementObject)obj;
+						object deviceId = managementObject.GetPropertyValue("DeviceID");
+						object pnpDeviceId = managementObject.GetPropertyValue("PNPDeviceID");
+						if (pnpDeviceId.ToString().IndexOf(Mac.ToUpper()) > -1)
 						{
-							list.Add(propertyValue.ToString());
+							list.Add(deviceId.ToString());
 						}
 					}
 					if (list.Count > 0)
@@ -4007,28 +4007,28 @@ namespace RenraTro
 				Invoke(new MACandPIN(MAC_PIN));
 				return;
 			}
-			string text = "";
+			string Mac = "";
 			try
 			{
 				for (int i = 0; i < MAC_code.Length - 2; i += 2)
 				{
-					text = text + MAC_code.Substring(i, 2) + " : ";
+					Mac = Mac + MAC_code.Substring(i, 2) + " : ";
 				}
-				text += MAC_code.Substring(MAC_code.Length - 2, 2);
+				Mac += MAC_code.Substring(MAC_code.Length - 2, 2);
 				for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
 				{
-					if (cbxDevicesMac.Items[j].ToString() == text.ToUpper())
+					if (cbxDevicesMac.Items[j].ToString() == Mac.ToUpper())
 					{
 						return;
 					}
 				}
 				cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
-				cbxDevicesMac.Items.Insert(0, text.ToUpper());
+				cbxDevicesMac.Items.Insert(0, Mac.ToUpper());
 			}
 			catch
 			{
 			}
-			cbxDevicesMac.Text = text.ToUpper();
+			cbxDevicesMac.Text = Mac.ToUpper();
 			UpdateCommSettings();
 			PIN_code = "12345678";
 		}
@@ -4040,28 +4040,28 @@ namespace RenraTro
 				Invoke(new InvokeADD_MAC_View(ADD_MAC_View), MAC);
 				return;
 			}
-			string text = "";
+			string Mac = "";
 			for (int i = 0; i < 9; i += 2)
 			{
-				text = text + MAC.Substring(i, 2) + " : ";
+				Mac = Mac + MAC.Substring(i, 2) + " : ";
 			}
-			text += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2);
-			int num = 0;
+			Mac += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2);
+			int allItem = 0;
 			for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
 			{
-				if (text == cbxDevicesMac.Items[j].ToString())
+				if (Mac == cbxDevicesMac.Items[j].ToString())
 				{
 					cbxDevicesMac.Items.RemoveAt(j);
 					continue;
 				}
-				num++;
-				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
+				allItem++;
+				if (allItem == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
 				{
 					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
 				}
 			}
-			cbxDevicesMac.Items.Insert(0, text);
-			cbxDevicesMac.Text = text;
+			cbxDevicesMac.Items.Insert(0, Mac);
+			cbxDevicesMac.Text = Mac;
 			UpdateCommSettings();
 		}
 
@@ -4146,16 +4146,16 @@ namespace RenraTro
 		/// </summary>
 		private byte[] stringHextoByte(string Hex)
 		{
-			byte[] array = new byte[6];
-			string[] array2 = new string[6];
-			int num = 0;
+			byte[] bytes = new byte[6];
+			string[] hexTexts = new string[6];
+			int index = 0;
 			for (int i = 0; i < Hex.Length; i += 2)
 			{
-				array2[num] = "0x" + Hex.Substring(i, 2);
-				array[num] = (byte)Convert.ToInt32(array2[num], 16);
-				num++;
+				hexTexts[index] = "0x" + Hex.Substring(i, 2);
+				bytes[index] = (byte)Convert.ToInt32(hexTexts[index], 16);
+				index++;
 			}
-			return array;
+			return bytes;
 		}
 
 		/// <summary>
@@ -4187,8 +4187,8 @@ namespace RenraTro
 				}
 				if (!spaired && BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text))
 				{
-					Guid serialPort = BluetoothService.SerialPort;
-					e.Device.SetServiceState(serialPort, state: true);
+					Guid serialPortService = BluetoothService.SerialPort;
+					e.Device.SetServiceState(serialPortService, state: true);
 					Thread.Sleep(20);
 					spaired = true;
 				}
@@ -4227,8 +4227,8 @@ namespace RenraTro
 				}
 				if (!spaired && BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text))
 				{
-					Guid serialPort = BluetoothService.SerialPort;
-					e.Device.SetServiceState(serialPort, state: true);
+					Guid serialPortService = BluetoothService.SerialPort;
+					e.Device.SetServiceState(serialPortService, state: true);
 					Thread.Sleep(20);
 					spaired = true;
 				}
