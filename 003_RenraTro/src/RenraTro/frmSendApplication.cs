@@ -419,17 +419,17 @@ namespace RenraTro
 				ReflashCommInfo(!chkOtherConnect.Checked);
 				if (!chkOtherConnect.Checked)
 				{
-					string devicInformtion = BT.GetDevicInformtion();
-					if (devicInformtion.Length == 12)
+					string mac_addr = BT.GetDevicInformtion();
+					if (mac_addr.Length == 12)
 					{
 						// A 12-character value is shown in the ' : ' form. Inserting at 2, 7, 12,
 						// 17 and 22 turns 001122334455 into 00 : 11 : 22 : 33 : 44 : 55. Any other
 						// length shows No MAC.
 						for (int i = 0; i < 5; i++)
 						{
-							devicInformtion = devicInformtion.Insert(i * 5 + 2, " : ");
+							mac_addr = mac_addr.Insert(i * 5 + 2, " : ");
 						}
-						lblPCMac.Text = devicInformtion;
+						lblPCMac.Text = mac_addr;
 					}
 					else
 					{
@@ -492,15 +492,15 @@ namespace RenraTro
 				chkOtherConnect.Visible = true;
 				if (!chkOtherConnect.Checked)
 				{
-					string devicInformtion = BT.GetDevicInformtion();
-					if (devicInformtion.Length == 12)
+					string mac_addr = BT.GetDevicInformtion();
+					if (mac_addr.Length == 12)
 					{
 						// Same formatting as in chkOtherConnect_CheckedChanged.
 						for (int i = 0; i < 5; i++)
 						{
-							devicInformtion = devicInformtion.Insert(i * 5 + 2, " : ");
+							mac_addr = mac_addr.Insert(i * 5 + 2, " : ");
 						}
-						lblPCMac.Text = devicInformtion;
+						lblPCMac.Text = mac_addr;
 					}
 					else
 					{
@@ -603,14 +603,14 @@ namespace RenraTro
 		/// </summary>
 		private string ArrayToPrompting(byte[] data, int offset, int length)
 		{
-			byte[] bytes = Encoding.Convert(Encoding.Default, Encoding.UTF8, data);
-			string text = Encoding.UTF8.GetString(bytes);
-			int num = text.IndexOf("\0");
-			if (num >= 0)
+			byte[] bData = Encoding.Convert(Encoding.Default, Encoding.UTF8, data);
+			string str = Encoding.UTF8.GetString(bData);
+			int IdxStopFlag = str.IndexOf("\0");
+			if (IdxStopFlag >= 0)
 			{
-				text = text.Substring(0, num);
+				str = str.Substring(0, IdxStopFlag);
 			}
-			return text;
+			return str;
 		}
 
 		/// <summary>
@@ -619,11 +619,11 @@ namespace RenraTro
 		/// </summary>
 		private void PromptingToArray(string str, ref byte[] data)
 		{
-			byte[] bytes = Encoding.Unicode.GetBytes(str);
-			byte[] bytes2 = Encoding.Convert(Encoding.Unicode, Encoding.Default, bytes);
-			data = new byte[bytes2.Length];
+			byte[] unicodeBytes = Encoding.Unicode.GetBytes(str);
+			byte[] ansiBytes = Encoding.Convert(Encoding.Unicode, Encoding.Default, unicodeBytes);
+			data = new byte[ansiBytes.Length];
 			memset(ref data, 0, 0, data.Length);
-			Array.Copy(bytes2, 0, data, 0, bytes2.Length);
+			Array.Copy(ansiBytes, 0, data, 0, ansiBytes.Length);
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace RenraTro
 		private void ReflashCommInfo(bool addAuto)
 		{
 			List<string> PortNames = new List<string>();
-			string text = cbxComport.Text;
+			string OrgDefaultPort = cbxComport.Text;
 			GetSerialPortNames(ref PortNames);
 			cbxComport.Items.Clear();
 			cbxComport.Text = "";
@@ -649,9 +649,9 @@ namespace RenraTro
 			{
 				return;
 			}
-			if (text != "")
+			if (OrgDefaultPort != "")
 			{
-				cbxComport.Text = text;
+				cbxComport.Text = OrgDefaultPort;
 			}
 			else
 			{
@@ -661,8 +661,8 @@ namespace RenraTro
 
 		private void ReadComSetting()
 		{
-			bool flag = false;
-			string s = "";
+			bool DataExist = false;
+			string merge = "";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
@@ -672,26 +672,26 @@ namespace RenraTro
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 3)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 3)
 				{
 					try
 					{
-						cbxComport.Text = array[0];
-						cbxBaudrate.Text = array[1];
+						cbxComport.Text = ConvertType[0];
+						cbxBaudrate.Text = ConvertType[1];
 						// A stored download index beyond the list is reset to 0.
-						if (int.Parse(array[2]) > cbxDownload.Items.Count - 1)
+						if (int.Parse(ConvertType[2]) > cbxDownload.Items.Count - 1)
 						{
-							array[2] = "0";
+							ConvertType[2] = "0";
 						}
-						cbxDownload.SelectedIndex = int.Parse(array[2]);
-						if (array.Length >= 5 && array[4] == "1")
+						cbxDownload.SelectedIndex = int.Parse(ConvertType[2]);
+						if (ConvertType.Length >= 5 && ConvertType[4] == "1")
 						{
 							chkOtherConnect.Checked = true;
-							if (array.Length >= 6)
+							if (ConvertType.Length >= 6)
 							{
-								cbxComport.Text = array[5];
+								cbxComport.Text = ConvertType[5];
 							}
 						}
 						// cnn is a single shared field and each Read* call below opens its own
@@ -705,17 +705,17 @@ namespace RenraTro
 						// Field 3 selects the MAC entry and its PIN. An index outside
 						// PIN_Code_Record throws into the catch, which then resets the boxes to
 						// index 0.
-						cbxDevicesMac.SelectedIndex = int.Parse(array[3]);
-						txtDevicesPIN.Text = PIN_Code_Record[int.Parse(array[3])];
-						flag = true;
+						cbxDevicesMac.SelectedIndex = int.Parse(ConvertType[3]);
+						txtDevicesPIN.Text = PIN_Code_Record[int.Parse(ConvertType[3])];
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!DataExist)
 			{
 				cbxComport.SelectedIndex = 0;
 				cbxBaudrate.SelectedIndex = 0;
@@ -734,38 +734,38 @@ namespace RenraTro
 
 		private void ReadBTMAC()
 		{
-			bool flag = false;
-			string s = "";
-			string str = "BT MAC";
+			bool DataExist = false;
+			string merge = "";
+			string name = "BT MAC";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 5)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 5)
 				{
 					try
 					{
 						cbxDevicesMac.Items.Clear();
 						for (int i = 0; i < 5; i++)
 						{
-							cbxDevicesMac.Items.Add(array[i]);
+							cbxDevicesMac.Items.Add(ConvertType[i]);
 						}
-						flag = true;
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!DataExist)
 			{
 				cbxDevicesMac.Items.Clear();
 				for (int j = 1; j < 6; j++)
@@ -783,51 +783,51 @@ namespace RenraTro
 		/// </summary>
 		private void ReadBTPIN()
 		{
-			bool flag = false;
-			string s = "";
-			string str = "BT PIN";
+			bool DataExist = false;
+			string merge = "";
+			string name = "BT PIN";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 5)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 5)
 				{
 					try
 					{
 						PIN_Code_Record.Clear();
-						for (int i = 0; i < array.Length; i++)
+						for (int i = 0; i < ConvertType.Length; i++)
 						{
-							PIN_Code_Record.Add(array[i]);
+							PIN_Code_Record.Add(ConvertType[i]);
 						}
 						// A sixth field holds the PC PIN written by UpdateBTPIN.
-						if (array.Length == 6)
+						if (ConvertType.Length == 6)
 						{
-							txtPCPin.Text = array[5];
+							txtPCPin.Text = ConvertType[5];
 						}
-						flag = true;
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
 			// Default PINs start at 12345678 and step by 11111111: 12345678, 23456789, 34567900,
 			// 45679011, 56790122. The PC PIN defaults to 12345678.
-			if (!flag)
+			if (!DataExist)
 			{
-				int num = 12345678;
+				int tmp = 12345678;
 				for (int j = 1; j < 6; j++)
 				{
-					PIN_Code_Record.Add(num.ToString());
-					num += 11111111;
+					PIN_Code_Record.Add(tmp.ToString());
+					tmp += 11111111;
 				}
 				txtDevicesPIN.Text = PIN_Code_Record[0];
 				txtPCPin.Text = "12345678";
@@ -841,38 +841,38 @@ namespace RenraTro
 		/// </summary>
 		private void ReadBTCOM()
 		{
-			bool flag = false;
-			string s = "";
-			string str = "BT COM";
+			bool DataExist = false;
+			string merge = "";
+			string name = "BT COM";
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
 			if (dbReader.Read())
 			{
 				byte[] content = (byte[])dbReader["Content"];
-				s = ArrayToPrompting(content, 0, content.Length);
-				string[] array = s.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
-				if (array.Length >= 5)
+				merge = ArrayToPrompting(content, 0, content.Length);
+				string[] ConvertType = merge.Split(new string[1] { "\u0003" }, StringSplitOptions.None);
+				if (ConvertType.Length >= 5)
 				{
 					try
 					{
 						RecordBTComPort.Clear();
 						for (int i = 0; i < 5; i++)
 						{
-							RecordBTComPort.Add(array[i]);
+							RecordBTComPort.Add(ConvertType[i]);
 						}
-						flag = true;
+						DataExist = true;
 					}
 					catch
 					{
-						flag = false;
+						DataExist = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!DataExist)
 			{
 				for (int j = 1; j < 6; j++)
 				{
@@ -895,21 +895,21 @@ namespace RenraTro
 				return;
 			}
 			byte[] data = new byte[0];
-			bool flag = false;
-			string str = "";
-			str = cbxComport.Text + "\u0003" + cbxBaudrate.Text + "\u0003" + cbxDownload.SelectedIndex + "\u0003";
+			bool DataExist = false;
+			string merge = "";
+			merge = cbxComport.Text + "\u0003" + cbxBaudrate.Text + "\u0003" + cbxDownload.SelectedIndex + "\u0003";
 			try
 			{
-				str = str + cbxDevicesMac.SelectedIndex + "\u0003";
+				merge = merge + cbxDevicesMac.SelectedIndex + "\u0003";
 				if (chkOtherConnect.Checked)
 				{
-					str += "1";
+					merge += "1";
 				}
 				else
 				{
-					str += "0";
+					merge += "0";
 				}
-				str = str + "\u0003" + cbxComport.Text;
+				merge = merge + "\u0003" + cbxComport.Text;
 				UpdateBTMAC();
 				UpdateBTPIN();
 				UpdateBTCOM();
@@ -917,21 +917,21 @@ namespace RenraTro
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
 			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = 'Send Application';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
 			// Inserts when no record exists and updates otherwise. The content is bound as binary:
 			// text encoded in the system ANSI code page.
-			if (!flag)
+			if (!DataExist)
 			{
 				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('Send Application',@btyContent);";
 			}
@@ -952,40 +952,40 @@ namespace RenraTro
 
 		private void UpdateBTMAC()
 		{
-			bool flag = false;
+			bool DataExist = false;
 			byte[] data = new byte[0];
-			string str = "";
-			string str2 = "BT MAC";
+			string merge = "";
+			string name = "BT MAC";
 			try
 			{
 				for (int i = 0; i < cbxDevicesMac.Items.Count - 1; i++)
 				{
-					str = str + cbxDevicesMac.Items[i].ToString().ToUpper() + "\u0003";
+					merge = merge + cbxDevicesMac.Items[i].ToString().ToUpper() + "\u0003";
 				}
-				str += cbxDevicesMac.Items[cbxDevicesMac.Items.Count - 1].ToString().ToUpper();
+				merge += cbxDevicesMac.Items[cbxDevicesMac.Items.Count - 1].ToString().ToUpper();
 			}
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			if (!flag)
+			if (!DataExist)
 			{
-				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + name + "',@btyContent);";
 			}
 			else
 			{
-				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + name + "';";
 			}
 			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
 			oleDbCommand.ExecuteNonQuery();
@@ -995,10 +995,10 @@ namespace RenraTro
 
 		private void UpdateBTPIN()
 		{
-			bool flag = false;
+			bool DataExist = false;
 			byte[] data = new byte[0];
-			string str = "";
-			string str2 = "BT PIN";
+			string merge = "";
+			string name = "BT PIN";
 			try
 			{
 				// One PIN per MAC entry, then the trimmed PC PIN, which gives the 6 fields
@@ -1006,32 +1006,32 @@ namespace RenraTro
 				// what was joined so far.
 				for (int i = 0; i < cbxDevicesMac.Items.Count; i++)
 				{
-					str = str + PIN_Code_Record[i].ToUpper() + "\u0003";
+					merge = merge + PIN_Code_Record[i].ToUpper() + "\u0003";
 				}
-				str += txtPCPin.Text.ToUpper().Trim();
+				merge += txtPCPin.Text.ToUpper().Trim();
 			}
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			if (!flag)
+			if (!DataExist)
 			{
-				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + name + "',@btyContent);";
 			}
 			else
 			{
-				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + name + "';";
 			}
 			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
 			oleDbCommand.ExecuteNonQuery();
@@ -1041,42 +1041,42 @@ namespace RenraTro
 
 		private void UpdateBTCOM()
 		{
-			bool flag = false;
+			bool DataExist = false;
 			byte[] data = new byte[0];
-			string str = "";
-			string str2 = "BT COM";
+			string merge = "";
+			string name = "BT COM";
 			try
 			{
 				// One COM per MAC entry. If RecordBTComPort is shorter than the MAC list, the
 				// catch keeps what was joined so far.
 				for (int i = 0; i < cbxDevicesMac.Items.Count - 1; i++)
 				{
-					str = str + RecordBTComPort[i].ToUpper() + "\u0003";
+					merge = merge + RecordBTComPort[i].ToUpper() + "\u0003";
 				}
-				str += RecordBTComPort[cbxDevicesMac.Items.Count - 1].ToUpper();
+				merge += RecordBTComPort[cbxDevicesMac.Items.Count - 1].ToUpper();
 			}
 			catch
 			{
 			}
-			PromptingToArray(str, ref data);
+			PromptingToArray(merge, ref data);
 			dbinit(m_DevFile);
 			OleDbCommand oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + str2 + "';";
+			oleDbCommand.CommandText = "SELECT * FROM SETTINGS WHERE Name = '" + name + "';";
 			dbReader = oleDbCommand.ExecuteReader();
-			flag = dbReader.Read();
+			DataExist = dbReader.Read();
 			oleDbCommand = null;
 			oleDbCommand = new OleDbCommand();
 			oleDbCommand.Connection = cnn;
 			oleDbCommand.CommandType = CommandType.Text;
-			if (!flag)
+			if (!DataExist)
 			{
-				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + str2 + "',@btyContent);";
+				oleDbCommand.CommandText = "INSERT INTO SETTINGS (Name, Content) VALUES ('" + name + "',@btyContent);";
 			}
 			else
 			{
-				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + str2 + "';";
+				oleDbCommand.CommandText = "UPDATE SETTINGS SET Content = @btyContent WHERE Name = '" + name + "';";
 			}
 			oleDbCommand.Parameters.Add("@btyContent", OleDbType.Binary).Value = data;
 			oleDbCommand.ExecuteNonQuery();
@@ -1160,9 +1160,9 @@ namespace RenraTro
 			PortNames.Clear();
 			Computer computer = new Computer();
 			IList<string> serialPortNames = computer.Ports.SerialPortNames;
-			foreach (string item in serialPortNames)
+			foreach (string sPortName in serialPortNames)
 			{
-				PortNames.Add(item);
+				PortNames.Add(sPortName);
 			}
 			PortNames.Sort();
 		}
@@ -1272,11 +1272,11 @@ namespace RenraTro
 			{
 				return result;
 			}
-			byte b = 0;
-			byte b2 = 0;
-			byte b3 = 0;
-			bool flag = false;
-			int num = 0;
+			byte received = 0;
+			byte low = 0;
+			byte high = 0;
+			bool markerSeen = false;
+			int count = 0;
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
@@ -1288,24 +1288,24 @@ namespace RenraTro
 				}
 				if (hComm.BytesToRead > 0)
 				{
-					b = (byte)hComm.ReadByte();
-					if (flag)
+					received = (byte)hComm.ReadByte();
+					if (markerSeen)
 					{
-						if (num == 0)
+						if (count == 0)
 						{
-							b2 = b;
+							low = received;
 						}
 						else
 						{
-							b3 = b;
-							result = b2 + b3 * 256;
+							high = received;
+							result = low + high * 256;
 							break;
 						}
-						num++;
+						count++;
 					}
-					else if (b == 189)
+					else if (received == 189)
 					{
-						flag = true;
+						markerSeen = true;
 					}
 				}
 			}
@@ -1326,7 +1326,7 @@ namespace RenraTro
 			}
 			hComm.ReadTimeout = 2000;
 			List<byte> list = new List<byte>();
-			int num = Count;
+			int reCount = Count;
 			Stopwatch stopwatch = new Stopwatch();
 			hComm.DiscardInBuffer();
 			stopwatch.Reset();
@@ -1343,7 +1343,7 @@ namespace RenraTro
 					stopwatch.Restart();
 				}
 			}
-			while (list.Count != num && !exitDownload);
+			while (list.Count != reCount && !exitDownload);
 			stopwatch.Stop();
 			RecvBty = list.ToArray();
 		}
@@ -1362,7 +1362,7 @@ namespace RenraTro
 				return;
 			}
 			List<byte> list = new List<byte>();
-			int num = ((!DataType) ? Count : (-1));
+			int reCount = ((!DataType) ? Count : (-1));
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
@@ -1379,12 +1379,12 @@ namespace RenraTro
 						hComm.ReadTimeout = 3000;
 						list.Add((byte)hComm.ReadByte());
 						stopwatch.Restart();
-						if (DataType && num == -1)
+						if (DataType && reCount == -1)
 						{
-							num = list[0] + 2;
+							reCount = list[0] + 2;
 						}
 					}
-					if (num != -1 && list.Count >= num)
+					if (reCount != -1 && list.Count >= reCount)
 					{
 						break;
 					}
@@ -1411,57 +1411,57 @@ namespace RenraTro
 		/// </summary>
 		private bool SearchDevice_VCOM(_HIDD[] ID, ref string COM)
 		{
-			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice");
-			bool result = false;
-			foreach (ManagementObject item in managementObjectSearcher.Get())
+			ManagementObjectSearcher Searcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice");
+			bool Found = false;
+			foreach (ManagementObject record in Searcher.Get())
 			{
-				string text = item["Dependent"].ToString();
-				string text2 = text.Split('=')[1];
-				text2 = text2.Replace('"', '\'');
-				ManagementObjectSearcher managementObjectSearcher2 = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity Where DeviceID = " + text2);
-				if (text2.IndexOf("PID") <= 0 || text2.IndexOf("VID") <= 0)
+				string DependentStr = record["Dependent"].ToString();
+				string dependent = DependentStr.Split('=')[1];
+				dependent = dependent.Replace('"', '\'');
+				ManagementObjectSearcher Searcher2 = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity Where DeviceID = " + dependent);
+				if (dependent.IndexOf("PID") <= 0 || dependent.IndexOf("VID") <= 0)
 				{
 					continue;
 				}
-				foreach (ManagementObject item2 in managementObjectSearcher2.Get())
+				foreach (ManagementObject record2 in Searcher2.Get())
 				{
-					string[] array = item2["DeviceID"].ToString().Split('\\', '\\');
-					if (array.Length != 3 || !(array[0].ToUpper() == "USB") || array[1].ToUpper().IndexOf("PID") < 0 || array[1].ToUpper().IndexOf("VID") < 0)
+					string[] deviceID = record2["DeviceID"].ToString().Split('\\', '\\');
+					if (deviceID.Length != 3 || !(deviceID[0].ToUpper() == "USB") || deviceID[1].ToUpper().IndexOf("PID") < 0 || deviceID[1].ToUpper().IndexOf("VID") < 0)
 					{
 						continue;
 					}
-					bool flag = false;
+					bool CompareDevice = false;
 					for (int i = 0; i < ID.Length; i++)
 					{
-						if (array[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0 && array[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0)
+						if (deviceID[1].ToUpper().IndexOf(ID[i].PID.ToString("x4").ToUpper()) >= 0 && deviceID[1].ToUpper().IndexOf(ID[i].VID.ToString("x4").ToUpper()) >= 0)
 						{
-							flag = true;
+							CompareDevice = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!CompareDevice)
 					{
 						continue;
 					}
-					string text3 = item2["Caption"].ToString().Trim();
-					if (text3.IndexOf("(COM") >= 0)
+					string tmpStr = record2["Caption"].ToString().Trim();
+					if (tmpStr.IndexOf("(COM") >= 0)
 					{
-						int num = text3.IndexOf("(");
-						int num2 = text3.IndexOf(")");
-						COM = text3.Substring(num + 1, num2 - num - 1);
-						result = true;
+						int indexS = tmpStr.IndexOf("(");
+						int indexE = tmpStr.IndexOf(")");
+						COM = tmpStr.Substring(indexS + 1, indexE - indexS - 1);
+						Found = true;
 						break;
 					}
 				}
-				managementObjectSearcher2.Dispose();
-				if (result)
+				Searcher2.Dispose();
+				if (Found)
 				{
 					break;
 				}
 			}
-			managementObjectSearcher.Dispose();
-			managementObjectSearcher = null;
-			return result;
+			Searcher.Dispose();
+			Searcher = null;
+			return Found;
 		}
 
 		/// <summary>
@@ -1503,16 +1503,16 @@ namespace RenraTro
 
 		/// <summary>
 		/// Builds the download image in package from three inputs: the raw application block
-		/// (array2 in MakePackage), newSettings (placed at 30000) and engine_2d (placed at 31000).
+		/// (rawdata in MakePackage), newSettings (placed at 30000) and engine_2d (placed at 31000).
 		/// The image is cleared first, so every byte not written here is 0. Most of the raw block
 		/// lands 12 bytes lower: the first 23 image bytes come from raw 12 to 34, and menus start
 		/// at raw 35.
 		/// </summary>
 		private void PackageRawdata(byte[] rawdata, byte[] newSettings, byte[] engine_2d)
 		{
-			byte b = 0;
-			int num = 23;
-			int num2 = 0;
+			byte lastItem = 0;
+			int offset = 23;
+			int counter = 0;
 			memset(ref package, 0, 0, package.Length);
 			Array.Copy(rawdata, 12, package, 0, 23);
 			// Each menu takes 350 bytes in the image. That is 2 + 21 caption + 10 × 21 prompts + 1
@@ -1520,252 +1520,252 @@ namespace RenraTro
 			// MakePackage writes from raw 35. Captions and prompts copy only 16 of their 21 bytes.
 			for (int i = 0; i < zacFile.menu.Length; i++)
 			{
-				package[num++] = zacFile.menu[i].font_size;
-				package[num++] = zacFile.menu[i].caption_enable;
+				package[offset++] = zacFile.menu[i].font_size;
+				package[offset++] = zacFile.menu[i].caption_enable;
 				// A caption whose first byte is 0 is skipped and stays all zero. Prompts are
 				// always copied, so an empty prompt becomes 16 spaces.
 				if (zacFile.menu[i].caption[0] != 0)
 				{
-					Text2Package(zacFile.menu[i].caption, 0, ref package, num, 16, 0, 32);
+					Text2Package(zacFile.menu[i].caption, 0, ref package, offset, 16, 0, 32);
 				}
-				num += 21;
-				num2 = 0;
+				offset += 21;
+				counter = 0;
 				for (int j = 0; j < 10; j++)
 				{
 					if (zacFile.menu[i].item[j].prompt[0] != 0)
 					{
-						// num2 counts the items with a non-empty prompt and is stored as the last
-						// of the four flag bytes.
-						num2++;
+						// counter counts the items with a non-empty prompt and is stored as the
+						// last of the four flag bytes.
+						counter++;
 					}
-					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, num, 16, 0, 32);
-					num += 21;
+					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, offset, 16, 0, 32);
+					offset += 21;
 				}
-				package[num++] = zacFile.menu[i].esc;
+				package[offset++] = zacFile.menu[i].esc;
 				for (int k = 0; k < 10; k++)
 				{
-					package[num++] = zacFile.menu[i].item[k].next;
+					package[offset++] = zacFile.menu[i].item[k].next;
 				}
-				package[num++] = zacFile.menu[i].save_caption;
-				package[num++] = zacFile.menu[i].save_selected_item;
-				package[num++] = zacFile.menu[i].pass_down;
-				package[num++] = (byte)num2;
-				num += 102;
+				package[offset++] = zacFile.menu[i].save_caption;
+				package[offset++] = zacFile.menu[i].save_selected_item;
+				package[offset++] = zacFile.menu[i].pass_down;
+				package[offset++] = (byte)counter;
+				offset += 102;
 			}
-			int num3 = 3535;
-			int num4 = 1215;
+			int formBase = 3535;
+			int formSize = 1215;
 			// Forms use the same 1215-byte stride as the raw block from 3535. Each form is 37
 			// header bytes from raw, 8 prompts of 21 (16 bytes copied, with NUL padding kept
 			// because newkey is 0), then raw form bytes 205 to 1214. With ten menus the forms
 			// start at image offset 3523, which is raw 3535 minus 12.
 			for (int l = 0; l < zacFile.form.Length; l++)
 			{
-				b = 0;
-				Array.Copy(rawdata, l * num4 + num3, package, num, 37);
-				num += 37;
-				// b is the 1-based position of the last item whose data_type is neither 0 nor in 7
-				// to 13. Types 1, 1, 1, 8, 0, 0, 0, 0 give 3; all zero gives 0.
-				for (int num5 = 7; num5 >= 0; num5--)
+				lastItem = 0;
+				Array.Copy(rawdata, l * formSize + formBase, package, offset, 37);
+				offset += 37;
+				// lastItem is the 1-based position of the last item whose data_type is neither 0
+				// nor in 7 to 13. Types 1, 1, 1, 8, 0, 0, 0, 0 give 3; all zero gives 0.
+				for (int item = 7; item >= 0; item--)
 				{
-					byte data_type = zacFile.form[l].item[num5].data_type;
+					byte data_type = zacFile.form[l].item[item].data_type;
 					if (data_type != 0 && (data_type < 7 || data_type > 13))
 					{
-						b = (byte)(num5 + 1);
+						lastItem = (byte)(item + 1);
 						break;
 					}
 				}
 				for (int m = 0; m < zacFile.form[l].item.Length; m++)
 				{
-					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, num, 16, 0, 0);
-					num += 21;
+					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, offset, 16, 0, 0);
+					offset += 21;
 				}
-				Array.Copy(rawdata, l * num4 + (num3 + 37 + 168), package, num, 1010);
-				// Only 808 is added here, so b overwrites the byte copied from form offset 1013.
-				// The remaining 202 bytes of the 1010 copied stay as they are.
-				num += 808;
-				package[num] = b;
-				num += 202;
+				Array.Copy(rawdata, l * formSize + (formBase + 37 + 168), package, offset, 1010);
+				// Only 808 is added here, so lastItem overwrites the byte copied from form offset
+				// 1013. The remaining 202 bytes of the 1010 copied stay as they are.
+				offset += 808;
+				package[offset] = lastItem;
+				offset += 202;
 			}
-			int num6 = 15685;
-			int num7 = 122;
+			int lookupBase = 15685;
+			int lookupSize = 122;
 			// Three lookup blocks of 122 bytes each from raw 15685, the stride MakePackage uses.
 			for (int n = 0; n < 3; n++)
 			{
-				Array.Copy(rawdata, n * num7 + num6, package, num, 122);
-				num += 122;
+				Array.Copy(rawdata, n * lookupSize + lookupBase, package, offset, 122);
+				offset += 122;
 			}
-			for (byte b2 = 0; b2 < 20; b2 = (byte)(b2 + 1))
+			for (byte i = 0; i < 20; i = (byte)(i + 1))
 			{
-				package[num++] = 32;
+				package[offset++] = 32;
 			}
 			// One byte after the 20 spaces is left at 0. Then 43 ascending values, 61 to 103,
 			// follow.
-			num++;
-			for (byte b3 = 0; b3 < 43; b3 = (byte)(b3 + 1))
+			offset++;
+			for (byte i = 0; i < 43; i = (byte)(i + 1))
 			{
-				package[num++] = (byte)(61 + b3);
+				package[offset++] = (byte)(61 + i);
 			}
 			// The prompt table starts at raw 16115. The strides below add up to 2404 bytes, so
 			// this walk ends at raw 18519, where the next block copy starts. Changing any count or
 			// stride must keep that sum, or every later field in the image shifts. Each slot
 			// copies 16 bytes and turns everything from the first NUL into spaces. In 21-byte
 			// slots the last 5 bytes stay 0 from the clear at the start.
-			num2 = 0;
-			for (int num8 = 0; num8 < 4; num8++)
+			counter = 0;
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num9 = 0; num9 < 8; num9++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num10 = 0; num10 < 4; num10++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num11 = 0; num11 < 3; num11++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num12 = 0; num12 < 4; num12++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num13 = 0; num13 < 8; num13++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num14 = 0; num14 < 8; num14++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num15 = 0; num15 < 6; num15++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num16 = 0; num16 < 6; num16++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num17 = 0; num17 < 5; num17++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num18 = 0; num18 < 4; num18++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num19 = 0; num19 < 4; num19++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num20 = 0; num20 < 6; num20++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num21 = 0; num21 < 8; num21++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num22 = 0; num22 < 3; num22++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num23 = 0; num23 < 5; num23++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num24 = 0; num24 < 4; num24++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num25 = 0; num25 < 5; num25++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num26 = 0; num26 < 5; num26++)
+			for (int i = 0; i < 5; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num27 = 0; num27 < 3; num27++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num28 = 0; num28 < 2; num28++)
+			for (int i = 0; i < 2; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num29 = 0; num29 < 4; num29++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num30 = 0; num30 < 3; num30++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num31 = 0; num31 < 6; num31++)
+			for (int i = 0; i < 6; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
-			for (int num32 = 0; num32 < 8; num32++)
+			for (int i = 0; i < 8; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 16;
-				num += 16;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 16;
+				offset += 16;
 			}
-			for (int num33 = 0; num33 < 3; num33++)
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 16115 + num2, ref package, num, prompt_length, 0, 32);
-				num2 += 21;
-				num += 21;
+				Text2Package(rawdata, 16115 + counter, ref package, offset, prompt_length, 0, 32);
+				counter += 21;
+				offset += 21;
 			}
 			// The 205 raw bytes from 18519 are copied, then some of them are re-encoded in place.
 			// The relative offsets map to fields MakePackage set: 56 is raw 18575 (start_form), 60
@@ -1773,71 +1773,71 @@ namespace RenraTro
 			// (Modem_Speed), and 192 to 194 are 18711 to 18713. In the image these values are
 			// shifted by 1, so a Baudrate index of 0 becomes 1. Backlight_Idle is shifted by 48,
 			// so 2 becomes 50.
-			int dstOffset = num;
-			Array.Copy(rawdata, 18519, package, num, 205);
-			package[num] = 1;
-			num += 56;
-			package[num] = ((zacFile.startup.start_form == 0) ? ((byte)1) : ((byte)11));
-			num += 4;
-			package[num] = (byte)(zacFile.initial.Upload_Interface + 1);
-			num += 22;
-			package[num++] = (byte)(zacFile.initial.Download_Interface + 1);
-			package[num++] = (byte)(zacFile.initial.Baudrate + 1);
-			package[num++] = (byte)(zacFile.initial.Backlight + 1);
-			package[num++] = (byte)(zacFile.initial.Backlight_Idle + 48);
-			package[num++] = (byte)(zacFile.initial.Data_Deletion + 1);
-			package[num++] = (byte)(zacFile.initial.Entry_Options + 1);
-			num += 82;
-			package[num++] = (byte)(zacFile.initial.Modem_Speed + 1);
-			num += 21;
-			package[num++] = (byte)(zacFile.initial.Key_Click + 1);
-			package[num++] = (byte)(zacFile.initial.Good_Read + 1);
-			package[num++] = (byte)(zacFile.initial.Warning_Beep + 1);
-			// num goes back to the start of the 205-byte block, so the walk continues at raw
+			int dstOffset = offset;
+			Array.Copy(rawdata, 18519, package, offset, 205);
+			package[offset] = 1;
+			offset += 56;
+			package[offset] = ((zacFile.startup.start_form == 0) ? ((byte)1) : ((byte)11));
+			offset += 4;
+			package[offset] = (byte)(zacFile.initial.Upload_Interface + 1);
+			offset += 22;
+			package[offset++] = (byte)(zacFile.initial.Download_Interface + 1);
+			package[offset++] = (byte)(zacFile.initial.Baudrate + 1);
+			package[offset++] = (byte)(zacFile.initial.Backlight + 1);
+			package[offset++] = (byte)(zacFile.initial.Backlight_Idle + 48);
+			package[offset++] = (byte)(zacFile.initial.Data_Deletion + 1);
+			package[offset++] = (byte)(zacFile.initial.Entry_Options + 1);
+			offset += 82;
+			package[offset++] = (byte)(zacFile.initial.Modem_Speed + 1);
+			offset += 21;
+			package[offset++] = (byte)(zacFile.initial.Key_Click + 1);
+			package[offset++] = (byte)(zacFile.initial.Good_Read + 1);
+			package[offset++] = (byte)(zacFile.initial.Warning_Beep + 1);
+			// offset goes back to the start of the 205-byte block, so the walk continues at raw
 			// 18724.
-			num = dstOffset;
-			num += 205;
-			num2 = 0;
+			offset = dstOffset;
+			offset += 205;
+			counter = 0;
 			// First 118 raw bytes, then 96 prompts of 21 bytes from raw 18842. 96 × 21 = 2016,
 			// which ends at raw 20858, where the next copy starts. That copy of 4154 bytes ends at
 			// 25012.
-			Array.Copy(rawdata, 18724, package, num, 118);
-			num += 118;
-			num2 = 118;
-			for (int num34 = 0; num34 < 96; num34++)
+			Array.Copy(rawdata, 18724, package, offset, 118);
+			offset += 118;
+			counter = 118;
+			for (int i = 0; i < 96; i++)
 			{
-				Text2Package(rawdata, 18724 + num2, ref package, num, prompt_length, 0, 32);
-				num += 21;
-				num2 += 21;
+				Text2Package(rawdata, 18724 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 21;
+				counter += 21;
 			}
-			Array.Copy(rawdata, 20858, package, num, 4154);
-			num += 4154;
-			num2 = 0;
+			Array.Copy(rawdata, 20858, package, offset, 4154);
+			offset += 4154;
+			counter = 0;
 			// From 25012 the walk is 31 prompts of 21 (651 bytes), 10 raw bytes, 3 prompts of 21
 			// and 4 of 16. In total that is 788 bytes, ending at raw 25800 for the final bulk
 			// copy.
-			for (int num35 = 0; num35 < 31; num35++)
+			for (int i = 0; i < 31; i++)
 			{
-				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
-				num += 21;
-				num2 += 21;
+				Text2Package(rawdata, 25012 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 21;
+				counter += 21;
 			}
-			Array.Copy(rawdata, 25012 + num2, package, num, 10);
-			num += 10;
-			num2 += 10;
-			for (int num36 = 0; num36 < 3; num36++)
+			Array.Copy(rawdata, 25012 + counter, package, offset, 10);
+			offset += 10;
+			counter += 10;
+			for (int i = 0; i < 3; i++)
 			{
-				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
-				num += 21;
-				num2 += 21;
+				Text2Package(rawdata, 25012 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 21;
+				counter += 21;
 			}
-			for (int num37 = 0; num37 < 4; num37++)
+			for (int i = 0; i < 4; i++)
 			{
-				Text2Package(rawdata, 25012 + num2, ref package, num, prompt_length, 0, 32);
-				num += 16;
-				num2 += 16;
+				Text2Package(rawdata, 25012 + counter, ref package, offset, prompt_length, 0, 32);
+				offset += 16;
+				counter += 16;
 			}
-			Array.Copy(rawdata, 25800, package, num, rawdata.Length - 25800);
+			Array.Copy(rawdata, 25800, package, offset, rawdata.Length - 25800);
 			// These are fixed slots at the end of the image: newSettings at 30000, a 1 at 30999,
 			// engine_2d from 31000, three 16-byte prompts at 32032, more prompts from 32100, and
 			// 90 in the last byte, 32699. Everything copied before this point must end below
@@ -1848,85 +1848,85 @@ namespace RenraTro
 			// Two steps advance by 32 instead of 16, leaving 32196 to 32211 and 32244 to 32259 at
 			// 0. The last copy here, prompt[40].data[5], fills 32676 to 32691, below the final
 			// byte.
-			int num38 = 32100;
-			Array.Copy(zacFile.startup.prompt[4].data[9], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[31].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[31].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[4].data[10], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[4].data[11], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[0], 0, package, num38, 16);
-			num38 += 32;
-			Array.Copy(zacFile.startup.prompt[33].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[33].data[1], 0, package, num38, 16);
-			num38 += 32;
-			Array.Copy(zacFile.startup.prompt[32].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[3], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[4], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[5], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[32].data[6], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[34].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[34].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[34].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[35].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[36].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[36].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[36].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[37].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[37].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[37].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[38].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[38].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[39].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[39].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[39].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[0], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[1], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[2], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[3], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[4], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[5], 0, package, num38, 16);
+			int slot = 32100;
+			Array.Copy(zacFile.startup.prompt[4].data[9], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[31].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[31].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[4].data[10], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[4].data[11], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[0], 0, package, slot, 16);
+			slot += 32;
+			Array.Copy(zacFile.startup.prompt[33].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[33].data[1], 0, package, slot, 16);
+			slot += 32;
+			Array.Copy(zacFile.startup.prompt[32].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[3], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[4], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[5], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[32].data[6], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[34].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[35].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[36].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[37].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[38].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[38].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[39].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[0], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[1], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[2], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[3], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[4], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[5], 0, package, slot, 16);
 			// Goes back to the three slots at 32032 to 32079. These sit between the end of a
 			// 1024-byte engine_2d (32023) and 32100.
-			num38 = 32032;
-			Array.Copy(zacFile.startup.prompt[40].data[6], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[7], 0, package, num38, 16);
-			num38 += 16;
-			Array.Copy(zacFile.startup.prompt[40].data[8], 0, package, num38, 16);
-			num38 += 16;
+			slot = 32032;
+			Array.Copy(zacFile.startup.prompt[40].data[6], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[7], 0, package, slot, 16);
+			slot += 16;
+			Array.Copy(zacFile.startup.prompt[40].data[8], 0, package, slot, 16);
+			slot += 16;
 			package[package.Length - 1] = 90;
 		}
 
@@ -1936,929 +1936,930 @@ namespace RenraTro
 		/// </summary>
 		private ushort language_id(string language)
 		{
-			ushort num = 0;
-			string text = language;
-			switch (text)
+			ushort code = 0;
+			string name = language;
+			switch (name)
 			{
 			case "繁體中文":
 			case "繁體中文 (BIG5)":
-				num = 6;
+				code = 6;
 				break;
 			case "日本語":
 			case "日本語 (JIS)":
-				num = 7;
+				code = 7;
 				break;
 			case "Türk":
 			case "Türk (ISO-8859-9)":
-				num = 5;
+				code = 5;
 				break;
 			case "język polski":
 			case "język polski (ISO-8859-2)":
-				num = 2;
+				code = 2;
 				break;
 			case "Português":
 			case "Português (ISO-8859-1)":
-				num = 3;
+				code = 3;
 				break;
 			case "русский":
 			case "русский (ISO-8859-5)":
-				num = 4;
+				code = 4;
 				break;
 			case "עִבְרִית":
 			case "עִבְרִית (ISO-8859-8)":
-				num = 1;
+				code = 1;
 				break;
 			case "Español":
 			case "Español (ISO-8859-1)":
-				num = 8;
+				code = 8;
 				break;
 			case "русский2":
 			case "русский (CP-1251)":
-				num = 9;
+				code = 9;
 				break;
 			case "ไทย":
 			case "ไทย (windows-874)":
-				num = 11;
+				code = 11;
 				break;
 			default:
-				num = 0;
+				code = 0;
 				break;
 			}
-			return num;
+			return code;
 		}
 
 		/// <summary>
-		/// Fills three images with the zacFile settings, then lays them into package. array2 is the
-		/// raw application block from agx. array is the settings block from newSetting, cleared
-		/// first, so any byte not written below is 0. array7 is a 1024-byte scan-engine table.
+		/// Fills three images with the zacFile settings, then lays them into package. rawdata is
+		/// the raw application block from agx. newSettings is the settings block from newSetting,
+		/// cleared first, so any byte not written below is 0. engine_2d is a 1024-byte scan-engine
+		/// table.
 		/// </summary>
 		private void MakePackage()
 		{
-			byte[] array = Properties.Resources.newSetting;
-			byte[] array2 = Properties.Resources.agx;
-			byte[] array3 = new byte[0];
-			byte b = 0;
-			memset(ref array, 0, 0, array.Length);
-			array2[18575] = zacFile.startup.start_form;
-			array2[18642] = zacFile.startup.prompt_fontSize;
-			array2[18576] = zacFile.startup.data_delimiter[0];
-			array2[18577] = zacFile.startup.data_delimiter[1];
-			array2[18832] = zacFile.startup.browse_fontSize;
-			Array.Copy(zacFile.startup.prompt[0].data[0], 0, array2, 16115, 16);
-			Array.Copy(zacFile.startup.prompt[0].data[1], 0, array2, 16131, 16);
-			Array.Copy(zacFile.startup.prompt[0].data[2], 0, array2, 16147, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[0], 0, array2, 18328, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[1], 0, array2, 18344, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[2], 0, array2, 18360, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[3], 0, array2, 18376, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[4], 0, array2, 18392, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[5], 0, array2, 18408, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[6], 0, array2, 18424, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[7], 0, array2, 18440, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[8], 0, array2, 25736, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[9], 0, array2, 25752, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[10], 0, array2, 25768, 16);
-			Array.Copy(zacFile.startup.prompt[1].data[11], 0, array2, 25784, 16);
-			Array.Copy(zacFile.startup.prompt[2].data[0], 0, array2, 17686, 16);
-			Array.Copy(zacFile.startup.prompt[2].data[1], 0, array2, 17702, 16);
-			Array.Copy(zacFile.startup.prompt[2].data[2], 0, array2, 17718, 16);
-			Array.Copy(zacFile.startup.prompt[2].data[3], 0, array2, 17734, 16);
-			Array.Copy(zacFile.startup.prompt[2].data[4], 0, array2, 17750, 16);
-			Array.Copy(zacFile.startup.prompt[3].data[0], 0, array2, 16179, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[1], 0, array2, 16200, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[2], 0, array2, 16221, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[3], 0, array2, 16242, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[4], 0, array2, 16263, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[5], 0, array2, 16284, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[6], 0, array2, 16305, 21);
-			Array.Copy(zacFile.startup.prompt[3].data[7], 0, array2, 16326, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[0], 0, array2, 16672, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[1], 0, array2, 16693, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[2], 0, array2, 16714, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[3], 0, array2, 16735, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[4], 0, array2, 16756, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[5], 0, array2, 16777, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[6], 0, array2, 18745, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[7], 0, array2, 16798, 21);
-			Array.Copy(zacFile.startup.prompt[4].data[8], 0, array, 250, 21);
-			Array.Copy(zacFile.startup.prompt[5].data[0], 0, array2, 16347, 16);
-			Array.Copy(zacFile.startup.prompt[5].data[1], 0, array2, 16363, 16);
-			Array.Copy(zacFile.startup.prompt[5].data[2], 0, array2, 16379, 16);
-			Array.Copy(zacFile.startup.prompt[5].data[3], 0, array2, 16395, 16);
-			Array.Copy(zacFile.startup.prompt[6].data[0], 0, array2, 16475, 16);
-			Array.Copy(zacFile.startup.prompt[6].data[1], 0, array2, 16491, 16);
-			Array.Copy(zacFile.startup.prompt[6].data[2], 0, array2, 16507, 16);
-			Array.Copy(zacFile.startup.prompt[6].data[3], 0, array2, 16523, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[0], 0, array2, 16539, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[1], 0, array2, 16555, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[2], 0, array2, 16571, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[3], 0, array2, 16587, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[4], 0, array2, 16603, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[5], 0, array2, 16619, 16);
-			Array.Copy(zacFile.startup.prompt[7].data[6], 0, array2, 16635, 16);
-			Array.Copy(zacFile.startup.prompt[8].data[0], 0, array2, 16819, 21);
-			Array.Copy(zacFile.startup.prompt[8].data[1], 0, array2, 16840, 21);
-			Array.Copy(zacFile.startup.prompt[8].data[2], 0, array2, 16861, 21);
-			Array.Copy(zacFile.startup.prompt[8].data[3], 0, array2, 16882, 21);
-			Array.Copy(zacFile.startup.prompt[8].data[4], 0, array2, 16903, 21);
-			Array.Copy(zacFile.startup.prompt[8].data[5], 0, array2, 16924, 21);
-			Array.Copy(zacFile.startup.prompt[9].data[0], 0, array2, 16945, 21);
-			Array.Copy(zacFile.startup.prompt[9].data[1], 0, array2, 16966, 21);
-			Array.Copy(zacFile.startup.prompt[9].data[2], 0, array2, 16987, 21);
-			Array.Copy(zacFile.startup.prompt[9].data[3], 0, array2, 17008, 21);
-			Array.Copy(zacFile.startup.prompt[9].data[4], 0, array2, 17029, 21);
-			Array.Copy(zacFile.startup.prompt[9].data[5], 0, array2, 17050, 21);
-			Array.Copy(zacFile.startup.prompt[10].data[0], 0, array2, 17071, 21);
-			Array.Copy(zacFile.startup.prompt[10].data[1], 0, array2, 17092, 21);
-			Array.Copy(zacFile.startup.prompt[10].data[2], 0, array2, 17113, 21);
-			Array.Copy(zacFile.startup.prompt[10].data[3], 0, array2, 17134, 21);
-			Array.Copy(zacFile.startup.prompt[10].data[4], 0, array2, 17155, 21);
-			Array.Copy(zacFile.startup.prompt[11].data[0], 0, array2, 17176, 21);
-			Array.Copy(zacFile.startup.prompt[11].data[1], 0, array2, 17197, 21);
-			Array.Copy(zacFile.startup.prompt[11].data[2], 0, array2, 17218, 21);
-			Array.Copy(zacFile.startup.prompt[11].data[3], 0, array2, 17239, 21);
-			Array.Copy(zacFile.startup.prompt[12].data[0], 0, array2, 17260, 21);
-			Array.Copy(zacFile.startup.prompt[12].data[1], 0, array2, 17281, 21);
-			Array.Copy(zacFile.startup.prompt[12].data[2], 0, array2, 17302, 21);
-			Array.Copy(zacFile.startup.prompt[12].data[3], 0, array2, 17323, 21);
-			Array.Copy(zacFile.startup.prompt[12].data[4], 0, array2, 18842, 21);
-			Array.Copy(zacFile.startup.prompt[13].data[0], 0, array2, 17344, 21);
-			Array.Copy(zacFile.startup.prompt[13].data[1], 0, array2, 17365, 21);
-			Array.Copy(zacFile.startup.prompt[13].data[2], 0, array2, 17386, 21);
-			Array.Copy(zacFile.startup.prompt[13].data[3], 0, array2, 17407, 21);
-			Array.Copy(zacFile.startup.prompt[13].data[4], 0, array2, 17428, 21);
-			Array.Copy(zacFile.startup.prompt[13].data[5], 0, array2, 17449, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[0], 0, array2, 17470, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[1], 0, array2, 17491, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[2], 0, array2, 17512, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[3], 0, array2, 17533, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[4], 0, array2, 17554, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[5], 0, array2, 17575, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[6], 0, array2, 17596, 21);
-			Array.Copy(zacFile.startup.prompt[14].data[7], 0, array2, 17617, 21);
-			Array.Copy(zacFile.startup.prompt[15].data[0], 0, array2, 25673, 21);
-			Array.Copy(zacFile.startup.prompt[15].data[1], 0, array2, 25694, 21);
-			Array.Copy(zacFile.startup.prompt[15].data[2], 0, array2, 25715, 21);
-			Array.Copy(zacFile.startup.prompt[16].data[0], 0, array2, 17766, 21);
-			Array.Copy(zacFile.startup.prompt[16].data[1], 0, array2, 17787, 21);
-			Array.Copy(zacFile.startup.prompt[16].data[2], 0, array2, 17808, 21);
-			Array.Copy(zacFile.startup.prompt[16].data[3], 0, array2, 17829, 21);
-			Array.Copy(zacFile.startup.prompt[17].data[0], 0, array2, 16411, 16);
-			Array.Copy(zacFile.startup.prompt[17].data[1], 0, array2, 16427, 16);
-			Array.Copy(zacFile.startup.prompt[17].data[2], 0, array2, 16443, 16);
-			Array.Copy(zacFile.startup.prompt[17].data[3], 0, array2, 16459, 16);
-			Array.Copy(zacFile.startup.prompt[18].data[0], 0, array2, 17638, 16);
-			Array.Copy(zacFile.startup.prompt[18].data[1], 0, array2, 17654, 16);
-			Array.Copy(zacFile.startup.prompt[18].data[2], 0, array2, 17670, 16);
-			Array.Copy(zacFile.startup.prompt[19].data[0], 0, array2, 17850, 16);
-			Array.Copy(zacFile.startup.prompt[19].data[1], 0, array2, 17866, 16);
-			Array.Copy(zacFile.startup.prompt[19].data[2], 0, array2, 17882, 16);
-			Array.Copy(zacFile.startup.prompt[19].data[3], 0, array2, 17898, 16);
-			Array.Copy(zacFile.startup.prompt[19].data[4], 0, array2, 17914, 16);
-			Array.Copy(zacFile.startup.prompt[20].data[0], 0, array2, 17930, 16);
-			Array.Copy(zacFile.startup.prompt[20].data[1], 0, array2, 17946, 16);
-			Array.Copy(zacFile.startup.prompt[20].data[2], 0, array2, 17962, 16);
-			Array.Copy(zacFile.startup.prompt[20].data[3], 0, array2, 17978, 16);
-			Array.Copy(zacFile.startup.prompt[20].data[4], 0, array2, 17994, 16);
-			Array.Copy(zacFile.startup.prompt[21].data[0], 0, array2, 18010, 16);
-			Array.Copy(zacFile.startup.prompt[21].data[1], 0, array2, 18026, 16);
-			Array.Copy(zacFile.startup.prompt[21].data[2], 0, array2, 18042, 16);
-			Array.Copy(zacFile.startup.prompt[22].data[0], 0, array2, 18058, 16);
-			Array.Copy(zacFile.startup.prompt[22].data[1], 0, array2, 18074, 16);
-			Array.Copy(zacFile.startup.prompt[23].data[0], 0, array2, 18090, 16);
-			Array.Copy(zacFile.startup.prompt[23].data[1], 0, array2, 18106, 16);
-			Array.Copy(zacFile.startup.prompt[23].data[2], 0, array2, 18122, 16);
-			Array.Copy(zacFile.startup.prompt[23].data[3], 0, array2, 18138, 16);
-			Array.Copy(zacFile.startup.prompt[24].data[0], 0, array2, 18154, 16);
-			Array.Copy(zacFile.startup.prompt[24].data[1], 0, array2, 18170, 16);
-			Array.Copy(zacFile.startup.prompt[24].data[2], 0, array2, 18186, 16);
-			Array.Copy(zacFile.startup.prompt[25].data[0], 0, array2, 25159, 21);
-			Array.Copy(zacFile.startup.prompt[25].data[1], 0, array2, 25180, 21);
-			Array.Copy(zacFile.startup.prompt[25].data[2], 0, array2, 25201, 21);
-			Array.Copy(zacFile.startup.prompt[25].data[3], 0, array2, 25222, 21);
-			Array.Copy(zacFile.startup.prompt[26].data[0], 0, array2, 18202, 21);
-			Array.Copy(zacFile.startup.prompt[26].data[1], 0, array2, 18223, 21);
-			Array.Copy(zacFile.startup.prompt[26].data[2], 0, array2, 18244, 21);
-			Array.Copy(zacFile.startup.prompt[26].data[3], 0, array2, 18265, 21);
-			Array.Copy(zacFile.startup.prompt[26].data[4], 0, array2, 18286, 21);
-			Array.Copy(zacFile.startup.prompt[26].data[5], 0, array2, 18307, 21);
-			Array.Copy(zacFile.startup.prompt[27].data[0], 0, array2, 25600, 21);
-			Array.Copy(zacFile.startup.prompt[27].data[1], 0, array2, 25621, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[0], 0, array2, 18863, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[1], 0, array2, 18884, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[2], 0, array2, 18905, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[3], 0, array2, 18926, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[4], 0, array2, 18947, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[5], 0, array2, 18968, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[6], 0, array2, 18989, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[7], 0, array2, 19010, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[8], 0, array2, 19031, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[9], 0, array2, 19052, 21);
-			Array.Copy(zacFile.startup.prompt[28].data[10], 0, array2, 19073, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[0], 0, array2, 18456, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[1], 0, array2, 18477, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[2], 0, array2, 18498, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[3], 0, array2, 18724, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[4], 0, array2, 18766, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[5], 0, array2, 18787, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[6], 0, array2, 18808, 21);
-			Array.Copy(zacFile.startup.prompt[29].data[7], 0, array2, 16051, 21);
+			byte[] newSettings = Properties.Resources.newSetting;
+			byte[] rawdata = Properties.Resources.agx;
+			byte[] bytes = new byte[0];
+			byte value = 0;
+			memset(ref newSettings, 0, 0, newSettings.Length);
+			rawdata[18575] = zacFile.startup.start_form;
+			rawdata[18642] = zacFile.startup.prompt_fontSize;
+			rawdata[18576] = zacFile.startup.data_delimiter[0];
+			rawdata[18577] = zacFile.startup.data_delimiter[1];
+			rawdata[18832] = zacFile.startup.browse_fontSize;
+			Array.Copy(zacFile.startup.prompt[0].data[0], 0, rawdata, 16115, 16);
+			Array.Copy(zacFile.startup.prompt[0].data[1], 0, rawdata, 16131, 16);
+			Array.Copy(zacFile.startup.prompt[0].data[2], 0, rawdata, 16147, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[0], 0, rawdata, 18328, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[1], 0, rawdata, 18344, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[2], 0, rawdata, 18360, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[3], 0, rawdata, 18376, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[4], 0, rawdata, 18392, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[5], 0, rawdata, 18408, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[6], 0, rawdata, 18424, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[7], 0, rawdata, 18440, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[8], 0, rawdata, 25736, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[9], 0, rawdata, 25752, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[10], 0, rawdata, 25768, 16);
+			Array.Copy(zacFile.startup.prompt[1].data[11], 0, rawdata, 25784, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[0], 0, rawdata, 17686, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[1], 0, rawdata, 17702, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[2], 0, rawdata, 17718, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[3], 0, rawdata, 17734, 16);
+			Array.Copy(zacFile.startup.prompt[2].data[4], 0, rawdata, 17750, 16);
+			Array.Copy(zacFile.startup.prompt[3].data[0], 0, rawdata, 16179, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[1], 0, rawdata, 16200, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[2], 0, rawdata, 16221, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[3], 0, rawdata, 16242, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[4], 0, rawdata, 16263, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[5], 0, rawdata, 16284, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[6], 0, rawdata, 16305, 21);
+			Array.Copy(zacFile.startup.prompt[3].data[7], 0, rawdata, 16326, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[0], 0, rawdata, 16672, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[1], 0, rawdata, 16693, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[2], 0, rawdata, 16714, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[3], 0, rawdata, 16735, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[4], 0, rawdata, 16756, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[5], 0, rawdata, 16777, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[6], 0, rawdata, 18745, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[7], 0, rawdata, 16798, 21);
+			Array.Copy(zacFile.startup.prompt[4].data[8], 0, newSettings, 250, 21);
+			Array.Copy(zacFile.startup.prompt[5].data[0], 0, rawdata, 16347, 16);
+			Array.Copy(zacFile.startup.prompt[5].data[1], 0, rawdata, 16363, 16);
+			Array.Copy(zacFile.startup.prompt[5].data[2], 0, rawdata, 16379, 16);
+			Array.Copy(zacFile.startup.prompt[5].data[3], 0, rawdata, 16395, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[0], 0, rawdata, 16475, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[1], 0, rawdata, 16491, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[2], 0, rawdata, 16507, 16);
+			Array.Copy(zacFile.startup.prompt[6].data[3], 0, rawdata, 16523, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[0], 0, rawdata, 16539, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[1], 0, rawdata, 16555, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[2], 0, rawdata, 16571, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[3], 0, rawdata, 16587, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[4], 0, rawdata, 16603, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[5], 0, rawdata, 16619, 16);
+			Array.Copy(zacFile.startup.prompt[7].data[6], 0, rawdata, 16635, 16);
+			Array.Copy(zacFile.startup.prompt[8].data[0], 0, rawdata, 16819, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[1], 0, rawdata, 16840, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[2], 0, rawdata, 16861, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[3], 0, rawdata, 16882, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[4], 0, rawdata, 16903, 21);
+			Array.Copy(zacFile.startup.prompt[8].data[5], 0, rawdata, 16924, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[0], 0, rawdata, 16945, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[1], 0, rawdata, 16966, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[2], 0, rawdata, 16987, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[3], 0, rawdata, 17008, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[4], 0, rawdata, 17029, 21);
+			Array.Copy(zacFile.startup.prompt[9].data[5], 0, rawdata, 17050, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[0], 0, rawdata, 17071, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[1], 0, rawdata, 17092, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[2], 0, rawdata, 17113, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[3], 0, rawdata, 17134, 21);
+			Array.Copy(zacFile.startup.prompt[10].data[4], 0, rawdata, 17155, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[0], 0, rawdata, 17176, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[1], 0, rawdata, 17197, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[2], 0, rawdata, 17218, 21);
+			Array.Copy(zacFile.startup.prompt[11].data[3], 0, rawdata, 17239, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[0], 0, rawdata, 17260, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[1], 0, rawdata, 17281, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[2], 0, rawdata, 17302, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[3], 0, rawdata, 17323, 21);
+			Array.Copy(zacFile.startup.prompt[12].data[4], 0, rawdata, 18842, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[0], 0, rawdata, 17344, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[1], 0, rawdata, 17365, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[2], 0, rawdata, 17386, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[3], 0, rawdata, 17407, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[4], 0, rawdata, 17428, 21);
+			Array.Copy(zacFile.startup.prompt[13].data[5], 0, rawdata, 17449, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[0], 0, rawdata, 17470, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[1], 0, rawdata, 17491, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[2], 0, rawdata, 17512, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[3], 0, rawdata, 17533, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[4], 0, rawdata, 17554, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[5], 0, rawdata, 17575, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[6], 0, rawdata, 17596, 21);
+			Array.Copy(zacFile.startup.prompt[14].data[7], 0, rawdata, 17617, 21);
+			Array.Copy(zacFile.startup.prompt[15].data[0], 0, rawdata, 25673, 21);
+			Array.Copy(zacFile.startup.prompt[15].data[1], 0, rawdata, 25694, 21);
+			Array.Copy(zacFile.startup.prompt[15].data[2], 0, rawdata, 25715, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[0], 0, rawdata, 17766, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[1], 0, rawdata, 17787, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[2], 0, rawdata, 17808, 21);
+			Array.Copy(zacFile.startup.prompt[16].data[3], 0, rawdata, 17829, 21);
+			Array.Copy(zacFile.startup.prompt[17].data[0], 0, rawdata, 16411, 16);
+			Array.Copy(zacFile.startup.prompt[17].data[1], 0, rawdata, 16427, 16);
+			Array.Copy(zacFile.startup.prompt[17].data[2], 0, rawdata, 16443, 16);
+			Array.Copy(zacFile.startup.prompt[17].data[3], 0, rawdata, 16459, 16);
+			Array.Copy(zacFile.startup.prompt[18].data[0], 0, rawdata, 17638, 16);
+			Array.Copy(zacFile.startup.prompt[18].data[1], 0, rawdata, 17654, 16);
+			Array.Copy(zacFile.startup.prompt[18].data[2], 0, rawdata, 17670, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[0], 0, rawdata, 17850, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[1], 0, rawdata, 17866, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[2], 0, rawdata, 17882, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[3], 0, rawdata, 17898, 16);
+			Array.Copy(zacFile.startup.prompt[19].data[4], 0, rawdata, 17914, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[0], 0, rawdata, 17930, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[1], 0, rawdata, 17946, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[2], 0, rawdata, 17962, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[3], 0, rawdata, 17978, 16);
+			Array.Copy(zacFile.startup.prompt[20].data[4], 0, rawdata, 17994, 16);
+			Array.Copy(zacFile.startup.prompt[21].data[0], 0, rawdata, 18010, 16);
+			Array.Copy(zacFile.startup.prompt[21].data[1], 0, rawdata, 18026, 16);
+			Array.Copy(zacFile.startup.prompt[21].data[2], 0, rawdata, 18042, 16);
+			Array.Copy(zacFile.startup.prompt[22].data[0], 0, rawdata, 18058, 16);
+			Array.Copy(zacFile.startup.prompt[22].data[1], 0, rawdata, 18074, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[0], 0, rawdata, 18090, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[1], 0, rawdata, 18106, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[2], 0, rawdata, 18122, 16);
+			Array.Copy(zacFile.startup.prompt[23].data[3], 0, rawdata, 18138, 16);
+			Array.Copy(zacFile.startup.prompt[24].data[0], 0, rawdata, 18154, 16);
+			Array.Copy(zacFile.startup.prompt[24].data[1], 0, rawdata, 18170, 16);
+			Array.Copy(zacFile.startup.prompt[24].data[2], 0, rawdata, 18186, 16);
+			Array.Copy(zacFile.startup.prompt[25].data[0], 0, rawdata, 25159, 21);
+			Array.Copy(zacFile.startup.prompt[25].data[1], 0, rawdata, 25180, 21);
+			Array.Copy(zacFile.startup.prompt[25].data[2], 0, rawdata, 25201, 21);
+			Array.Copy(zacFile.startup.prompt[25].data[3], 0, rawdata, 25222, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[0], 0, rawdata, 18202, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[1], 0, rawdata, 18223, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[2], 0, rawdata, 18244, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[3], 0, rawdata, 18265, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[4], 0, rawdata, 18286, 21);
+			Array.Copy(zacFile.startup.prompt[26].data[5], 0, rawdata, 18307, 21);
+			Array.Copy(zacFile.startup.prompt[27].data[0], 0, rawdata, 25600, 21);
+			Array.Copy(zacFile.startup.prompt[27].data[1], 0, rawdata, 25621, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[0], 0, rawdata, 18863, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[1], 0, rawdata, 18884, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[2], 0, rawdata, 18905, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[3], 0, rawdata, 18926, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[4], 0, rawdata, 18947, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[5], 0, rawdata, 18968, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[6], 0, rawdata, 18989, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[7], 0, rawdata, 19010, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[8], 0, rawdata, 19031, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[9], 0, rawdata, 19052, 21);
+			Array.Copy(zacFile.startup.prompt[28].data[10], 0, rawdata, 19073, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[0], 0, rawdata, 18456, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[1], 0, rawdata, 18477, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[2], 0, rawdata, 18498, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[3], 0, rawdata, 18724, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[4], 0, rawdata, 18766, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[5], 0, rawdata, 18787, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[6], 0, rawdata, 18808, 21);
+			Array.Copy(zacFile.startup.prompt[29].data[7], 0, rawdata, 16051, 21);
 			for (int i = 0; i < 3; i++)
 			{
-				Array.Copy(zacFile.startup.prompt[30].data[i], 0, array, 271 + i * 16, 16);
+				Array.Copy(zacFile.startup.prompt[30].data[i], 0, newSettings, 271 + i * 16, 16);
 			}
-			array2[18605] = zacFile.initial.Data_Deletion;
-			array2[18606] = zacFile.initial.Entry_Options;
-			array2[18607] = zacFile.initial.Stay_LCD_ms;
-			array2[18711] = zacFile.initial.Key_Click;
-			array2[18603] = zacFile.initial.Backlight;
-			array2[18604] = zacFile.initial.Backlight_Idle;
-			array2[18713] = zacFile.initial.Warning_Beep;
-			array2[18712] = zacFile.initial.Good_Read;
-			array2[18579] = zacFile.initial.Upload_Interface;
-			Array.Copy(zacFile.initial.Upload_DialNumber, 0, array2, 18580, 20);
-			array2[18601] = zacFile.initial.Download_Interface;
-			Array.Copy(zacFile.initial.Download_DialNumber, 0, array2, 18690, 20);
-			array2[18602] = zacFile.initial.Baudrate;
-			array2[18689] = zacFile.initial.Modem_Speed;
-			array[319] = zacFile.initial.Corsor_Mode;
-			array2[18656] = zacFile.function_key.enable;
+			rawdata[18605] = zacFile.initial.Data_Deletion;
+			rawdata[18606] = zacFile.initial.Entry_Options;
+			rawdata[18607] = zacFile.initial.Stay_LCD_ms;
+			rawdata[18711] = zacFile.initial.Key_Click;
+			rawdata[18603] = zacFile.initial.Backlight;
+			rawdata[18604] = zacFile.initial.Backlight_Idle;
+			rawdata[18713] = zacFile.initial.Warning_Beep;
+			rawdata[18712] = zacFile.initial.Good_Read;
+			rawdata[18579] = zacFile.initial.Upload_Interface;
+			Array.Copy(zacFile.initial.Upload_DialNumber, 0, rawdata, 18580, 20);
+			rawdata[18601] = zacFile.initial.Download_Interface;
+			Array.Copy(zacFile.initial.Download_DialNumber, 0, rawdata, 18690, 20);
+			rawdata[18602] = zacFile.initial.Baudrate;
+			rawdata[18689] = zacFile.initial.Modem_Speed;
+			newSettings[319] = zacFile.initial.Corsor_Mode;
+			rawdata[18656] = zacFile.function_key.enable;
 			for (int j = 0; j < zacFile.function_key.fn.Length; j++)
 			{
-				array2[18632 + j] = zacFile.function_key.fn[j];
+				rawdata[18632 + j] = zacFile.function_key.fn[j];
 			}
-			Array.Copy(zacFile.security.Password10, 0, array2, 18620, 10);
-			array2[18608] = zacFile.security.Settings;
-			array2[18609] = zacFile.security.EditData;
-			array2[18610] = zacFile.security.DeleteData;
-			array2[18611] = zacFile.security.SetDateTime;
-			array2[18612] = zacFile.security.LoadApplication;
-			array2[18613] = zacFile.security.LoadLookupFile;
-			array2[18714] = zacFile.security.KeyClick;
-			array2[18715] = zacFile.security.BarcodeGoodRead;
-			array2[18722] = zacFile.security.MobileLink;
-			array2[18614] = zacFile.security.UploadPort;
-			array2[18615] = zacFile.security.DownloadPort;
-			array2[18616] = zacFile.security.Baudrate;
-			array2[18617] = zacFile.security.Backlight;
-			array2[18618] = zacFile.security.DataDeletion;
-			array2[18619] = zacFile.security.EntryOptions;
-			array2[18716] = zacFile.security.WarningBeep;
-			array2[18834] = zacFile.security.AllowUploadAGX;
-			Array.Copy(zacFile.security.Password5, 0, array2, 18835, 5);
-			array2[18578] = zacFile.save_collect_data;
+			Array.Copy(zacFile.security.Password10, 0, rawdata, 18620, 10);
+			rawdata[18608] = zacFile.security.Settings;
+			rawdata[18609] = zacFile.security.EditData;
+			rawdata[18610] = zacFile.security.DeleteData;
+			rawdata[18611] = zacFile.security.SetDateTime;
+			rawdata[18612] = zacFile.security.LoadApplication;
+			rawdata[18613] = zacFile.security.LoadLookupFile;
+			rawdata[18714] = zacFile.security.KeyClick;
+			rawdata[18715] = zacFile.security.BarcodeGoodRead;
+			rawdata[18722] = zacFile.security.MobileLink;
+			rawdata[18614] = zacFile.security.UploadPort;
+			rawdata[18615] = zacFile.security.DownloadPort;
+			rawdata[18616] = zacFile.security.Baudrate;
+			rawdata[18617] = zacFile.security.Backlight;
+			rawdata[18618] = zacFile.security.DataDeletion;
+			rawdata[18619] = zacFile.security.EntryOptions;
+			rawdata[18716] = zacFile.security.WarningBeep;
+			rawdata[18834] = zacFile.security.AllowUploadAGX;
+			Array.Copy(zacFile.security.Password5, 0, rawdata, 18835, 5);
+			rawdata[18578] = zacFile.save_collect_data;
 			// data_file i sits inside form i's block. 4570 is 3535 + 1035, and each following
 			// entry is 1215 further on. The filename follows at form offset 1036.
-			array2[4570] = zacFile.data_file[0].enable;
-			array2[5785] = zacFile.data_file[1].enable;
-			array2[7000] = zacFile.data_file[2].enable;
-			array2[8215] = zacFile.data_file[3].enable;
-			array2[9430] = zacFile.data_file[4].enable;
-			array2[10645] = zacFile.data_file[5].enable;
-			array2[11860] = zacFile.data_file[6].enable;
-			array2[13075] = zacFile.data_file[7].enable;
-			array2[14290] = zacFile.data_file[8].enable;
-			array2[15505] = zacFile.data_file[9].enable;
-			Array.Copy(zacFile.data_file[0].filename, 0, array2, 4571, 16);
-			Array.Copy(zacFile.data_file[1].filename, 0, array2, 5786, 16);
-			Array.Copy(zacFile.data_file[2].filename, 0, array2, 7001, 16);
-			Array.Copy(zacFile.data_file[3].filename, 0, array2, 8216, 16);
-			Array.Copy(zacFile.data_file[4].filename, 0, array2, 9431, 16);
-			Array.Copy(zacFile.data_file[5].filename, 0, array2, 10646, 16);
-			Array.Copy(zacFile.data_file[6].filename, 0, array2, 11861, 16);
-			Array.Copy(zacFile.data_file[7].filename, 0, array2, 13076, 16);
-			Array.Copy(zacFile.data_file[8].filename, 0, array2, 14291, 16);
-			Array.Copy(zacFile.data_file[9].filename, 0, array2, 15506, 16);
+			rawdata[4570] = zacFile.data_file[0].enable;
+			rawdata[5785] = zacFile.data_file[1].enable;
+			rawdata[7000] = zacFile.data_file[2].enable;
+			rawdata[8215] = zacFile.data_file[3].enable;
+			rawdata[9430] = zacFile.data_file[4].enable;
+			rawdata[10645] = zacFile.data_file[5].enable;
+			rawdata[11860] = zacFile.data_file[6].enable;
+			rawdata[13075] = zacFile.data_file[7].enable;
+			rawdata[14290] = zacFile.data_file[8].enable;
+			rawdata[15505] = zacFile.data_file[9].enable;
+			Array.Copy(zacFile.data_file[0].filename, 0, rawdata, 4571, 16);
+			Array.Copy(zacFile.data_file[1].filename, 0, rawdata, 5786, 16);
+			Array.Copy(zacFile.data_file[2].filename, 0, rawdata, 7001, 16);
+			Array.Copy(zacFile.data_file[3].filename, 0, rawdata, 8216, 16);
+			Array.Copy(zacFile.data_file[4].filename, 0, rawdata, 9431, 16);
+			Array.Copy(zacFile.data_file[5].filename, 0, rawdata, 10646, 16);
+			Array.Copy(zacFile.data_file[6].filename, 0, rawdata, 11861, 16);
+			Array.Copy(zacFile.data_file[7].filename, 0, rawdata, 13076, 16);
+			Array.Copy(zacFile.data_file[8].filename, 0, rawdata, 14291, 16);
+			Array.Copy(zacFile.data_file[9].filename, 0, rawdata, 15506, 16);
 			// Scan_Mode index 0 to 5 maps to 1, 3, 4, 5, 6, 7, which goes in the high nibble of
 			// raw byte 32; the low nibble is kept. Index 2 gives 4, so byte 32 becomes (old &
 			// 0x0F) | 0x40. An index above 5 throws.
-			byte[] array4 = new byte[6] { 1, 3, 4, 5, 6, 7 };
-			b = array4[(int)zacFile.ccd.Scan_Mode];
-			array2[32] &= 15;
-			array2[32] |= (byte)(b << 4);
+			byte[] buffer = new byte[6] { 1, 3, 4, 5, 6, 7 };
+			value = buffer[(int)zacFile.ccd.Scan_Mode];
+			rawdata[32] &= 15;
+			rawdata[32] |= (byte)(value << 4);
 			// Redundancy is ORed into bits 2 and up of byte 23, so bits already set there stay
 			// set; a redundancy of 3 adds 0x0C.
-			b = zacFile.ccd.Read_Redundancy;
-			b = (byte)(b << 2);
-			array2[23] |= b;
-			array2[33] = zacFile.ccd.TimeOut;
-			array2[25810] = zacFile.ccd.Aiming_Duration;
-			array2[18658] = zacFile.symbology.CodeID_Enable;
+			value = zacFile.ccd.Read_Redundancy;
+			value = (byte)(value << 2);
+			rawdata[23] |= value;
+			rawdata[33] = zacFile.ccd.TimeOut;
+			rawdata[25810] = zacFile.ccd.Aiming_Duration;
+			rawdata[18658] = zacFile.symbology.CodeID_Enable;
 			for (int k = 0; k < 15; k++)
 			{
-				array2[18659 + k * 2] = zacFile.symbology.codeid[k].ID[0];
-				array2[18659 + k * 2 + 1] = zacFile.symbology.codeid[k].ID[1];
+				rawdata[18659 + k * 2] = zacFile.symbology.codeid[k].ID[0];
+				rawdata[18659 + k * 2 + 1] = zacFile.symbology.codeid[k].ID[1];
 			}
-			Change_Bit(ref array2, 12, 7, zacFile.symbology.Code39.Enable);
-			Change_Bit(ref array2, 17, 7, zacFile.symbology.Code39.STSP);
-			Change_Bit(ref array2, 17, 6, zacFile.symbology.Code39.VCD);
-			Change_Bit(ref array2, 17, 5, zacFile.symbology.Code39.TCD);
-			Change_Bit(ref array2, 17, 4, zacFile.symbology.Code39.FullASCII);
-			Change_Bit(ref array2, 12, 6, zacFile.symbology.Italian.Enable);
-			Change_Bit(ref array2, 17, 3, zacFile.symbology.Italian.TCD);
-			Change_Bit(ref array2, 12, 5, zacFile.symbology.French.Enable);
-			Change_Bit(ref array2, 17, 2, zacFile.symbology.French.TCD);
-			Change_Bit(ref array2, 12, 4, zacFile.symbology.Ind25.Enable);
-			Change_Bit(ref array2, 18, 7, zacFile.symbology.Ind25.VCD);
-			Change_Bit(ref array2, 18, 6, zacFile.symbology.Ind25.TCD);
-			array2[18] |= zacFile.symbology.Ind25.STSP;
-			Change_Bit(ref array2, 24, 7, zacFile.symbology.Ind25.Qualification);
-			array2[24] |= zacFile.symbology.Ind25.Max;
-			array2[25] = zacFile.symbology.Ind25.Min;
-			Change_Bit(ref array2, 12, 3, zacFile.symbology.Inter25.Enable);
-			Change_Bit(ref array2, 17, 1, zacFile.symbology.Inter25.VCD);
-			Change_Bit(ref array2, 17, 3, zacFile.symbology.Inter25.TCD);
+			Change_Bit(ref rawdata, 12, 7, zacFile.symbology.Code39.Enable);
+			Change_Bit(ref rawdata, 17, 7, zacFile.symbology.Code39.STSP);
+			Change_Bit(ref rawdata, 17, 6, zacFile.symbology.Code39.VCD);
+			Change_Bit(ref rawdata, 17, 5, zacFile.symbology.Code39.TCD);
+			Change_Bit(ref rawdata, 17, 4, zacFile.symbology.Code39.FullASCII);
+			Change_Bit(ref rawdata, 12, 6, zacFile.symbology.Italian.Enable);
+			Change_Bit(ref rawdata, 17, 3, zacFile.symbology.Italian.TCD);
+			Change_Bit(ref rawdata, 12, 5, zacFile.symbology.French.Enable);
+			Change_Bit(ref rawdata, 17, 2, zacFile.symbology.French.TCD);
+			Change_Bit(ref rawdata, 12, 4, zacFile.symbology.Ind25.Enable);
+			Change_Bit(ref rawdata, 18, 7, zacFile.symbology.Ind25.VCD);
+			Change_Bit(ref rawdata, 18, 6, zacFile.symbology.Ind25.TCD);
+			rawdata[18] |= zacFile.symbology.Ind25.STSP;
+			Change_Bit(ref rawdata, 24, 7, zacFile.symbology.Ind25.Qualification);
+			rawdata[24] |= zacFile.symbology.Ind25.Max;
+			rawdata[25] = zacFile.symbology.Ind25.Min;
+			Change_Bit(ref rawdata, 12, 3, zacFile.symbology.Inter25.Enable);
+			Change_Bit(ref rawdata, 17, 1, zacFile.symbology.Inter25.VCD);
+			Change_Bit(ref rawdata, 17, 3, zacFile.symbology.Inter25.TCD);
 			// The assignment inside also stores the shifted value back into
 			// zacFile.symbology.Inter25.STSP, and zacFile keeps it after this method returns.
-			array2[18] |= zacFile.symbology.Inter25.STSP = (byte)(zacFile.symbology.Inter25.STSP << 2);
-			Change_Bit(ref array2, 26, 7, zacFile.symbology.Inter25.Qualification);
-			array2[26] |= zacFile.symbology.Inter25.Max;
-			array2[27] = zacFile.symbology.Inter25.Min;
-			Change_Bit(ref array2, 12, 2, zacFile.symbology.Matrix25.Enable);
-			Change_Bit(ref array2, 18, 5, zacFile.symbology.Matrix25.VCD);
-			Change_Bit(ref array2, 18, 4, zacFile.symbology.Matrix25.TCD);
+			rawdata[18] |= zacFile.symbology.Inter25.STSP = (byte)(zacFile.symbology.Inter25.STSP << 2);
+			Change_Bit(ref rawdata, 26, 7, zacFile.symbology.Inter25.Qualification);
+			rawdata[26] |= zacFile.symbology.Inter25.Max;
+			rawdata[27] = zacFile.symbology.Inter25.Min;
+			Change_Bit(ref rawdata, 12, 2, zacFile.symbology.Matrix25.Enable);
+			Change_Bit(ref rawdata, 18, 5, zacFile.symbology.Matrix25.VCD);
+			Change_Bit(ref rawdata, 18, 4, zacFile.symbology.Matrix25.TCD);
 			// As with Inter25, the shifted STSP is written back into zacFile.symbology.Matrix25.
-			array2[19] |= zacFile.symbology.Matrix25.STSP = (byte)(zacFile.symbology.Matrix25.STSP << 6);
-			Change_Bit(ref array2, 28, 7, zacFile.symbology.Matrix25.Qualification);
-			array2[28] |= zacFile.symbology.Matrix25.Max;
-			array2[29] = zacFile.symbology.Matrix25.Min;
+			rawdata[19] |= zacFile.symbology.Matrix25.STSP = (byte)(zacFile.symbology.Matrix25.STSP << 6);
+			Change_Bit(ref rawdata, 28, 7, zacFile.symbology.Matrix25.Qualification);
+			rawdata[28] |= zacFile.symbology.Matrix25.Max;
+			rawdata[29] = zacFile.symbology.Matrix25.Min;
 			// Codabar STSP index 0 to 4 maps to 0, 1, 3, 5, 7, placed at bits 3 and up of byte 19;
 			// index 2 adds 0x18.
-			byte[] array5 = new byte[5] { 0, 1, 3, 5, 7 };
-			Change_Bit(ref array2, 12, 1, zacFile.symbology.Codabar.Enable);
-			array2[19] |= (byte)(array5[(int)zacFile.symbology.Codabar.STSP] << 3);
-			Change_Bit(ref array2, 14, 5, zacFile.symbology.Msi.Enable);
-			array2[21] |= (byte)(zacFile.symbology.Msi.VCD << 6);
-			array2[21] |= (byte)(zacFile.symbology.Msi.TCD << 4);
-			Change_Bit(ref array2, 30, 7, zacFile.symbology.Msi.Qualification);
-			array2[30] |= zacFile.symbology.Msi.Max;
-			array2[31] |= zacFile.symbology.Msi.Min;
-			Change_Bit(ref array2, 14, 4, zacFile.symbology.Plessey.Enable);
-			Change_Bit(ref array2, 21, 2, zacFile.symbology.Plessey.ConvertUK);
-			Change_Bit(ref array2, 21, 3, zacFile.symbology.Plessey.TCD);
-			Change_Bit(ref array2, 12, 0, zacFile.symbology.Code93.Enable);
-			Change_Bit(ref array2, 13, 6, zacFile.symbology.Upce.Enable);
-			Change_Bit(ref array2, 13, 5, zacFile.symbology.Upce.Addon2);
-			Change_Bit(ref array2, 13, 4, zacFile.symbology.Upce.Addon5);
-			Change_Bit(ref array2, 21, 1, zacFile.symbology.Upce.Convert_UPCA);
-			Change_Bit(ref array2, 22, 1, zacFile.symbology.Upce.System_Number);
-			Change_Bit(ref array2, 22, 5, zacFile.symbology.Upce.TCD);
-			Change_Bit(ref array2, 16, 6, zacFile.symbology.Upce.UPC_E1_Enable);
-			Change_Bit(ref array2, 23, 1, zacFile.symbology.Upce.UPC_E1_Triple_Check);
-			Change_Bit(ref array2, 13, 3, zacFile.symbology.Ean8.Enable);
-			Change_Bit(ref array2, 13, 2, zacFile.symbology.Ean8.Addon2);
-			Change_Bit(ref array2, 13, 1, zacFile.symbology.Ean8.Addon5);
-			Change_Bit(ref array2, 23, 7, zacFile.symbology.Ean8.ConvertEAN13);
-			Change_Bit(ref array2, 22, 3, zacFile.symbology.Ean8.TCD);
-			Change_Bit(ref array2, 13, 0, zacFile.symbology.Ean13a.Enable);
-			Change_Bit(ref array2, 14, 7, zacFile.symbology.Ean13a.Addon2);
-			Change_Bit(ref array2, 14, 6, zacFile.symbology.Ean13a.Addon5);
-			Change_Bit(ref array2, 22, 7, zacFile.symbology.Ean13a.ISBN);
-			Change_Bit(ref array2, 22, 6, zacFile.symbology.Ean13a.ISSN);
-			Change_Bit(ref array2, 22, 2, zacFile.symbology.Ean13a.TCD);
-			Change_Bit(ref array2, 22, 0, zacFile.symbology.Ean13a.System_Number);
-			Change_Bit(ref array2, 22, 4, zacFile.symbology.Ean13a.UPCA_TCD);
-			Change_Bit(ref array2, 21, 0, zacFile.symbology.Ean13a.Convert_UPCA_E13);
-			Change_Bit(ref array2, 23, 5, zacFile.symbology.Ean13a.GTIN);
-			Change_Bit(ref array2, 14, 2, zacFile.symbology.Telepen.Enable);
-			Change_Bit(ref array2, 14, 1, zacFile.symbology.Telepen.Orignal);
-			Change_Bit(ref array2, 15, 6, zacFile.symbology.Gs1_Expand.Enable);
-			Change_Bit(ref array2, 15, 5, zacFile.symbology.Gs1_Expand.CID);
-			Change_Bit(ref array2, 15, 4, zacFile.symbology.Gs1_Expand.AID);
-			Change_Bit(ref array2, 15, 3, zacFile.symbology.Gs1_Expand.TCD);
-			Change_Bit(ref array2, 16, 7, zacFile.symbology.Gs1_Expand.ECID);
-			Change_Bit(ref array2, 14, 0, zacFile.symbology.Gs1_Limit.Enable);
-			Change_Bit(ref array2, 15, 2, zacFile.symbology.Gs1_Limit.CID);
-			Change_Bit(ref array2, 15, 1, zacFile.symbology.Gs1_Limit.AID);
-			Change_Bit(ref array2, 15, 0, zacFile.symbology.Gs1_Limit.TCD);
-			Change_Bit(ref array2, 34, 7, zacFile.symbology.Code128.Enable);
-			Change_Bit(ref array2, 34, 6, zacFile.symbology.Ean128.Enable);
-			Change_Bit(ref array2, 34, 5, zacFile.symbology.Ean128.CID);
-			Change_Bit(ref array2, 18830, 0, zacFile.symbology.Ean128.Separate);
-			Change_Bit(ref array2, 34, 4, zacFile.symbology.Isbt128.Enable);
-			Change_Bit(ref array2, 14, 3, zacFile.symbology.Coop25.Enable);
-			Change_Bit(ref array2, 16, 1, zacFile.symbology.Coop25.VCD);
-			Change_Bit(ref array2, 16, 0, zacFile.symbology.Coop25.TCD);
-			Change_Bit(ref array2, 23, 4, zacFile.symbology.Negative_Barcode);
-			int num = 0;
-			array[num + 110] = 1;
-			array[num + 320] = zacFile.ccd.CodeID_Enable;
-			short num9 = 0;
-			short num10 = 0;
-			short num11 = 0;
-			short num12 = 0;
-			// array4 is still the scan-mode table here; it is reused for byte buffers further
+			byte[] codabarStsp = new byte[5] { 0, 1, 3, 5, 7 };
+			Change_Bit(ref rawdata, 12, 1, zacFile.symbology.Codabar.Enable);
+			rawdata[19] |= (byte)(codabarStsp[(int)zacFile.symbology.Codabar.STSP] << 3);
+			Change_Bit(ref rawdata, 14, 5, zacFile.symbology.Msi.Enable);
+			rawdata[21] |= (byte)(zacFile.symbology.Msi.VCD << 6);
+			rawdata[21] |= (byte)(zacFile.symbology.Msi.TCD << 4);
+			Change_Bit(ref rawdata, 30, 7, zacFile.symbology.Msi.Qualification);
+			rawdata[30] |= zacFile.symbology.Msi.Max;
+			rawdata[31] |= zacFile.symbology.Msi.Min;
+			Change_Bit(ref rawdata, 14, 4, zacFile.symbology.Plessey.Enable);
+			Change_Bit(ref rawdata, 21, 2, zacFile.symbology.Plessey.ConvertUK);
+			Change_Bit(ref rawdata, 21, 3, zacFile.symbology.Plessey.TCD);
+			Change_Bit(ref rawdata, 12, 0, zacFile.symbology.Code93.Enable);
+			Change_Bit(ref rawdata, 13, 6, zacFile.symbology.Upce.Enable);
+			Change_Bit(ref rawdata, 13, 5, zacFile.symbology.Upce.Addon2);
+			Change_Bit(ref rawdata, 13, 4, zacFile.symbology.Upce.Addon5);
+			Change_Bit(ref rawdata, 21, 1, zacFile.symbology.Upce.Convert_UPCA);
+			Change_Bit(ref rawdata, 22, 1, zacFile.symbology.Upce.System_Number);
+			Change_Bit(ref rawdata, 22, 5, zacFile.symbology.Upce.TCD);
+			Change_Bit(ref rawdata, 16, 6, zacFile.symbology.Upce.UPC_E1_Enable);
+			Change_Bit(ref rawdata, 23, 1, zacFile.symbology.Upce.UPC_E1_Triple_Check);
+			Change_Bit(ref rawdata, 13, 3, zacFile.symbology.Ean8.Enable);
+			Change_Bit(ref rawdata, 13, 2, zacFile.symbology.Ean8.Addon2);
+			Change_Bit(ref rawdata, 13, 1, zacFile.symbology.Ean8.Addon5);
+			Change_Bit(ref rawdata, 23, 7, zacFile.symbology.Ean8.ConvertEAN13);
+			Change_Bit(ref rawdata, 22, 3, zacFile.symbology.Ean8.TCD);
+			Change_Bit(ref rawdata, 13, 0, zacFile.symbology.Ean13a.Enable);
+			Change_Bit(ref rawdata, 14, 7, zacFile.symbology.Ean13a.Addon2);
+			Change_Bit(ref rawdata, 14, 6, zacFile.symbology.Ean13a.Addon5);
+			Change_Bit(ref rawdata, 22, 7, zacFile.symbology.Ean13a.ISBN);
+			Change_Bit(ref rawdata, 22, 6, zacFile.symbology.Ean13a.ISSN);
+			Change_Bit(ref rawdata, 22, 2, zacFile.symbology.Ean13a.TCD);
+			Change_Bit(ref rawdata, 22, 0, zacFile.symbology.Ean13a.System_Number);
+			Change_Bit(ref rawdata, 22, 4, zacFile.symbology.Ean13a.UPCA_TCD);
+			Change_Bit(ref rawdata, 21, 0, zacFile.symbology.Ean13a.Convert_UPCA_E13);
+			Change_Bit(ref rawdata, 23, 5, zacFile.symbology.Ean13a.GTIN);
+			Change_Bit(ref rawdata, 14, 2, zacFile.symbology.Telepen.Enable);
+			Change_Bit(ref rawdata, 14, 1, zacFile.symbology.Telepen.Orignal);
+			Change_Bit(ref rawdata, 15, 6, zacFile.symbology.Gs1_Expand.Enable);
+			Change_Bit(ref rawdata, 15, 5, zacFile.symbology.Gs1_Expand.CID);
+			Change_Bit(ref rawdata, 15, 4, zacFile.symbology.Gs1_Expand.AID);
+			Change_Bit(ref rawdata, 15, 3, zacFile.symbology.Gs1_Expand.TCD);
+			Change_Bit(ref rawdata, 16, 7, zacFile.symbology.Gs1_Expand.ECID);
+			Change_Bit(ref rawdata, 14, 0, zacFile.symbology.Gs1_Limit.Enable);
+			Change_Bit(ref rawdata, 15, 2, zacFile.symbology.Gs1_Limit.CID);
+			Change_Bit(ref rawdata, 15, 1, zacFile.symbology.Gs1_Limit.AID);
+			Change_Bit(ref rawdata, 15, 0, zacFile.symbology.Gs1_Limit.TCD);
+			Change_Bit(ref rawdata, 34, 7, zacFile.symbology.Code128.Enable);
+			Change_Bit(ref rawdata, 34, 6, zacFile.symbology.Ean128.Enable);
+			Change_Bit(ref rawdata, 34, 5, zacFile.symbology.Ean128.CID);
+			Change_Bit(ref rawdata, 18830, 0, zacFile.symbology.Ean128.Separate);
+			Change_Bit(ref rawdata, 34, 4, zacFile.symbology.Isbt128.Enable);
+			Change_Bit(ref rawdata, 14, 3, zacFile.symbology.Coop25.Enable);
+			Change_Bit(ref rawdata, 16, 1, zacFile.symbology.Coop25.VCD);
+			Change_Bit(ref rawdata, 16, 0, zacFile.symbology.Coop25.TCD);
+			Change_Bit(ref rawdata, 23, 4, zacFile.symbology.Negative_Barcode);
+			int offset = 0;
+			newSettings[offset + 110] = 1;
+			newSettings[offset + 320] = zacFile.ccd.CodeID_Enable;
+			short setting180 = 0;
+			short setting187 = 0;
+			short setting188 = 0;
+			short setting189 = 0;
+			// buffer is still the scan-mode table here; it is reused for byte buffers further
 			// down. Each mapped mode sets four bytes at 180 and 187 to 189, and an unmapped value
 			// leaves all four at 0.
-			b = array4[(int)zacFile.ccd.Scan_Mode];
-			switch (b)
+			value = buffer[(int)zacFile.ccd.Scan_Mode];
+			switch (value)
 			{
 			case 1:
-				num9 = 0;
-				num10 = 1;
-				num11 = 4;
-				num12 = 20;
+				setting180 = 0;
+				setting187 = 1;
+				setting188 = 4;
+				setting189 = 20;
 				break;
 			case 3:
-				num9 = 0;
-				num10 = 2;
-				num11 = 4;
-				num12 = 24;
+				setting180 = 0;
+				setting187 = 2;
+				setting188 = 4;
+				setting189 = 24;
 				break;
 			case 4:
-				num9 = 0;
-				num10 = 0;
-				num11 = 68;
-				num12 = 24;
+				setting180 = 0;
+				setting187 = 0;
+				setting188 = 68;
+				setting189 = 24;
 				break;
 			case 5:
-				num9 = 128;
-				num10 = 1;
-				num11 = 4;
-				num12 = 24;
+				setting180 = 128;
+				setting187 = 1;
+				setting188 = 4;
+				setting189 = 24;
 				break;
 			case 6:
-				num9 = 0;
-				num10 = 0;
-				num11 = 4;
-				num12 = 24;
+				setting180 = 0;
+				setting187 = 0;
+				setting188 = 4;
+				setting189 = 24;
 				break;
 			case 7:
-				num9 = 0;
-				num10 = 1;
-				num11 = 4;
-				num12 = 0;
+				setting180 = 0;
+				setting187 = 1;
+				setting188 = 4;
+				setting189 = 0;
 				break;
 			}
-			array[num + 180] = (byte)num9;
-			array[num + 187] = (byte)num10;
-			array[num + 188] = (byte)num11;
-			array[num + 189] = (byte)num12;
+			newSettings[offset + 180] = (byte)setting180;
+			newSettings[offset + 187] = (byte)setting187;
+			newSettings[offset + 188] = (byte)setting188;
+			newSettings[offset + 189] = (byte)setting189;
 			// Code ID entries start at settings offset 111, three bytes each: the length, then two
 			// ID bytes.
-			num += 111;
+			offset += 111;
 			for (int l = 0; l < zacFile.ccd.codeid.Length; l++)
 			{
-				array[num++] = zacFile.ccd.codeid[l].length;
-				array[num++] = zacFile.ccd.codeid[l].ID[0];
-				array[num++] = zacFile.ccd.codeid[l].ID[1];
+				newSettings[offset++] = zacFile.ccd.codeid[l].length;
+				newSettings[offset++] = zacFile.ccd.codeid[l].ID[0];
+				newSettings[offset++] = zacFile.ccd.codeid[l].ID[1];
 			}
-			// num is reset to 0, so the bit fields below are offsets from the start of the
+			// offset is reset to 0, so the bit fields below are offsets from the start of the
 			// settings block.
-			num = 0;
-			Change_Bit(ref array, num + 2, 0, zacFile.ccd.ean.EAN13_Enable);
-			Change_Bit(ref array, num + 2, 1, zacFile.ccd.ean.EAN8_Enable);
-			Change_Bit(ref array, num + 2, 5, zacFile.ccd.ean.EAN13_SendCheckDigit);
-			Change_Bit(ref array, num + 2, 7, zacFile.ccd.ean.EAN8_SendCheckDigit);
-			Change_Bit(ref array, num + 3, 0, zacFile.ccd.upc.UPCA_Enable);
-			Change_Bit(ref array, num + 3, 1, zacFile.ccd.upc.UPCE_Enable);
-			Change_Bit(ref array, num + 3, 4, zacFile.ccd.upc.UPCA_LeadingZero);
-			Change_Bit(ref array, num + 3, 5, zacFile.ccd.upc.UPCA_SendCheckDigit);
-			Change_Bit(ref array, num + 3, 6, zacFile.ccd.upc.UPCE_LeadingZero);
-			Change_Bit(ref array, num + 3, 7, zacFile.ccd.upc.UPCE_SendCheckDigit);
-			Change_Bit(ref array, num + 4, 0, zacFile.ccd.ue.UPCE2A_Enable);
-			Change_Bit(ref array, num + 4, 1, zacFile.ccd.ue.UPCA2E13_Enable);
-			Change_Bit(ref array, num + 4, 2, zacFile.ccd.ue.ISBN_ISSNConversion);
-			Change_Bit(ref array, num + 2, 2, zacFile.ccd.ue.AddOn2);
-			Change_Bit(ref array, num + 2, 3, zacFile.ccd.ue.AddOn5);
-			Change_Bit(ref array, num + 5, 0, zacFile.ccd.code39.Enable);
-			Change_Bit(ref array, num + 5, 1, zacFile.ccd.code39.SendStartStopChar);
-			Change_Bit(ref array, num + 5, 2, zacFile.ccd.code39.CheckDigitVerification);
-			Change_Bit(ref array, num + 5, 3, zacFile.ccd.code39.SendCheckDigit);
-			Change_Bit(ref array, num + 5, 4, zacFile.ccd.code39.FullCode39_Enable);
-			Change_Bit(ref array, num + 5, 5, zacFile.ccd.code39.ITPRConversion);
-			Change_Bit(ref array, num + 5, 6, zacFile.ccd.code39.ITPR_TransmitAChar);
-			Change_Bit(ref array, num + 5, 7, zacFile.ccd.code39.CheckDigitVerification);
-			array[num + 6] = zacFile.ccd.code39.Min;
-			array[num + 7] = zacFile.ccd.code39.Max;
-			Change_Bit(ref array, num + 8, 0, zacFile.ccd.codabar.Enable);
-			Change_Bit(ref array, num + 8, 1, zacFile.ccd.codabar.SendStartStopChar);
-			Change_Bit(ref array, num + 8, 2, zacFile.ccd.codabar.SendCheckDigit);
-			Change_Bit(ref array, num + 8, 3, zacFile.ccd.codabar.CheckDigitVerification);
-			b = (byte)(zacFile.ccd.codabar.STSP << 4);
-			array[num + 8] |= b;
-			array[num + 9] = zacFile.ccd.codabar.Min;
-			array[num + 10] = zacFile.ccd.codabar.Max;
-			Change_Bit(ref array, num + 11, 0, zacFile.ccd.interleave25.Enable);
-			Change_Bit(ref array, num + 11, 6, zacFile.ccd.interleave25.SendCheckDigit);
-			Change_Bit(ref array, num + 11, 7, zacFile.ccd.interleave25.CheckDigitVerification);
-			array[num + 12] = zacFile.ccd.interleave25.Min;
-			array[num + 13] = zacFile.ccd.interleave25.Max;
-			array[num + 14] = zacFile.ccd.interleave25.Fix1;
-			array[num + 15] = zacFile.ccd.interleave25.Fix2;
-			Change_Bit(ref array, num + 16, 0, zacFile.ccd.code128.Enable);
-			Change_Bit(ref array, num + 16, 4, zacFile.ccd.code128.FNC2_Enable);
-			Change_Bit(ref array, num + 16, 6, zacFile.ccd.code128.CheckDigitEnable);
-			Change_Bit(ref array, num + 16, 7, zacFile.ccd.code128.SendCheckDigit);
-			array[num + 17] = zacFile.ccd.code128.Min;
-			array[num + 18] = zacFile.ccd.code128.Max;
-			Change_Bit(ref array, num + 19, 0, zacFile.ccd.code93.Enable);
-			Change_Bit(ref array, num + 19, 2, zacFile.ccd.code93.CheckDigitEnable);
-			Change_Bit(ref array, num + 19, 3, zacFile.ccd.code93.SendCheckDigit);
-			array[num + 20] = zacFile.ccd.code93.Min;
-			array[num + 21] = zacFile.ccd.code93.Max;
-			Change_Bit(ref array, num + 22, 0, zacFile.ccd.chinapost.Enable);
-			array[num + 23] = zacFile.ccd.chinapost.Min;
-			array[num + 24] = zacFile.ccd.chinapost.Max;
-			array[num + 25] = zacFile.ccd.msi.MSI_Flag;
-			array[num + 26] = zacFile.ccd.msi.Min;
-			array[num + 27] = zacFile.ccd.msi.Max;
-			Change_Bit(ref array, num + 29, 0, zacFile.ccd.standard25.ReadIATAEnable);
-			Change_Bit(ref array, num + 29, 1, zacFile.ccd.standard25.Enable);
-			Change_Bit(ref array, num + 29, 6, zacFile.ccd.standard25.SendCheckDigit);
-			Change_Bit(ref array, num + 29, 7, zacFile.ccd.standard25.CheckDigitVerification);
-			array[num + 30] = zacFile.ccd.standard25.Min;
-			array[num + 31] = zacFile.ccd.standard25.Max;
-			Change_Bit(ref array, num + 32, 0, zacFile.ccd.industry25.Enable);
-			Change_Bit(ref array, num + 32, 6, zacFile.ccd.industry25.SendCheckDigit);
-			Change_Bit(ref array, num + 32, 7, zacFile.ccd.industry25.CheckDigitVerification);
-			array[num + 33] = zacFile.ccd.industry25.Min;
-			array[num + 34] = zacFile.ccd.industry25.Max;
-			Change_Bit(ref array, num + 35, 0, zacFile.ccd.rss14.Enable);
-			Change_Bit(ref array, num + 35, 1, zacFile.ccd.rss14.Limited_Enable);
-			Change_Bit(ref array, num + 35, 2, zacFile.ccd.rss14.Expanded_Enable);
-			array[num + 37] = zacFile.ccd.rss14.RSS14E_Min;
-			array[num + 38] = zacFile.ccd.rss14.RSS14E_Max;
-			Change_Bit(ref array, num + 42, 0, zacFile.ccd.code11.Enable);
-			Change_Bit(ref array, num + 42, 1, zacFile.ccd.code11.SendCheckDigit);
-			Change_Bit(ref array, num + 42, 4, zacFile.ccd.code11.CheckDigitVerification);
+			offset = 0;
+			Change_Bit(ref newSettings, offset + 2, 0, zacFile.ccd.ean.EAN13_Enable);
+			Change_Bit(ref newSettings, offset + 2, 1, zacFile.ccd.ean.EAN8_Enable);
+			Change_Bit(ref newSettings, offset + 2, 5, zacFile.ccd.ean.EAN13_SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 2, 7, zacFile.ccd.ean.EAN8_SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 3, 0, zacFile.ccd.upc.UPCA_Enable);
+			Change_Bit(ref newSettings, offset + 3, 1, zacFile.ccd.upc.UPCE_Enable);
+			Change_Bit(ref newSettings, offset + 3, 4, zacFile.ccd.upc.UPCA_LeadingZero);
+			Change_Bit(ref newSettings, offset + 3, 5, zacFile.ccd.upc.UPCA_SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 3, 6, zacFile.ccd.upc.UPCE_LeadingZero);
+			Change_Bit(ref newSettings, offset + 3, 7, zacFile.ccd.upc.UPCE_SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 4, 0, zacFile.ccd.ue.UPCE2A_Enable);
+			Change_Bit(ref newSettings, offset + 4, 1, zacFile.ccd.ue.UPCA2E13_Enable);
+			Change_Bit(ref newSettings, offset + 4, 2, zacFile.ccd.ue.ISBN_ISSNConversion);
+			Change_Bit(ref newSettings, offset + 2, 2, zacFile.ccd.ue.AddOn2);
+			Change_Bit(ref newSettings, offset + 2, 3, zacFile.ccd.ue.AddOn5);
+			Change_Bit(ref newSettings, offset + 5, 0, zacFile.ccd.code39.Enable);
+			Change_Bit(ref newSettings, offset + 5, 1, zacFile.ccd.code39.SendStartStopChar);
+			Change_Bit(ref newSettings, offset + 5, 2, zacFile.ccd.code39.CheckDigitVerification);
+			Change_Bit(ref newSettings, offset + 5, 3, zacFile.ccd.code39.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 5, 4, zacFile.ccd.code39.FullCode39_Enable);
+			Change_Bit(ref newSettings, offset + 5, 5, zacFile.ccd.code39.ITPRConversion);
+			Change_Bit(ref newSettings, offset + 5, 6, zacFile.ccd.code39.ITPR_TransmitAChar);
+			Change_Bit(ref newSettings, offset + 5, 7, zacFile.ccd.code39.CheckDigitVerification);
+			newSettings[offset + 6] = zacFile.ccd.code39.Min;
+			newSettings[offset + 7] = zacFile.ccd.code39.Max;
+			Change_Bit(ref newSettings, offset + 8, 0, zacFile.ccd.codabar.Enable);
+			Change_Bit(ref newSettings, offset + 8, 1, zacFile.ccd.codabar.SendStartStopChar);
+			Change_Bit(ref newSettings, offset + 8, 2, zacFile.ccd.codabar.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 8, 3, zacFile.ccd.codabar.CheckDigitVerification);
+			value = (byte)(zacFile.ccd.codabar.STSP << 4);
+			newSettings[offset + 8] |= value;
+			newSettings[offset + 9] = zacFile.ccd.codabar.Min;
+			newSettings[offset + 10] = zacFile.ccd.codabar.Max;
+			Change_Bit(ref newSettings, offset + 11, 0, zacFile.ccd.interleave25.Enable);
+			Change_Bit(ref newSettings, offset + 11, 6, zacFile.ccd.interleave25.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 11, 7, zacFile.ccd.interleave25.CheckDigitVerification);
+			newSettings[offset + 12] = zacFile.ccd.interleave25.Min;
+			newSettings[offset + 13] = zacFile.ccd.interleave25.Max;
+			newSettings[offset + 14] = zacFile.ccd.interleave25.Fix1;
+			newSettings[offset + 15] = zacFile.ccd.interleave25.Fix2;
+			Change_Bit(ref newSettings, offset + 16, 0, zacFile.ccd.code128.Enable);
+			Change_Bit(ref newSettings, offset + 16, 4, zacFile.ccd.code128.FNC2_Enable);
+			Change_Bit(ref newSettings, offset + 16, 6, zacFile.ccd.code128.CheckDigitEnable);
+			Change_Bit(ref newSettings, offset + 16, 7, zacFile.ccd.code128.SendCheckDigit);
+			newSettings[offset + 17] = zacFile.ccd.code128.Min;
+			newSettings[offset + 18] = zacFile.ccd.code128.Max;
+			Change_Bit(ref newSettings, offset + 19, 0, zacFile.ccd.code93.Enable);
+			Change_Bit(ref newSettings, offset + 19, 2, zacFile.ccd.code93.CheckDigitEnable);
+			Change_Bit(ref newSettings, offset + 19, 3, zacFile.ccd.code93.SendCheckDigit);
+			newSettings[offset + 20] = zacFile.ccd.code93.Min;
+			newSettings[offset + 21] = zacFile.ccd.code93.Max;
+			Change_Bit(ref newSettings, offset + 22, 0, zacFile.ccd.chinapost.Enable);
+			newSettings[offset + 23] = zacFile.ccd.chinapost.Min;
+			newSettings[offset + 24] = zacFile.ccd.chinapost.Max;
+			newSettings[offset + 25] = zacFile.ccd.msi.MSI_Flag;
+			newSettings[offset + 26] = zacFile.ccd.msi.Min;
+			newSettings[offset + 27] = zacFile.ccd.msi.Max;
+			Change_Bit(ref newSettings, offset + 29, 0, zacFile.ccd.standard25.ReadIATAEnable);
+			Change_Bit(ref newSettings, offset + 29, 1, zacFile.ccd.standard25.Enable);
+			Change_Bit(ref newSettings, offset + 29, 6, zacFile.ccd.standard25.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 29, 7, zacFile.ccd.standard25.CheckDigitVerification);
+			newSettings[offset + 30] = zacFile.ccd.standard25.Min;
+			newSettings[offset + 31] = zacFile.ccd.standard25.Max;
+			Change_Bit(ref newSettings, offset + 32, 0, zacFile.ccd.industry25.Enable);
+			Change_Bit(ref newSettings, offset + 32, 6, zacFile.ccd.industry25.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 32, 7, zacFile.ccd.industry25.CheckDigitVerification);
+			newSettings[offset + 33] = zacFile.ccd.industry25.Min;
+			newSettings[offset + 34] = zacFile.ccd.industry25.Max;
+			Change_Bit(ref newSettings, offset + 35, 0, zacFile.ccd.rss14.Enable);
+			Change_Bit(ref newSettings, offset + 35, 1, zacFile.ccd.rss14.Limited_Enable);
+			Change_Bit(ref newSettings, offset + 35, 2, zacFile.ccd.rss14.Expanded_Enable);
+			newSettings[offset + 37] = zacFile.ccd.rss14.RSS14E_Min;
+			newSettings[offset + 38] = zacFile.ccd.rss14.RSS14E_Max;
+			Change_Bit(ref newSettings, offset + 42, 0, zacFile.ccd.code11.Enable);
+			Change_Bit(ref newSettings, offset + 42, 1, zacFile.ccd.code11.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 42, 4, zacFile.ccd.code11.CheckDigitVerification);
 			// The one-or-two check digit value goes in bits 2 and up of byte 42, and only when
 			// verification is on.
-			b = ((!zacFile.ccd.code11.CheckDigitVerification) ? ((byte)0) : ((byte)(zacFile.ccd.code11.OneTwoCheckDigit << 2)));
-			array[num + 42] |= b;
-			array[num + 43] = zacFile.ccd.code11.Min;
-			array[num + 44] = zacFile.ccd.code11.Max;
-			Change_Bit(ref array, num + 45, 0, zacFile.ccd.matrix25.Enable);
-			Change_Bit(ref array, num + 45, 6, zacFile.ccd.matrix25.SendCheckDigit);
-			Change_Bit(ref array, num + 45, 7, zacFile.ccd.matrix25.CheckDigitVerification);
-			array[num + 46] = zacFile.ccd.matrix25.Min;
-			array[num + 47] = zacFile.ccd.matrix25.Max;
-			Change_Bit(ref array, num + 48, 0, zacFile.ccd.telepen.Enable);
-			Change_Bit(ref array, num + 48, 1, zacFile.ccd.telepen.Mode);
-			array[num + 49] = zacFile.ccd.telepen.Min;
-			array[num + 50] = zacFile.ccd.telepen.Max;
-			Change_Bit(ref array, num + 51, 1, zacFile.ccd.ue.EAN8_To_EAN13);
-			Change_Bit(ref array, num + 51, 2, zacFile.ccd.ue.EAN13WithFirst0IDCode);
-			Change_Bit(ref array, num + 51, 3, zacFile.ccd.ue.EAN13First0CantTransmitted);
-			array[num + 200] = zacFile.ccd.text[0].length;
-			Array.Copy(zacFile.ccd.text[0].text, 0, array, num + 201, 10);
-			array[num + 212] = zacFile.ccd.text[1].length;
-			Array.Copy(zacFile.ccd.text[1].text, 0, array, num + 213, 10);
+			value = ((!zacFile.ccd.code11.CheckDigitVerification) ? ((byte)0) : ((byte)(zacFile.ccd.code11.OneTwoCheckDigit << 2)));
+			newSettings[offset + 42] |= value;
+			newSettings[offset + 43] = zacFile.ccd.code11.Min;
+			newSettings[offset + 44] = zacFile.ccd.code11.Max;
+			Change_Bit(ref newSettings, offset + 45, 0, zacFile.ccd.matrix25.Enable);
+			Change_Bit(ref newSettings, offset + 45, 6, zacFile.ccd.matrix25.SendCheckDigit);
+			Change_Bit(ref newSettings, offset + 45, 7, zacFile.ccd.matrix25.CheckDigitVerification);
+			newSettings[offset + 46] = zacFile.ccd.matrix25.Min;
+			newSettings[offset + 47] = zacFile.ccd.matrix25.Max;
+			Change_Bit(ref newSettings, offset + 48, 0, zacFile.ccd.telepen.Enable);
+			Change_Bit(ref newSettings, offset + 48, 1, zacFile.ccd.telepen.Mode);
+			newSettings[offset + 49] = zacFile.ccd.telepen.Min;
+			newSettings[offset + 50] = zacFile.ccd.telepen.Max;
+			Change_Bit(ref newSettings, offset + 51, 1, zacFile.ccd.ue.EAN8_To_EAN13);
+			Change_Bit(ref newSettings, offset + 51, 2, zacFile.ccd.ue.EAN13WithFirst0IDCode);
+			Change_Bit(ref newSettings, offset + 51, 3, zacFile.ccd.ue.EAN13First0CantTransmitted);
+			newSettings[offset + 200] = zacFile.ccd.text[0].length;
+			Array.Copy(zacFile.ccd.text[0].text, 0, newSettings, offset + 201, 10);
+			newSettings[offset + 212] = zacFile.ccd.text[1].length;
+			Array.Copy(zacFile.ccd.text[1].text, 0, newSettings, offset + 213, 10);
 			// Every engine address not set below keeps 187. zacFile entries are written first at
 			// their own addr, then the fixed values, so a fixed value at the same address wins.
-			byte[] array7 = new byte[1024];
-			memset(ref array7, 187, 0, array7.Length);
-			array7[zacFile._2d.UE.UPCA_Enable.addr] = zacFile._2d.UE.UPCA_Enable.value;
-			array7[zacFile._2d.UE.UPCE_Enable.addr] = zacFile._2d.UE.UPCE_Enable.value;
-			array7[zacFile._2d.UE.UPCE1_Enable.addr] = zacFile._2d.UE.UPCE1_Enable.value;
-			array7[zacFile._2d.UE.EAN8_Enable.addr] = zacFile._2d.UE.EAN8_Enable.value;
-			array7[zacFile._2d.UE.EAN13_Enable.addr] = zacFile._2d.UE.EAN13_Enable.value;
-			array7[zacFile._2d.UE.Bookland_EAN.addr] = zacFile._2d.UE.Bookland_EAN.value;
-			array7[zacFile._2d.UE.ISBN.addr] = zacFile._2d.UE.ISBN.value;
-			array7[zacFile._2d.UE.Supplementals.addr] = zacFile._2d.UE.Supplementals.value;
-			array7[zacFile._2d.UE.Redundancy.addr] = zacFile._2d.UE.Redundancy.value;
-			array7[zacFile._2d.UE.AIM_ID.addr] = zacFile._2d.UE.AIM_ID.value;
-			array7[zacFile._2d.UE.UPCA_SendCheckDigit.addr] = zacFile._2d.UE.UPCA_SendCheckDigit.value;
-			array7[zacFile._2d.UE.UPCE_SendCheckDigit.addr] = zacFile._2d.UE.UPCE_SendCheckDigit.value;
-			array7[zacFile._2d.UE.UPCE1_SendCheckDigit.addr] = zacFile._2d.UE.UPCE1_SendCheckDigit.value;
-			array7[zacFile._2d.UE.UPCA_Preamble.addr] = zacFile._2d.UE.UPCA_Preamble.value;
-			array7[zacFile._2d.UE.UPCE_Preamble.addr] = zacFile._2d.UE.UPCE_Preamble.value;
-			array7[zacFile._2d.UE.UPCE1_Preamble.addr] = zacFile._2d.UE.UPCE1_Preamble.value;
-			array7[zacFile._2d.UE.UPCE_A.addr] = zacFile._2d.UE.UPCE_A.value;
-			array7[zacFile._2d.UE.UPCE1_A.addr] = zacFile._2d.UE.UPCE1_A.value;
-			array7[zacFile._2d.UE.EAN8_Extend.addr] = zacFile._2d.UE.EAN8_Extend.value;
-			array7[zacFile._2d.UE.UCC_Coupon_Extended.addr] = zacFile._2d.UE.UCC_Coupon_Extended.value;
-			array7[zacFile._2d.UE.Coupon_Report.addr] = zacFile._2d.UE.Coupon_Report.value;
-			array7[zacFile._2d.UE.ISSN_EAN.addr] = zacFile._2d.UE.ISSN_EAN.value;
-			array7[zacFile._2d.Code128.Enable.addr] = zacFile._2d.Code128.Enable.value;
-			array7[zacFile._2d.Code128.GS1_128.addr] = zacFile._2d.Code128.GS1_128.value;
-			array7[zacFile._2d.Code128.ISBT.addr] = zacFile._2d.Code128.ISBT.value;
-			array7[zacFile._2d.Code128.ISBT_Concatenation.addr] = zacFile._2d.Code128.ISBT_Concatenation.value;
-			array7[zacFile._2d.Code128.Check_ISBT_Table.addr] = zacFile._2d.Code128.Check_ISBT_Table.value;
-			array7[zacFile._2d.Code128.ISBT_Redundancy.addr] = zacFile._2d.Code128.ISBT_Redundancy.value;
-			array7[zacFile._2d.Code128.Min.addr] = zacFile._2d.Code128.Min.value;
-			array7[zacFile._2d.Code128.Max.addr] = zacFile._2d.Code128.Max.value;
-			array7[zacFile._2d.Code39.Enable.addr] = zacFile._2d.Code39.Enable.value;
-			array7[zacFile._2d.Code39.Trioptic.addr] = zacFile._2d.Code39.Trioptic.value;
-			array7[zacFile._2d.Code39.Convert_Code32.addr] = zacFile._2d.Code39.Convert_Code32.value;
-			array7[zacFile._2d.Code39.Code32_Prefix.addr] = zacFile._2d.Code39.Code32_Prefix.value;
-			array7[zacFile._2d.Code39.CheckDigitVerification.addr] = zacFile._2d.Code39.CheckDigitVerification.value;
-			array7[zacFile._2d.Code39.SendCheckDigit.addr] = zacFile._2d.Code39.SendCheckDigit.value;
-			array7[zacFile._2d.Code39.Full_ASCII.addr] = zacFile._2d.Code39.Full_ASCII.value;
-			array7[zacFile._2d.Code39.Buffer.addr] = zacFile._2d.Code39.Buffer.value;
-			array7[zacFile._2d.Code39.Min.addr] = zacFile._2d.Code39.Min.value;
-			array7[zacFile._2d.Code39.Max.addr] = zacFile._2d.Code39.Max.value;
-			array7[zacFile._2d.Code93.Enable.addr] = zacFile._2d.Code93.Enable.value;
-			array7[zacFile._2d.Code93.Min.addr] = zacFile._2d.Code93.Min.value;
-			array7[zacFile._2d.Code93.Max.addr] = zacFile._2d.Code93.Max.value;
-			array7[zacFile._2d.Code11.Enable.addr] = zacFile._2d.Code11.Enable.value;
-			array7[zacFile._2d.Code11.CheckDigitVerification.addr] = zacFile._2d.Code11.CheckDigitVerification.value;
-			array7[zacFile._2d.Code11.SendCheckDigit.addr] = zacFile._2d.Code11.SendCheckDigit.value;
-			array7[zacFile._2d.Code11.Min.addr] = zacFile._2d.Code11.Min.value;
-			array7[zacFile._2d.Code11.Max.addr] = zacFile._2d.Code11.Max.value;
-			array7[zacFile._2d.Interleaved25.Enable.addr] = zacFile._2d.Interleaved25.Enable.value;
-			array7[zacFile._2d.Interleaved25.CheckDigitVerification.addr] = zacFile._2d.Interleaved25.CheckDigitVerification.value;
-			array7[zacFile._2d.Interleaved25.SendCheckDigit.addr] = zacFile._2d.Interleaved25.SendCheckDigit.value;
-			array7[zacFile._2d.Interleaved25.Convert_EAN13.addr] = zacFile._2d.Interleaved25.Convert_EAN13.value;
-			array7[zacFile._2d.Interleaved25.Min.addr] = zacFile._2d.Interleaved25.Min.value;
-			array7[zacFile._2d.Interleaved25.Max.addr] = zacFile._2d.Interleaved25.Max.value;
-			array7[zacFile._2d.Discrete25.Enable.addr] = zacFile._2d.Discrete25.Enable.value;
-			array7[zacFile._2d.Discrete25.Min.addr] = zacFile._2d.Discrete25.Min.value;
-			array7[zacFile._2d.Discrete25.Max.addr] = zacFile._2d.Discrete25.Max.value;
-			array7[zacFile._2d.Codabar.Enable.addr] = zacFile._2d.Codabar.Enable.value;
-			array7[zacFile._2d.Codabar.CLSI.addr] = zacFile._2d.Codabar.CLSI.value;
-			array7[zacFile._2d.Codabar.NOTIS.addr] = zacFile._2d.Codabar.NOTIS.value;
-			array7[zacFile._2d.Codabar.STSP.addr] = zacFile._2d.Codabar.STSP.value;
-			array7[zacFile._2d.Codabar.Min.addr] = zacFile._2d.Codabar.Min.value;
-			array7[zacFile._2d.Codabar.Max.addr] = zacFile._2d.Codabar.Max.value;
-			array7[zacFile._2d.MSI.Enable.addr] = zacFile._2d.MSI.Enable.value;
-			array7[zacFile._2d.MSI.CheckDigits.addr] = zacFile._2d.MSI.CheckDigits.value;
-			array7[zacFile._2d.MSI.SendCheckDigit.addr] = zacFile._2d.MSI.SendCheckDigit.value;
-			array7[zacFile._2d.MSI.CheckDigitAlgorithm.addr] = zacFile._2d.MSI.CheckDigitAlgorithm.value;
-			array7[zacFile._2d.MSI.Min.addr] = zacFile._2d.MSI.Min.value;
-			array7[zacFile._2d.MSI.Max.addr] = zacFile._2d.MSI.Max.value;
-			array7[zacFile._2d.Chinese25.Enable.addr] = zacFile._2d.Chinese25.Enable.value;
-			array7[zacFile._2d.Matrix25.Enable.addr] = zacFile._2d.Matrix25.Enable.value;
-			array7[zacFile._2d.Matrix25.CheckDigit.addr] = zacFile._2d.Matrix25.CheckDigit.value;
-			array7[zacFile._2d.Matrix25.SendCheckDigit.addr] = zacFile._2d.Matrix25.SendCheckDigit.value;
-			array7[zacFile._2d.Matrix25.Min.addr] = zacFile._2d.Matrix25.Min.value;
-			array7[zacFile._2d.Matrix25.Max.addr] = zacFile._2d.Matrix25.Max.value;
-			array7[zacFile._2d.Korean35.Enable.addr] = zacFile._2d.Korean35.Enable.value;
-			array7[zacFile._2d.Postal.US_Postnet.addr] = zacFile._2d.Postal.US_Postnet.value;
-			array7[zacFile._2d.Postal.US_Planet.addr] = zacFile._2d.Postal.US_Planet.value;
-			array7[zacFile._2d.Postal.US_SendCheckDigit.addr] = zacFile._2d.Postal.US_SendCheckDigit.value;
-			array7[zacFile._2d.Postal.UK_Postal.addr] = zacFile._2d.Postal.UK_Postal.value;
-			array7[zacFile._2d.Postal.UK_SendCheckDigit.addr] = zacFile._2d.Postal.UK_SendCheckDigit.value;
-			array7[zacFile._2d.Postal.Japan_Postal.addr] = zacFile._2d.Postal.Japan_Postal.value;
-			array7[zacFile._2d.Postal.Australia_Post.addr] = zacFile._2d.Postal.Australia_Post.value;
-			array7[zacFile._2d.Postal.Australia_Post_Format.addr] = zacFile._2d.Postal.Australia_Post_Format.value;
-			array7[zacFile._2d.Postal.Netherlands_KIX_Code.addr] = zacFile._2d.Postal.Netherlands_KIX_Code.value;
-			array7[zacFile._2d.Postal.USPS_4CB.addr] = zacFile._2d.Postal.USPS_4CB.value;
-			array7[zacFile._2d.Postal.UPU_FICS_Postal.addr] = zacFile._2d.Postal.UPU_FICS_Postal.value;
-			array7[zacFile._2d.GS1.Enable.addr] = zacFile._2d.GS1.Enable.value;
-			array7[zacFile._2d.GS1.Limited.addr] = zacFile._2d.GS1.Limited.value;
-			array7[zacFile._2d.GS1.Limited_Security_Level.addr] = zacFile._2d.GS1.Limited_Security_Level.value;
-			array7[zacFile._2d.GS1.Expanded.addr] = zacFile._2d.GS1.Expanded.value;
-			array7[zacFile._2d.GS1.Convert_UPC_EAN.addr] = zacFile._2d.GS1.Convert_UPC_EAN.value;
-			array7[zacFile._2d.Composite.CC_C.addr] = zacFile._2d.Composite.CC_C.value;
-			array7[zacFile._2d.Composite.CC_AB.addr] = zacFile._2d.Composite.CC_AB.value;
-			array7[zacFile._2d.Composite.TLC_39.addr] = zacFile._2d.Composite.TLC_39.value;
-			array7[zacFile._2d.Composite.UPC_Composite_Mode.addr] = zacFile._2d.Composite.UPC_Composite_Mode.value;
-			array7[zacFile._2d.Composite.Beep_Mode.addr] = zacFile._2d.Composite.Beep_Mode.value;
-			array7[zacFile._2d.Composite.GS1_128_Emulation.addr] = zacFile._2d.Composite.GS1_128_Emulation.value;
-			array7[zacFile._2d.PDF417.Enable.addr] = zacFile._2d.PDF417.Enable.value;
-			array7[zacFile._2d.PDF417.MicroPDF417.addr] = zacFile._2d.PDF417.MicroPDF417.value;
-			array7[zacFile._2d.Code128_2D.Emulation.addr] = zacFile._2d.Code128_2D.Emulation.value;
-			array7[zacFile._2d.DataMatrix.Enable.addr] = zacFile._2d.DataMatrix.Enable.value;
-			array7[zacFile._2d.DataMatrix.Inverse.addr] = zacFile._2d.DataMatrix.Inverse.value;
-			array7[zacFile._2d.DataMatrix.MirrorImages.addr] = zacFile._2d.DataMatrix.MirrorImages.value;
-			array7[zacFile._2d.Maxicode.Enable.addr] = zacFile._2d.Maxicode.Enable.value;
-			array7[zacFile._2d.QR.Enable.addr] = zacFile._2d.QR.Enable.value;
-			array7[zacFile._2d.QR.Inverse.addr] = zacFile._2d.QR.Inverse.value;
-			array7[zacFile._2d.QR.MicroQR.addr] = zacFile._2d.QR.MicroQR.value;
-			array7[zacFile._2d.Aztec.Enable.addr] = zacFile._2d.Aztec.Enable.value;
-			array7[zacFile._2d.Aztec.Inverse.addr] = zacFile._2d.Aztec.Inverse.value;
-			array7[zacFile._2d.Other.Inverse_1D.addr] = zacFile._2d.Other.Inverse_1D.value;
-			array7[45] = 2;
-			array7[56] = 1;
-			array7[77] = 1;
-			array7[78] = 1;
-			array7[93] = 0;
-			array7[94] = 0;
-			array7[104] = 13;
-			array7[105] = 13;
-			array7[106] = 13;
-			array7[128] = 1;
-			array7[136] = 99;
-			array7[137] = 6;
-			array7[138] = 0;
-			array7[140] = 0;
-			array7[144] = 2;
-			array7[145] = 1;
-			array7[146] = 17;
-			array7[151] = 0;
-			array7[154] = 0;
-			array7[155] = 20;
-			array7[156] = 11;
-			array7[157] = 1;
-			array7[158] = 4;
-			array7[159] = 1;
-			array7[188] = 4;
-			array7[233] = 0;
-			array7[235] = 0;
-			array7[236] = 1;
-			array7[238] = 1;
-			array7[239] = 20;
-			array7[256] = 0;
-			array7[258] = 0;
-			array7[259] = 0;
-			array7[297] = 1;
-			array7[298] = 1;
-			array7[299] = 1;
-			array7[300] = 1;
-			array7[301] = 0;
-			array7[302] = 0;
-			array7[303] = 2;
-			array7[304] = 1;
-			array7[305] = 65;
-			array7[306] = 2;
-			array7[313] = 1;
-			array7[314] = 2;
-			array7[323] = 0;
-			array7[324] = 0;
-			array7[328] = 22;
-			array7[329] = 17;
-			array7[334] = 0;
-			array7[335] = 0;
-			array7[360] = 1;
-			array7[361] = 1;
-			array7[381] = 6;
-			array7[390] = 180;
-			array7[402] = 0;
-			array7[421] = 65;
-			array7[429] = 0;
-			array7[564] = 1;
-			array7[568] = 50;
-			array7[609] = 1;
-			array7[612] = 0;
-			array7[621] = 0;
-			array7[624] = 0;
-			array7[625] = 0;
-			array7[628] = 1;
-			array7[647] = 0;
-			array7[648] = 0;
-			array7[649] = 0;
-			array7[664] = 0;
-			array7[665] = 0;
-			array7[666] = 0;
-			array7[667] = 3;
-			array7[668] = 0;
-			array7[669] = 10;
-			array7[674] = 0;
-			array7[677] = 0;
-			array7[692] = 0;
-			array7[693] = 1;
-			array7[716] = 0;
-			array7[719] = 0;
-			array7[721] = 0;
-			array7[723] = 0;
-			array7[744] = 2;
-			array7[806] = 0;
-			array7[810] = 0;
-			array7[855] = 0;
-			array7[859] = 0;
-			array7[860] = 0;
-			array7[866] = 0;
-			array7[867] = 0;
-			array7[868] = 0;
-			array7[869] = 0;
-			array7[870] = 1;
-			array7[871] = 223;
-			array7[872] = 2;
-			array7[873] = 239;
-			array7[874] = 1;
-			array7[875] = 144;
-			array7[876] = 0;
-			array7[877] = 100;
-			array7[898] = 0;
-			array7[899] = 100;
+			byte[] engine_2d = new byte[1024];
+			memset(ref engine_2d, 187, 0, engine_2d.Length);
+			engine_2d[zacFile._2d.UE.UPCA_Enable.addr] = zacFile._2d.UE.UPCA_Enable.value;
+			engine_2d[zacFile._2d.UE.UPCE_Enable.addr] = zacFile._2d.UE.UPCE_Enable.value;
+			engine_2d[zacFile._2d.UE.UPCE1_Enable.addr] = zacFile._2d.UE.UPCE1_Enable.value;
+			engine_2d[zacFile._2d.UE.EAN8_Enable.addr] = zacFile._2d.UE.EAN8_Enable.value;
+			engine_2d[zacFile._2d.UE.EAN13_Enable.addr] = zacFile._2d.UE.EAN13_Enable.value;
+			engine_2d[zacFile._2d.UE.Bookland_EAN.addr] = zacFile._2d.UE.Bookland_EAN.value;
+			engine_2d[zacFile._2d.UE.ISBN.addr] = zacFile._2d.UE.ISBN.value;
+			engine_2d[zacFile._2d.UE.Supplementals.addr] = zacFile._2d.UE.Supplementals.value;
+			engine_2d[zacFile._2d.UE.Redundancy.addr] = zacFile._2d.UE.Redundancy.value;
+			engine_2d[zacFile._2d.UE.AIM_ID.addr] = zacFile._2d.UE.AIM_ID.value;
+			engine_2d[zacFile._2d.UE.UPCA_SendCheckDigit.addr] = zacFile._2d.UE.UPCA_SendCheckDigit.value;
+			engine_2d[zacFile._2d.UE.UPCE_SendCheckDigit.addr] = zacFile._2d.UE.UPCE_SendCheckDigit.value;
+			engine_2d[zacFile._2d.UE.UPCE1_SendCheckDigit.addr] = zacFile._2d.UE.UPCE1_SendCheckDigit.value;
+			engine_2d[zacFile._2d.UE.UPCA_Preamble.addr] = zacFile._2d.UE.UPCA_Preamble.value;
+			engine_2d[zacFile._2d.UE.UPCE_Preamble.addr] = zacFile._2d.UE.UPCE_Preamble.value;
+			engine_2d[zacFile._2d.UE.UPCE1_Preamble.addr] = zacFile._2d.UE.UPCE1_Preamble.value;
+			engine_2d[zacFile._2d.UE.UPCE_A.addr] = zacFile._2d.UE.UPCE_A.value;
+			engine_2d[zacFile._2d.UE.UPCE1_A.addr] = zacFile._2d.UE.UPCE1_A.value;
+			engine_2d[zacFile._2d.UE.EAN8_Extend.addr] = zacFile._2d.UE.EAN8_Extend.value;
+			engine_2d[zacFile._2d.UE.UCC_Coupon_Extended.addr] = zacFile._2d.UE.UCC_Coupon_Extended.value;
+			engine_2d[zacFile._2d.UE.Coupon_Report.addr] = zacFile._2d.UE.Coupon_Report.value;
+			engine_2d[zacFile._2d.UE.ISSN_EAN.addr] = zacFile._2d.UE.ISSN_EAN.value;
+			engine_2d[zacFile._2d.Code128.Enable.addr] = zacFile._2d.Code128.Enable.value;
+			engine_2d[zacFile._2d.Code128.GS1_128.addr] = zacFile._2d.Code128.GS1_128.value;
+			engine_2d[zacFile._2d.Code128.ISBT.addr] = zacFile._2d.Code128.ISBT.value;
+			engine_2d[zacFile._2d.Code128.ISBT_Concatenation.addr] = zacFile._2d.Code128.ISBT_Concatenation.value;
+			engine_2d[zacFile._2d.Code128.Check_ISBT_Table.addr] = zacFile._2d.Code128.Check_ISBT_Table.value;
+			engine_2d[zacFile._2d.Code128.ISBT_Redundancy.addr] = zacFile._2d.Code128.ISBT_Redundancy.value;
+			engine_2d[zacFile._2d.Code128.Min.addr] = zacFile._2d.Code128.Min.value;
+			engine_2d[zacFile._2d.Code128.Max.addr] = zacFile._2d.Code128.Max.value;
+			engine_2d[zacFile._2d.Code39.Enable.addr] = zacFile._2d.Code39.Enable.value;
+			engine_2d[zacFile._2d.Code39.Trioptic.addr] = zacFile._2d.Code39.Trioptic.value;
+			engine_2d[zacFile._2d.Code39.Convert_Code32.addr] = zacFile._2d.Code39.Convert_Code32.value;
+			engine_2d[zacFile._2d.Code39.Code32_Prefix.addr] = zacFile._2d.Code39.Code32_Prefix.value;
+			engine_2d[zacFile._2d.Code39.CheckDigitVerification.addr] = zacFile._2d.Code39.CheckDigitVerification.value;
+			engine_2d[zacFile._2d.Code39.SendCheckDigit.addr] = zacFile._2d.Code39.SendCheckDigit.value;
+			engine_2d[zacFile._2d.Code39.Full_ASCII.addr] = zacFile._2d.Code39.Full_ASCII.value;
+			engine_2d[zacFile._2d.Code39.Buffer.addr] = zacFile._2d.Code39.Buffer.value;
+			engine_2d[zacFile._2d.Code39.Min.addr] = zacFile._2d.Code39.Min.value;
+			engine_2d[zacFile._2d.Code39.Max.addr] = zacFile._2d.Code39.Max.value;
+			engine_2d[zacFile._2d.Code93.Enable.addr] = zacFile._2d.Code93.Enable.value;
+			engine_2d[zacFile._2d.Code93.Min.addr] = zacFile._2d.Code93.Min.value;
+			engine_2d[zacFile._2d.Code93.Max.addr] = zacFile._2d.Code93.Max.value;
+			engine_2d[zacFile._2d.Code11.Enable.addr] = zacFile._2d.Code11.Enable.value;
+			engine_2d[zacFile._2d.Code11.CheckDigitVerification.addr] = zacFile._2d.Code11.CheckDigitVerification.value;
+			engine_2d[zacFile._2d.Code11.SendCheckDigit.addr] = zacFile._2d.Code11.SendCheckDigit.value;
+			engine_2d[zacFile._2d.Code11.Min.addr] = zacFile._2d.Code11.Min.value;
+			engine_2d[zacFile._2d.Code11.Max.addr] = zacFile._2d.Code11.Max.value;
+			engine_2d[zacFile._2d.Interleaved25.Enable.addr] = zacFile._2d.Interleaved25.Enable.value;
+			engine_2d[zacFile._2d.Interleaved25.CheckDigitVerification.addr] = zacFile._2d.Interleaved25.CheckDigitVerification.value;
+			engine_2d[zacFile._2d.Interleaved25.SendCheckDigit.addr] = zacFile._2d.Interleaved25.SendCheckDigit.value;
+			engine_2d[zacFile._2d.Interleaved25.Convert_EAN13.addr] = zacFile._2d.Interleaved25.Convert_EAN13.value;
+			engine_2d[zacFile._2d.Interleaved25.Min.addr] = zacFile._2d.Interleaved25.Min.value;
+			engine_2d[zacFile._2d.Interleaved25.Max.addr] = zacFile._2d.Interleaved25.Max.value;
+			engine_2d[zacFile._2d.Discrete25.Enable.addr] = zacFile._2d.Discrete25.Enable.value;
+			engine_2d[zacFile._2d.Discrete25.Min.addr] = zacFile._2d.Discrete25.Min.value;
+			engine_2d[zacFile._2d.Discrete25.Max.addr] = zacFile._2d.Discrete25.Max.value;
+			engine_2d[zacFile._2d.Codabar.Enable.addr] = zacFile._2d.Codabar.Enable.value;
+			engine_2d[zacFile._2d.Codabar.CLSI.addr] = zacFile._2d.Codabar.CLSI.value;
+			engine_2d[zacFile._2d.Codabar.NOTIS.addr] = zacFile._2d.Codabar.NOTIS.value;
+			engine_2d[zacFile._2d.Codabar.STSP.addr] = zacFile._2d.Codabar.STSP.value;
+			engine_2d[zacFile._2d.Codabar.Min.addr] = zacFile._2d.Codabar.Min.value;
+			engine_2d[zacFile._2d.Codabar.Max.addr] = zacFile._2d.Codabar.Max.value;
+			engine_2d[zacFile._2d.MSI.Enable.addr] = zacFile._2d.MSI.Enable.value;
+			engine_2d[zacFile._2d.MSI.CheckDigits.addr] = zacFile._2d.MSI.CheckDigits.value;
+			engine_2d[zacFile._2d.MSI.SendCheckDigit.addr] = zacFile._2d.MSI.SendCheckDigit.value;
+			engine_2d[zacFile._2d.MSI.CheckDigitAlgorithm.addr] = zacFile._2d.MSI.CheckDigitAlgorithm.value;
+			engine_2d[zacFile._2d.MSI.Min.addr] = zacFile._2d.MSI.Min.value;
+			engine_2d[zacFile._2d.MSI.Max.addr] = zacFile._2d.MSI.Max.value;
+			engine_2d[zacFile._2d.Chinese25.Enable.addr] = zacFile._2d.Chinese25.Enable.value;
+			engine_2d[zacFile._2d.Matrix25.Enable.addr] = zacFile._2d.Matrix25.Enable.value;
+			engine_2d[zacFile._2d.Matrix25.CheckDigit.addr] = zacFile._2d.Matrix25.CheckDigit.value;
+			engine_2d[zacFile._2d.Matrix25.SendCheckDigit.addr] = zacFile._2d.Matrix25.SendCheckDigit.value;
+			engine_2d[zacFile._2d.Matrix25.Min.addr] = zacFile._2d.Matrix25.Min.value;
+			engine_2d[zacFile._2d.Matrix25.Max.addr] = zacFile._2d.Matrix25.Max.value;
+			engine_2d[zacFile._2d.Korean35.Enable.addr] = zacFile._2d.Korean35.Enable.value;
+			engine_2d[zacFile._2d.Postal.US_Postnet.addr] = zacFile._2d.Postal.US_Postnet.value;
+			engine_2d[zacFile._2d.Postal.US_Planet.addr] = zacFile._2d.Postal.US_Planet.value;
+			engine_2d[zacFile._2d.Postal.US_SendCheckDigit.addr] = zacFile._2d.Postal.US_SendCheckDigit.value;
+			engine_2d[zacFile._2d.Postal.UK_Postal.addr] = zacFile._2d.Postal.UK_Postal.value;
+			engine_2d[zacFile._2d.Postal.UK_SendCheckDigit.addr] = zacFile._2d.Postal.UK_SendCheckDigit.value;
+			engine_2d[zacFile._2d.Postal.Japan_Postal.addr] = zacFile._2d.Postal.Japan_Postal.value;
+			engine_2d[zacFile._2d.Postal.Australia_Post.addr] = zacFile._2d.Postal.Australia_Post.value;
+			engine_2d[zacFile._2d.Postal.Australia_Post_Format.addr] = zacFile._2d.Postal.Australia_Post_Format.value;
+			engine_2d[zacFile._2d.Postal.Netherlands_KIX_Code.addr] = zacFile._2d.Postal.Netherlands_KIX_Code.value;
+			engine_2d[zacFile._2d.Postal.USPS_4CB.addr] = zacFile._2d.Postal.USPS_4CB.value;
+			engine_2d[zacFile._2d.Postal.UPU_FICS_Postal.addr] = zacFile._2d.Postal.UPU_FICS_Postal.value;
+			engine_2d[zacFile._2d.GS1.Enable.addr] = zacFile._2d.GS1.Enable.value;
+			engine_2d[zacFile._2d.GS1.Limited.addr] = zacFile._2d.GS1.Limited.value;
+			engine_2d[zacFile._2d.GS1.Limited_Security_Level.addr] = zacFile._2d.GS1.Limited_Security_Level.value;
+			engine_2d[zacFile._2d.GS1.Expanded.addr] = zacFile._2d.GS1.Expanded.value;
+			engine_2d[zacFile._2d.GS1.Convert_UPC_EAN.addr] = zacFile._2d.GS1.Convert_UPC_EAN.value;
+			engine_2d[zacFile._2d.Composite.CC_C.addr] = zacFile._2d.Composite.CC_C.value;
+			engine_2d[zacFile._2d.Composite.CC_AB.addr] = zacFile._2d.Composite.CC_AB.value;
+			engine_2d[zacFile._2d.Composite.TLC_39.addr] = zacFile._2d.Composite.TLC_39.value;
+			engine_2d[zacFile._2d.Composite.UPC_Composite_Mode.addr] = zacFile._2d.Composite.UPC_Composite_Mode.value;
+			engine_2d[zacFile._2d.Composite.Beep_Mode.addr] = zacFile._2d.Composite.Beep_Mode.value;
+			engine_2d[zacFile._2d.Composite.GS1_128_Emulation.addr] = zacFile._2d.Composite.GS1_128_Emulation.value;
+			engine_2d[zacFile._2d.PDF417.Enable.addr] = zacFile._2d.PDF417.Enable.value;
+			engine_2d[zacFile._2d.PDF417.MicroPDF417.addr] = zacFile._2d.PDF417.MicroPDF417.value;
+			engine_2d[zacFile._2d.Code128_2D.Emulation.addr] = zacFile._2d.Code128_2D.Emulation.value;
+			engine_2d[zacFile._2d.DataMatrix.Enable.addr] = zacFile._2d.DataMatrix.Enable.value;
+			engine_2d[zacFile._2d.DataMatrix.Inverse.addr] = zacFile._2d.DataMatrix.Inverse.value;
+			engine_2d[zacFile._2d.DataMatrix.MirrorImages.addr] = zacFile._2d.DataMatrix.MirrorImages.value;
+			engine_2d[zacFile._2d.Maxicode.Enable.addr] = zacFile._2d.Maxicode.Enable.value;
+			engine_2d[zacFile._2d.QR.Enable.addr] = zacFile._2d.QR.Enable.value;
+			engine_2d[zacFile._2d.QR.Inverse.addr] = zacFile._2d.QR.Inverse.value;
+			engine_2d[zacFile._2d.QR.MicroQR.addr] = zacFile._2d.QR.MicroQR.value;
+			engine_2d[zacFile._2d.Aztec.Enable.addr] = zacFile._2d.Aztec.Enable.value;
+			engine_2d[zacFile._2d.Aztec.Inverse.addr] = zacFile._2d.Aztec.Inverse.value;
+			engine_2d[zacFile._2d.Other.Inverse_1D.addr] = zacFile._2d.Other.Inverse_1D.value;
+			engine_2d[45] = 2;
+			engine_2d[56] = 1;
+			engine_2d[77] = 1;
+			engine_2d[78] = 1;
+			engine_2d[93] = 0;
+			engine_2d[94] = 0;
+			engine_2d[104] = 13;
+			engine_2d[105] = 13;
+			engine_2d[106] = 13;
+			engine_2d[128] = 1;
+			engine_2d[136] = 99;
+			engine_2d[137] = 6;
+			engine_2d[138] = 0;
+			engine_2d[140] = 0;
+			engine_2d[144] = 2;
+			engine_2d[145] = 1;
+			engine_2d[146] = 17;
+			engine_2d[151] = 0;
+			engine_2d[154] = 0;
+			engine_2d[155] = 20;
+			engine_2d[156] = 11;
+			engine_2d[157] = 1;
+			engine_2d[158] = 4;
+			engine_2d[159] = 1;
+			engine_2d[188] = 4;
+			engine_2d[233] = 0;
+			engine_2d[235] = 0;
+			engine_2d[236] = 1;
+			engine_2d[238] = 1;
+			engine_2d[239] = 20;
+			engine_2d[256] = 0;
+			engine_2d[258] = 0;
+			engine_2d[259] = 0;
+			engine_2d[297] = 1;
+			engine_2d[298] = 1;
+			engine_2d[299] = 1;
+			engine_2d[300] = 1;
+			engine_2d[301] = 0;
+			engine_2d[302] = 0;
+			engine_2d[303] = 2;
+			engine_2d[304] = 1;
+			engine_2d[305] = 65;
+			engine_2d[306] = 2;
+			engine_2d[313] = 1;
+			engine_2d[314] = 2;
+			engine_2d[323] = 0;
+			engine_2d[324] = 0;
+			engine_2d[328] = 22;
+			engine_2d[329] = 17;
+			engine_2d[334] = 0;
+			engine_2d[335] = 0;
+			engine_2d[360] = 1;
+			engine_2d[361] = 1;
+			engine_2d[381] = 6;
+			engine_2d[390] = 180;
+			engine_2d[402] = 0;
+			engine_2d[421] = 65;
+			engine_2d[429] = 0;
+			engine_2d[564] = 1;
+			engine_2d[568] = 50;
+			engine_2d[609] = 1;
+			engine_2d[612] = 0;
+			engine_2d[621] = 0;
+			engine_2d[624] = 0;
+			engine_2d[625] = 0;
+			engine_2d[628] = 1;
+			engine_2d[647] = 0;
+			engine_2d[648] = 0;
+			engine_2d[649] = 0;
+			engine_2d[664] = 0;
+			engine_2d[665] = 0;
+			engine_2d[666] = 0;
+			engine_2d[667] = 3;
+			engine_2d[668] = 0;
+			engine_2d[669] = 10;
+			engine_2d[674] = 0;
+			engine_2d[677] = 0;
+			engine_2d[692] = 0;
+			engine_2d[693] = 1;
+			engine_2d[716] = 0;
+			engine_2d[719] = 0;
+			engine_2d[721] = 0;
+			engine_2d[723] = 0;
+			engine_2d[744] = 2;
+			engine_2d[806] = 0;
+			engine_2d[810] = 0;
+			engine_2d[855] = 0;
+			engine_2d[859] = 0;
+			engine_2d[860] = 0;
+			engine_2d[866] = 0;
+			engine_2d[867] = 0;
+			engine_2d[868] = 0;
+			engine_2d[869] = 0;
+			engine_2d[870] = 1;
+			engine_2d[871] = 223;
+			engine_2d[872] = 2;
+			engine_2d[873] = 239;
+			engine_2d[874] = 1;
+			engine_2d[875] = 144;
+			engine_2d[876] = 0;
+			engine_2d[877] = 100;
+			engine_2d[898] = 0;
+			engine_2d[899] = 100;
 			// Menus in the raw block take 350 bytes each from offset 35, so menu 2 starts at 735.
 			// The layout is font_size, then caption_enable, a 21-byte caption at +2, ten 21-byte
 			// prompts from +23, esc at +233, ten next bytes from +234, and save_caption,
 			// save_selected_item and pass_down at +244 to +246.
-			uint num13 = 35u;
-			uint num14 = 350u;
-			for (uint num15 = 0u; num15 < zacFile.menu.Length; num15++)
+			uint menuBase = 35u;
+			uint menuSize = 350u;
+			for (uint menu = 0u; menu < zacFile.menu.Length; menu++)
 			{
-				uint num16 = num13 + num15 * num14;
-				array2[num16] = zacFile.menu[num15].font_size;
-				array2[num16 + 1] = zacFile.menu[num15].caption_enable;
-				Array.Copy(zacFile.menu[num15].caption, 0L, array2, num16 + 2, 21L);
-				for (uint num17 = 0u; num17 < 10; num17++)
+				uint menuOffset = menuBase + menu * menuSize;
+				rawdata[menuOffset] = zacFile.menu[menu].font_size;
+				rawdata[menuOffset + 1] = zacFile.menu[menu].caption_enable;
+				Array.Copy(zacFile.menu[menu].caption, 0L, rawdata, menuOffset + 2, 21L);
+				for (uint item = 0u; item < 10; item++)
 				{
-					Array.Copy(zacFile.menu[num15].item[num17].prompt, 0L, array2, num16 + 23 + num17 * 21, 21L);
-					array2[num16 + 234 + num17] = zacFile.menu[num15].item[num17].next;
+					Array.Copy(zacFile.menu[menu].item[item].prompt, 0L, rawdata, menuOffset + 23 + item * 21, 21L);
+					rawdata[menuOffset + 234 + item] = zacFile.menu[menu].item[item].next;
 				}
-				array2[num16 + 233] = zacFile.menu[num15].esc;
-				array2[num16 + 244] = zacFile.menu[num15].save_caption;
-				array2[num16 + 245] = zacFile.menu[num15].save_selected_item;
-				array2[num16 + 246] = zacFile.menu[num15].pass_down;
+				rawdata[menuOffset + 233] = zacFile.menu[menu].esc;
+				rawdata[menuOffset + 244] = zacFile.menu[menu].save_caption;
+				rawdata[menuOffset + 245] = zacFile.menu[menu].save_selected_item;
+				rawdata[menuOffset + 246] = zacFile.menu[menu].pass_down;
 			}
 			// Lookups take 122 bytes each from 15685. 16-bit values are split: the low byte is at
 			// the field and the second byte far away. Length uses +0 and +120, and item offsets
 			// use +3 to +10 and +112 to +119. A length of 300 stores 0x2C at +0 and 0x01 at +120.
-			uint num18 = 15685u;
-			uint num19 = 122u;
+			uint lookupBase = 15685u;
+			uint lookupSize = 122u;
 			for (int m = 0; m < zacFile.lookup.Length; m++)
 			{
-				array3 = new byte[0];
-				uint num20 = num18 + (uint)m * num19;
-				array3 = BitConverter.GetBytes(zacFile.lookup[m].length);
-				array2[num20] = array3[0];
-				array2[num20 + 120] = array3[1];
-				array2[num20 + 1] = zacFile.lookup[m].number_of_field;
-				array2[num20 + 2] = zacFile.lookup[m].key_field;
+				bytes = new byte[0];
+				uint lookupOffset = lookupBase + (uint)m * lookupSize;
+				bytes = BitConverter.GetBytes(zacFile.lookup[m].length);
+				rawdata[lookupOffset] = bytes[0];
+				rawdata[lookupOffset + 120] = bytes[1];
+				rawdata[lookupOffset + 1] = zacFile.lookup[m].number_of_field;
+				rawdata[lookupOffset + 2] = zacFile.lookup[m].key_field;
 				for (int n = 0; n < 8; n++)
 				{
-					array3 = BitConverter.GetBytes(zacFile.lookup[m].item[n].offset);
-					array2[num20 + 3 + n] = array3[0];
-					array2[num20 + 112 + n] = array3[1];
-					array2[num20 + 11 + n] = zacFile.lookup[m].item[n].length;
+					bytes = BitConverter.GetBytes(zacFile.lookup[m].item[n].offset);
+					rawdata[lookupOffset + 3 + n] = bytes[0];
+					rawdata[lookupOffset + 112 + n] = bytes[1];
+					rawdata[lookupOffset + 11 + n] = zacFile.lookup[m].item[n].length;
 				}
-				array2[num20 + 19] = zacFile.lookup[m].delimiter;
-				array2[num20 + 20] = zacFile.lookup[m].can_be_uploaded;
-				array2[num20 + 21] = zacFile.lookup[m].input_no_match;
-				array2[num20 + 22] = zacFile.lookup[m].record_wrong;
-				array2[num20 + 23] = zacFile.lookup[m].only_read_data_once;
-				array2[num20 + 121] = zacFile.lookup[m].trim_space;
+				rawdata[lookupOffset + 19] = zacFile.lookup[m].delimiter;
+				rawdata[lookupOffset + 20] = zacFile.lookup[m].can_be_uploaded;
+				rawdata[lookupOffset + 21] = zacFile.lookup[m].input_no_match;
+				rawdata[lookupOffset + 22] = zacFile.lookup[m].record_wrong;
+				rawdata[lookupOffset + 23] = zacFile.lookup[m].only_read_data_once;
+				rawdata[lookupOffset + 121] = zacFile.lookup[m].trim_space;
 			}
 			// Forms take 1215 bytes each from 3535, the stride PackageRawdata copies. Per-item
 			// fields are eight one-byte slots, such as data_type at +29 to +36, or wider slots
 			// indexed by item.
-			uint num21 = 3535u;
-			uint num22 = 1215u;
-			for (uint num23 = 0u; num23 < zacFile.form.Length; num23++)
+			uint formBase = 3535u;
+			uint formSize = 1215u;
+			for (uint form = 0u; form < zacFile.form.Length; form++)
 			{
-				uint num24 = num21 + num23 * num22;
-				array2[num24] = zacFile.form[num23].font_size;
-				array2[num24 + 1] = zacFile.form[num23].esc;
-				array2[num24 + 2] = zacFile.form[num23].next;
-				array2[num24 + 19] = zacFile.form[num23].record;
-				array2[num24 + 20] = zacFile.form[num23].lookup;
-				array2[num24 + 3] = zacFile.form[num23].stamp_index;
-				for (uint num25 = 0u; num25 < 4; num25++)
+				uint formOffset = formBase + form * formSize;
+				rawdata[formOffset] = zacFile.form[form].font_size;
+				rawdata[formOffset + 1] = zacFile.form[form].esc;
+				rawdata[formOffset + 2] = zacFile.form[form].next;
+				rawdata[formOffset + 19] = zacFile.form[form].record;
+				rawdata[formOffset + 20] = zacFile.form[form].lookup;
+				rawdata[formOffset + 3] = zacFile.form[form].stamp_index;
+				for (uint fn = 0u; fn < 4; fn++)
 				{
-					array2[num24 + 1023 + num25] = zacFile.form[num23].fn[num25];
+					rawdata[formOffset + 1023 + fn] = zacFile.form[form].fn[fn];
 				}
-				array2[num24 + 4] = zacFile.form[num23].stamp.dt_separate_enable;
-				array2[num24 + 1059] = zacFile.form[num23].stamp.dt_separate;
-				array2[num24 + 5] = zacFile.form[num23].stamp.year_enable;
-				array2[num24 + 6] = zacFile.form[num23].stamp.year_format;
-				array2[num24 + 7] = zacFile.form[num23].stamp.month_enable;
-				array2[num24 + 8] = zacFile.form[num23].stamp.day_enable;
-				array2[num24 + 9] = zacFile.form[num23].stamp.date_separator_enable;
-				array2[num24 + 10] = zacFile.form[num23].stamp.date_separator;
-				array2[num24 + 12] = zacFile.form[num23].stamp.date_style;
-				array2[num24 + 13] = zacFile.form[num23].stamp.hour_enable;
-				array2[num24 + 14] = zacFile.form[num23].stamp.minute_enable;
-				array2[num24 + 15] = zacFile.form[num23].stamp.second_enable;
-				array2[num24 + 16] = zacFile.form[num23].stamp.time_separator_enable;
-				array2[num24 + 17] = zacFile.form[num23].stamp.time_separator;
-				for (uint num26 = 0u; num26 < 8; num26++)
+				rawdata[formOffset + 4] = zacFile.form[form].stamp.dt_separate_enable;
+				rawdata[formOffset + 1059] = zacFile.form[form].stamp.dt_separate;
+				rawdata[formOffset + 5] = zacFile.form[form].stamp.year_enable;
+				rawdata[formOffset + 6] = zacFile.form[form].stamp.year_format;
+				rawdata[formOffset + 7] = zacFile.form[form].stamp.month_enable;
+				rawdata[formOffset + 8] = zacFile.form[form].stamp.day_enable;
+				rawdata[formOffset + 9] = zacFile.form[form].stamp.date_separator_enable;
+				rawdata[formOffset + 10] = zacFile.form[form].stamp.date_separator;
+				rawdata[formOffset + 12] = zacFile.form[form].stamp.date_style;
+				rawdata[formOffset + 13] = zacFile.form[form].stamp.hour_enable;
+				rawdata[formOffset + 14] = zacFile.form[form].stamp.minute_enable;
+				rawdata[formOffset + 15] = zacFile.form[form].stamp.second_enable;
+				rawdata[formOffset + 16] = zacFile.form[form].stamp.time_separator_enable;
+				rawdata[formOffset + 17] = zacFile.form[form].stamp.time_separator;
+				for (uint item = 0u; item < 8; item++)
 				{
-					array2[num24 + 21 + num26] = zacFile.form[num23].item[num26].variable;
-					array2[num24 + 29 + num26] = zacFile.form[num23].item[num26].data_type;
-					Array.Copy(zacFile.form[num23].item[num26].prompt, 0L, array2, num24 + 37 + num26 * 21, 21L);
-					array2[num24 + 205 + num26] = zacFile.form[num23].item[num26].input_type;
-					array2[num24 + 213 + num26] = zacFile.form[num23].item[num26].min;
-					array2[num24 + 221 + num26] = zacFile.form[num23].item[num26].max;
-					array2[num24 + 229 + num26] = zacFile.form[num23].item[num26].fix_data_enable;
-					array2[num24 + 245 + num26] = zacFile.form[num23].item[num26].fix_data_length;
-					array2[num24 + 237 + num26] = zacFile.form[num23].item[num26].aligns;
-					array2[num24 + 253 + num26] = zacFile.form[num23].item[num26].init_value_enable;
-					Array.Copy(zacFile.form[num23].item[num26].init_value, 0L, array2, num24 + 261 + num26 * 10, 10L);
-					array2[num24 + 341 + num26] = zacFile.form[num23].item[num26].add_prefix_enable;
-					Array.Copy(zacFile.form[num23].item[num26].add_prefix_code, 0L, array2, num24 + 349 + num26 * 10, 10L);
-					array2[num24 + 429 + num26] = zacFile.form[num23].item[num26].add_suffix_enable;
-					Array.Copy(zacFile.form[num23].item[num26].add_suffix_code, 0L, array2, num24 + 437 + num26 * 10, 10L);
-					array2[num24 + 605 + num26] = zacFile.form[num23].item[num26].input_mask;
-					byte data_type = array2[num24 + 29 + num26];
+					rawdata[formOffset + 21 + item] = zacFile.form[form].item[item].variable;
+					rawdata[formOffset + 29 + item] = zacFile.form[form].item[item].data_type;
+					Array.Copy(zacFile.form[form].item[item].prompt, 0L, rawdata, formOffset + 37 + item * 21, 21L);
+					rawdata[formOffset + 205 + item] = zacFile.form[form].item[item].input_type;
+					rawdata[formOffset + 213 + item] = zacFile.form[form].item[item].min;
+					rawdata[formOffset + 221 + item] = zacFile.form[form].item[item].max;
+					rawdata[formOffset + 229 + item] = zacFile.form[form].item[item].fix_data_enable;
+					rawdata[formOffset + 245 + item] = zacFile.form[form].item[item].fix_data_length;
+					rawdata[formOffset + 237 + item] = zacFile.form[form].item[item].aligns;
+					rawdata[formOffset + 253 + item] = zacFile.form[form].item[item].init_value_enable;
+					Array.Copy(zacFile.form[form].item[item].init_value, 0L, rawdata, formOffset + 261 + item * 10, 10L);
+					rawdata[formOffset + 341 + item] = zacFile.form[form].item[item].add_prefix_enable;
+					Array.Copy(zacFile.form[form].item[item].add_prefix_code, 0L, rawdata, formOffset + 349 + item * 10, 10L);
+					rawdata[formOffset + 429 + item] = zacFile.form[form].item[item].add_suffix_enable;
+					Array.Copy(zacFile.form[form].item[item].add_suffix_code, 0L, rawdata, formOffset + 437 + item * 10, 10L);
+					rawdata[formOffset + 605 + item] = zacFile.form[form].item[item].input_mask;
+					byte data_type = rawdata[formOffset + 29 + item];
 					// Compare settings apply only to data_type 2 or 3. With operator 6 both bounds
 					// are stored; with any other operator the single value goes in the CompareMin
 					// slots at 637 and 653.
 					if (data_type == 2 || data_type == 3)
 					{
-						array2[num24 + 613 + num26] = zacFile.form[num23].item[num26].CompareMatchMessage;
-						array2[num24 + 621 + num26] = zacFile.form[num23].item[num26].Compare;
-						array2[num24 + 629 + num26] = zacFile.form[num23].item[num26].CompareOperators;
-						if (zacFile.form[num23].item[num26].CompareOperators == 6)
+						rawdata[formOffset + 613 + item] = zacFile.form[form].item[item].CompareMatchMessage;
+						rawdata[formOffset + 621 + item] = zacFile.form[form].item[item].Compare;
+						rawdata[formOffset + 629 + item] = zacFile.form[form].item[item].CompareOperators;
+						if (zacFile.form[form].item[item].CompareOperators == 6)
 						{
-							array2[num24 + 637 + num26] = zacFile.form[num23].item[num26].CompareMin[0];
-							array2[num24 + 653 + num26] = zacFile.form[num23].item[num26].CompareMin[1];
-							array2[num24 + 645 + num26] = zacFile.form[num23].item[num26].CompareMax[0];
-							array2[num24 + 661 + num26] = zacFile.form[num23].item[num26].CompareMax[1];
+							rawdata[formOffset + 637 + item] = zacFile.form[form].item[item].CompareMin[0];
+							rawdata[formOffset + 653 + item] = zacFile.form[form].item[item].CompareMin[1];
+							rawdata[formOffset + 645 + item] = zacFile.form[form].item[item].CompareMax[0];
+							rawdata[formOffset + 661 + item] = zacFile.form[form].item[item].CompareMax[1];
 						}
 						else
 						{
-							array2[num24 + 637 + num26] = zacFile.form[num23].item[num26].CompareMax[0];
-							array2[num24 + 653 + num26] = zacFile.form[num23].item[num26].CompareMax[1];
+							rawdata[formOffset + 637 + item] = zacFile.form[form].item[item].CompareMax[0];
+							rawdata[formOffset + 653 + item] = zacFile.form[form].item[item].CompareMax[1];
 						}
 					}
-					array2[num24 + 517 + num26] = zacFile.form[num23].item[num26].read_partial_barcode;
-					array2[num24 + 525 + num26] = zacFile.form[num23].item[num26].start_position;
-					array2[num24 + 533 + num26] = zacFile.form[num23].item[num26].max_length;
-					array2[num24 + 541 + num26] = zacFile.form[num23].item[num26].check_leading_enable;
-					Array.Copy(zacFile.form[num23].item[num26].check_leading_code, 0L, array2, num24 + 549 + num26 * 6, 6L);
-					array2[num24 + 1015 + num26] = zacFile.form[num23].item[num26].cdv;
-					array2[num24 + 597 + num26] = zacFile.form[num23].item[num26].auto_enter;
-					array2[num24 + 1085 + num26] = zacFile.form[num23].item[num26].show_time_on_display;
-					// array4 now holds BitConverter output; four bytes each are stored for
+					rawdata[formOffset + 517 + item] = zacFile.form[form].item[item].read_partial_barcode;
+					rawdata[formOffset + 525 + item] = zacFile.form[form].item[item].start_position;
+					rawdata[formOffset + 533 + item] = zacFile.form[form].item[item].max_length;
+					rawdata[formOffset + 541 + item] = zacFile.form[form].item[item].check_leading_enable;
+					Array.Copy(zacFile.form[form].item[item].check_leading_code, 0L, rawdata, formOffset + 549 + item * 6, 6L);
+					rawdata[formOffset + 1015 + item] = zacFile.form[form].item[item].cdv;
+					rawdata[formOffset + 597 + item] = zacFile.form[form].item[item].auto_enter;
+					rawdata[formOffset + 1085 + item] = zacFile.form[form].item[item].show_time_on_display;
+					// buffer now holds BitConverter output; four bytes each are stored for
 					// acc_base and acc_number.
-					array4 = BitConverter.GetBytes(zacFile.form[num23].item[num26].acc_base);
-					Array.Copy(array4, 0L, array2, num24 + 1100 + num26 * 4, 4L);
-					array4 = BitConverter.GetBytes(zacFile.form[num23].item[num26].acc_number);
-					Array.Copy(array4, 0L, array2, num24 + 1132 + num26 * 4, 4L);
-					array2[num24 + 1164 + num26] = zacFile.form[num23].item[num26].acc_save_field;
+					buffer = BitConverter.GetBytes(zacFile.form[form].item[item].acc_base);
+					Array.Copy(buffer, 0L, rawdata, formOffset + 1100 + item * 4, 4L);
+					buffer = BitConverter.GetBytes(zacFile.form[form].item[item].acc_number);
+					Array.Copy(buffer, 0L, rawdata, formOffset + 1132 + item * 4, 4L);
+					rawdata[formOffset + 1164 + item] = zacFile.form[form].item[item].acc_save_field;
 				}
 			}
 			// Byte 321 is 1 only when lang equals this exact name, without the encoding suffix
@@ -2866,16 +2867,16 @@ namespace RenraTro
 			// 322 and 323, so 11 becomes 0x0B, 0x00.
 			if (zacFile.lang == "עִבְרִית")
 			{
-				array[321] = 1;
+				newSettings[321] = 1;
 			}
 			else
 			{
-				array[321] = 0;
+				newSettings[321] = 0;
 			}
-			ushort num27 = language_id(zacFile.lang);
-			array4 = BitConverter.GetBytes(num27);
-			Array.Copy(array4, 0, array, 322, 2);
-			PackageRawdata(array2, array, array7);
+			ushort languageCode = language_id(zacFile.lang);
+			buffer = BitConverter.GetBytes(languageCode);
+			Array.Copy(buffer, 0, newSettings, 322, 2);
+			PackageRawdata(rawdata, newSettings, engine_2d);
 		}
 
 		/// <summary>
@@ -2977,29 +2978,29 @@ namespace RenraTro
 		/// </summary>
 		private void bgwRemote_DoWork(object sender, DoWorkEventArgs e)
 		{
-			byte[] array = new byte[8] { 86, 69, 82, 83, 73, 79, 78, 13 };
-			byte[] array2 = new byte[7] { 67, 73, 80, 72, 69, 82, 13 };
-			byte[] array3 = new byte[7] { 90, 69, 66, 69, 88, 46, 128 };
-			int[] array4 = new int[5] { 115200, 57600, 38400, 19200, 9600 };
-			byte[] array5 = new byte[4] { 15, 7, 51, 81 };
-			byte[] array6 = new byte[4] { 65, 67, 75, 13 };
-			byte[] array7 = new byte[4] { 78, 65, 75, 13 };
+			byte[] handshakeRequest = new byte[8] { 86, 69, 82, 83, 73, 79, 78, 13 };
+			byte[] startShortPackage = new byte[7] { 67, 73, 80, 72, 69, 82, 13 };
+			byte[] startFullPackage = new byte[7] { 90, 69, 66, 69, 88, 46, 128 };
+			int[] ReaderBaudrate = new int[5] { 115200, 57600, 38400, 19200, 9600 };
+			byte[] RunNormal2 = new byte[4] { 15, 7, 51, 81 };
+			byte[] RData = new byte[4] { 65, 67, 75, 13 };
+			byte[] RData2 = new byte[4] { 78, 65, 75, 13 };
 			byte[] secondBuf = new byte[5] { 86, 90, 57, 75, 13 };
 			byte[] secondBuf2 = new byte[5] { 86, 49, 48, 54, 13 };
-			int num = 30000;
+			int sendLength = 30000;
 			List<byte[]> list = new List<byte[]>();
-			bool flag = true;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
+			bool fullPackage = true;
+			int packageOffset = 0;
+			int sequence = 0;
+			int lengthCount = 0;
 			// Reset here because btnCancel_Click and FormClosing set it; a leftover true from an
 			// earlier cancel would end this run at once.
 			exitDownload = false;
-			bool flag2 = false;
-			BT bT = new BT();
-			bT.Message += Bt_Message;
+			bool spp_start = false;
+			BT myBT = new BT();
+			myBT.Message += Bt_Message;
 			BT.Error_exit = false;
-			_HIDD[] ID = new _HIDD[1]
+			_HIDD[] HIDcompared = new _HIDD[1]
 			{
 				new _HIDD
 				{
@@ -3011,12 +3012,12 @@ namespace RenraTro
 			switch (Download_Mode)
 			{
 			case 0:
-				// AUTO looks the port up through WMI by the USB IDs in ID. When nothing is found,
-				// result becomes -1 and no port is opened.
+				// AUTO looks the port up through WMI by the USB IDs in HIDcompared. When nothing is
+				// found, result becomes -1 and no port is opened.
 				if (COM.Trim().ToUpper() == "AUTO")
 				{
 					bgwRemote.ReportProgress(result = 0, frmMain.Message[8]);
-					if (!SearchDevice_VCOM(ID, ref COM))
+					if (!SearchDevice_VCOM(HIDcompared, ref COM))
 					{
 						bgwRemote.ReportProgress(result = -1, frmMain.Message[9]);
 					}
@@ -3042,10 +3043,10 @@ namespace RenraTro
 						Application.DoEvents();
 						Thread.Sleep(1);
 					}
-					BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterGetMAC));
+					BluetoothDeviceInfo selectedDevice = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterGetMAC));
 					// Refresh re-reads the pairing state on each pass; without it the loop would
 					// keep testing the value read at creation.
-					while (!bluetoothDeviceInfo.Authenticated)
+					while (!selectedDevice.Authenticated)
 					{
 						bgwRemote.ReportProgress(result = 0, frmMain.Message[80] + " " + (stopwatch.ElapsedMilliseconds / 1000).ToString() + " sec");
 						if (exitDownload)
@@ -3055,21 +3056,21 @@ namespace RenraTro
 						}
 						Application.DoEvents();
 						Thread.Sleep(1);
-						bluetoothDeviceInfo.Refresh();
+						selectedDevice.Refresh();
 					}
 					stopwatch.Stop();
 					deviceMAC = MasterGetMAC;
-					flag2 = true;
-					if (flag2)
+					spp_start = true;
+					if (spp_start)
 					{
 						bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
-						result = bT.Connect(1, deviceMAC, devicePIN);
+						result = myBT.Connect(1, deviceMAC, devicePIN);
 						if (result == 0)
 						{
 							// In the Bluetooth modes hComm is replaced by the port object from BT.
 							// PortOpen, WritePort and the reads below then all work on that
 							// object.
-							hComm = bT.BTport;
+							hComm = myBT.BTport;
 						}
 						if (deviceMAC != MAC_code)
 						{
@@ -3084,16 +3085,16 @@ namespace RenraTro
 				if (!OtherConnect)
 				{
 					bgwRemote.ReportProgress(0, frmMain.Message[8]);
-					flag2 = true;
-					if (flag2)
+					spp_start = true;
+					if (spp_start)
 					{
 						bgwRemote.ReportProgress(result = 0, frmMain.Message[72]);
 						getBTCOM();
 						BTCom = recrodCom;
-						result = bT.Connect(2, deviceMAC, devicePIN);
+						result = myBT.Connect(2, deviceMAC, devicePIN);
 						if (result == 0)
 						{
-							hComm = bT.BTport;
+							hComm = myBT.BTport;
 						}
 						if (deviceMAC != MAC_code)
 						{
@@ -3119,26 +3120,26 @@ namespace RenraTro
 						switch (baudRate)
 						{
 						case 115200:
-							array5[2] = 54;
+							RunNormal2[2] = 54;
 							break;
 						case 57600:
-							array5[2] = 53;
+							RunNormal2[2] = 53;
 							break;
 						case 38400:
-							array5[2] = 52;
+							RunNormal2[2] = 52;
 							break;
 						case 19200:
-							array5[2] = 51;
+							RunNormal2[2] = 51;
 							break;
 						default:
-							array5[2] = 50;
+							RunNormal2[2] = 50;
 							break;
 						}
 						result = -3;
-						for (int i = 0; i < array4.Length; i++)
+						for (int i = 0; i < ReaderBaudrate.Length; i++)
 						{
-							hComm.BaudRate = array4[i];
-							WritePort(array5, 0, 1);
+							hComm.BaudRate = ReaderBaudrate[i];
+							WritePort(RunNormal2, 0, 1);
 							if (exitDownload)
 							{
 								PortClose();
@@ -3157,7 +3158,7 @@ namespace RenraTro
 								if (g_cReceBuf[0] == 15)
 								{
 									result = 0;
-									WritePort(array5, 1, 3);
+									WritePort(RunNormal2, 1, 3);
 									if (exitDownload)
 									{
 										PortClose();
@@ -3184,18 +3185,18 @@ namespace RenraTro
 						Thread.Sleep(1000);
 						bgwRemote.ReportProgress(result, frmMain.Message[39]);
 						// The handshake gets up to three attempts. A reply starting with secondBuf
-						// keeps flag true, so array3 and the full package follow. A reply starting
-						// with secondBuf2 sets flag false, so array2 and 30000 bytes follow. Each
-						// retry sets result back to 0 when it reports, so a match on a later
-						// attempt clears an earlier -2 or -3. If all three fail, the last error
-						// stays and no package is sent.
+						// keeps fullPackage true, so startFullPackage and the full package follow.
+						// A reply starting with secondBuf2 sets fullPackage false, so
+						// startShortPackage and 30000 bytes follow. Each retry sets result back to
+						// 0 when it reports, so a match on a later attempt clears an earlier -2 or
+						// -3. If all three fail, the last error stays and no package is sent.
 						for (int i = 0; i >= 0 && i < 3; i++)
 						{
 							if (i > 0)
 							{
 								bgwRemote.ReportProgress(result = 0, frmMain.Message[76] + (i + 1));
 							}
-							WritePort(array, 0, array.Length);
+							WritePort(handshakeRequest, 0, handshakeRequest.Length);
 							if (exitDownload)
 							{
 								PortClose();
@@ -3209,8 +3210,8 @@ namespace RenraTro
 							// a timeout. The cable mode expects a fixed 5-byte reply instead.
 							if (Download_Mode > 0)
 							{
-								num6 = ReadPortSize(1000);
-								ReadPort(ref g_cReceBuf, 3000, num6, DataType: false);
+								lengthCount = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 3000, lengthCount, DataType: false);
 							}
 							else
 							{
@@ -3231,7 +3232,7 @@ namespace RenraTro
 								}
 								if (memcmp(secondBuf2, 0, g_cReceBuf, 0, secondBuf2.Length))
 								{
-									flag = false;
+									fullPackage = false;
 									i = -1;
 									break;
 								}
@@ -3245,13 +3246,13 @@ namespace RenraTro
 						}
 						if (result == 0)
 						{
-							if (flag)
+							if (fullPackage)
 							{
-								WritePort(array3, 0, array3.Length);
+								WritePort(startFullPackage, 0, startFullPackage.Length);
 							}
 							else
 							{
-								WritePort(array2, 0, array2.Length);
+								WritePort(startShortPackage, 0, startShortPackage.Length);
 							}
 							if (exitDownload)
 							{
@@ -3261,8 +3262,8 @@ namespace RenraTro
 							}
 							if (Download_Mode > 0)
 							{
-								num6 = ReadPortSize(1000);
-								ReadPort(ref g_cReceBuf, 2000, num6, DataType: false);
+								lengthCount = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 2000, lengthCount, DataType: false);
 							}
 							else
 							{
@@ -3276,7 +3277,7 @@ namespace RenraTro
 							}
 							if (g_cReceBuf.Length >= 4)
 							{
-								if (!memcmp(array6, 0, g_cReceBuf, 0, array6.Length))
+								if (!memcmp(RData, 0, g_cReceBuf, 0, RData.Length))
 								{
 									bgwRemote.ReportProgress(result = -2, frmMain.Message[40]);
 								}
@@ -3289,55 +3290,55 @@ namespace RenraTro
 					}
 					if (result == 0)
 					{
-						num5 = 0;
-						num4 = 0;
+						sequence = 0;
+						packageOffset = 0;
 						list.Clear();
 						// The full 32700-byte package is sent when the first reply matched
 						// secondBuf. A secondBuf2 reply cuts it to the first 30000 bytes. Both
-						// sizes are multiples of 100, so num8 is 0 and every frame carries 100
+						// sizes are multiples of 100, so partFrame is 0 and every frame carries 100
 						// full bytes: 327 or 300 frames.
-						num = ((!flag) ? 30000 : package.Length);
-						int num7 = num / 100;
-						int num8;
-						if (num % 100 == 0)
+						sendLength = ((!fullPackage) ? 30000 : package.Length);
+						int fullFrames = sendLength / 100;
+						int partFrame;
+						if (sendLength % 100 == 0)
 						{
-							num8 = 0;
+							partFrame = 0;
 						}
 						else
 						{
-							num8 = 1;
+							partFrame = 1;
 						}
-						int num9 = num7 + num8;
-						for (int j = 0; j < num9; j++)
+						int frameCount = fullFrames + partFrame;
+						for (int j = 0; j < frameCount; j++)
 						{
 							// Each frame is 103 bytes: 100 data bytes, then the 16-bit sum of
 							// those bytes with the high byte at 100 and the low byte at 101, then
 							// a sequence byte at 102. For example, 100 bytes of 0xFF sum to 25500
 							// = 0x639C, sent as 0x63, 0x9C. BitConverter is little-endian here, so
 							// index 1 holds the high byte.
-							byte[] array8 = new byte[103];
-							byte[] array9 = new byte[2];
-							ushort num10 = 0;
-							Array.Copy(package, num4, array8, 0, 100);
+							byte[] frame = new byte[103];
+							byte[] sumBytes = new byte[2];
+							ushort sum = 0;
+							Array.Copy(package, packageOffset, frame, 0, 100);
 							for (int k = 0; k < 100; k++)
 							{
-								num10 = (ushort)(num10 + array8[k]);
+								sum = (ushort)(sum + frame[k]);
 							}
-							array9 = BitConverter.GetBytes(num10);
-							array8[100] = array9[1];
-							array8[101] = array9[0];
-							array8[102] = (byte)num5;
-							num4 += 100;
-							num5++;
-							list.Add(array8);
+							sumBytes = BitConverter.GetBytes(sum);
+							frame[100] = sumBytes[1];
+							frame[101] = sumBytes[0];
+							frame[102] = (byte)sequence;
+							packageOffset += 100;
+							sequence++;
+							list.Add(frame);
 							// The sequence byte counts 0 to 255 and then wraps, so frame 256
 							// carries 0 again.
-							if (num5 > 255)
+							if (sequence > 255)
 							{
-								num5 = 0;
+								sequence = 0;
 							}
 						}
-						UpdateProgress(num9, 0);
+						UpdateProgress(frameCount, 0);
 						for (int l = 0; l < list.Count; l++)
 						{
 							if (exitDownload)
@@ -3354,8 +3355,8 @@ namespace RenraTro
 							}
 							if (Download_Mode > 0)
 							{
-								num6 = ReadPortSize(1000);
-								ReadPort(ref g_cReceBuf, 10000, num6, DataType: false);
+								lengthCount = ReadPortSize(1000);
+								ReadPort(ref g_cReceBuf, 10000, lengthCount, DataType: false);
 							}
 							else
 							{
@@ -3367,11 +3368,11 @@ namespace RenraTro
 								bgwRemote.ReportProgress(result = -1, frmMain.Message[79]);
 								return;
 							}
-							// A reply matching neither array6 nor array7, or one shorter than 4
+							// A reply matching neither RData nor RData2, or one shorter than 4
 							// bytes, ends the transfer with -3.
 							if (g_cReceBuf.Length >= 4)
 							{
-								if (memcmp(array6, 0, g_cReceBuf, 0, array6.Length))
+								if (memcmp(RData, 0, g_cReceBuf, 0, RData.Length))
 								{
 									// The progress value is the frame number. UpdateProgress set
 									// the bar's Maximum to the frame count, so
@@ -3379,9 +3380,9 @@ namespace RenraTro
 									bgwRemote.ReportProgress(l + 1, frmMain.Message[38] + " " + (l + 1) + "/" + list.Count);
 									continue;
 								}
-								if (memcmp(array7, 0, g_cReceBuf, 0, array7.Length))
+								if (memcmp(RData2, 0, g_cReceBuf, 0, RData2.Length))
 								{
-									// A reply matching array7 asks for the same frame again: l--
+									// A reply matching RData2 asks for the same frame again: l--
 									// cancels the loop increment. There is no resend limit; only
 									// cancel or a different reply leaves the loop.
 									l--;
@@ -3409,7 +3410,7 @@ namespace RenraTro
 				}
 			}
 			PortClose();
-			bT.Message -= Bt_Message;
+			myBT.Message -= Bt_Message;
 			// Cleared after every run, so in the next run deviceMAC != MAC_code holds unless
 			// MAC_code is set again first.
 			MAC_code = "";
@@ -3421,12 +3422,12 @@ namespace RenraTro
 		/// </summary>
 		private void bgwRemote_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
-			string text = e.UserState.ToString();
+			string msg = e.UserState.ToString();
 			if (e.ProgressPercentage > 0 && e.ProgressPercentage <= tsbMain.Maximum)
 			{
 				tsbMain.Value = e.ProgressPercentage;
 			}
-			lblMsg.Text = text;
+			lblMsg.Text = msg;
 		}
 
 		private void bgwRemote_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -3569,13 +3570,13 @@ namespace RenraTro
 		/// </summary>
 		private void SeachMaster()
 		{
-			string text = "C:\\RecordMacCOM.log";
-			string text2 = "";
-			int recTimeOut = 60000;
+			string ComFilePath = "C:\\RecordMacCOM.log";
+			string lastCom = "";
+			int seachTimeOut = 60000;
 			List<string> comport = new List<string>();
-			bool flag = false;
-			ZAC.Rec_MAC_COM rEC_MAC;
-			rEC_MAC = default(ZAC.Rec_MAC_COM);
+			bool SeachCOM = false;
+			ZAC.Rec_MAC_COM RecordMC;
+			RecordMC = default(ZAC.Rec_MAC_COM);
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
@@ -3593,34 +3594,34 @@ namespace RenraTro
 				}
 			}
 			stopwatch.Stop();
-			string pIN = "12345678";
+			string DefaultPin = "12345678";
 			if (MasterMAC != "")
 			{
-				BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
-				if (bluetoothDeviceInfo.Authenticated)
+				BluetoothDeviceInfo selectedDevice = new BluetoothDeviceInfo(BluetoothAddress.Parse(MasterMAC));
+				if (selectedDevice.Authenticated)
 				{
 					if (MasterExit)
 					{
 						return;
 					}
-					if (File.Exists(text))
+					if (File.Exists(ComFilePath))
 					{
 						if (MasterExit)
 						{
 							return;
 						}
-						text2 = Config.ContentReader(MasterMAC, "COM", "COM", text).Trim();
+						lastCom = Config.ContentReader(MasterMAC, "COM", "COM", ComFilePath).Trim();
 						try
 						{
-							switch (text2)
+							switch (lastCom)
 							{
 							case "COM":
 							case "":
 								viewMessage(frmMain.Message[68]);
-								comport = searchComport(MasterMAC, recTimeOut);
+								comport = searchComport(MasterMAC, seachTimeOut);
 								if (comport.Count <= 0)
 								{
-									flag = true;
+									SeachCOM = true;
 								}
 								if (!MasterExit)
 								{
@@ -3628,25 +3629,25 @@ namespace RenraTro
 								}
 								return;
 							default:
-								viewMessage(" Open last BT com : [" + text2 + "]");
-								if (!PortOpen(text2, 115200, Parity.None, 8, StopBits.One, false, false))
+								viewMessage(" Open last BT com : [" + lastCom + "]");
+								if (!PortOpen(lastCom, 115200, Parity.None, 8, StopBits.One, false, false))
 								{
 									if (MasterExit)
 									{
 										return;
 									}
-									viewMessage("  Open last BT com  : [" + text2 + "] fail");
-									comport = searchComport(MasterMAC, recTimeOut);
+									viewMessage("  Open last BT com  : [" + lastCom + "] fail");
+									comport = searchComport(MasterMAC, seachTimeOut);
 									if (comport.Count <= 0)
 									{
-										flag = true;
+										SeachCOM = true;
 									}
 								}
 								else
 								{
-									comport.Add(text2);
+									comport.Add(lastCom);
 									PortClose();
-									flag = false;
+									SeachCOM = false;
 									if (MasterExit)
 									{
 										return;
@@ -3657,37 +3658,37 @@ namespace RenraTro
 						}
 						catch
 						{
-							flag = true;
+							SeachCOM = true;
 						}
 					}
 					else
 					{
 						// No port recorded yet: search as for "COM" above.
-						comport = searchComport(MasterMAC, recTimeOut);
+						comport = searchComport(MasterMAC, seachTimeOut);
 						if (comport.Count <= 0)
 						{
-							flag = true;
+							SeachCOM = true;
 						}
 					}
 				}
 				else
 				{
-					flag = true;
+					SeachCOM = true;
 				}
-				if (flag)
+				if (SeachCOM)
 				{
-					comport = connectMaster(MasterMAC, pIN);
+					comport = connectMaster(MasterMAC, DefaultPin);
 				}
 				if (comport.Count > 0)
 				{
 					COM = comport[0];
 					viewMessage(frmMain.Message[69] + "[ " + COM + " ]");
-					rEC_MAC.MAC = MasterMAC;
-					rEC_MAC.COM = COM;
-					rEC_MAC.PIN = "12345678";
-					Recordmac(rEC_MAC, text);
+					RecordMC.MAC = MasterMAC;
+					RecordMC.COM = COM;
+					RecordMC.PIN = "12345678";
+					Recordmac(RecordMC, ComFilePath);
 					onSendbuootn();
-					flag = false;
+					SeachCOM = false;
 				}
 			}
 			viewMessage(" ");
@@ -3700,15 +3701,15 @@ namespace RenraTro
 		private List<string> connectMaster(string MAC, string PIN)
 		{
 			BluetoothSecurity.SetPin(BluetoothAddress.Parse(MAC), PIN);
-			BluetoothDeviceInfo bluetoothDeviceInfo = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
-			Guid serialPort = BluetoothService.SerialPort;
-			bluetoothDeviceInfo.SetServiceState(serialPort, state: true);
+			BluetoothDeviceInfo info = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
+			Guid serialPortService = BluetoothService.SerialPort;
+			info.SetServiceState(serialPortService, state: true);
 			Stopwatch stopwatch = new Stopwatch();
 			stopwatch.Reset();
 			stopwatch.Start();
 			List<string> result = new List<string>();
-			BluetoothDeviceInfo bluetoothDeviceInfo2 = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
-			while (!bluetoothDeviceInfo2.Authenticated && stopwatch.ElapsedMilliseconds < 31000)
+			BluetoothDeviceInfo info2 = new BluetoothDeviceInfo(BluetoothAddress.Parse(MAC));
+			while (!info2.Authenticated && stopwatch.ElapsedMilliseconds < 31000)
 			{
 				result = searchComport(MAC, 30000);
 				if (result.Count > 0)
@@ -3730,8 +3731,8 @@ namespace RenraTro
 			// Local information must be 12 hex digits to fill the 6 MAC bytes. devicePIN must
 			// encode to at least 8 ASCII bytes or the copy throws, and only the first 8 are sent.
 			Array.Copy(stringHextoByte(frmMain.Get_Localinformation()), 0, send_BT_Mac, 5, 6);
-			byte[] bytes = Encoding.ASCII.GetBytes(devicePIN);
-			Array.Copy(bytes, 0, send_BT_Pin, 5, 8);
+			byte[] temp_pin = Encoding.ASCII.GetBytes(devicePIN);
+			Array.Copy(temp_pin, 0, send_BT_Pin, 5, 8);
 			if (PortOpen(btCOM, 115200, Parity.None, 8, StopBits.One, false, false))
 			{
 				WritePort(send_BT_param, 0, send_BT_param.Length);
@@ -3776,10 +3777,10 @@ namespace RenraTro
 							hComm.Close();
 							return;
 						}
-						byte[] array2 = new byte[6];
-						Array.Copy(g_cReceBuf, 6, array2, 0, array2.Length);
+						byte[] macBytes = new byte[6];
+						Array.Copy(g_cReceBuf, 6, macBytes, 0, macBytes.Length);
 						PIN_code = devicePIN;
-						MAC_code = frmMain.ToHexString(array2);
+						MAC_code = frmMain.ToHexString(macBytes);
 						WritePort(send_BT_Pin, 0, send_BT_Pin.Length);
 						ReadPort(ref g_cReceBuf, 3000, 5);
 						if (g_cReceBuf.Length > 0 && memcmp(g_cReceBuf, 0, ACK, 0, g_cReceBuf.Length))
@@ -3797,9 +3798,9 @@ namespace RenraTro
 							return;
 						}
 						WritePort(send_BT_Mac, 0, send_BT_Mac.Length);
-						byte[] array = new byte[8];
-						Array.Copy(g_cReceBuf, 6, array, 0, 8);
-						PIN_code = Encoding.ASCII.GetString(array);
+						byte[] pinBytes = new byte[8];
+						Array.Copy(g_cReceBuf, 6, pinBytes, 0, 8);
+						PIN_code = Encoding.ASCII.GetString(pinBytes);
 						MAC_code = deviceMAC;
 						result = 0;
 						ReadPort(ref g_cReceBuf, 3000, 5);
@@ -3840,19 +3841,19 @@ namespace RenraTro
 		private bool ADD_MAC()
 		{
 			bool result = false;
-			string text = "";
-			string text2 = "";
-			string text3 = "";
+			string Get_Mac = "";
+			string Found_Mac = "";
+			string Temp_Com = "";
 			if (cbxDevicesMac.Text.ToUpper().IndexOf(':') > -1)
 			{
-				text = cbxDevicesMac.Text.Replace(" : ", "");
+				Get_Mac = cbxDevicesMac.Text.Replace(" : ", "");
 			}
 			else
 			{
-				text = cbxDevicesMac.Text.ToUpper();
+				Get_Mac = cbxDevicesMac.Text.ToUpper();
 			}
-			int num = 0;
-			if (text.Length != 12)
+			int MacNum = 0;
+			if (Get_Mac.Length != 12)
 			{
 				MessageBox.Show(" Mac code  enter errors !");
 			}
@@ -3864,38 +3865,38 @@ namespace RenraTro
 			{
 				for (int i = 0; i < 9; i += 2)
 				{
-					text2 = text2 + text.Substring(i, 2) + " : ";
+					Found_Mac = Found_Mac + Get_Mac.Substring(i, 2) + " : ";
 				}
-				text2 += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2).ToUpper();
+				Found_Mac += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2).ToUpper();
 				for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
 				{
 					// A matching entry is removed together with its PIN and COM, and that COM is
 					// carried over to the new first entry.
-					if (text2 == cbxDevicesMac.Items[j].ToString())
+					if (Found_Mac == cbxDevicesMac.Items[j].ToString())
 					{
 						cbxDevicesMac.Items.RemoveAt(j);
 						PIN_Code_Record.RemoveAt(j);
-						text3 = RecordBTComPort[j];
+						Temp_Com = RecordBTComPort[j];
 						RecordBTComPort.RemoveAt(j);
 					}
 					else
 					{
-						num++;
+						MacNum++;
 					}
 				}
 				// With no match and a full list, the last entry is dropped so the new one brings
 				// the count back to five.
-				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
+				if (MacNum == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
 				{
 					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
 					PIN_Code_Record.RemoveAt(cbxDevicesMac.Items.Count);
 					RecordBTComPort.RemoveAt(cbxDevicesMac.Items.Count);
 				}
 				// A MAC not seen before gets an empty COM.
-				cbxDevicesMac.Items.Insert(0, text2);
+				cbxDevicesMac.Items.Insert(0, Found_Mac);
 				PIN_Code_Record.Insert(0, txtDevicesPIN.Text);
-				RecordBTComPort.Insert(0, text3);
-				cbxDevicesMac.Text = text2;
+				RecordBTComPort.Insert(0, Temp_Com);
+				cbxDevicesMac.Text = Found_Mac;
 				UpdateCommSettings();
 				result = true;
 			}
@@ -3913,21 +3914,21 @@ namespace RenraTro
 			list.Clear();
 			Stopwatch stopwatch = new Stopwatch();
 			SelectQuery query = new SelectQuery("Win32_SerialPort");
-			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(query);
+			ManagementObjectSearcher moSearch = new ManagementObjectSearcher(query);
 			stopwatch.Reset();
 			stopwatch.Start();
 			while (stopwatch.ElapsedMilliseconds < recTimeOut)
 			{
 				try
 				{
-					foreach (object item in managementObjectSearcher.Get())
+					foreach (object obj in moSearch.Get())
 					{
-						ManagementObject managementObject = (ManagementObject)item;
-						object propertyValue = managementObject.GetPropertyValue("DeviceID");
-						object propertyValue2 = managementObject.GetPropertyValue("PNPDeviceID");
-						if (propertyValue2.ToString().IndexOf(Mac.ToUpper()) > -1)
+						ManagementObject managementObject = (ManagementObject)obj;
+						object deviceId = managementObject.GetPropertyValue("DeviceID");
+						object pnpDeviceId = managementObject.GetPropertyValue("PNPDeviceID");
+						if (pnpDeviceId.ToString().IndexOf(Mac.ToUpper()) > -1)
 						{
-							list.Add(propertyValue.ToString());
+							list.Add(deviceId.ToString());
 						}
 					}
 					if (list.Count > 0)
@@ -4006,28 +4007,28 @@ namespace RenraTro
 				Invoke(new MACandPIN(MAC_PIN));
 				return;
 			}
-			string text = "";
+			string Mac = "";
 			try
 			{
 				for (int i = 0; i < MAC_code.Length - 2; i += 2)
 				{
-					text = text + MAC_code.Substring(i, 2) + " : ";
+					Mac = Mac + MAC_code.Substring(i, 2) + " : ";
 				}
-				text += MAC_code.Substring(MAC_code.Length - 2, 2);
+				Mac += MAC_code.Substring(MAC_code.Length - 2, 2);
 				for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
 				{
-					if (cbxDevicesMac.Items[j].ToString() == text.ToUpper())
+					if (cbxDevicesMac.Items[j].ToString() == Mac.ToUpper())
 					{
 						return;
 					}
 				}
 				cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
-				cbxDevicesMac.Items.Insert(0, text.ToUpper());
+				cbxDevicesMac.Items.Insert(0, Mac.ToUpper());
 			}
 			catch
 			{
 			}
-			cbxDevicesMac.Text = text.ToUpper();
+			cbxDevicesMac.Text = Mac.ToUpper();
 			UpdateCommSettings();
 			PIN_code = "12345678";
 		}
@@ -4039,28 +4040,28 @@ namespace RenraTro
 				Invoke(new InvokeADD_MAC_View(ADD_MAC_View), MAC);
 				return;
 			}
-			string text = "";
+			string Mac = "";
 			for (int i = 0; i < 9; i += 2)
 			{
-				text = text + MAC.Substring(i, 2) + " : ";
+				Mac = Mac + MAC.Substring(i, 2) + " : ";
 			}
-			text += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2);
-			int num = 0;
+			Mac += cbxDevicesMac.Text.Replace(" : ", "").Substring(10, 2);
+			int allItem = 0;
 			for (int j = 0; j < cbxDevicesMac.Items.Count; j++)
 			{
-				if (text == cbxDevicesMac.Items[j].ToString())
+				if (Mac == cbxDevicesMac.Items[j].ToString())
 				{
 					cbxDevicesMac.Items.RemoveAt(j);
 					continue;
 				}
-				num++;
-				if (num == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
+				allItem++;
+				if (allItem == cbxDevicesMac.Items.Count && cbxDevicesMac.Items.Count == 5)
 				{
 					cbxDevicesMac.Items.RemoveAt(cbxDevicesMac.Items.Count - 1);
 				}
 			}
-			cbxDevicesMac.Items.Insert(0, text);
-			cbxDevicesMac.Text = text;
+			cbxDevicesMac.Items.Insert(0, Mac);
+			cbxDevicesMac.Text = Mac;
 			UpdateCommSettings();
 		}
 
@@ -4145,16 +4146,16 @@ namespace RenraTro
 		/// </summary>
 		private byte[] stringHextoByte(string Hex)
 		{
-			byte[] array = new byte[6];
-			string[] array2 = new string[6];
-			int num = 0;
+			byte[] bytes = new byte[6];
+			string[] hexTexts = new string[6];
+			int index = 0;
 			for (int i = 0; i < Hex.Length; i += 2)
 			{
-				array2[num] = "0x" + Hex.Substring(i, 2);
-				array[num] = (byte)Convert.ToInt32(array2[num], 16);
-				num++;
+				hexTexts[index] = "0x" + Hex.Substring(i, 2);
+				bytes[index] = (byte)Convert.ToInt32(hexTexts[index], 16);
+				index++;
 			}
-			return array;
+			return bytes;
 		}
 
 		/// <summary>
@@ -4186,8 +4187,8 @@ namespace RenraTro
 				}
 				if (!spaired && BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text))
 				{
-					Guid serialPort = BluetoothService.SerialPort;
-					e.Device.SetServiceState(serialPort, state: true);
+					Guid serialPortService = BluetoothService.SerialPort;
+					e.Device.SetServiceState(serialPortService, state: true);
 					Thread.Sleep(20);
 					spaired = true;
 				}
@@ -4226,8 +4227,8 @@ namespace RenraTro
 				}
 				if (!spaired && BluetoothSecurity.SetPin(e.Device.DeviceAddress, txtPCPin.Text))
 				{
-					Guid serialPort = BluetoothService.SerialPort;
-					e.Device.SetServiceState(serialPort, state: true);
+					Guid serialPortService = BluetoothService.SerialPort;
+					e.Device.SetServiceState(serialPortService, state: true);
 					Thread.Sleep(20);
 					spaired = true;
 				}
