@@ -1159,8 +1159,7 @@ namespace RenraTro
 			}
 			PortNames.Clear();
 			Computer computer = new Computer();
-			IList<string> serialPortNames = computer.Ports.SerialPortNames;
-			foreach (string sPortName in serialPortNames)
+			foreach (string sPortName in computer.Ports.SerialPortNames)
 			{
 				PortNames.Add(sPortName);
 			}
@@ -1404,7 +1403,7 @@ namespace RenraTro
 		/// <summary>
 		/// Finds the COM name of a USB device whose ID contains both the PID and the VID from ID as
 		/// four hex digits. Dependent ends in the quoted PnP DeviceID; switching to single quotes
-		/// makes it a WQL literal. Only IDs of the form USB\&lt;ids&gt;\&lt;instance&gt; are
+		/// makes it a WQL literal. Only IDs of the form USB\<ids>\<instance> are
 		/// checked, and the first match wins. The name comes from the caption's parentheses, so
 		/// "USB Serial Device (COM7)" gives COM7. Returns false and leaves COM unchanged when
 		/// nothing matches.
@@ -1526,7 +1525,7 @@ namespace RenraTro
 				// always copied, so an empty prompt becomes 16 spaces.
 				if (zacFile.menu[i].caption[0] != 0)
 				{
-					Text2Package(zacFile.menu[i].caption, 0, ref package, offset, 16, 0, 32);
+					Text2Package(zacFile.menu[i].caption, 0, ref package, offset, prompt_length, 0, 32);
 				}
 				offset += 21;
 				counter = 0;
@@ -1538,7 +1537,7 @@ namespace RenraTro
 						// last of the four flag bytes.
 						counter++;
 					}
-					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, offset, 16, 0, 32);
+					Text2Package(zacFile.menu[i].item[j].prompt, 0, ref package, offset, prompt_length, 0, 32);
 					offset += 21;
 				}
 				package[offset++] = zacFile.menu[i].esc;
@@ -1576,7 +1575,7 @@ namespace RenraTro
 				}
 				for (int m = 0; m < zacFile.form[l].item.Length; m++)
 				{
-					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, offset, 16, 0, 0);
+					Text2Package(zacFile.form[l].item[m].prompt, 0, ref package, offset, prompt_length, 0, 0);
 					offset += 21;
 				}
 				Array.Copy(rawdata, l * formSize + (formBase + 37 + 168), package, offset, 1010);
@@ -1594,14 +1593,14 @@ namespace RenraTro
 				Array.Copy(rawdata, n * lookupSize + lookupBase, package, offset, 122);
 				offset += 122;
 			}
-			for (byte i = 0; i < 20; i = (byte)(i + 1))
+			for (byte i = 0; i < 20; i++)
 			{
 				package[offset++] = 32;
 			}
 			// One byte after the 20 spaces is left at 0. Then 43 ascending values, 61 to 103,
 			// follow.
 			offset++;
-			for (byte i = 0; i < 43; i = (byte)(i + 1))
+			for (byte i = 0; i < 43; i++)
 			{
 				package[offset++] = (byte)(61 + i);
 			}
@@ -1937,8 +1936,7 @@ namespace RenraTro
 		private ushort language_id(string language)
 		{
 			ushort code = 0;
-			string name = language;
-			switch (name)
+			switch (language)
 			{
 			case "繁體中文":
 			case "繁體中文 (BIG5)":
@@ -2234,7 +2232,7 @@ namespace RenraTro
 			// raw byte 32; the low nibble is kept. Index 2 gives 4, so byte 32 becomes (old &
 			// 0x0F) | 0x40. An index above 5 throws.
 			byte[] buffer = new byte[6] { 1, 3, 4, 5, 6, 7 };
-			value = buffer[(int)zacFile.ccd.Scan_Mode];
+			value = buffer[zacFile.ccd.Scan_Mode];
 			rawdata[32] &= 15;
 			rawdata[32] |= (byte)(value << 4);
 			// Redundancy is ORed into bits 2 and up of byte 23, so bits already set there stay
@@ -2287,7 +2285,7 @@ namespace RenraTro
 			// index 2 adds 0x18.
 			byte[] codabarStsp = new byte[5] { 0, 1, 3, 5, 7 };
 			Change_Bit(ref rawdata, 12, 1, zacFile.symbology.Codabar.Enable);
-			rawdata[19] |= (byte)(codabarStsp[(int)zacFile.symbology.Codabar.STSP] << 3);
+			rawdata[19] |= (byte)(codabarStsp[zacFile.symbology.Codabar.STSP] << 3);
 			Change_Bit(ref rawdata, 14, 5, zacFile.symbology.Msi.Enable);
 			rawdata[21] |= (byte)(zacFile.symbology.Msi.VCD << 6);
 			rawdata[21] |= (byte)(zacFile.symbology.Msi.TCD << 4);
@@ -2351,7 +2349,7 @@ namespace RenraTro
 			// buffer is still the scan-mode table here; it is reused for byte buffers further
 			// down. Each mapped mode sets four bytes at 180 and 187 to 189, and an unmapped value
 			// leaves all four at 0.
-			value = buffer[(int)zacFile.ccd.Scan_Mode];
+			value = buffer[zacFile.ccd.Scan_Mode];
 			switch (value)
 			{
 			case 1:
@@ -2873,8 +2871,7 @@ namespace RenraTro
 			{
 				newSettings[321] = 0;
 			}
-			ushort languageCode = language_id(zacFile.lang);
-			buffer = BitConverter.GetBytes(languageCode);
+			buffer = BitConverter.GetBytes(language_id(zacFile.lang));
 			Array.Copy(buffer, 0, newSettings, 322, 2);
 			PackageRawdata(rawdata, newSettings, engine_2d);
 		}
@@ -3116,8 +3113,7 @@ namespace RenraTro
 					Thread.Sleep(1);
 					if (useCradleIR == 1)
 					{
-						int baudRate = BaudRate;
-						switch (baudRate)
+						switch (BaudRate)
 						{
 						case 115200:
 							RunNormal2[2] = 54;
@@ -3984,8 +3980,7 @@ namespace RenraTro
 				Invoke(new InvokebtCOM(getBTCOM));
 				return;
 			}
-			string s = recrodCom;
-			if (s == null || s == "")
+			if (recrodCom == null || recrodCom == "")
 			{
 				recrodCom = RecordBTComPort[cbxDevicesMac.SelectedIndex].ToString();
 			}
