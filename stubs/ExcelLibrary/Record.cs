@@ -1,5 +1,5 @@
 // Stand-in for the parts of the third-party ExcelLibrary (not served by NuGet) that the five
-// ExcelLibrary files in 003_RenraTro call: a BIFF record, its type codes, a cell anchor, an image
+// ExcelLibrary files in RenraTro call: a BIFF record, its type codes, a cell anchor, an image
 // and a pair. Only the members those files use.
 namespace ExcelLibrary.BinaryFileFormat
 {

@@ -15,7 +15,7 @@ from pyftpdlib.servers import FTPServer
 
 ROOT = sys.argv[1] if len(sys.argv) > 1 else os.path.join(os.path.dirname(os.path.abspath(__file__)), 'files')
 USERS = [('<ftp-user>', '<ftp-password>'),    # AutoUpdate Udpate.cs
-         ('AutoUpdate', '<FTP_PASSWORD>')]    # 003_RenraTro frmMain.cs
+         ('AutoUpdate', '<FTP_PASSWORD>')]    # RenraTro frmMain.cs
 
 
 class Handler(FTPHandler):
