@@ -533,10 +533,6 @@ namespace RenraTro
 			cbxDownload.Enabled = true;
 		}
 
-		/// <summary>
-		/// Open errors are swallowed; the command that follows then throws on the closed
-		/// connection.
-		/// </summary>
 		private void dbinit(string fn)
 		{
 			try

@@ -342,8 +342,7 @@ namespace RenraTro
 
         /// <summary>
         /// Uses the Jet 4.0 OLE DB provider, which exists only as a 32-bit component, so the
-        /// process must run as 32-bit. A failed Open is swallowed here; the first command on the
-        /// connection then throws.
+        /// process must run as 32-bit.
         /// </summary>
         private void dbinit(string fn)
         {

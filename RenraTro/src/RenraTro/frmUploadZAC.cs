@@ -666,10 +666,6 @@ namespace RenraTro {
             txtPassword.PasswordChar = (chkPassword.Checked) ? ((char)42) : ((char)0);
         }
 
-        /// <summary>
-        /// Connection errors are swallowed, so a failed open only shows up when the next command
-        /// runs on cnn.
-        /// </summary>
         private void dbinit(string fn)
         {
             try
